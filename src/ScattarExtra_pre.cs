@@ -1,0 +1,18 @@
+using System.Security.Cryptography;
+using UnityEngine;
+using System.Runtime.CompilerServices;
+using SlotTournament;
+
+/// <summary>
+/// Sets the sprite and text of the scatter extra label.
+/// </summary>
+public class ScattarExtra_pre : MonoBehaviour
+{
+    public UILabel ExtraLab;
+    public UISprite ExtraSprite;
+    
+    public void InitScatarExtra(string SpriteName, string LabName) {
+        ExtraSprite.spriteName = SpriteName;
+        ExtraLab.text = LabName;      
+    }
+}
