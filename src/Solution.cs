@@ -36,9 +36,8 @@ class Solution
         for (int i = 0; i < count; i++) {
             for (int j = 0; j < count; j++)
             {
-                // Row and column must lie in 2..n-2. For n = 5 only rows and columns 2 and 3
-                // qualify, so grids smaller than 5 never mark anything.
-                if ((a / count  > 1 && a / count < (count - 1)) && (a % count > 1 && a % count<count-1))
+                // Row and column must lie in 1..n-2, so grids smaller than 3 never mark anything.
+                if ((a / count  > 0 && a / count < (count - 1)) && (a % count > 0 && a % count<count-1))
                 {
                     // Skips a cell when the cell above it or to its left is already marked.
                     if (!lstint.Contains(a - count) && !lstint.Contains(a - 1))

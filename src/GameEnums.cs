@@ -1,0 +1,8 @@
+/// <summary>
+/// The store the build is made for.
+/// </summary>
+public enum EM_PlatformType
+{
+    Google,
+    Amazon,
+}
