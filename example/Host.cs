@@ -16,13 +16,22 @@ public static class Host
     public const float FrameTime = 0.02f;
     public const string FirstScene = "UserLogin";
 
-    /// <summary>Sets the folders and starts the game at its first scene, as the engine would.</summary>
-    public static void Start(string dataPath)
+    /// <summary>
+    /// Sets the folders, points the game's login at the server (a base address such as
+    /// http://127.0.0.1:8765/slot/, kept as the PlayerPrefs setting "CheckVerAdd") and starts the
+    /// game at its first scene, as the engine would.
+    /// </summary>
+    public static void Start(string dataPath, string server = null)
     {
         Engine.Reset();
         Application.persistentDataPath = dataPath;
         Application.streamingAssetsPath = Path.Combine(dataPath, "StreamingAssets");
         Directory.CreateDirectory(Application.streamingAssetsPath);
+        if (server != null)
+        {
+            PlayerPrefs.SetString("CheckVerAdd", server.TrimEnd('/') + "/loading2");
+            PlayerPrefs.Save();
+        }
         Engine.LoadSceneNow(FirstScene);
         Engine.Frame(FrameTime);
     }

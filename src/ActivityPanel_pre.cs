@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using SlotTournament;
 
 /// <summary>
 /// Promotion panel: loads a background image by the MD5 of its source name, then fills in shop or

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using HutongGames.PlayMaker;
 using UnityEngine;
 /// <summary>
 /// Rotating promotion banner: one panel per propaganda entry for a level, cycled every ChangeTime

@@ -27,6 +27,7 @@ public class AlertManager : ViewBase
     {
         { EM_AlertStyle.UnLockNewMissionNew, "UnLockNewMission_pre" },
         { EM_AlertStyle.MoveBarMiniGame, "MoveBarMniGame_pre" },
+        { EM_AlertStyle.MoveBarWinStep, "MoveBarWinStep_Pre" },
     };
 
     /// <summary>

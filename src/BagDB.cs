@@ -643,7 +643,7 @@ public class BagDB : DataBase{
 				{
 					thisNowMission = m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Id;
 				}
-				m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T0G","U:"+m_ControlMgr.m_DBMgr.m_LvDB.V_UserId +"|M:"+0+"|G:"+thisNowMission
+				m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T0G","U:"+m_ControlMgr.m_DBMgr.m_LvDB.V_UserId +"|M:"+0+"|G:"+thisNowMission
 				                                               +"|E:"+ 4+"|I:"+0+"|C:"+m_getBonus+"|A:"+taxThisTurn+"|O:"+0); 
 
 				// The effect event below is raised only when the diamond count actually changes.

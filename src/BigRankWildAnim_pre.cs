@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using SlotTournament;
 
 /// <summary>
 /// Long wild symbol sprite-sheet animation; EndType 1 loops forever and any other value destroys

@@ -1,6 +1,4 @@
 using UnityEngine;
-using PaySys;
-using GCCalc;
 
 
 

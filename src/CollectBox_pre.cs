@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using HutongGames.PlayMaker;
 using UnityEngine;
 
 /// <summary>

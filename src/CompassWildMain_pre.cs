@@ -1,7 +1,5 @@
 using UnityEngine;  
-using PaySys;
 using System;
-using GCCalc;
 
 
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Timers;
-using strange.extensions.mediation.impl;
 public class CuddlyPlay_pre : ViewBase, EventHandler
 {
     private SlotsAndRewardMgr slotsAndRewardMgr;

@@ -30,7 +30,7 @@ public class DailyTaskMini_pre : ViewBase
 		{
 			MissionId = m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Id ;
 		}
-		m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T0G", "U:"+ m_ControlMgr.m_DBMgr.m_LvDB.V_UserId+"|M:"+0+"|G:"+MissionId+"|E:"+8+"|I:"+0+"|C:"+ AddCoins +"|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint +"|O:"+0 );
+		m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T0G", "U:"+ m_ControlMgr.m_DBMgr.m_LvDB.V_UserId+"|M:"+0+"|G:"+MissionId+"|E:"+8+"|I:"+0+"|C:"+ AddCoins +"|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint +"|O:"+0 );
 		Destroy(gameObject);
 	}
 }

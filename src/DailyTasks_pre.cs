@@ -229,7 +229,7 @@ public class DailyTasks_pre : ViewBase, AlertHandler, EventHandler
         {
             nowgameid = m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Id;
         }
-        m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T0G", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + nowgameid + "|E:" + 8 + "|I:" + 0 + "|C:" + Bonus + "|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|O:" + 0);
+        m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T0G", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + nowgameid + "|E:" + 8 + "|I:" + 0 + "|C:" + Bonus + "|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|O:" + 0);
 
         CheckCollect();
     }
@@ -251,7 +251,7 @@ public class DailyTasks_pre : ViewBase, AlertHandler, EventHandler
         {
             nowgameid = m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Id;
         }
-        m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T0G", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + nowgameid + "|E:" + 8 + "|I:" + 0 + "|C:" + Bonus + "|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|O:" + 0);
+        m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T0G", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + nowgameid + "|E:" + 8 + "|I:" + 0 + "|C:" + Bonus + "|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|O:" + 0);
         CheckCollect();
     }
 

@@ -5,8 +5,21 @@ using UnityEngine;
 /// Holds the data classes and the string table, the paths of the resource folders, the machine
 /// pack being entered, and changes scenes.
 /// </summary>
-public class DataBaseMgr : MonoBehaviour
+public class DataBaseMgr : ViewBase
 {
+    public LevelDB m_LvDB;
+    public SettingDB m_SettingDB;
+    public MissionDB m_MissionDB;
+    public ShopDB m_ShopDB;
+    public RaceDB m_RaceDB;
+    public BagDB m_BagDB;
+    public RedoubleDB m_RedoubleDB;
+    public FriendGiftDB m_FriendGiftDB;
+    public VIPDB m_VipDB;
+    public SlotsMachineDB m_slotsDB;
+    public SDKCtrl m_SDKCtrl = new SDKCtrl();
+    public RewardConfig m_RewardConfig = new RewardConfig();
+    public RuleConfig m_RuleConfig = new RuleConfig();
     /// <summary>
     /// The string table read from Resources Config/StringConfig: one "id TAB text" per line.
     /// </summary>
@@ -23,6 +36,16 @@ public class DataBaseMgr : MonoBehaviour
 
     void Awake()
     {
+        m_LvDB = gameObject.AddComponent<LevelDB>();
+        m_SettingDB = gameObject.AddComponent<SettingDB>();
+        m_MissionDB = gameObject.AddComponent<MissionDB>();
+        m_ShopDB = gameObject.AddComponent<ShopDB>();
+        m_RaceDB = gameObject.AddComponent<RaceDB>();
+        m_BagDB = gameObject.AddComponent<BagDB>();
+        m_RedoubleDB = gameObject.AddComponent<RedoubleDB>();
+        m_FriendGiftDB = gameObject.AddComponent<FriendGiftDB>();
+        m_VipDB = gameObject.AddComponent<VIPDB>();
+        m_slotsDB = gameObject.AddComponent<SlotsMachineDB>();
         TextAsset table = Resources.Load("Config/StringConfig") as TextAsset;
         if (table != null)
         {
@@ -36,6 +59,19 @@ public class DataBaseMgr : MonoBehaviour
                     m_StringConfig[id] = parts[1].Replace("\\n", "\n");
                 }
             }
+        }
+    }
+
+    /// <summary>
+    /// Has each data class read its saved state, once the control manager's parts exist.
+    /// </summary>
+    public void F_InitData()
+    {
+        safeUseDB();
+        DataBase[] dbs = { m_LvDB, m_SettingDB, m_MissionDB, m_ShopDB, m_RaceDB, m_BagDB, m_RedoubleDB, m_FriendGiftDB, m_VipDB, m_slotsDB };
+        foreach (DataBase db in dbs)
+        {
+            db.F_InitData();
         }
     }
 
@@ -70,6 +106,39 @@ public class DataBaseMgr : MonoBehaviour
             return str;
         }
         return string.Empty;
+    }
+
+    /// <summary>
+    /// True while a scene change started by F_ChangeScence has not finished.
+    /// </summary>
+    public bool V_IfChangeing
+    {
+        get { return op != null && !op.isDone; }
+    }
+
+    /// <summary>
+    /// Holds the game still (time and sound) while an ad is asked for, and lets it go on after.
+    /// </summary>
+    public void TestUnityPause(bool IsPause)
+    {
+        Time.timeScale = IsPause ? 0f : 1f;
+        AudioListener.pause = IsPause;
+    }
+
+    /// <summary>
+    /// The machine's resource pack has loaded: the machine reads its settings from it.
+    /// </summary>
+    public void LoadResFinsh_CallBack(string Result)
+    {
+        m_slotsDB.F_ReadSlotsConfig();
+    }
+
+    /// <summary>
+    /// Clears the last machine's win lines before its game scene opens.
+    /// </summary>
+    public void InitSlots()
+    {
+        m_slotsDB.InitSlotsLine();
     }
 
     public void F_ChangeScence(string ScenceName)

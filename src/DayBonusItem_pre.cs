@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using SlotTournament;
 
 /// <summary>
 /// One day tile of a five-day bonus run. Its state depends on how many days have been collected

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DB = global::DataBaseMgr;
 using Hashtable = System.Collections.Hashtable;
-using global::AlertData;
 using Random = UnityEngine.Random;
 
 /// <summary>

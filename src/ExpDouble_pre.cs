@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DictionaryExtensions;
 
 public class ExpDouble_pre : ViewBase, EventHandler
 {

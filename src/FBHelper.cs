@@ -620,7 +620,7 @@ public class FBHelper:ViewBase
     /// <param name="height"></param>
     /// <param name="type"></param>
     /// <returns></returns>
-    private string GetPictureURL(string facebookID, int? width = null, int? height = null, string type = null)
+    public static string GetPictureURL(string facebookID, int? width = null, int? height = null, string type = null)
     { 
         // Example: id "42", width 50 and height 50 give "/42/picture?g&width=50&height=50". The
         // "g" lets every option begin with "&".

@@ -84,7 +84,7 @@ public class FaceBookBonus_pre : ViewBase , AlertHandler , EventHandler
                     }
                     // The pipe-separated log carries the user, the mission (0 when there is none),
                     // the coin source, the coins added and the current points.
-                    m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T0G", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + MissionId + "|E:" + (int)EM_AdminSysCoin.FacebookBonus + "|I:" + 0 + "|C:" + m_ControlMgr.m_DBMgr.m_SettingDB.V_FacebookBonusAddCoins + "|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|O:" + 0);
+                    m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T0G", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + MissionId + "|E:" + (int)EM_AdminSysCoin.FacebookBonus + "|I:" + 0 + "|C:" + m_ControlMgr.m_DBMgr.m_SettingDB.V_FacebookBonusAddCoins + "|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|O:" + 0);
                 }
                 else
                 {
@@ -94,7 +94,7 @@ public class FaceBookBonus_pre : ViewBase , AlertHandler , EventHandler
                     {
                         MissionId = m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Id;
                     }
-                    m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T0G", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + MissionId + "|E:" + (int)EM_AdminSysCoin.FacebookBonus + "|I:" + 0 + "|C:" + m_ControlMgr.m_DBMgr.m_SettingDB.V_FacebookBonusAddCoins + "|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|O:" + 0);
+                    m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T0G", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + MissionId + "|E:" + (int)EM_AdminSysCoin.FacebookBonus + "|I:" + 0 + "|C:" + m_ControlMgr.m_DBMgr.m_SettingDB.V_FacebookBonusAddCoins + "|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|O:" + 0);
                 }
                 BonusObj.SetActive(false);
                 m_ControlMgr.m_AlertMgr.F_SetAlertBackAlpha(0.2f);

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using DB = global::DataBaseMgr;
 using Hashtable = System.Collections.Hashtable;
-using global::AlertData;
 using Random = UnityEngine.Random;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using SlotTournament;
 
 /// <summary>
 /// Free-bet symbol animation that plays 16 loops and then destroys itself.

@@ -132,16 +132,16 @@ public class FriendGiftDB : DataBase
             // and 30008.
             if (num == 0)
             {
-                string text = this.m_ControlMgr.m_DBMgr.F_GetStrById(30005);
-                string text2 = this.m_ControlMgr.m_DBMgr.F_GetStrById(30006);
+                string text = m_ControlMgr.m_DBMgr.F_GetStrById(30005);
+                string text2 = m_ControlMgr.m_DBMgr.F_GetStrById(30006);
                 // The two strings are joined with "^" into one argument for the message box.
-                this.m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.MessageBox, text + "^" + text2, null, string.Empty, false);
+                m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.MessageBox, text + "^" + text2, null, string.Empty, false);
             }
             else
             {
-                string text3 = this.m_ControlMgr.m_DBMgr.F_GetStrById(30007);
-                string text4 = this.m_ControlMgr.m_DBMgr.F_GetStrById(30008);
-                this.m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.MessageBox, text3 + "^" + text4, null, string.Empty, false);
+                string text3 = m_ControlMgr.m_DBMgr.F_GetStrById(30007);
+                string text4 = m_ControlMgr.m_DBMgr.F_GetStrById(30008);
+                m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.MessageBox, text3 + "^" + text4, null, string.Empty, false);
             }
         }
     }
@@ -150,7 +150,7 @@ public class FriendGiftDB : DataBase
     {
         Hashtable tabData = new Hashtable();
         NetManager.RequestCallbackStringTable outCallback = Collect_CallBack;
-        tabData.Add("aid", this.m_ControlMgr.m_DBMgr.m_LvDB.V_FBAccount);
+        tabData.Add("aid", m_ControlMgr.m_DBMgr.m_LvDB.V_FBAccount);
         tabData.Add("gid", giftId);
         m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getCollectGift", tabData, outCallback, false);
     }
@@ -167,8 +167,8 @@ public class FriendGiftDB : DataBase
             int num = int.Parse(nodelist.Attributes["suc"].Value);
             int point = int.Parse(nodelist.Attributes["plg"].Value);
             // plg is passed to F_SetPlayerPoint as a value, not added here as an increment.
-            this.m_ControlMgr.m_DBMgr.m_LvDB.F_SetPlayerPoint(point);
-            this.m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectGiftInfoOk, null, null);
+            m_ControlMgr.m_DBMgr.m_LvDB.F_SetPlayerPoint(point);
+            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectGiftInfoOk, null, null);
         }
     }
 

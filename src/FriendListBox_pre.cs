@@ -49,7 +49,7 @@ public class FriendListBox_pre : ViewBase {
             m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlas(HeadImg, m_info.FBID, "AllPngWH", string.Empty);
         }
         else {
-            FB.API(FaceBookHelper.GetPictureURL(m_info.FBID, 64, 64, null), Facebook.Unity.HttpMethod.GET, Picture_Callback);
+            FB.API(FBHelper.GetPictureURL(m_info.FBID, 64, 64, null), Facebook.Unity.HttpMethod.GET, Picture_Callback);
         }
     }
 

@@ -36,10 +36,10 @@ public class GameConsole_pre : ViewBase, EventHandler
     // 连线奖励控制脚本
     public SlotsWinLineMgr SlotsWinLineMgr;
     public SlotsRewardMgr SlotsRewardMgr;
-    public Slots_5_3Pre Slots_5_3Pre;
-    public Slots_5_3Pre Slots_5_4Pre;
-    public Slots_5_3Pre Slots_3_4_5Pre;
-    public Slots_5_3Pre Slots_3_3_3Pre;
+    public Slots_5_4Pre Slots_5_3Pre;
+    public Slots_5_4Pre Slots_5_4Pre;
+    public Slots_5_4Pre Slots_3_4_5Pre;
+    public Slots_5_4Pre Slots_3_3_3Pre;
 
     // 新手提示
     public GameObject NoviceTipsActiveObj;

@@ -33,7 +33,7 @@ public class GameFriendInfo_pre : ViewBase {
                 {
                     m_IsDownLoadIcon = true;
 
-                    FB.API(FaceBookHelper.GetPictureURL(m_FBID, 64, 64), HttpMethod.GET, Picture_Callback);
+                    FB.API(FBHelper.GetPictureURL(m_FBID, 64, 64), HttpMethod.GET, Picture_Callback);
                 }
             }
         }

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using AssetBundles;
-using SDKDefine;
 public class GameView : ViewBase, EventHandler
 {
     public Transform GameConsoleTf;                                                 //GameConsoleTf
@@ -443,7 +441,7 @@ public class GameView : ViewBase, EventHandler
         m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.Top100);
 
         //高价值事件埋点:排行榜
-        m_ControlMgr.m_PhoneHelper.GetEventTrack("click_rank");
+        m_ControlMgr.m_PhoneHelper.GetEventTrack("click_rank", "CLICK", "UI", 1);
     }
     /// <summary>
     /// 转轮Dragons情况的资源显示 

@@ -46,7 +46,7 @@ public class GiftsInfo_pre : ViewBase {
                 if (!m_IsDownLoadIcon)
                 {
                     m_IsDownLoadIcon = true;
-                    FB.API(FaceBookHelper.GetPictureURL(m_FBID, 64, 64), HttpMethod.GET, Picture_Callback);
+                    FB.API(FBHelper.GetPictureURL(m_FBID, 64, 64), HttpMethod.GET, Picture_Callback);
 
                 }
             }

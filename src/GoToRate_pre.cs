@@ -106,7 +106,7 @@ public class GoToRate_pre : ViewBase, AlertHandler, EventHandler
         {
             m_MissionId = m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Id;
         }
-        m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T0G", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + m_MissionId + "|E:" + 6 + "|I:" + 0
+        m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T0G", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + m_MissionId + "|E:" + 6 + "|I:" + 0
             + "|C:" + m_ControlMgr.m_DBMgr.m_SettingDB.V_RateBonus + "|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|O:" + 0);
         m_EndDeLayBonus = true;
 

@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using SlotTournament;
 
 /// <summary>
 /// Reel symbol animation; the index picks the sheet and atlas, and EndType 1 loops forever while

@@ -2,7 +2,6 @@ using System;
 using System.Security.Cryptography;
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using SlotTournament;
 
 /// <summary>
 /// Chooses the symbol atlas and scale for the current panel layout.

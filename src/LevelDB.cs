@@ -507,7 +507,8 @@ public class LevelDB : DataBase
 
     public int F_GetmPropNum(int index)
     {
-        return 0;
+        int num;
+        return m_propList.TryGetValue(index, out num) ? num : 0;
     }
 
     #region 基金部分
@@ -685,6 +686,7 @@ public class LevelDB : DataBase
 
     public void F_SetmPropNum(int index, int num)
     {
+        m_propList[index] = num;
     }
 
     #endregion
@@ -1321,7 +1323,7 @@ public class LevelDB : DataBase
             {
                 temGameID = m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Id;
             }
-            m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T0Q", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + temGameID + "|A:" + m_level);
+            m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T0Q", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + temGameID + "|A:" + m_level);
 
             switch (m_ControlMgr.PlatformType)
             {
@@ -3045,10 +3047,9 @@ public class LevelDB : DataBase
             for (int i = 0; i < xmlNodeList.Count; i++)
             {
 
-                // The ids and counts are parsed but never stored, so m_propList is always empty
-                // after this call.
                 int tempId = int.Parse(xmlNodeList[i].Attributes["id"].Value);
                 int tempNum = int.Parse(xmlNodeList[i].Attributes["num"].Value);
+                m_propList[tempId] = tempNum;
             }
         }
         else

@@ -122,7 +122,7 @@ public class Loading_pre : ViewBase {
                         // Marks this entry as a first-time download for the T011 and T012
                         // analytics events.
                         FristLoad = "1";
-                        m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T011", FristLoad);    
+                        m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T011", FristLoad);    
                         BackObj.SetActive(true);
                         HasDownLoadMission = true;
                         DownObjLab2.text = "Downloading Assets";
@@ -132,19 +132,19 @@ public class Loading_pre : ViewBase {
                 else
                 {
                     DownLoadFinsh_CallBack(string.Empty);
-                    m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T011", FristLoad);
+                    m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T011", FristLoad);
                 }
             }
             else
             {
                 DownLoadFinsh_CallBack(string.Empty);
-                m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T011", FristLoad);
+                m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T011", FristLoad);
             }
         }
         else
         {
             DownLoadFinsh_CallBack(string.Empty);
-            m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T011", FristLoad);
+            m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T011", FristLoad);
         }
     }
 
@@ -211,7 +211,7 @@ public class Loading_pre : ViewBase {
     void ReadLoadFrished(string abName)
     {
         // LoadTimeGo is never advanced in this class, so D is always 0.
-        m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T012", "F:" + FristLoad + "|U:" + 0 + "|P:" + 0 + "|D:" + (int)LoadTimeGo);
+        m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T012", "F:" + FristLoad + "|U:" + 0 + "|P:" + 0 + "|D:" + (int)LoadTimeGo);
 
         m_ControlMgr.m_DBMgr.LoadResFinsh_CallBack("OK");
         StartLoad = false;

@@ -655,7 +655,7 @@ public class MissionBox_pre : ViewBase, EventHandler
 		Debug.LogError(m_missionInfo.name);
 		
 		// Analytics event T08 logs the user, a fixed 0, and the game Id, e.g. "U:123|M:0|G:45".
-		m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T08", string.Concat(new object[]
+		m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T08", string.Concat(new object[]
 		{
 			"U:",
 			m_ControlMgr.m_DBMgr.m_LvDB.V_UserId,
@@ -1332,7 +1332,7 @@ public class MissionBox_pre : ViewBase, EventHandler
 
 	private void Confirm_CallBack()
 	{
-		if (m_ControlMgr.m_AlertMgr.V_getLastAlertRetVal == EM_AlertRetVal.AlertRetVal_OK)
+		if (m_ControlMgr.m_AlertMgr.V_getLastAlertRetVal == EM_AlertRetVal.OK)
 		{
 			m_ControlMgr.m_ResHelper.StopDownLoad();
 			m_ControlMgr.m_ResHelper.m_IfDownLoadNExtLevel = false;

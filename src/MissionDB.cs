@@ -252,6 +252,14 @@ public class MissionDB : DataBase
         #endregion
 
     }
+    /// <summary>
+    /// The kind of game a session was played in, as numbered in the analytics log's "M:" field
+    /// (0 for the slot machines, as RaceingPanel_pre writes it).
+    /// </summary>
+    public enum EM_SlotKind
+    {
+        Slots = 0,
+    }
     public class ScenceJackPotInfo
     {
         public int type;
@@ -320,6 +328,23 @@ public class MissionDB : DataBase
     #endregion
 
     #region 方法
+    /// <summary>
+    /// Whether the category that levels of this mission type are filed into already holds the
+    /// index.
+    /// </summary>
+    private bool IsMissionIndexFiled(string missionType, int index)
+    {
+        switch (missionType)
+        {
+            case "0": return m_MissionDic0.ContainsKey(index);
+            case "1": return m_MissionDic1.ContainsKey(index);
+            case "2": return m_MissionDic2.ContainsKey(index);
+            case "3": return m_MissionDic3.ContainsKey(index);
+            case "4": return m_MissionDic4.ContainsKey(index);
+            default: return false;
+        }
+    }
+
     public override void F_InitData()
     {
     }
@@ -814,7 +839,7 @@ public class MissionDB : DataBase
                             if (mi.IsCome)
                             {
                                 mi.ComeIcon = xmlNodeList[i].Attributes["ci"].Value;
-                                if (m_MissionDic.ContainsKey(mi.Index))
+                                if (IsMissionIndexFiled(m_MissionType, mi.Index))
                                 {
                                     Debug.LogError("收到重复序号的关卡，关卡序号为:" + mi.Index);
                                 }
@@ -1930,7 +1955,7 @@ public class MissionDB : DataBase
 
 
                         //在这里单独操作存储错位查询位置
-                        if (m_MissionDic.ContainsKey(mi.Index))
+                        if (IsMissionIndexFiled(m_MissionType, mi.Index))
                         {
                             Debug.LogError("收到重复序号的关卡，关卡序号为:" + mi.Index);
                         }

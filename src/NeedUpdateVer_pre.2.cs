@@ -80,11 +80,11 @@ public class NeedUpdateVer_pre : ViewBase, AlertHandler, EventHandler
 
     private void ShowVerChange()
     {
-        if (this.m_ControlMgr.m_PhoneHelper.m_UpdateMsg != String.Empty)
+        if (m_ControlMgr.m_PhoneHelper.m_UpdateMsg != String.Empty)
         {
             // A message containing '_' shows the Second panel with only the part after the first
             // '_'; without it the whole message goes on First.
-            string[] tempArray = this.m_ControlMgr.m_PhoneHelper.m_UpdateMsg.Split(new char[] { '_' });
+            string[] tempArray = m_ControlMgr.m_PhoneHelper.m_UpdateMsg.Split(new char[] { '_' });
             if (tempArray.Length > 1)
             {
                 Second.SetActive(true);
@@ -93,24 +93,24 @@ public class NeedUpdateVer_pre : ViewBase, AlertHandler, EventHandler
             else
             {
                 First.SetActive(true);
-                this.InfoLab.text = this.m_ControlMgr.m_PhoneHelper.m_UpdateMsg;
+                this.InfoLab.text = m_ControlMgr.m_PhoneHelper.m_UpdateMsg;
             }
         }
         else
         {
             First.SetActive(true);
             this.InfoLab.text = 
-            this.m_ControlMgr.m_DBMgr.F_GetStrById(10011);
+            m_ControlMgr.m_DBMgr.F_GetStrById(10011);
         }
-        this.YesBtnLab.text = this.m_ControlMgr.m_DBMgr.F_GetStrById(30013);
-        this.NoBtnLab.text = this.m_ControlMgr.m_DBMgr.F_GetStrById(30018);
+        this.YesBtnLab.text = m_ControlMgr.m_DBMgr.F_GetStrById(30013);
+        this.NoBtnLab.text = m_ControlMgr.m_DBMgr.F_GetStrById(30018);
     }
 
     private void ShowWantPlayNeedUpdate()
     {
         First.SetActive(true);
-        this.InfoLab.text = this.m_ControlMgr.m_DBMgr.F_GetStrById(10058);
-        this.YesBtnLab.text = this.m_ControlMgr.m_DBMgr.F_GetStrById(30013);
-        this.NoBtnLab.text = this.m_ControlMgr.m_DBMgr.F_GetStrById(10059);
+        this.InfoLab.text = m_ControlMgr.m_DBMgr.F_GetStrById(10058);
+        this.YesBtnLab.text = m_ControlMgr.m_DBMgr.F_GetStrById(30013);
+        this.NoBtnLab.text = m_ControlMgr.m_DBMgr.F_GetStrById(10059);
     }
 }

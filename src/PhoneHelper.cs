@@ -211,6 +211,8 @@ public class PhoneHelper : ViewBase {
 	// Use this for initialization
 	void Awake ()
 	{
+		// A login address set for this machine (PlayerPrefs "CheckVerAdd") takes the built-in one's place.
+		m_CheckVerAdd = PlayerPrefs.GetString ("CheckVerAdd", m_CheckVerAdd);
 		CheckVerAdd = m_CheckVerAdd;
 	}
 
@@ -1015,6 +1017,7 @@ public class PhoneHelper : ViewBase {
 					IfNewServer = 1;
 					m_ControlMgr.m_DBMgr.m_SettingDB.LoadMissionInfo2 ();
 					m_CheckVerAdd = "http://" + xmlNode.Attributes ["server"].Value + "/slot/loading2";
+					CheckVerAdd = m_CheckVerAdd;
 					m_CheckVerId = xmlNode.Attributes ["gameid"].Value;
 					F_CheckNewVersion ();
 					if((xmlNode.Attributes["server"].Value=="203.0.113.20") || (xmlNode.Attributes["server"].Value=="bignum.game.example")||m_ControlMgr.m_DBMgr.F_GetStrById(50016)=="BigNum"){
@@ -1420,7 +1423,7 @@ public class PhoneHelper : ViewBase {
 		m_IfVungle = 2;
 	}
 
-	public bool CheckAd (bool IfNotEnough)
+	public bool CheckAd (bool IfNotEnough = false)
 	{
 		m_IfNotEnough = IfNotEnough;
 		bool isAdPlayable = false;

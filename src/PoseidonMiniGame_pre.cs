@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DB;
 
 /// <summary>
 /// Pick-a-tile bonus screen. The mission's AllPoseidonMiniGame array drives it: [0] is the level

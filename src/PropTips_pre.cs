@@ -1,5 +1,4 @@
 using UnityEngine;
-using DB;
 
 /// <summary>
 /// Tip popup for a prop. Parameter "0" means Wild and "1" means Double. The checkbox sprite's

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DB;
 
 /// <summary>
 /// Team-battle quest prompt. It shows once its background image is on disk and closes by itself

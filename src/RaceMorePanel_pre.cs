@@ -25,7 +25,7 @@ public class RaceMorePanel_pre : ViewBase,EventHandler
     /// </summary>
     bool m_StartClose;
 
-    public RaceHistory_pre HistoryInfo;
+    public RaceScenceHistory_pre HistoryInfo;
     public RaceReward_pre RewardInfo;
     public RaceRank_pre RankInfo;
 

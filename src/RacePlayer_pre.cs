@@ -219,7 +219,7 @@ public class RacePlayer_pre : ViewBase
             else
             {
                 HeadIcon.atlas = NorImgAtlas;
-                FB.API((FaceBookHelper.GetPictureURL(m_PlayerRankInfo.FBID, 128, 128)), HttpMethod.GET, Picture_Callback);
+                FB.API((FBHelper.GetPictureURL(m_PlayerRankInfo.FBID, 128, 128)), HttpMethod.GET, Picture_Callback);
             }
             odlFBInfo = m_PlayerRankInfo.FBID;
         }

@@ -136,7 +136,7 @@ public class RaceRankBox_pre : ViewBase
             {
                 HeadIcon.atlas = NorImgAtlas;
                 HeadIcon.spriteName = "RankNotPic";
-                FB.API((FaceBookHelper.GetPictureURL(m_Rank.FBID, 128, 128)), HttpMethod.GET, Picture_Callback);
+                FB.API((FBHelper.GetPictureURL(m_Rank.FBID, 128, 128)), HttpMethod.GET, Picture_Callback);
             }
         }
         else

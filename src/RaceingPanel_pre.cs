@@ -163,7 +163,7 @@ public class RaceingPanel_pre : ViewBase, EventHandler
     void BockToLabby()
     {
         // Only a Yes answer leaves; any other answer keeps the player in the game.
-        if (m_ControlMgr.m_AlertMgr.V_getLastAlertRetVal== Alert_pre.EM_AlertRetVal.Yes)
+        if (m_ControlMgr.m_AlertMgr.V_getLastAlertRetVal== EM_AlertRetVal.OK)
         {
             OnClickBackHome();
         }
@@ -194,7 +194,7 @@ public class RaceingPanel_pre : ViewBase, EventHandler
             // The T09 log sends user, mission, whole seconds played, level, total win, total bet
             // and spin count; the counters are zeroed right after so the next session starts
             // fresh.
-            m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T09", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:0" + "|G:" + m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Id
+            m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T09", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:0" + "|G:" + m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Id
                 + "|D:" + (long)m_ControlMgr.m_PhoneHelper.AllPlayTime + "|L:" + m_ControlMgr.m_DBMgr.m_LvDB.V_Level + "|R:" + m_ControlMgr.m_PhoneHelper.AllSpinWin + "|C:" + m_ControlMgr.m_PhoneHelper.AllSpinBet
                 + "|P:" + "0" + "|S:" + m_ControlMgr.m_PhoneHelper.AllSpinNum);
             m_ControlMgr.m_PhoneHelper.AllSpinBet = 0;
@@ -227,7 +227,7 @@ public class RaceingPanel_pre : ViewBase, EventHandler
     {
         if (m_IsCanGoBackHome)
         {
-            m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T09", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:0" + "|G:" + m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Id
+            m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T09", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:0" + "|G:" + m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Id
                 + "|D:" + (long)m_ControlMgr.m_PhoneHelper.AllPlayTime + "|L:" + m_ControlMgr.m_DBMgr.m_LvDB.V_Level + "|R:" + m_ControlMgr.m_PhoneHelper.AllSpinWin + "|C:" + m_ControlMgr.m_PhoneHelper.AllSpinBet
                 + "|P:" + "0" + "|S:" + m_ControlMgr.m_PhoneHelper.AllSpinNum);
             m_ControlMgr.m_PhoneHelper.AllSpinBet = 0;

@@ -606,7 +606,7 @@ public class SettingDB : DataBase {
                             {
                                 if (tempInfos[26] != string.Empty)
                                 {
-                                    PlayerPrefs.SetString("GoogleFileNum", tempInfos[26]);
+                                    PlayerPrefs.SetString("m_GoogleFileNum", tempInfos[26]);
                                 }
                                 else { m_BaseInfoFile.m_GoogleFileNum = string.Empty; }
                             }
@@ -1494,7 +1494,7 @@ public class SettingDB : DataBase {
     /// </summary>
     public void F_ChangeSoundOpenState()
     {
-        if (PlayerPrefs.GetInt("soundOpen", 0) == 1)
+        if (PlayerPrefs.GetInt("soundOpen", 1) == 1)
         {
             PlayerPrefs.SetInt("soundOpen", 0);
             m_ControlMgr.m_SoundMgr.V_BGSoundVolume = 0;

@@ -378,7 +378,7 @@ public class ShopNew2_pre : ViewBase, AlertHandler, EventHandler
                     + "C:" + SendCoins + "|"		//金额
                     + "A:" + ViewBase.m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|"
                     + "O:" + 0;
-                ViewBase.m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T0G", value);
+                ViewBase.m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T0G", value);
             }
             else
             {
@@ -397,7 +397,7 @@ public class ShopNew2_pre : ViewBase, AlertHandler, EventHandler
                     + "C:" + SendCoins + "|"		//金额
                     + "A:" + ViewBase.m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|"
                     + "O:" + 0;
-                ViewBase.m_ControlMgr.m_PhoneHelper.CallNormetiaAnalysislog("T0G", value);
+                ViewBase.m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T0G", value);
             }
         }
         CoinsLoading2.SetActive(false);

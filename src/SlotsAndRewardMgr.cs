@@ -1464,7 +1464,7 @@ public class SlotsAndRewardMgr : ViewBase, EventHandler
 			}
 			if (m_ControlMgr.m_DBMgr.m_slotsDB.V_TimeBarPlay != string.Empty && TimeBarObj != null && TimeBarScr != null)
 			{
-				TimeBarScr.SetTimeBarOnOff(isOn: false);
+				TimeBarScr.SetTimeBarOnOff(result: false);
 			}
 		}
 	}
@@ -1492,7 +1492,7 @@ public class SlotsAndRewardMgr : ViewBase, EventHandler
 			}
 			if (m_ControlMgr.m_DBMgr.m_slotsDB.V_TimeBarPlay != string.Empty && TimeBarObj != null && TimeBarScr != null)
 			{
-				TimeBarScr.SetTimeBarOnOff(isOn: true);
+				TimeBarScr.SetTimeBarOnOff(result: true);
 			}
 		}
 	}

@@ -144,9 +144,8 @@ public partial class SlotsMachineDB : DataBase
         {
             int row = F_GetRowNum(position);
             int count = 0;
-            // The sum starts at index 1, so for row 0 count is 0 and x equals position;
-            // m_IconEachRow[0] is never added.
-            for (int i = 1; i <= row; i++)
+            // The icons of the rows before this one; for row 0 count is 0 and x equals position.
+            for (int i = 0; i < row; i++)
             {
                 count += m_IconEachRow[i];
             }
@@ -178,15 +177,19 @@ public partial class SlotsMachineDB : DataBase
             }
             else if (m_SlotsIconNumHigh.Contains(m_slotsIcon[i]))
             {
-                // Unlike the low branch this Add has no ContainsKey check, so a second call for
-                // the same position throws on the duplicate key.
-                depth = GetDepth(i, 2, 0);
-                m_AddIconDList.Add(i, depth);
+                if (!m_AddIconDList.ContainsKey(i))
+                {
+                    depth = GetDepth(i, 2, 0);
+                    m_AddIconDList.Add(i, depth);
+                }
             }
             else
             {
-                depth = GetDepth(i, 2, 2);
-                m_AddIconDList.Add(i, depth);
+                if (!m_AddIconDList.ContainsKey(i))
+                {
+                    depth = GetDepth(i, 2, 2);
+                    m_AddIconDList.Add(i, depth);
+                }
             }
         }
     }

@@ -40,7 +40,7 @@ public class SlotsRewardMgr : ViewBase, EventHandler
     public UISprite FontGroundImg;
     public UISprite UpFontImg;
     public UISprite DownFontImg;
-    public Slots_5_3Pre Slot5_3Obj;
+    public Slots_5_4Pre Slot5_3Obj;
 
     //change类动画对象列表,记录动画节点，方便退出或回收时删除
     System.Collections.Generic.List<GameObject> m_ChangeWildList = new System.Collections.Generic.List<GameObject>();

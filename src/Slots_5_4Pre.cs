@@ -28,7 +28,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
     private int m_StartRow = 0;//开始滚动轮子控制标记
     private int m_RecvCount = 0;//停止滚动轮子控制标记
     private float m_DelayTime = 0.02f;//轮子开始滚动时间延迟
-    private Slots_Row5_4Pre m_RowPre_1;//轮子pre
+    private Slots_RowPre m_RowPre_1;//轮子pre
     private bool m_IsSendEndMsg = false;//发送wheel stop消息是否成功
     private bool m_IsStartRollRow = false;//开始滚动标记
     private bool m_IsFirstOk = false;
@@ -472,7 +472,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
         NewRowImg.transform.localPosition = new Vector3(0, posY, -1);
         NewRowImg.transform.localScale = new Vector3(1, 1, 1);
 
-        Slots_Row5_4Pre mslots_rowPre = NewRowImg.GetComponent<Slots_Row5_4Pre>();
+        Slots_RowPre mslots_rowPre = NewRowImg.GetComponent<Slots_RowPre>();
         if (mslots_rowPre != null)
         {
             mslots_rowPre.recvObj = this.gameObject;
@@ -516,7 +516,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
 
     private void RunRowImg(Transform PanelObj)
     {
-        Slots_Row5_4Pre[] tempImgPre = PanelObj.GetComponentsInChildren<Slots_Row5_4Pre>();
+        Slots_RowPre[] tempImgPre = PanelObj.GetComponentsInChildren<Slots_RowPre>();
         //设置循环
         for (int i = 0; i < tempImgPre.Length; i++)
         {
@@ -743,7 +743,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
 
     void StopRow_4Run()
     {
-        Slots_Row5_4Pre[] tempImgPre = Row_4.GetComponentsInChildren<Slots_Row5_4Pre>();
+        Slots_RowPre[] tempImgPre = Row_4.GetComponentsInChildren<Slots_RowPre>();
         for (int i = 0; i < tempImgPre.Length; i++)
         {
             tempImgPre[i].F_RealEndChangeIcon(m_CloneChangeIconID);
@@ -754,7 +754,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
 	{
 		if (Type == 0)
 		{
-			Slots_Row5_4Pre[] tempImgPre = PanelObj.GetComponentsInChildren<Slots_Row5_4Pre>();
+			Slots_RowPre[] tempImgPre = PanelObj.GetComponentsInChildren<Slots_RowPre>();
 			for (int i = 0; i < tempImgPre.Length; i++) 
 			{
 				tempImgPre[i].F_RecvEnd (false, false, false);
@@ -762,7 +762,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
 		}
 		else if (Type == 3)
 		{
-			Slots_Row5_4Pre[] tempImgPre = PanelObj.GetComponentsInChildren<Slots_Row5_4Pre>();
+			Slots_RowPre[] tempImgPre = PanelObj.GetComponentsInChildren<Slots_RowPre>();
 			for (int i = 0; i < tempImgPre.Length; i++)
 			{
 				tempImgPre[i].F_RecvEnd (false, true, false);
@@ -770,7 +770,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
 		} 
 		else 
 		{
-			Slots_Row5_4Pre[] tempImgPre = PanelObj.GetComponentsInChildren<Slots_Row5_4Pre>();
+			Slots_RowPre[] tempImgPre = PanelObj.GetComponentsInChildren<Slots_RowPre>();
 			for (int i = 0; i < tempImgPre.Length; i++) 
 			{
                 // Each flag is consumed by the first strip found under the reel, so only one strip
@@ -812,7 +812,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
     //变声音
     void StopRowRunSound(Transform PanelObj)
     {
-        Slots_Row5_4Pre[] tempImgPre = PanelObj.GetComponentsInChildren<Slots_Row5_4Pre>();
+        Slots_RowPre[] tempImgPre = PanelObj.GetComponentsInChildren<Slots_RowPre>();
         for (int i = 0; i < tempImgPre.Length; i++)
         {
             tempImgPre[i].F_ChangeSpeedSound();
@@ -1102,7 +1102,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
     }
     private void RefrushIcon(Transform PanelObj) 
     {
-        Slots_Row5_4Pre[] tempImgPre = PanelObj.GetComponentsInChildren<Slots_Row5_4Pre>();
+        Slots_RowPre[] tempImgPre = PanelObj.GetComponentsInChildren<Slots_RowPre>();
         for (int i = 0; i < tempImgPre.Length; i++)
         {
             tempImgPre[i].F_RefrushIcon();
@@ -1165,7 +1165,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
     //设置轮子图标的显隐状态（仅红羊项目5列，共17图标情况，因为scatter为第一列的中间，所以特殊化，如果有变化需要全面修改怎么设计）
     private void SetSlotsIconStateSpec(Transform PanelObj, int IconIndex)
     {
-        Slots_Row5_4Pre[] tempRowImgPre = PanelObj.GetComponentsInChildren<Slots_Row5_4Pre>();
+        Slots_RowPre[] tempRowImgPre = PanelObj.GetComponentsInChildren<Slots_RowPre>();
         int tempImgPreLen = tempRowImgPre.Length;
         for (int j = 0; j < tempImgPreLen; j++)
         {
@@ -1183,7 +1183,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
     //设置轮子图标的显隐状态
     private void SetSlotsIconState(Transform PanelObj, int IconIndex)
     {
-        Slots_Row5_4Pre[] tempRowImgPre = PanelObj.GetComponentsInChildren<Slots_Row5_4Pre>();
+        Slots_RowPre[] tempRowImgPre = PanelObj.GetComponentsInChildren<Slots_RowPre>();
         int tempImgPreLen = tempRowImgPre.Length;
         for (int j = 0; j < tempImgPreLen; j++)
         {
@@ -1200,7 +1200,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
     //切换对应图标的对应图片
     private void ChangeSlotsIconPic(Transform PanelObj, int IconIndex, int Result)
     {
-        Slots_Row5_4Pre[] tempRowImgPre = PanelObj.GetComponentsInChildren<Slots_Row5_4Pre>();
+        Slots_RowPre[] tempRowImgPre = PanelObj.GetComponentsInChildren<Slots_RowPre>();
         int tempImgPreLen = tempRowImgPre.Length;
         for (int j = 0; j < tempImgPreLen; j++)
         {
@@ -1221,7 +1221,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
     /// <param name="Result"></param>
     private void StartPropWildAnim(Transform PanelObj, int IconIndex, int Result)
     {
-        Slots_Row5_4Pre[] tempRowImgPre = PanelObj.GetComponentsInChildren<Slots_Row5_4Pre>();
+        Slots_RowPre[] tempRowImgPre = PanelObj.GetComponentsInChildren<Slots_RowPre>();
         int tempImgPreLen = tempRowImgPre.Length;
         for (int j = 0; j < tempImgPreLen; j++)
         {
@@ -1237,7 +1237,7 @@ public class Slots_5_4Pre : ViewBase , EventHandler
     //切换对应图标的对应图片的透明度
     private void ChangeSlotsIconPicAlpha(Transform PanelObj, int IconIndex, int Result)
     {
-        Slots_Row5_4Pre[] tempRowImgPre = PanelObj.GetComponentsInChildren<Slots_Row5_4Pre>();
+        Slots_RowPre[] tempRowImgPre = PanelObj.GetComponentsInChildren<Slots_RowPre>();
         int tempImgPreLen = tempRowImgPre.Length;
         for (int j = 0; j < tempImgPreLen; j++)
         {

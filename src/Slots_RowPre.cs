@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MissionDB;
+using static MissionDB;
 //滚轮属性
 public class Slots_RowPre : ViewBase,EventHandler {
     public UIAtlas IconAtlas;
@@ -119,7 +119,7 @@ public class Slots_RowPre : ViewBase,EventHandler {
     /// counts set here. Non-zero values from the slots data override the built-in speeds and the
     /// stop delay.
     /// </summary>
-    public void F_InitImg(int rowNum, bool isFirst,int SlotType,float StartY) {
+    public void F_InitImg(int rowNum, bool isFirst,int SlotType = 0,float StartY = 0) {
 		safeUseDB ();
         m_RowNum = rowNum;
         m_IsFirstNew = isFirst;
@@ -277,7 +277,7 @@ public class Slots_RowPre : ViewBase,EventHandler {
         }
     }
     void LateUpdate() {
-        if (m_ControlMgr.m_DBMgr.m_slotsDB.V_SlotPanel == SlotsDB.EM_SlotPanle.RollPanel) {
+        if (m_ControlMgr.m_DBMgr.m_slotsDB.V_SlotPanel == EM_SlotPanelType.RollPanel) {
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_ALLTopCollectName.Contains("ReSpinNew")) //新ReSpin
             {
                 // This runs in LateUpdate so that respin labels follow their sprites after Update
@@ -294,7 +294,7 @@ public class Slots_RowPre : ViewBase,EventHandler {
         }
     }
     void Update() {
-        if (m_ControlMgr.m_DBMgr.m_slotsDB.V_SlotPanel == SlotsDB.EM_SlotPanle.RollPanel) {
+        if (m_ControlMgr.m_DBMgr.m_slotsDB.V_SlotPanel == EM_SlotPanelType.RollPanel) {
             if (m_ControlMgr.m_DBMgr.m_slotsDB.CircleAnim == 1) //自动Spin圈圈
             {
                 for (int i = 0, max = m_ImgObj.Count; i < max; i++) {
@@ -567,7 +567,7 @@ public class Slots_RowPre : ViewBase,EventHandler {
         m_isRecv2 = true;
         CountStopIconPos();
     }
-    public void F_ChangeSpeedSound(int type) {
+    public void F_ChangeSpeedSound(int type = 0) {
         m_NewStopVoice = true;
         StopSoundType = type;
     }
@@ -713,21 +713,21 @@ public class Slots_RowPre : ViewBase,EventHandler {
         }
     }
     void PlayBonusScatterEff() {
-        transform.parent.parent.GetComponent<Slots_5_3Pre>().PlayBonusScatterEff();
+        transform.parent.parent.GetComponent<Slots_5_4Pre>().PlayBonusScatterEff();
     }
     void StopBonusScatterEff() {
         if (transform != null) {
-            transform.parent.parent.GetComponent<Slots_5_3Pre>().StopBonusScatterEff();
+            transform.parent.parent.GetComponent<Slots_5_4Pre>().StopBonusScatterEff();
         }
     }
     void PlayNewSpeedEff(int type) {
-        transform.parent.parent.GetComponent<Slots_5_3Pre>().PlayNewSpeedEff(type);
+        transform.parent.parent.GetComponent<Slots_5_4Pre>().PlayNewSpeedEff();
     }
     void PlayLockWildEff() {
-        transform.parent.parent.GetComponent<Slots_5_3Pre>().PlayLockWildEff();
+        transform.parent.parent.GetComponent<Slots_5_4Pre>().PlayLockWildEff();
     }
     void PlayFreeSpinWildEff() {
-        transform.parent.parent.GetComponent<Slots_5_3Pre>().PlayFreeSpinWildEff();
+        transform.parent.parent.GetComponent<Slots_5_4Pre>().PlayFreeSpinWildEff();
     }
     private void AddRollIcon(int NeedNum, bool Start) {
         int iconIndex = 0;

@@ -44,8 +44,13 @@ public class SoundMgr : MonoBehaviour
         }
     }
 
-    public AudioSource F_PlayNewAudioClip(AudioClip Clip, bool IsLoop = false)
+    /// <summary>
+    /// runOnce true plays the clip as background music, over and over until it is stopped;
+    /// false plays it once as an effect.
+    /// </summary>
+    public AudioSource F_PlayNewAudioClip(AudioClip Clip, bool runOnce = false)
     {
+        bool IsLoop = runOnce;
         AudioSource source = m_Sources.Find(s => !s.isPlaying);
         if (source == null)
         {

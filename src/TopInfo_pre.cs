@@ -145,7 +145,7 @@ public class TopInfo_pre : ViewBase
                 {
                     m_IsDownLoadIcon = true;
 
-                    FB.API(FaceBookHelper.GetPictureURL(m_info.FBId, 64, 64), HttpMethod.GET, Picture_Callback);
+                    FB.API(FBHelper.GetPictureURL(m_info.FBId, 64, 64), HttpMethod.GET, Picture_Callback);
                 }
             }                     
         }

@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using System.IO.Compression;
 using System.Linq;
 using System.Runtime;
-using DT;
 
 /// <summary>
 /// Pop-up for the scatter pick bonus: the player picks one of three boxes, the server-chosen icon

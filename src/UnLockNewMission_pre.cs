@@ -4,7 +4,6 @@ using System.Security.Cryptography;
 using System.IO.Compression;
 using System.Linq;
 using System.Runtime;
-using DT;
 
 /// <summary>
 /// Pop-up that announces the mission unlocked by levelling up, shows its icon, and lets the player

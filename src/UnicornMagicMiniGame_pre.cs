@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Security.Cryptography;
 using System.Collections.Generic;
-using DT;
 
 /// <summary>
 /// Unicorn multiplier mini game. UnicornMagicMiniGame holds the data: entry 1 is the groups

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Security.Cryptography;
-using DT;
 
 /// <summary>
 /// Wheel bonus result screen. Parameter "0" to "3" picks which result is shown, and "3" leads into

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Security.Cryptography;
 using System.Runtime.CompilerServices;
-using com.syvitor.StormWar;
 
 /// <summary>
 /// Timed reward-video button: while no free spins remain it waits SpeedOpenTime seconds, shows

@@ -385,7 +385,7 @@ public class VipShowInfo_pre : ViewBase, AlertHandler, EventHandler
             if (!m_ControlMgr.m_ResHelper.F_IsExitsFileInRes(PathFile))
             {
                 ChangeIcon("0");
-                Facebook.Unity.FB.API(FaceBookHelper.GetPictureURL(m_ControlMgr.m_DBMgr.m_LvDB.InformationFBID, 512, 512, null), Facebook.Unity.HttpMethod.GET, Picture_Callback);
+                Facebook.Unity.FB.API(FBHelper.GetPictureURL(m_ControlMgr.m_DBMgr.m_LvDB.InformationFBID, 512, 512, null), Facebook.Unity.HttpMethod.GET, Picture_Callback);
             }
             else
             {

@@ -2,7 +2,6 @@ using System;
 using System.Security.Cryptography;
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using SlotTournament;
 
 /// <summary>
 /// Limited-time double-win badge, driven by activity 13's CountTime; it is hidden whenever that

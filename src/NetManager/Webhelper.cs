@@ -108,7 +108,7 @@ namespace NetManager
         /// Skips the queue and uses ActionName as the whole URL, with nothing prefixed. Index 0 is
         /// what enables the OutLog callback in PostInfo.
         /// </summary>
-        public void F_PostInfoGetResultFirst(string ActionName, Hashtable Parameter, RequestCallbackStringTable callBackFun, bool NetLostAlert = false)
+        public void F_PostInfoGetResultFirst(string ActionName, Hashtable Parameter, RequestCallbackStringTable callBackFun = null, bool NetLostAlert = false)
         {
             StartCoroutine(PostInfo(ActionName, Parameter, callBackFun, NetLostAlert,0));
         }
@@ -117,7 +117,7 @@ namespace NetManager
         /// F_PostInfoGetResultFirst.
         /// </summary>
         int i = 0;
-        public void F_PostInfoGetResult(string ActionName, Hashtable Parameter, RequestCallbackStringTable callBackFun, bool NetLostAlert = false)
+        public void F_PostInfoGetResult(string ActionName, Hashtable Parameter, RequestCallbackStringTable callBackFun = null, bool NetLostAlert = false)
         {
             i++;
             AddPostQueue(ActionName , Parameter , callBackFun , NetLostAlert, i);

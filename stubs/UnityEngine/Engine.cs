@@ -368,7 +368,7 @@ namespace UnityEngine
         {
             foreach (FieldInfo f in Fields(from.GetType()))
             {
-                if (IsStandIn(f.DeclaringType) ? s_Internal.Contains(f.Name) : !Serialized(f)) continue;
+                if (IsStandIn(f.DeclaringType) ? s_Internal.Contains(f.Name) || typeof(Delegate).IsAssignableFrom(f.FieldType) : !Serialized(f)) continue;
                 f.SetValue(to, Remap(f.GetValue(from), map));
             }
         }

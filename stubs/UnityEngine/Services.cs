@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -15,10 +16,10 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeSinceLevelLoad { get { return time; } }
-        public static float unscaledDeltaTime { get { return deltaTime; } }
+        public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
-        internal static void Advance(float dt) { deltaTime = dt; time += dt; realtimeSinceStartup += dt; frameCount++; }
+        internal static void Advance(float dt) { deltaTime = dt * timeScale; unscaledDeltaTime = dt; time += deltaTime; realtimeSinceStartup += dt; frameCount++; }
         internal static void Reset() { deltaTime = 0; time = 0; realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; }
     }
 
@@ -170,10 +171,95 @@ namespace UnityEngine
         public virtual int width { get; set; }
         public virtual int height { get; set; }
     }
+    /// <summary>Keeps the image file it was loaded from and its size; draws nothing.</summary>
     public class Texture2D : Texture
     {
+        byte[] m_Image;
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
+
+        /// <summary>Takes a PNG or JPEG file's bytes and the size in its header.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            if (data == null || data.Length == 0) return false;
+            m_Image = data;
+            int w = width, h = height;
+            ImageSize(data, ref w, ref h);
+            width = w;
+            height = h;
+            return true;
+        }
+
+        /// <summary>The image it was loaded from, or a blank PNG of its size.</summary>
+        public byte[] EncodeToPNG() { return m_Image ?? BlankPng(Math.Max(1, width), Math.Max(1, height)); }
+
+        internal static void ImageSize(byte[] b, ref int width, ref int height)
+        {
+            if (b.Length >= 24 && b[0] == 0x89 && b[1] == (byte)'P' && b[2] == (byte)'N' && b[3] == (byte)'G')
+            {
+                width = (b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19];
+                height = (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23];
+                return;
+            }
+            if (b.Length < 4 || b[0] != 0xFF || b[1] != 0xD8) return;
+            int i = 2;
+            while (i + 9 < b.Length)
+            {
+                if (b[i] != 0xFF) { i++; continue; }
+                byte marker = b[i + 1];
+                if (marker == 0xFF) { i++; continue; }
+                int segment = (b[i + 2] << 8) | b[i + 3];
+                bool frame = marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC;
+                if (frame)
+                {
+                    height = (b[i + 5] << 8) | b[i + 6];
+                    width = (b[i + 7] << 8) | b[i + 8];
+                    return;
+                }
+                i += 2 + segment;
+            }
+        }
+
+        static byte[] BlankPng(int w, int h)
+        {
+            MemoryStream png = new MemoryStream();
+            png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
+            byte[] header = new byte[13];
+            BigEndian(header, 0, (uint)w);
+            BigEndian(header, 4, (uint)h);
+            header[8] = 8; header[9] = 6;
+            Chunk(png, "IHDR", header);
+            MemoryStream raw = new MemoryStream();
+            using (System.IO.Compression.ZLibStream z = new System.IO.Compression.ZLibStream(raw, System.IO.Compression.CompressionLevel.Fastest, true))
+            {
+                byte[] row = new byte[1 + 4 * w];
+                for (int y = 0; y < h; y++) z.Write(row, 0, row.Length);
+            }
+            Chunk(png, "IDAT", raw.ToArray());
+            Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+        static void BigEndian(byte[] b, int at, uint v) { b[at] = (byte)(v >> 24); b[at + 1] = (byte)(v >> 16); b[at + 2] = (byte)(v >> 8); b[at + 3] = (byte)v; }
+        static uint Crc32(byte[] data)
+        {
+            uint c = 0xFFFFFFFF;
+            foreach (byte b in data)
+            {
+                c ^= b;
+                for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
+            }
+            return c ^ 0xFFFFFFFF;
+        }
+        static void Chunk(Stream s, string type, byte[] data)
+        {
+            byte[] len = new byte[4], crc = new byte[4];
+            BigEndian(len, 0, (uint)data.Length);
+            byte[] typed = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+            BigEndian(crc, 0, Crc32(typed));
+            s.Write(len, 0, 4);
+            s.Write(typed, 0, typed.Length);
+            s.Write(crc, 0, 4);
+        }
     }
     public class Material : Object
     {
@@ -205,6 +291,7 @@ namespace UnityEngine
     public class AudioListener : Behaviour
     {
         public static float volume { get; set; } = 1f;
+        public static bool pause { get; set; }
     }
 
     public static class Screen
@@ -229,6 +316,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return KeysDown.Contains(key); }
         public static bool GetKey(KeyCode key) { return KeysDown.Contains(key); }
         public static int touchCount { get { return ButtonsHeld.Count; } }
+        public static bool multiTouchEnabled { get; set; } = true;
     }
 
     public class Camera : Behaviour

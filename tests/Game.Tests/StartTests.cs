@@ -41,7 +41,7 @@ public class StartTests
         Assert.InRange(Time.time - before, 0.99f, 1.01f);
         Assert.True(Host.Command("screen", output));
         Assert.Contains("ControlMgr [ControlMgr AlertInstance", output.ToString());
-        Assert.Contains("  DataMgr [DataBaseMgr]", output.ToString());
+        Assert.Contains("  DataMgr [DataBaseMgr ", output.ToString());
         Assert.False(Host.Command("quit", output));
     }
 

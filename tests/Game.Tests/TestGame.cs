@@ -4,13 +4,20 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Starts the program as example/ does, in a fresh data folder.</summary>
+/// <summary>
+/// Starts the program as example/ does, in a fresh data folder, against the server stand-in on a
+/// loopback port (one server for the run, its player state new for each start).
+/// </summary>
 public static class TestGame
 {
+    public static readonly GameServer.Server Server = GameServer.Server.Start(0);
+
     public static string Start()
     {
         string data = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
-        Host.Start(data);
+        Server.Player = new GameServer.Player();
+        Server.ClearRequests();
+        Host.Start(data, Server.Url);
         return data;
     }
 

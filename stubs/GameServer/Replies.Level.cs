@@ -1,0 +1,235 @@
+// The game's server stand-in: replies for LevelDB (level-up, claim, daily wheel, fund, cards ...), MissionDB
+// (the machine list), SlotsMachineDB (the spin) and RedoubleDB (the pick mini game).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml.Linq;
+
+namespace GameServer
+{
+    internal static partial class Replies
+    {
+        // ---- LevelDB ----
+
+        /// <summary>LevelDB.CanLevelUp_CallBack: root/player@lv and, when lv differs from the client's, every
+        /// attribute it reads (cutexp, exp, expup, cutexpup, pay, vipMul, lvbonus, openLevel, ntlvlbonus, ntlvlbet,
+        /// bet). The same reply goes through SettingDB.DailyTasks_CallBack, which clears its task list when
+        /// root/dailyTasks is missing, so the tasks come along. Levels are taken when the experience arrives
+        /// (Player.AddExp, on a spin); this reports them.</summary>
+        private static string LevelUp(Server s, ReceivedRequest req, Player p)
+        {
+            List<string> opened = new List<string>();
+            foreach (Machine m in p.Machines)
+                if (m.UnlockLevel == p.Level && p.Level > 1) opened.Add(m.Id.ToString(CultureInfo.InvariantCulture));
+            return Root(
+                E("player", A("addVp", 0), A("lv", p.Level), A("exp", p.Exp), A("cutexp", p.CutExp), A("expup", p.ExpUp),
+                    A("cutexpup", p.CutExpUp), A("pay", p.ClaimCoins), A("shareBonus", 0), A("vipMul", 1),
+                    A("lvbonus", p.LastLevelUpBonus), A("openLevel", string.Join(",", opened)),
+                    A("ntlvlbonus", p.LevelUpBonusPerLevel * (p.Level + 1)), A("ntlvlbet", p.NextLevelBet), A("bet", Join(p.Bets))),
+                DailyTasksNode(p));
+        }
+
+        /// <summary>LevelDB.SendCoin_CallBack: root/result@plg, the coins.</summary>
+        private static string SendCoin(Server s, ReceivedRequest req, Player p)
+        {
+            return Root(E("result", A("plg", p.Coins)));
+        }
+
+        /// <summary>getSlotClaim (stu=1 collects, stu=0 asks): root/box@canCollect and root/playerclaim as
+        /// LevelDB.UserCollect_CallBack(22) read it. bonus is what this call paid; stu=1 with bonus 0 is the
+        /// client's "already collected" (alert 30004).</summary>
+        private static string Claim(Server s, ReceivedRequest req, Player p)
+        {
+            int stu = Int(req, "stu", 0);
+            long paid = stu == 1 ? p.Claim() : 0;
+            return Root(Box(), PlayerClaim(p, stu, paid));
+        }
+
+        private static XElement Box() { return E("box", A("canCollect", 0)); }
+
+        /// <summary>claimtime = seconds until the claim, lasttime = seconds since the last one (capped at the
+        /// interval, so CollectBox_pre's lasttime / onetime is 1 when it is due), onetime = the interval.</summary>
+        private static XElement PlayerClaim(Player p, int stu, long paid)
+        {
+            return E("playerclaim", A("claimtime", p.ClaimSecondsLeft),
+                A("lasttime", Math.Min(p.ClaimSecondsPassed, p.ClaimIntervalSeconds)), A("onetime", p.ClaimIntervalSeconds),
+                A("claimgold", p.ClaimCoins), A("onegold", p.ClaimCoins), A("bonus", paid), A("stu", stu), A("gold", p.Coins),
+                A("megagold", Join(p.WheelPrizes)), A("vipBonus", 1), A("progress", 0), A("isAd", 0));
+        }
+
+        /// <summary>getSlotDynamicInfo: the claim state for LevelDB.UserCollect_CallBack, plus the machine list in
+        /// the shape MissionDB.SlotsInfo_CallBack reads (root/base, root/maxBet, root/slots/s).</summary>
+        private static string DynamicInfo(Server s, ReceivedRequest req, Player p)
+        {
+            return Root(E("base", A("rs", "http://" + s.Host + "/res/")), E("maxBet", A("value", Join(p.Bets))), Slots(p),
+                Box(), PlayerClaim(p, 0, 0));
+        }
+
+        /// <summary>MissionDB.SlotsInfo_CallBack: slots@type and one s per machine. sid, f, fn, fb, g, d, io, itm and sv
+        /// are read without a null check; i must run 0..n-1 (the layout loop reads by position); io=1 is open
+        /// (islcok = io == 0); rq=0 a=level is the unlock rule; it=1 is a full-column icon.</summary>
+        private static XElement Slots(Player p)
+        {
+            XElement slots = E("slots", A("type", "0"));
+            for (int i = 0; i < p.Machines.Count; i++)
+            {
+                Machine m = p.Machines[i];
+                slots.Add(E("s", A("sid", m.Id), A("n", m.Name), A("i", i), A("it", 1), A("res", m.Name + ".zip"),
+                    A("f", 0), A("fn", 0), A("fb", 0), A("g", 0), A("rq", 0), A("a", m.UnlockLevel), A("d", m.LastBet),
+                    A("io", p.Level >= m.UnlockLevel ? 1 : 0), A("itm", 0), A("sv", "0"), A("in", 0)));
+            }
+            return slots;
+        }
+
+        /// <summary>LevelDB.UserCollect_CallBack2: root/result@gold. Only asked for after a random activity of type
+        /// 3 or 5, which rAct never offers.</summary>
+        private static string Rw(Server s, ReceivedRequest req, Player p)
+        {
+            return Root(E("result", A("gold", 0)));
+        }
+
+        /// <summary>LevelDB.GetPiggyInfo_CallBack: root/piggy@pid,price,coins,multiply.</summary>
+        private static string Piggy(Server s, ReceivedRequest req, Player p)
+        {
+            return Root(E("piggy", A("pid", "piggy_1"), A("price", "1.99"), A("coins", p.PiggyCoins), A("multiply", 1)));
+        }
+
+        /// <summary>LevelDB.GetDailyTruetable_CallBackFirst: once a day root/signMega@bonus,megagold (the prize is
+        /// paid), with signVip, signFriends and signDays; after that no signMega (event "0").</summary>
+        private static string DailyWheel(Server s, ReceivedRequest req, Player p)
+        {
+            if (p.LastWheelDay.Date == DateTime.Today) return Root();
+            p.LastWheelDay = DateTime.Today;
+            long bonus = p.WheelPrizes[p.Random.Next(p.WheelPrizes.Count)];
+            p.Coins += bonus;
+            return Root(E("signMega", A("bonus", bonus), A("megagold", Join(p.WheelPrizes))),
+                E("signVip", A("rule", "1,1.1,1.2,1.3,1.5,2,3"), A("mul", 1), A("vip", p.VipLevel), A("bonus", 0)),
+                E("signFriends", A("rule", "1,1.1,1.2,1.5"), A("mul", 1), A("friends", 0), A("bonus", 0)),
+                E("signDays", A("rule", "1,1.1,1.2,1.3,1.4,1.5,2"), A("mul", 1), A("days", 1), A("bonus", 0)));
+        }
+
+        /// <summary>LevelDB.FBLikeBonus_CallBack reads a top-level player@bonus,gold; the first like pays.</summary>
+        private static string FbLike(Server s, ReceivedRequest req, Player p)
+        {
+            long bonus = 0;
+            if (!p.FbLiked)
+            {
+                p.FbLiked = true;
+                bonus = p.FbLikeBonus;
+                p.Coins += bonus;
+            }
+            return Xml(E("player", A("bonus", bonus), A("gold", p.Coins)));
+        }
+
+        /// <summary>getFund without "action" is parsed whole by LevelDB.FundInfo_CallBackFalse (document element
+        /// "fund": no fund owned, none offered, event "3"); with an action by FundInfo_CallBackFirst (root/fund),
+        /// and with no fund to buy the answer has none (event "0").</summary>
+        private static string Fund(Server s, ReceivedRequest req, Player p)
+        {
+            return req.Get("action") == null ? Xml(E("fund")) : Root();
+        }
+
+        /// <summary>LevelDB.CardInfo_CallBackFirst: root/player@diam,bonus,gold and root/cards (none offered).</summary>
+        private static string Card(Server s, ReceivedRequest req, Player p)
+        {
+            return Root(E("player", A("diam", p.Diamonds), A("bonus", 0), A("gold", p.Coins)), E("cards"));
+        }
+
+        // ---- SlotsMachineDB: the spin ----
+
+        /// <summary>Row of each reel for lines 1..20 (0 = top). Line ids are this table's; the client maps a line
+        /// id to cells through its own rule config, which is not in src.</summary>
+        private static readonly int[][] LineRows =
+        {
+            new[] { 1, 1, 1, 1, 1 }, new[] { 0, 0, 0, 0, 0 }, new[] { 2, 2, 2, 2, 2 }, new[] { 0, 1, 2, 1, 0 },
+            new[] { 2, 1, 0, 1, 2 }, new[] { 0, 0, 1, 0, 0 }, new[] { 2, 2, 1, 2, 2 }, new[] { 1, 2, 2, 2, 1 },
+            new[] { 1, 0, 0, 0, 1 }, new[] { 1, 0, 1, 0, 1 }, new[] { 1, 2, 1, 2, 1 }, new[] { 0, 1, 0, 1, 0 },
+            new[] { 2, 1, 2, 1, 2 }, new[] { 1, 1, 0, 1, 1 }, new[] { 1, 1, 2, 1, 1 }, new[] { 0, 1, 1, 1, 0 },
+            new[] { 2, 1, 1, 1, 2 }, new[] { 0, 2, 0, 2, 0 }, new[] { 2, 0, 2, 0, 2 }, new[] { 0, 2, 2, 2, 0 },
+        };
+
+        /// <summary>Pays per line bet for 3, 4 and 5 equal icons from the left.</summary>
+        private static long LinePay(int count) { return count >= 5 ? 100 : count == 4 ? 20 : 5; }
+
+        /// <summary>spin: the reply in the shape of the client's own tutorial result (SlotsMachineDB.F_RandFromServer):
+        /// root/result@icons (one icon per cell, reel by reel, top to bottom - the order SlotsWinLineMgr numbers
+        /// its cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp
+        /// (total and in-level experience), plus lv. The bet is per line: the spin costs bet * line. A posted
+        /// "icons" (the admin test value) is used instead of a draw. Short of coins: error 20003 with the coins, as
+        /// WebHelper.checkErrXml and SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
+        private static string Spin(Server s, ReceivedRequest req, Player p)
+        {
+            Machine m = p.FindMachine(Int(req, "sid", 0));
+            if (m == null) return Error(10001, "no machine " + req.Get("sid"));
+            if (p.Level < m.UnlockLevel) return Error(20004, "machine " + m.Id + " opens at level " + m.UnlockLevel);
+            long bet = Math.Max(1, Long(req, "bet", p.Bets[0]));
+            int lines = Int(req, "line", 0);
+            if (lines <= 0) lines = m.Lines;
+            long cost = bet * lines;
+            if (p.Coins < cost)
+                return Root(E("error", A("id", 20003), A("msg", p.Coins)), E("event", A("flag", 1), A("isAd", 0)));
+
+            int[] icons = DrawIcons(req, m, p);
+            long win = 0;
+            List<string> wins = new List<string>();
+            for (int l = 0; l < lines && l < LineRows.Length; l++)
+            {
+                int[] rows = LineRows[l];
+                int first = icons[Cell(m, 0, rows[0])];
+                int count = 1;
+                while (count < m.Reels && icons[Cell(m, count, rows[count % rows.Length])] == first) count++;
+                if (count < 3) continue;
+                long w = bet * LinePay(count);
+                win += w;
+                wins.Add((l + 1) + "," + first + "," + count + "," + w.ToString(CultureInfo.InvariantCulture));
+            }
+
+            p.Coins += win - cost;
+            m.LastBet = bet;
+            p.AddExp(cost);
+            p.CountTasks(cost, win);
+            if (p.Tournament.Open) p.Tournament.Points += win;
+            p.HighestWin = Math.Max(p.HighestWin, win);
+            p.HighestWinRatio = Math.Max(p.HighestWinRatio, win / cost);
+
+            List<string> cells = new List<string>();
+            foreach (int i in icons) cells.Add(i.ToString(CultureInfo.InvariantCulture));
+            return Root(E("result", A("icons", string.Join(",", cells)), A("win", win), A("line", string.Join("|", wins)),
+                A("special", ""), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level)));
+        }
+
+        private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
+
+        private static int[] DrawIcons(ReceivedRequest req, Machine m, Player p)
+        {
+            int n = m.Reels * m.Rows;
+            string posted = req.Get("icons");
+            if (!string.IsNullOrEmpty(posted))
+            {
+                string[] parts = posted.Split(',');
+                int[] given = new int[parts.Length];
+                bool ok = parts.Length == n;
+                for (int i = 0; ok && i < parts.Length; i++) ok = int.TryParse(parts[i].Trim(), out given[i]);
+                if (ok) return given;
+            }
+            int[] icons = new int[n];
+            for (int i = 0; i < n; i++) icons[i] = p.Random.Next(1, m.Icons + 1);
+            return icons;
+        }
+
+        // ---- RedoubleDB / AlightBonus_pre: the pick mini game ----
+
+        /// <summary>speacial: a top-level result@num (the picks' values in reveal order), endFlag (index of the last
+        /// scoring pick, RedoubleDB), numFlag (picks, AlightBonus_pre), win (the total, paid) and gold (coins
+        /// after).</summary>
+        private static string MiniGame(Server s, ReceivedRequest req, Player p)
+        {
+            Machine m = p.FindMachine(Int(req, "sid", 0));
+            long bet = m != null && m.LastBet > 0 ? m.LastBet : p.Bets[0];
+            long[] picks = { bet * 2, bet * 5, bet * 3, bet * 1, bet * 4 };
+            long win = picks[0] + picks[1] + picks[2];
+            p.Coins += win;
+            return Xml(E("result", A("num", Join(picks)), A("endFlag", 2), A("numFlag", 3), A("win", win), A("gold", p.Coins)));
+        }
+    }
+}

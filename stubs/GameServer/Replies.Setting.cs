@@ -1,0 +1,114 @@
+// The game's server stand-in: replies for SettingDB (ranking, daily tasks, statistics, avatar) and RaceDB (the
+// tournament).
+using System;
+using System.Xml.Linq;
+
+namespace GameServer
+{
+    internal static partial class Replies
+    {
+        // ---- SettingDB ----
+
+        /// <summary>SettingDB.AllPlayerRank_CallBack1: root/week@type (must equal the posted type) and leftTime,
+        /// root/month@leftTime, and r rows (rank, fb, score, p_name) under all, month and week; the player's own row
+        /// carries "myself".</summary>
+        private static string Ranking(Server s, ReceivedRequest req, Player p)
+        {
+            DateTime now = DateTime.Now;
+            DateTime monthEnd = new DateTime(now.Year, now.Month, 1).AddMonths(1);
+            DateTime weekEnd = now.Date.AddDays(7 - (int)now.DayOfWeek);
+            return Root(E("all", RankRow(p)),
+                E("month", A("leftTime", (int)(monthEnd - now).TotalSeconds), RankRow(p)),
+                E("week", A("type", Int(req, "type", 0)), A("leftTime", (int)(weekEnd - now).TotalSeconds), RankRow(p)));
+        }
+
+        private static XElement RankRow(Player p)
+        {
+            return E("r", A("myself", 1), A("rank", 1), A("fb", ""), A("score", p.Coins), A("p_name", p.Name), A("avatar", p.Avatar));
+        }
+
+        /// <summary>SettingDB.DailyTasks_CallBack: root/dailyTasks@left (tasks not finished), bonus (the all-tasks
+        /// bonus), isCollect, leftTime (whole seconds: DailyTasks_pre int.Parses it), pop, reset, and one task per
+        /// task.</summary>
+        private static XElement DailyTasksNode(Player p)
+        {
+            XElement e = E("dailyTasks", A("left", p.TasksLeft), A("bonus", p.TasksTotalBonus), A("isCollect", TF(p.TasksTotalCollected)),
+                A("leftTime", (int)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds), A("pop", "false"), A("reset", "false"));
+            foreach (DailyTask t in p.Tasks)
+                e.Add(E("task", A("index", t.Index), A("icon", t.Type), A("content", t.Content), A("target", t.Target),
+                    A("finish", t.Finish), A("bonus", t.Bonus), A("isFinish", TF(t.Finished)), A("isCollect", TF(t.Collected)),
+                    A("pop", "false"), A("type", t.Type)));
+            return e;
+        }
+
+        private static string Tasks(Server s, ReceivedRequest req, Player p) { return Root(DailyTasksNode(p)); }
+
+        /// <summary>collectTaskBonus: index of a finished task pays its bonus; 100 pays the all-tasks bonus.</summary>
+        private static string CollectTask(Server s, ReceivedRequest req, Player p)
+        {
+            p.CollectTask(Int(req, "index", 0));
+            return Root(DailyTasksNode(p));
+        }
+
+        private static string ResetTasks(Server s, ReceivedRequest req, Player p)
+        {
+            p.ResetTasks();
+            return Root(DailyTasksNode(p));
+        }
+
+        /// <summary>SettingDB.SelfLog_CallBack reads a top-level player@highwin, ration, freespin, game, t_win,
+        /// expup, ntlvlbonus, ntlvlbet and t_history.</summary>
+        private static string PlayerWins(Server s, ReceivedRequest req, Player p)
+        {
+            return Xml(E("player", A("highwin", p.HighestWin), A("ration", p.HighestWinRatio), A("freespin", 0), A("game", 0),
+                A("t_win", p.Tournament.Points), A("expup", p.CutExpUp), A("ntlvlbonus", p.LevelUpBonusPerLevel * (p.Level + 1)),
+                A("ntlvlbet", p.NextLevelBet), A("t_history", "")));
+        }
+
+        private static string UpdateAvatar(Server s, ReceivedRequest req, Player p)
+        {
+            string avatar = req.Get("avatar");
+            if (!string.IsNullOrEmpty(avatar)) p.Avatar = avatar;
+            return Root();
+        }
+
+        // ---- RaceDB ----
+
+        /// <summary>RaceDB.RaceOpen_CallBack reads a top-level result@isopen.</summary>
+        private static string IsTournament(Server s, ReceivedRequest req, Player p)
+        {
+            return Xml(E("result", A("isopen", p.Tournament.Open ? 1 : 0)));
+        }
+
+        /// <summary>RaceDB.SpinR_CallBack hands the reply to LevelDB.JWJ_CallBack (no cocktail),
+        /// RaceInfo_CallBack3 (root/tournament), SettingDB.SpinMission (no target) and LevelDB.UserCollect_CallBack
+        /// (root/box, root/playerclaim).</summary>
+        private static string SpinR(Server s, ReceivedRequest req, Player p)
+        {
+            return Root(TournamentNode(p), Box(), PlayerClaim(p, 0, 0));
+        }
+
+        /// <summary>root/tournament@tid ("0" = none); with a race also times (length), time (seconds left),
+        /// players, pool, and rank rows "fbId,rank,points,nick,userId,vipLevel".</summary>
+        private static XElement TournamentNode(Player p)
+        {
+            Tournament t = p.Tournament;
+            if (!t.Open) return E("tournament", A("tid", "0"));
+            return E("tournament", A("tid", t.Id), A("times", t.LengthSeconds), A("time", t.SecondsLeft), A("players", t.Players),
+                A("pool", t.Pool), A("rank", "0,1," + t.Points + "," + p.Name + "," + p.UserId + "," + p.VipLevel));
+        }
+
+        /// <summary>RaceDB.RaceReward_CallBack: root/hasMallFreeCoins@value; no finished tournament, no ranking.</summary>
+        private static string Personal(Server s, ReceivedRequest req, Player p)
+        {
+            return Root(E("hasMallFreeCoins", A("value", "false")));
+        }
+
+        /// <summary>RaceDB.RaceMore_CallBack reads a top-level result@winplayers, history and range, all three
+        /// without a null check.</summary>
+        private static string TournamentMore(Server s, ReceivedRequest req, Player p)
+        {
+            return Xml(E("result", A("winplayers", ""), A("history", ""), A("range", "")));
+        }
+    }
+}

@@ -1,0 +1,92 @@
+// The game's server stand-in: replies for ShopDB and the shop views (the catalogue; every purchase is answered
+// as not paid), BagDB and FriendGiftDB (gifts and friends) and FBHelper.
+using System.Xml.Linq;
+
+namespace GameServer
+{
+    internal static partial class Replies
+    {
+        // ---- ShopDB ----
+
+        private static readonly string[] PackPrices = { "0.99", "1.99", "4.99", "9.99", "19.99", "49.99" };
+        private static readonly long[] PackCoins = { 20000, 45000, 120000, 260000, 560000, 1500000 };
+        private static readonly long[] PackVip = { 1, 2, 5, 10, 20, 50 };
+
+        /// <summary>ShopDB.ShopInfo_CallBack: root/diams, root/payinfo@desc,bg,id and root/pay@index (from 1),
+        /// pid, price, value, free, pvalue, vippo. No props, free coins or monthly card.</summary>
+        private static string Mall(Server s, ReceivedRequest req, Player p)
+        {
+            XElement root = E("root", Diams(), E("payinfo", A("desc", ""), A("bg", ""), A("id", "1")));
+            for (int i = 0; i < PackPrices.Length; i++)
+                root.Add(E("pay", A("index", i + 1), A("pid", "coins_" + (i + 1)), A("price", PackPrices[i]), A("value", PackCoins[i]),
+                    A("free", "0"), A("pvalue", PackCoins[i]), A("vippo", PackVip[i])));
+            return Xml(root);
+        }
+
+        /// <summary>Every pay verification: root/result with isSuc="1" (ShopDB.CheckBuy_CallBack: "False"), gold
+        /// 0 and plg = the unchanged coins, so nothing is credited.</summary>
+        private static string Unpaid(Server s, ReceivedRequest req, Player p)
+        {
+            return Root(E("result", A("isSuc", 1), A("gold", 0), A("plg", p.Coins), A("vipbonus", 0), A("isFirst", 0),
+                A("index", 0), A("price", "0")));
+        }
+
+        /// <summary>Monthly card coins, the shop's free coins and a random activity's coins: root/result@suc
+        /// "false" (with gold and plg, which the callbacks read only on "true").</summary>
+        private static string NotGranted(Server s, ReceivedRequest req, Player p)
+        {
+            return Root(E("result", A("suc", "false"), A("gold", 0), A("plg", p.Coins)));
+        }
+
+        // ---- BagDB, FriendGiftDB ----
+
+        /// <summary>BagDB.BagInfo_CallBack: one root/bag per gift (i, bid, type, from, aid, btype, msg, dt, btn
+        /// required; coins, bonus optional). No rate, slot or pay offer.</summary>
+        private static string GiftList(Server s, ReceivedRequest req, Player p)
+        {
+            XElement root = E("root");
+            foreach (Gift g in p.Gifts)
+                root.Add(E("bag", A("i", g.Id), A("bid", g.Id), A("type", 1), A("from", g.From), A("aid", "0"), A("btype", 1),
+                    A("msg", g.Msg), A("coins", g.Coins), A("dt", g.Time.ToString("yyyy-MM-dd HH:mm")), A("btn", "Collect"),
+                    A("bonus", g.Coins)));
+            return Xml(root);
+        }
+
+        /// <summary>BagDB.F_GetGiftById posts bid and op; BagDB.RecvGift_CallBack pays on root/result@suc="0"
+        /// (bonus, plg, diam). FriendGiftDB.F_CollectGift posts gid; its Collect_CallBack reads a top-level
+        /// result@suc,plg (plg set as the coins).</summary>
+        private static string CollectGift(Server s, ReceivedRequest req, Player p)
+        {
+            if (req.Get("bid") == null) return Xml(E("result", A("suc", 1), A("plg", p.Coins)));
+            int id = Int(req, "bid", -1);
+            Gift gift = p.Gifts.Find(g => g.Id == id);
+            if (gift == null) return Root(E("result", A("suc", 1)));
+            p.Gifts.Remove(gift);
+            p.Coins += gift.Coins;
+            return Root(E("result", A("suc", 0), A("bonus", gift.Coins), A("plg", p.Coins), A("diam", p.Diamonds)));
+        }
+
+        /// <summary>BagDB.F_SendGiftsFriend posts friend and gid and reads root/result@suc; FriendGiftDB posts
+        /// fid and reads a top-level result@suc. There are no friends, so nothing is sent.</summary>
+        private static string SendGift(Server s, ReceivedRequest req, Player p)
+        {
+            if (req.Get("fid") != null) return Xml(E("result", A("suc", 1)));
+            return Root(E("result", A("suc", 0)));
+        }
+
+        /// <summary>BagDB.SendGifts_CallBack: root/friends@all,has,inviteBonus (no players, no gifts to send);
+        /// FriendGiftDB.IsSend_CallBack: root/gif@num.</summary>
+        private static string Friends(Server s, ReceivedRequest req, Player p)
+        {
+            return Root(E("friends", A("all", 10), A("has", 0), A("inviteBonus", 0)), E("gif", A("num", 0)));
+        }
+
+        // ---- FBHelper ----
+
+        /// <summary>FBHelper.FbShare_CallBack: root/result@flag, 1 = recorded.</summary>
+        private static string FbShare(Server s, ReceivedRequest req, Player p)
+        {
+            return Root(E("result", A("flag", 1)));
+        }
+    }
+}
