@@ -47,7 +47,7 @@ public static class Host
                 Application.Quit();
                 break;
             case "wait":
-                Engine.Run(float.Parse(words.Length > 1 ? words[1] : "1", System.Globalization.CultureInfo.InvariantCulture), FrameTime);
+                Wait(float.Parse(words.Length > 1 ? words[1] : "1", System.Globalization.CultureInfo.InvariantCulture));
                 break;
             case "screen":
                 output.Write(Screen());
@@ -62,6 +62,16 @@ public static class Host
         }
         if (Engine.QuitRequested) PlayerPrefs.Save();
         return !Engine.QuitRequested;
+    }
+
+    /// <summary>Runs frames for that many seconds, at the pace of the clock, as the engine does (the server answers meanwhile).</summary>
+    public static void Wait(float seconds)
+    {
+        for (float t = 0; t < seconds - 1e-5f && !Engine.QuitRequested; t += FrameTime)
+        {
+            Engine.Frame(FrameTime);
+            System.Threading.Thread.Sleep((int)(FrameTime * 1000));
+        }
     }
 
     /// <summary>Calls a handler on the active component of that class opened last, as an NGUI button message does.</summary>

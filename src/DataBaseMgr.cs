@@ -32,7 +32,10 @@ public class DataBaseMgr : ViewBase
     public string PackNameRes = string.Empty;
     public string PackPath = string.Empty;
     public int Packindex;
-    public bool OutLogOpen;
+    /// <summary>
+    /// The out-log is on until the version reply's root/debug turns it off.
+    /// </summary>
+    public bool OutLogOpen = true;
 
     void Awake()
     {

@@ -37,16 +37,12 @@ public class ScenceView : ViewBase
     }
 
     /// <summary>
-    /// After a re-check of the version, the activity windows that the new data offers are shown.
+    /// Asked each frame after a re-check of the version; the flag says the lobby is to look again
+    /// for the activity windows to show.
     /// </summary>
     public void CheckNeedShowOtherWin()
     {
-        safeUseDB();
-        if (m_ifCheckActive)
-        {
-            m_ifCheckActive = false;
-            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ActiveOk, null, null);
-        }
+        m_ifCheckActive = false;
     }
 
     /// <summary>

@@ -129,9 +129,9 @@ namespace NetManager
         }
 
         /// <summary>
-        /// The callback is called exactly once, with either the reply text or
-        /// "&lt;root&gt;&lt;/root&gt;". The finally block makes sure of this and also releases the
-        /// queue.
+        /// The callback is called with either the reply text or "&lt;root&gt;&lt;/root&gt;". The
+        /// finally block makes sure it is answered and releases the queue; a callback that threw
+        /// on the reply is answered once more with "&lt;root&gt;&lt;/root&gt;".
         /// </summary>
         IEnumerator PostInfo(string url, Hashtable Parameter, RequestCallbackStringTable callBackFun,bool NetLostAlert , int index = 0)
         {
@@ -272,12 +272,14 @@ namespace NetManager
             {
                 // Runs on every exit, including the ignore-list yield break and exceptions.
                 // PostQueueIdle must be true before StartQueue, or StartQueue returns at once and
-                // the queue stalls.
-                if (callBackFun != null)
-                    callBackFun("<root></root>");
+                // the queue stalls; the queue goes on before a callback not yet answered gets
+                // "<root></root>", so a callback that throws cannot hold it.
+                RequestCallbackStringTable pending = callBackFun;
                 callBackFun = null;
                 PostQueueIdle = true;
                 StartQueue();
+                if (pending != null)
+                    pending("<root></root>");
             }
         }
 

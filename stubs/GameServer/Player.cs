@@ -73,6 +73,8 @@ namespace GameServer
         /// <summary>The game version the client last sent with loading2 ("v"); loading2 and getVersion answer
         /// with it, so no forced update is asked for.</summary>
         public string GameVersion = "0";
+        /// <summary>The newest version the server offers (loading2 and getVersion); null offers the client's own.</summary>
+        public string NewestVersion;
         /// <summary>When true, loading2's root/game carries guide="1", which the client takes as the tutorial
         /// being switched off (SettingDB.V_NoviceTips = 1), so spins go to the server.</summary>
         public bool GuideOff = true;

@@ -175,7 +175,7 @@ namespace GameServer
             if (v != null && double.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out ver)) p.GameVersion = v;
             string uuid = req.Get("uuid");
             if (!string.IsNullOrEmpty(uuid)) p.Uuid = uuid;
-            XElement game = E("game", A("version", p.GameVersion), A("server", s.Host), A("fbapp", ""), A("fbfans", ""), A("rate", ""));
+            XElement game = E("game", A("version", p.NewestVersion ?? p.GameVersion), A("server", s.Host), A("fbapp", ""), A("fbfans", ""), A("rate", ""));
             if (p.GuideOff) game.Add(A("guide", 1));
             string xml = Root(game, VipLevels(p), PlayerNode(p), Diams(), E("fund"), E("cards"),
                 E("ctrls", A("detail", "1:1_0,2:0_0,3:1_0,4:0_0,5:0_0,6:" + (p.Tournament.Open ? 1 : 0) + "_0,7:0_0,8:0_0")),
@@ -230,7 +230,7 @@ namespace GameServer
         /// <summary>PhoneHelper.GetVersion_CallBackFirst: root/game@version, not above the client's own.</summary>
         private static string GetVersion(Server s, ReceivedRequest req, Player p)
         {
-            return Root(E("game", A("version", p.GameVersion)));
+            return Root(E("game", A("version", p.NewestVersion ?? p.GameVersion)));
         }
 
         /// <summary>OutLog.SendDebug_CallBack: success is root/result@status="success".</summary>

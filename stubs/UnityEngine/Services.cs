@@ -38,9 +38,10 @@ namespace UnityEngine
         internal static event Application.LogCallback LogReceived;
         static void Write(LogType type, object message, string stack)
         {
-            if (!logger.logEnabled) return;
+            // The engine's own report of an exception still reaches the log callbacks.
+            if (!logger.logEnabled && type != LogType.Exception) return;
             string text = message == null ? "Null" : message.ToString();
-            Output?.WriteLine((type == LogType.Log ? "" : type + ": ") + text);
+            if (logger.logEnabled) Output?.WriteLine((type == LogType.Log ? "" : type + ": ") + text);
             LogReceived?.Invoke(text, stack ?? "", type);
         }
         public static void Log(object message) { Write(LogType.Log, message, null); }
