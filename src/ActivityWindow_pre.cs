@@ -377,12 +377,17 @@ public class ActivityWindow_pre : ViewBase, EventHandler {
     void ClearAllPanel() {
         //清空上次的
         m_ActivityWindowNum = 0;
+        m_NowIndex = 0;
         if (m_ActivityPanelList.Count > 0) {
             for (int i = 0; i < m_ActivityPanelList.Count; i++) {
                 Destroy(m_ActivityPanelList[i].gameObject);
             }
             m_ActivityPanelList.Clear();
         }
+        for (int i = 0; i < PointList.Count; i++) {
+            Destroy(PointList[i]);
+        }
+        PointList.Clear();
     }
     void OnDestroy() {
         UnregisterObjEvent(this);

@@ -2,7 +2,9 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The lobby's view, on its "Camera" object.
+/// The lobby's view, on its "Camera" object: asks the server for the lobby's data when the lobby
+/// opens and hands the reply to the data classes, then asks for the jackpot and tournament notices
+/// again each minute the lobby stays open.
 /// </summary>
 public class ScenceView : ViewBase
 {
@@ -27,9 +29,48 @@ public class ScenceView : ViewBase
     /// </summary>
     public bool m_ifCheckActive;
     /// <summary>
-    /// Seconds the lobby has been shown since the last sync.
+    /// Seconds the lobby has been shown since the notices were last asked for.
     /// </summary>
     public int m_PassTime;
+    private int m_NoticeTime = 60;
+
+    void Start()
+    {
+        safeUseDB();
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getLobbyInfo", null, LobbyInfo_CallBack, true);
+        GetNotices();
+        InvokeRepeating("CountPassTime", 1f, 1f);
+    }
+
+    void LobbyInfo_CallBack(string xml)
+    {
+        // The offers come first: the machine list leaves room for the banner they place.
+        m_ControlMgr.m_DBMgr.m_SettingDB.ActivityPurchases_CallBack(xml);
+        m_ControlMgr.m_DBMgr.m_SettingDB.PreferentialInfo_CallBack2(xml);
+        m_ControlMgr.m_DBMgr.m_MissionDB.SlotsInfo_CallBack(xml);
+        m_ControlMgr.m_DBMgr.m_LvDB.QuestInfoAll_CallBack(xml);
+        m_ControlMgr.m_DBMgr.m_LvDB.ExitInfo_CallBack(xml);
+        m_ControlMgr.m_DBMgr.m_SettingDB.Interstitials_CallBack(xml);
+        m_ControlMgr.m_DBMgr.m_SettingDB.FirstBuy_CallBack(xml);
+        m_ControlMgr.m_DBMgr.m_MissionDB.JackPot_CallBack2(xml);
+        m_ControlMgr.m_DBMgr.m_LvDB.DayBonus_CallBack(xml);
+    }
+
+    void GetNotices()
+    {
+        m_ControlMgr.m_DBMgr.m_MissionDB.F_GetJackPotInfo();
+        m_ControlMgr.m_DBMgr.m_MissionDB.F_GetRaceInfo();
+    }
+
+    void CountPassTime()
+    {
+        m_PassTime++;
+        if (m_PassTime >= m_NoticeTime)
+        {
+            m_PassTime = 0;
+            GetNotices();
+        }
+    }
 
     public void CoinsIconOpen(bool IsOpen)
     {

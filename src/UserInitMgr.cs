@@ -25,6 +25,7 @@ public class UserInitMgr : ViewBase, EventHandler
         if (EventId == EM_GAMEEVENT.CheckVerOk)
         {
             UnregisterObjEvent(this);
+            m_ControlMgr.m_DBMgr.F_ChangeScence("Scence");
         }
     }
 }

@@ -1,6 +1,7 @@
 // The game's server stand-in: the player state it keeps in memory (one guest player), with the few rules the
-// replies need: levels and experience, bet tiers by level, the hourly claim, the daily wheel, daily tasks, gifts
-// and a tournament. Plain values, not the real game's economy.
+// replies need: levels and experience, bet tiers by level, the hourly claim, the daily wheel, daily tasks, gifts,
+// a tournament, the lobby's machines, jackpot pools, notices, banners and quests, and a log of coins received.
+// Plain values, not the real game's economy.
 using System;
 using System.Collections.Generic;
 
@@ -8,9 +9,26 @@ namespace GameServer
 {
     public class Machine
     {
+        /// <summary>Unique. A machine offered in several lobby tabs has one entry per tab, its id the tab's
+        /// category * 1000 + the regular machine's id (1101 is 101 in the tournament tab): the client matches a
+        /// notice's sid to a machine by id % 1000 in the tab shown.</summary>
         public int Id;
         public string Name;
+        /// <summary>The lobby tab (MissionDB's mission type): "0" regular, "1" tournament, "2" jackpot, "3" VIP.</summary>
+        public string Category = "0";
+        /// <summary>The icon's name; the lobby's icon file is Icon + ".png" under the stand-in's /icon/.</summary>
+        public string Icon;
         public int UnlockLevel;
+        /// <summary>Above 0 the machine opens at this VIP level instead of a player level.</summary>
+        public int UnlockVip;
+        /// <summary>The least bet taken (VIP machines); 0 for none. The lobby offers only the bets from it up.</summary>
+        public long MinBet;
+        /// <summary>Tournament machines: 0 daily, 1 season (the lobby tile's race type).</summary>
+        public int RaceType;
+        /// <summary>The Player.JackpotPools id this machine shows and feeds; 0 for none.</summary>
+        public int JackpotPoolId;
+        /// <summary>A "coming soon" placeholder tile: shown, not played.</summary>
+        public bool ComingSoon;
         public int Reels = 5;
         public int Rows = 3;
         /// <summary>Icons are drawn from 1..Icons.</summary>
@@ -18,6 +36,73 @@ namespace GameServer
         /// <summary>Lines played when the spin request does not say.</summary>
         public int Lines = 20;
         public long LastBet;
+
+        public bool IsOpenFor(Player p)
+        {
+            return !ComingSoon && p.Level >= UnlockLevel && p.VipLevel >= UnlockVip;
+        }
+    }
+
+    /// <summary>A shared jackpot: Values lowest tier first (mini, minor, major, grand).</summary>
+    public class JackpotPool
+    {
+        public int Id;
+        public List<long> Values = new List<long>();
+        /// <summary>Each tier grows by this share of every bet on its machines, times the tier's number (1..n).</summary>
+        public double SharePerTier = 0.01;
+    }
+
+    /// <summary>A lobby ticker line: someone won Bonus on a machine. Ids are unique across jackpot and
+    /// tournament notices (the client keeps one list of the ids it has shown).</summary>
+    public class Notice
+    {
+        public string Id;
+        /// <summary>Jackpot notices: the tier won (1 mini .. 4 grand); tournament notices: the rank.</summary>
+        public int Type;
+        public int MachineId;
+        public string Name;
+        public long Bonus;
+    }
+
+    /// <summary>A lobby banner panel (SettingDB's propaganda). Type 0 sells the product Value (a pid), 8 opens
+    /// the machine Value (an id), 12 opens the piggy bank. Sort runs 1..n; panels with the same AfterLevelId
+    /// share one rotating banner, placed after that regular machine (0: before the first).</summary>
+    public class Propaganda
+    {
+        public string Id;
+        public int Sort;
+        public int Type;
+        /// <summary>A .png file name under the stand-in's /panel/.</summary>
+        public string Image;
+        public string Value = string.Empty;
+        public int AfterLevelId;
+    }
+
+    /// <summary>A lobby quest. Kind is the node LevelDB.QuestInfoAll_CallBack reads: "simpleQuest" counts spins,
+    /// "megawinQuest" counts wins of at least Player.MegaWinRatio times the spin's cost. Reward is paid when
+    /// Finish reaches Target.</summary>
+    public class Quest
+    {
+        public int Id;
+        public string Kind;
+        /// <summary>A .png file name under the stand-in's /quest/.</summary>
+        public string Resource;
+        public long Target;
+        public long Finish;
+        public long Reward;
+        public DateTime EndsAt = DateTime.Now.AddDays(1);
+        public bool Paid;
+        /// <summary>Set once a lobby reply has carried the paid reward; the quest is then over.</summary>
+        public bool Reported;
+        public int SecondsLeft { get { return Math.Max(0, (int)(EndsAt - DateTime.Now).TotalSeconds); } }
+    }
+
+    /// <summary>Coins the player received, for the coins tracker.</summary>
+    public class CoinChange
+    {
+        public string Title;
+        public long Coins;
+        public DateTime Time = DateTime.Now;
     }
 
     public class DailyTask
@@ -95,12 +180,70 @@ namespace GameServer
         public long LevelUpBonusPerLevel = 1000;
         public long LastLevelUpBonus = 0;
 
+        /// <summary>The lobby's machines, tab by tab, in the order shown.</summary>
         public List<Machine> Machines = new List<Machine>
         {
-            new Machine { Id = 101, Name = "ClassicSevens", UnlockLevel = 1 },
-            new Machine { Id = 102, Name = "FruitParty", UnlockLevel = 1 },
-            new Machine { Id = 103, Name = "GoldRush", UnlockLevel = 3 },
-            new Machine { Id = 104, Name = "WildWest", UnlockLevel = 5, Rows = 4 },
+            new Machine { Id = 101, Name = "ClassicSevens", Icon = "ClassicSevens", UnlockLevel = 1 },
+            new Machine { Id = 102, Name = "FruitParty", Icon = "FruitParty", UnlockLevel = 1 },
+            new Machine { Id = 103, Name = "GoldRush", Icon = "GoldRush", UnlockLevel = 1 },
+            new Machine { Id = 104, Name = "WildWest", Icon = "WildWest", UnlockLevel = 5, Rows = 4 },
+            new Machine { Id = 1101, Name = "ClassicSevens", Icon = "ClassicSevens", Category = "1", UnlockLevel = 1, RaceType = 0 },
+            new Machine { Id = 1102, Name = "FruitParty", Icon = "FruitParty", Category = "1", UnlockLevel = 1, RaceType = 1 },
+            new Machine { Id = 2103, Name = "GoldRush", Icon = "GoldRush", Category = "2", UnlockLevel = 1, JackpotPoolId = 1 },
+            new Machine { Id = 2104, Name = "WildWest", Icon = "WildWest", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2 },
+            new Machine { Id = 3103, Name = "GoldRush", Icon = "GoldRush", Category = "3", UnlockLevel = 1, MinBet = 1000 },
+            new Machine { Id = 3104, Name = "WildWest", Icon = "WildWest", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4 },
+        };
+
+        public List<JackpotPool> JackpotPools = new List<JackpotPool>
+        {
+            new JackpotPool { Id = 1, Values = new List<long> { 50000, 200000, 1000000, 5000000 } },
+            new JackpotPool { Id = 2, Values = new List<long> { 80000, 400000, 2000000, 10000000 } },
+        };
+
+        /// <summary>The next id AddJackpotNotice / AddTournamentNotice give.</summary>
+        public int NextNoticeId = 1007;
+        public List<Notice> JackpotNotices = new List<Notice>
+        {
+            new Notice { Id = "1001", Type = 4, MachineId = 103, Name = "Lucky Lily", Bonus = 5200000 },
+            new Notice { Id = "1002", Type = 2, MachineId = 104, Name = "Max", Bonus = 410000 },
+            new Notice { Id = "1003", Type = 3, MachineId = 103, Name = "Rosa", Bonus = 1050000 },
+        };
+        public List<Notice> TournamentNotices = new List<Notice>
+        {
+            new Notice { Id = "1004", Type = 1, MachineId = 101, Name = "Sam", Bonus = 300000 },
+            new Notice { Id = "1005", Type = 2, MachineId = 102, Name = "Ada", Bonus = 150000 },
+            new Notice { Id = "1006", Type = 1, MachineId = 102, Name = "Ken", Bonus = 420000 },
+        };
+
+        public List<Propaganda> Propagandas = new List<Propaganda>
+        {
+            new Propaganda { Id = "1", Sort = 1, Type = 0, Image = "banner_coins.png", Value = "coins_3" },
+            new Propaganda { Id = "2", Sort = 2, Type = 12, Image = "banner_piggy.png" },
+            new Propaganda { Id = "3", Sort = 3, Type = 8, Image = "banner_goldrush.png", Value = "103" },
+        };
+
+        public List<Quest> Quests = new List<Quest>
+        {
+            new Quest { Id = 1, Kind = "simpleQuest", Resource = "quest_spins.png", Target = 100, Reward = 20000 },
+            new Quest { Id = 2, Kind = "megawinQuest", Resource = "quest_megawin.png", Target = 3, Reward = 50000, EndsAt = DateTime.Now.AddDays(2) },
+        };
+        /// <summary>A win counts as a mega win from this many times the spin's cost.</summary>
+        public long MegaWinRatio = 5;
+
+        /// <summary>Coins received, newest first, at most CoinLogMax rows.</summary>
+        public List<CoinChange> CoinLog = new List<CoinChange>
+        {
+            new CoinChange { Title = "Hourly Bonus", Coins = 2000, Time = DateTime.Now.AddMinutes(-5) },
+            new CoinChange { Title = "Daily Gift", Coins = 8000, Time = DateTime.Now.AddMinutes(-6) },
+            new CoinChange { Title = "Welcome Bonus", Coins = 90000, Time = DateTime.Now.AddMinutes(-7) },
+        };
+        public int CoinLogMax = 10;
+
+        /// <summary>Level titles by the level they start at (getPlayerWins' level ranking).</summary>
+        public SortedDictionary<int, string> LevelTitles = new SortedDictionary<int, string>
+        {
+            { 1, "Rookie" }, { 10, "Amateur" }, { 25, "Pro" }, { 50, "Expert" }, { 100, "Master" }, { 200, "Legend" },
         };
 
         /// <summary>Hourly claim: ClaimCoins every ClaimIntervalSeconds. Claimable at the start.</summary>
@@ -114,9 +257,18 @@ namespace GameServer
 
         public long FbLikeBonus = 5000;
         public bool FbLiked;
+        /// <summary>The piggy bank: its product (no '_' in it: the lobby banner joins the fields with '_'),
+        /// price, the coins saved, the multiplier a purchase pays them with, and the VIP points it gives.</summary>
+        public string PiggyPid = "piggy1";
+        public string PiggyPrice = "1.99";
         public long PiggyCoins = 0;
+        public int PiggyMultiply = 1;
+        public long PiggyVipPoints = 20;
         public long HighestWin;
         public long HighestWinRatio;
+        public long Spins;
+        public long FreeSpinsWon;
+        public long MiniGamesPlayed;
 
         public List<DailyTask> Tasks = NewTasks();
         public long TasksTotalBonus = 10000;
@@ -164,6 +316,7 @@ namespace GameServer
                 gained++;
                 LastLevelUpBonus = LevelUpBonusPerLevel * Level;
                 Coins += LastLevelUpBonus;
+                TrackCoins("Level " + Level + " Bonus", LastLevelUpBonus);
             }
             return gained;
         }
@@ -185,6 +338,79 @@ namespace GameServer
             return null;
         }
 
+        public List<Machine> MachinesIn(string category)
+        {
+            return Machines.FindAll(m => m.Category == category);
+        }
+
+        public JackpotPool FindPool(int id)
+        {
+            foreach (JackpotPool j in JackpotPools) if (j.Id == id) return j;
+            return null;
+        }
+
+        /// <summary>The level ranking: the title the player's level is in and the next one (the same at the top).</summary>
+        public KeyValuePair<int, string> LevelTitle(bool next)
+        {
+            KeyValuePair<int, string> at = new KeyValuePair<int, string>(1, string.Empty);
+            foreach (KeyValuePair<int, string> t in LevelTitles)
+            {
+                if (t.Key <= Level) { at = t; continue; }
+                if (next) return t;
+                break;
+            }
+            return at;
+        }
+
+        // ---- what a spin feeds: pools, quests, the coins log ----
+
+        /// <summary>A spin of cost coins on m that won win: the machine's pool grows, the quests count.</summary>
+        public void CountSpin(Machine m, long cost, long win)
+        {
+            Spins++;
+            if (win > 0) TrackCoins("Win on " + m.Name, win);
+            JackpotPool pool = FindPool(m.JackpotPoolId);
+            if (pool != null)
+                for (int i = 0; i < pool.Values.Count; i++) pool.Values[i] += (long)(cost * pool.SharePerTier * (i + 1));
+            foreach (Quest q in Quests)
+            {
+                if (q.Paid || q.SecondsLeft <= 0) continue;
+                if (q.Kind == "simpleQuest") q.Finish++;
+                else if (q.Kind == "megawinQuest" && win >= cost * MegaWinRatio) q.Finish++;
+                if (q.Finish < q.Target) continue;
+                q.Finish = q.Target;
+                q.Paid = true;
+                Coins += q.Reward;
+                TrackCoins("Quest Reward", q.Reward);
+            }
+        }
+
+        /// <summary>Logs coins received (nothing for 0 or less), newest first.</summary>
+        public void TrackCoins(string title, long coins)
+        {
+            if (coins <= 0) return;
+            CoinLog.Insert(0, new CoinChange { Title = title, Coins = coins });
+            while (CoinLog.Count > CoinLogMax) CoinLog.RemoveAt(CoinLog.Count - 1);
+        }
+
+        // ---- lobby notices ----
+
+        /// <summary>Adds a jackpot notice (getJackpot) with the next free id, which it returns.</summary>
+        public string AddJackpotNotice(string name, int machineId, long bonus, int tier = 4)
+        {
+            Notice n = new Notice { Id = (NextNoticeId++).ToString(), Type = tier, MachineId = machineId, Name = name, Bonus = bonus };
+            JackpotNotices.Add(n);
+            return n.Id;
+        }
+
+        /// <summary>Adds a tournament notice (getTourNotice) with the next free id, which it returns.</summary>
+        public string AddTournamentNotice(string name, int machineId, long bonus, int rank = 1)
+        {
+            Notice n = new Notice { Id = (NextNoticeId++).ToString(), Type = rank, MachineId = machineId, Name = name, Bonus = bonus };
+            TournamentNotices.Add(n);
+            return n.Id;
+        }
+
         // ---- hourly claim ----
 
         public int ClaimSecondsPassed { get { return Math.Max(0, (int)(DateTime.Now - LastClaim).TotalSeconds); } }
@@ -196,6 +422,7 @@ namespace GameServer
             if (ClaimSecondsLeft > 0) return 0;
             LastClaim = DateTime.Now;
             Coins += ClaimCoins;
+            TrackCoins("Hourly Bonus", ClaimCoins);
             return ClaimCoins;
         }
 
@@ -223,6 +450,7 @@ namespace GameServer
                 if (TasksLeft > 0 || TasksTotalCollected) return 0;
                 TasksTotalCollected = true;
                 Coins += TasksTotalBonus;
+                TrackCoins("Daily Tasks Bonus", TasksTotalBonus);
                 return TasksTotalBonus;
             }
             foreach (DailyTask t in Tasks)
@@ -230,6 +458,7 @@ namespace GameServer
                 if (t.Index != index || !t.Finished || t.Collected) continue;
                 t.Collected = true;
                 Coins += t.Bonus;
+                TrackCoins("Daily Task Bonus", t.Bonus);
                 return t.Bonus;
             }
             return 0;

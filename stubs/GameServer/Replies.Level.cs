@@ -1,5 +1,5 @@
 // The game's server stand-in: replies for LevelDB (level-up, claim, daily wheel, fund, cards ...), MissionDB
-// (the machine list), SlotsMachineDB (the spin) and RedoubleDB (the pick mini game).
+// (the machine list, shared with getLobbyInfo), SlotsMachineDB (the spin) and RedoubleDB (the pick mini game).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -58,27 +58,74 @@ namespace GameServer
         }
 
         /// <summary>getSlotDynamicInfo: the claim state for LevelDB.UserCollect_CallBack, plus the machine list in
-        /// the shape MissionDB.SlotsInfo_CallBack reads (root/base, root/maxBet, root/slots/s).</summary>
+        /// the shape MissionDB.SlotsInfo_CallBack reads (root/base, root/maxBet, root/slots/s), the same as
+        /// getLobbyInfo's.</summary>
         private static string DynamicInfo(Server s, ReceivedRequest req, Player p)
         {
-            return Root(E("base", A("rs", "http://" + s.Host + "/res/")), E("maxBet", A("value", Join(p.Bets))), Slots(p),
-                Box(), PlayerClaim(p, 0, 0));
+            return Root(BaseNode(s), MaxBetNode(p), Slots(p), Box(), PlayerClaim(p, 0, 0));
         }
 
-        /// <summary>MissionDB.SlotsInfo_CallBack: slots@type and one s per machine. sid, f, fn, fb, g, d, io, itm and sv
-        /// are read without a null check; i must run 0..n-1 (the layout loop reads by position); io=1 is open
-        /// (islcok = io == 0); rq=0 a=level is the unlock rule; it=1 is a full-column icon.</summary>
-        private static XElement Slots(Player p)
+        /// <summary>MissionDB.SlotsInfo_CallBack: root/base@rs is put before each machine's res (its pack's
+        /// download url), @is before its si (its icon's url; the client turns ".png" into "_{layout}.png" and
+        /// downloads it; an empty icon url throws in ResHelper.F_DownLoadFile).</summary>
+        private static XElement BaseNode(Server s)
         {
-            XElement slots = E("slots", A("type", "0"));
-            for (int i = 0; i < p.Machines.Count; i++)
+            return E("base", A("rs", "http://" + s.Host + "/res/"), A("is", "http://" + s.Host + "/icon/"));
+        }
+
+        /// <summary>MissionDB.SlotsInfo_CallBack: root/maxBet@value, the player's bets (LevelDB.m_Multiple2).</summary>
+        private static XElement MaxBetNode(Player p) { return E("maxBet", A("value", Join(p.Bets))); }
+
+        /// <summary>MissionDB.SlotsInfo_CallBack: one root/slots@type per lobby tab ("0" regular, "1" tournament,
+        /// "2" jackpot, "3" VIP) with one s per machine. sid, f, fn, fb, g, d, io, itm and sv are read without a
+        /// null check; i must run 0..n-1 within each tab (the layout loop reads by position); io=1 is open
+        /// (islcok = io == 0); rq=0 a=level or rq=2 a=VIP level is the unlock rule; it=1 is a full-column icon;
+        /// ic is the icon's name. Tournament machines (itm=1) need tdt (length), tt (seconds left), tty (race
+        /// type), tp (pool, a number) and tps (players). A jackpot machine's pool is pl="28:poolId_v1,v2,v3,v4"
+        /// (EM_NewPlayType.IndiaAllJackPot, lowest tier first), which getJackpot's root/pool then updates by
+        /// position. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
+        /// placeholder is is_c=1 with ci and nothing else read.</summary>
+        private static List<XElement> Slots(Player p)
+        {
+            List<XElement> tabs = new List<XElement>();
+            foreach (string category in new[] { "0", "1", "2", "3" })
             {
-                Machine m = p.Machines[i];
-                slots.Add(E("s", A("sid", m.Id), A("n", m.Name), A("i", i), A("it", 1), A("res", m.Name + ".zip"),
-                    A("f", 0), A("fn", 0), A("fb", 0), A("g", 0), A("rq", 0), A("a", m.UnlockLevel), A("d", m.LastBet),
-                    A("io", p.Level >= m.UnlockLevel ? 1 : 0), A("itm", 0), A("sv", "0"), A("in", 0)));
+                List<Machine> machines = p.MachinesIn(category);
+                if (machines.Count == 0) continue;
+                XElement slots = E("slots", A("type", category));
+                for (int i = 0; i < machines.Count; i++) slots.Add(SlotNode(p, machines[i], i));
+                tabs.Add(slots);
             }
-            return slots;
+            return tabs;
+        }
+
+        private static XElement SlotNode(Player p, Machine m, int index)
+        {
+            string icon = string.IsNullOrEmpty(m.Icon) ? m.Name : m.Icon;
+            XElement e = E("s", A("sid", m.Id), A("n", m.Name), A("i", index), A("it", 1), A("ic", icon));
+            if (m.ComingSoon)
+            {
+                e.Add(A("is_c", 1), A("ci", icon));
+                return e;
+            }
+            e.Add(A("res", m.Name + ".zip"), A("si", icon + ".png"), A("f", 0), A("fn", 0), A("fb", 0), A("g", 0),
+                A("rq", m.UnlockVip > 0 ? 2 : 0), A("a", m.UnlockVip > 0 ? m.UnlockVip : m.UnlockLevel), A("d", m.LastBet),
+                A("io", m.IsOpenFor(p) ? 1 : 0), A("sv", "0"), A("in", 0));
+            Tournament t = p.Tournament;
+            bool race = m.Category == "1" && t.Open && t.SecondsLeft > 0;
+            e.Add(A("itm", race ? 1 : 0));
+            if (race)
+                e.Add(A("tdt", t.LengthSeconds), A("tt", t.SecondsLeft), A("tty", m.RaceType), A("tp", t.Pool), A("tps", t.Players));
+            JackpotPool pool = p.FindPool(m.JackpotPoolId);
+            if (pool != null && pool.Values.Count > 0)
+                e.Add(A("pl", "28:" + pool.Id + "_" + Join(pool.Values)));
+            if (m.MinBet > 0)
+            {
+                e.Add(A("mb", m.MinBet));
+                List<long> bets = p.Bets.FindAll(b => b >= m.MinBet);
+                if (bets.Count > 0) e.Add(A("bets", Join(bets)));
+            }
+            return e;
         }
 
         /// <summary>LevelDB.UserCollect_CallBack2: root/result@gold. Only asked for after a random activity of type
@@ -91,7 +138,7 @@ namespace GameServer
         /// <summary>LevelDB.GetPiggyInfo_CallBack: root/piggy@pid,price,coins,multiply.</summary>
         private static string Piggy(Server s, ReceivedRequest req, Player p)
         {
-            return Root(E("piggy", A("pid", "piggy_1"), A("price", "1.99"), A("coins", p.PiggyCoins), A("multiply", 1)));
+            return Root(E("piggy", A("pid", p.PiggyPid), A("price", p.PiggyPrice), A("coins", p.PiggyCoins), A("multiply", p.PiggyMultiply)));
         }
 
         /// <summary>LevelDB.GetDailyTruetable_CallBackFirst: once a day root/signMega@bonus,megagold (the prize is
@@ -102,6 +149,7 @@ namespace GameServer
             p.LastWheelDay = DateTime.Today;
             long bonus = p.WheelPrizes[p.Random.Next(p.WheelPrizes.Count)];
             p.Coins += bonus;
+            p.TrackCoins("Daily Wheel", bonus);
             return Root(E("signMega", A("bonus", bonus), A("megagold", Join(p.WheelPrizes))),
                 E("signVip", A("rule", "1,1.1,1.2,1.3,1.5,2,3"), A("mul", 1), A("vip", p.VipLevel), A("bonus", 0)),
                 E("signFriends", A("rule", "1,1.1,1.2,1.5"), A("mul", 1), A("friends", 0), A("bonus", 0)),
@@ -117,6 +165,7 @@ namespace GameServer
                 p.FbLiked = true;
                 bonus = p.FbLikeBonus;
                 p.Coins += bonus;
+                p.TrackCoins("Facebook Like Bonus", bonus);
             }
             return Xml(E("player", A("bonus", bonus), A("gold", p.Coins)));
         }
@@ -161,7 +210,8 @@ namespace GameServer
         {
             Machine m = p.FindMachine(Int(req, "sid", 0));
             if (m == null) return Error(10001, "no machine " + req.Get("sid"));
-            if (p.Level < m.UnlockLevel) return Error(20004, "machine " + m.Id + " opens at level " + m.UnlockLevel);
+            if (!m.IsOpenFor(p))
+                return Error(20004, "machine " + m.Id + (m.ComingSoon ? " is coming soon" : " opens at level " + m.UnlockLevel + ", VIP " + m.UnlockVip));
             long bet = Math.Max(1, Long(req, "bet", p.Bets[0]));
             int lines = Int(req, "line", 0);
             if (lines <= 0) lines = m.Lines;
@@ -185,6 +235,7 @@ namespace GameServer
             }
 
             p.Coins += win - cost;
+            p.CountSpin(m, cost, win);
             m.LastBet = bet;
             p.AddExp(cost);
             p.CountTasks(cost, win);
@@ -229,6 +280,8 @@ namespace GameServer
             long[] picks = { bet * 2, bet * 5, bet * 3, bet * 1, bet * 4 };
             long win = picks[0] + picks[1] + picks[2];
             p.Coins += win;
+            p.MiniGamesPlayed++;
+            p.TrackCoins("Bonus Game", win);
             return Xml(E("result", A("num", Join(picks)), A("endFlag", 2), A("numFlag", 3), A("win", win), A("gold", p.Coins)));
         }
     }

@@ -1,6 +1,7 @@
 // The game's server stand-in: replies for SettingDB (ranking, daily tasks, statistics, avatar) and RaceDB (the
 // tournament).
 using System;
+using System.Collections.Generic;
 using System.Xml.Linq;
 
 namespace GameServer
@@ -57,12 +58,16 @@ namespace GameServer
         }
 
         /// <summary>SettingDB.SelfLog_CallBack reads a top-level player@highwin, ration, freespin, game, t_win,
-        /// expup, ntlvlbonus, ntlvlbet and t_history.</summary>
+        /// expup, ntlvlbonus, ntlvlbet and t_history, and level if present: "lv;titleLevel,title;nextTitleLevel,
+        /// nextTitle" (LvExpShow_pre's level ranking panel). spins and lv are not read; they are there for a look.</summary>
         private static string PlayerWins(Server s, ReceivedRequest req, Player p)
         {
-            return Xml(E("player", A("highwin", p.HighestWin), A("ration", p.HighestWinRatio), A("freespin", 0), A("game", 0),
-                A("t_win", p.Tournament.Points), A("expup", p.CutExpUp), A("ntlvlbonus", p.LevelUpBonusPerLevel * (p.Level + 1)),
-                A("ntlvlbet", p.NextLevelBet), A("t_history", "")));
+            KeyValuePair<int, string> at = p.LevelTitle(false), next = p.LevelTitle(true);
+            return Xml(E("player", A("highwin", p.HighestWin), A("ration", p.HighestWinRatio), A("freespin", p.FreeSpinsWon),
+                A("game", p.MiniGamesPlayed), A("t_win", p.Tournament.Points), A("expup", p.CutExpUp),
+                A("ntlvlbonus", p.LevelUpBonusPerLevel * (p.Level + 1)), A("ntlvlbet", p.NextLevelBet), A("t_history", ""),
+                A("level", p.Level + ";" + at.Key + "," + at.Value + ";" + next.Key + "," + next.Value),
+                A("lv", p.Level), A("spins", p.Spins)));
         }
 
         private static string UpdateAvatar(Server s, ReceivedRequest req, Player p)

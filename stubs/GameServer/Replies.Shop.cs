@@ -63,6 +63,7 @@ namespace GameServer
             if (gift == null) return Root(E("result", A("suc", 1)));
             p.Gifts.Remove(gift);
             p.Coins += gift.Coins;
+            p.TrackCoins("Gift from " + gift.From, gift.Coins);
             return Root(E("result", A("suc", 0), A("bonus", gift.Coins), A("plg", p.Coins), A("diam", p.Diamonds)));
         }
 

@@ -1,6 +1,6 @@
 // The game's server stand-in: the replies. This file holds the action table (action -> reply, with the client
 // callback that parses each), the shared pieces, and the start-up replies PhoneHelper and OutLog parse. The
-// other Replies.*.cs files hold the replies for the data classes. Every reply is built here from the Player,
+// other Replies.*.cs files hold the replies for the data classes and the lobby. Every reply is built here from the Player,
 // with the element and attribute names and value formats the client's callbacks read.
 using System;
 using System.Collections.Generic;
@@ -38,7 +38,7 @@ namespace GameServer
             { "getCocktailBonus", Empty },         // LevelDB.JWJ_CallBack: no cocktail event
             { "chooseVsTeam", Empty },             // LevelDB.QuestInfo_Battle_CallBack: no battle
             { "getFund", Fund },                   // LevelDB.FundInfo_CallBackFalse / FundInfo_CallBackFirst
-            { "coinsTracker", Empty },             // LevelDB.CoinsTrack_CallBackFirst
+            { "coinsTracker", CoinsTracker },      // LevelDB.CoinsTrack_CallBackFirst
             { "getCard", Card },                   // LevelDB.CardInfo_CallBackFirst
             { "getPropPurchase", Empty },          // LevelDB.PropPurchaseInfo_CallBack: no props sold
             { "getPromotionBag", Empty },          // LevelDB.GoogleBag_CallBack (empty)
@@ -49,8 +49,9 @@ namespace GameServer
             { "getMHFBonus", Empty },              // QuestBonus_FreeSpinWin_pre, no callback
             { "getMHWBonus", Empty },              // QuestBonus_MathUpWin_pre, no callback
             // MissionDB, SlotsMachineDB, RedoubleDB
-            { "getTourNotice", Empty },            // MissionDB.Race_CallBack: no notices
-            { "getJackpot", Empty },               // MissionDB.JackPot_CallBack: no pools
+            { "getTourNotice", TourNotice },       // MissionDB.Race_CallBack
+            { "getJackpot", Jackpot },             // MissionDB.JackPot_CallBack
+            { "getLobbyInfo", LobbyInfo },         // ScenceView.LobbyInfo_CallBack: MissionDB.SlotsInfo_CallBack, SettingDB.PreferentialInfo_CallBack2, ActivityPurchases_CallBack, Interstitials_CallBack, FirstBuy_CallBack, LevelDB.QuestInfoAll_CallBack, ExitInfo_CallBack (and MissionDB.JackPot_CallBack2, LevelDB.DayBonus_CallBack)
             { "spin", Spin },                      // SlotsMachineDB.RandResult_CallBack (missing; shape of the tutorial result in SlotsMachineDB.F_RandFromServer)
             { "speacial", MiniGame },              // RedoubleDB.MiniInfo_CallBack, AlightBonus_pre.MiniInfo_CallBack
             // SettingDB and the views around it
@@ -178,10 +179,17 @@ namespace GameServer
             XElement game = E("game", A("version", p.NewestVersion ?? p.GameVersion), A("server", s.Host), A("fbapp", ""), A("fbfans", ""), A("rate", ""));
             if (p.GuideOff) game.Add(A("guide", 1));
             string xml = Root(game, VipLevels(p), PlayerNode(p), Diams(), E("fund"), E("cards"),
-                E("ctrls", A("detail", "1:1_0,2:0_0,3:1_0,4:0_0,5:0_0,6:" + (p.Tournament.Open ? 1 : 0) + "_0,7:0_0,8:0_0")),
+                CtrlsNode(p),
                 NewsNodes(p));
             p.IsNew = false;
             return xml;
+        }
+
+        /// <summary>LevelDB.Ctrls_CallBack: ctrls@detail, "id:on_level" joined by ','. Sent by loading2 and again by
+        /// getLobbyInfo (SettingDB.PreferentialInfo_CallBack2 hands root/ctrls on).</summary>
+        private static XElement CtrlsNode(Player p)
+        {
+            return E("ctrls", A("detail", "1:1_0,2:0_0,3:1_0,4:0_0,5:0_0,6:" + (p.Tournament.Open ? 1 : 0) + "_0,7:0_0,8:0_0"));
         }
 
         /// <summary>LevelDB.UserInfo_CallBack reads player@id, gold, isRate, lv, cutexp, exp, expup, cutexpup, isfb,

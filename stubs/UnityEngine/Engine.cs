@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's player loop: the objects in the scene, the MonoBehaviour life cycle
 // called by name as Unity does, coroutines, Invoke, Destroy at the end of the frame, Instantiate, the
-// scene lists and prefab entries of src/Resources/Scenes.txt, and the filling of serialized fields
-// that a scene or prefab would have wired. Not part of Unity's API: the host and the tests drive it
+// scene lists, prefab and child entries of src/Resources/Scenes.txt, and the filling of serialized
+// fields that a scene or prefab would have wired. Not part of Unity's API: the host and the tests drive it
 // through Engine.Frame and Engine.LoadSceneNow.
 using System;
 using System.Collections;
@@ -424,8 +424,16 @@ namespace UnityEngine
             if (!typeof(Object).IsAssignableFrom(type) || type.IsAbstract) return null;
             if (!IsStandIn(type))
                 return typeof(Component).IsAssignableFrom(type) ? FindObjects(type, true).FirstOrDefault() : null;
-            if (type == typeof(GameObject) && Lists().ContainsKey("prefab " + owner.GetType().Name + "." + name))
-                return BuildPrefab(owner.GetType().Name + "." + name);
+            string key = owner.GetType().Name + "." + name;
+            if (type == typeof(GameObject) && Lists().ContainsKey("prefab " + key))
+                return BuildPrefab(key);
+            if (Lists().TryGetValue("child " + key, out List<string[]> child))
+            {
+                var made = new List<Component>();
+                GameObject go = Build(child, false, made, owner.transform)[0];
+                foreach (Component c in made) Wire(c);
+                return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
+            }
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 GameObject go = new GameObject(name);
@@ -464,7 +472,7 @@ namespace UnityEngine
             {
                 foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
                 {
-                    Type t = asm.GetType(name, false);
+                    Type t = asm.GetType(name, false) ?? asm.GetType("UnityEngine." + name, false);
                     if (t != null) return t;
                 }
                 foreach (string dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
@@ -474,7 +482,7 @@ namespace UnityEngine
             }
             throw new TypeLoadException("No component type " + name);
         }
-        static List<GameObject> Build(List<string[]> entries, bool asset, List<Component> created)
+        static List<GameObject> Build(List<string[]> entries, bool asset, List<Component> created, Transform parent = null)
         {
             var made = new Dictionary<string, GameObject>();
             var roots = new List<GameObject>();
@@ -483,10 +491,21 @@ namespace UnityEngine
                 string path = entry[0];
                 int slash = path.LastIndexOf('/');
                 GameObject go = new GameObject(slash < 0 ? path : path.Substring(slash + 1), asset && slash < 0);
-                if (slash < 0) { go.m_ActiveSelf = false; roots.Add(go); }
+                if (slash < 0 && parent != null) { go.transform.SetParent(parent); roots.Add(go); }
+                else if (slash < 0) { go.m_ActiveSelf = false; roots.Add(go); }
                 else go.transform.SetParent(made[path.Substring(0, slash)].transform);
                 made[path] = go;
-                foreach (string comp in entry.Skip(1)) created.Add(AddComponent(go, FindType(comp), false));
+                foreach (string comp in entry.Skip(1).Where(t => !t.Contains('=') && t != "inactive")) created.Add(AddComponent(go, FindType(comp), false));
+                if (entry.Contains("inactive")) { go.m_ActiveSelf = false; go.m_StartInactive = true; }
+                foreach (string setting in entry.Skip(1).Where(t => t.Contains('=')))
+                {
+                    // "Component.field=value": a value the scene gives that field.
+                    string[] parts = setting.Split('=', 2);
+                    int dot = parts[0].LastIndexOf('.');
+                    Component target = go.GetComponent(FindType(parts[0].Substring(0, dot)));
+                    FieldInfo field = target.GetType().GetField(parts[0].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    field.SetValue(target, Convert.ChangeType(parts[1], field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                }
             }
             return roots;
         }
@@ -495,9 +514,15 @@ namespace UnityEngine
             var created = new List<Component>();
             List<GameObject> roots = Build(Lists()["prefab " + key], true, created);
             foreach (Component c in created) Wire(c);
-            foreach (GameObject r in roots) r.m_ActiveSelf = true;
+            foreach (GameObject r in roots) r.m_ActiveSelf = !r.m_StartInactive;
             return roots.FirstOrDefault();
         }
+        internal static Component BlankAsset(string name, Type type)
+        {
+            GameObject go = new GameObject(name, true);
+            return AddComponent(go, type, false);
+        }
+
         /// <summary>The prefab entry that Resources.Load finds under this path, or null.</summary>
         internal static GameObject LoadPrefab(string path)
         {
@@ -520,7 +545,7 @@ namespace UnityEngine
             var created = new List<Component>();
             List<GameObject> roots = Build(entries, false, created);
             foreach (Component c in created) Wire(c);
-            foreach (GameObject r in roots) r.SetActive(true);
+            foreach (GameObject r in roots) r.SetActive(!r.m_StartInactive);
         }
 
         // ---------- the frame ----------

@@ -60,6 +60,7 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_IsAsset;
         internal bool m_DontDestroy;
+        internal bool m_StartInactive;
         readonly Transform m_Transform;
 
         public GameObject() : this("New Game Object") { }

@@ -152,6 +152,8 @@ namespace UnityEngine
                 }
             }
             if (type == typeof(Object) || type == typeof(GameObject)) return Engine.LoadPrefab(path);
+            // Art that isn't here: a component asset (an atlas, say) is a blank placeholder named after its path.
+            if (typeof(Component).IsAssignableFrom(type) && Engine.IsStandIn(type)) return Engine.BlankAsset(Path.GetFileName(path), type);
             return null;
         }
         public static void UnloadUnusedAssets() { }

@@ -78,8 +78,7 @@ public class LoginTests
     [Fact]
     public void ALostServerAnswersTheCallerWithAnEmptyRootOpensTheNetworkAlertAndTheQueueGoesOn()
     {
-        TestGame.Start();
-        Host.Wait(1);
+        LobbyTests.InLobby();
         List<string> replies = new List<string>();
         NetManager.WebHelper web = ControlMgr.Instance.m_WebHelper;
         web.V_WebUrl = "http://127.0.0.1:9/slot/";
@@ -144,16 +143,12 @@ public class VersionRecheckTests
     [Fact]
     public void ALongPauseInTheLobbyChecksTheVersionAgain()
     {
-        TestGame.Start();
-        Host.Wait(1);
-        ControlMgr.Instance.m_DBMgr.F_ChangeScence("Scence");
-        Host.Wait(0.2f);
-        Assert.Equal("Scence", Application.loadedLevelName);
+        LobbyTests.InLobby();
         Assert.DoesNotContain(TestGame.Server.Requests, r => r.Action == "getVersion");
 
         typeof(PhoneHelper).GetField("m_TimeOutReloadGo", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
             .SetValue(ControlMgr.Instance.m_PhoneHelper, System.DateTime.Now.AddMinutes(-11));
-        Host.Wait(1);
+        Host.Wait(2);
         Assert.Contains(TestGame.Server.Requests, r => r.Action == "getVersion");
         Assert.Contains(TestGame.Server.Requests, r => r.Action == "getSlotDynamicInfo");
         Assert.Empty(Engine.Exceptions);

@@ -12,8 +12,7 @@ public class WebHelperTests
 {
     static NetManager.WebHelper LoggedIn()
     {
-        TestGame.Start();
-        Host.Wait(2.5f);
+        LobbyTests.InLobby();
         TestGame.Server.ClearRequests();
         return ControlMgr.Instance.m_WebHelper;
     }

@@ -1,0 +1,107 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LobbyTests
+{
+    /// <summary>Logs in from the start and waits in the lobby until its data is in.</summary>
+    public static void InLobby()
+    {
+        TestGame.Start();
+        Host.Wait(4);
+        Assert.Equal("Scence", Application.loadedLevelName);
+    }
+
+    static string[] Tiles()
+    {
+        return Object.FindObjectsOfType<MissionBox_pre>().Select(b => b.m_missionInfo.name).ToArray();
+    }
+
+    [Fact]
+    public void TheLobbyListsEachTabsMachinesAndALockedMachineShowsItsLevel()
+    {
+        InLobby();
+        Assert.Equal(new[] { "ClassicSevens", "FruitParty", "GoldRush", "WildWest" }, Tiles());
+        MissionBox_pre locked = Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == "WildWest");
+        Assert.True(locked.LockObj.activeInHierarchy);
+        Assert.Equal("LV5", locked.UnLockInfo.text);
+        Assert.False(Object.FindObjectsOfType<MissionBox_pre>().First().LockObj.activeInHierarchy);
+
+        Host.Command("click ScencePanelController_pre.OnClickTour", TextWriter.Null);
+        Assert.Equal(new[] { "ClassicSevens", "FruitParty" }, Tiles());
+        Assert.Equal("1", ControlMgr.Instance.m_DBMgr.m_MissionDB.V_NeedMissionType);
+        Host.Command("click ScencePanelController_pre.OnClickJackpot", TextWriter.Null);
+        Assert.Equal(new[] { "GoldRush", "WildWest" }, Tiles());
+        Host.Command("click ScencePanelController_pre.OnClickFeatur", TextWriter.Null);
+        Assert.Equal(4, Tiles().Length);
+        Host.Command("click ScencePanelController_pre.ClickHighLimit", TextWriter.Null);
+        Engine.Run(1.5f);
+        Assert.Equal("3", ControlMgr.Instance.m_DBMgr.m_MissionDB.V_NeedMissionType);
+        Assert.Equal(new[] { "GoldRush", "WildWest" }, Tiles());
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void TheJackpotTickerShowsTheServersNoticesAndSkipsOnesAlreadyShown()
+    {
+        InLobby();
+        MissionDB missions = ControlMgr.Instance.m_DBMgr.m_MissionDB;
+        missions.HasPlayJackPotID = new List<string> { "1001" };
+        JackPotMove_pre ticker = Object.FindObjectOfType<JackPotMove_pre>();
+        Engine.Run(12f);
+        Assert.Contains("Max", ticker.JackPotStr.text);
+        Assert.DoesNotContain("Lily", ticker.JackPotStr.text);
+        Assert.Contains("WildWest", ticker.JackPotStr.text);
+        Assert.Contains("1002", missions.HasPlayJackPotID);
+    }
+
+    [Fact]
+    public void TheTournamentTickerShowsTheServersNotices()
+    {
+        InLobby();
+        RaceMove_pre ticker = Object.FindObjectOfType<RaceMove_pre>();
+        Engine.Run(11f);
+        Assert.Contains("Sam", ticker.JackPotStr.text);
+    }
+
+    [Fact]
+    public void TheActivityBannerCyclesItsPanelsWithThePageDotsFollowing()
+    {
+        InLobby();
+        ActivityWindow_pre banner = Object.FindObjectOfType<ActivityWindow_pre>();
+        UISprite[] dots = banner.PointFt.GetComponentsInChildren<UISprite>();
+        Assert.Equal(3, dots.Length);
+        string before = string.Join(",", dots.Select(d => d.spriteName));
+        Engine.Run(6f);
+        string after = string.Join(",", dots.Select(d => d.spriteName));
+        Assert.NotEqual(before, after);
+        Assert.Single(dots, d => d.spriteName == "dianOn");
+    }
+
+    [Fact]
+    public void TheLevelBarShowsTheLevelAndItsClickShowsThePlayersStats()
+    {
+        InLobby();
+        LvExpShow_pre bar = Object.FindObjectOfType<LvExpShow_pre>();
+        Assert.Equal("1", bar.LvNum.text);
+        Host.Command("click LvExpShow_pre.OnClick", TextWriter.Null);
+        Host.Wait(1.5f);
+        Assert.Contains(TestGame.Server.Requests, r => r.Action == "getPlayerWins");
+        CountLevel_pre stats = Object.FindObjectOfType<CountLevel_pre>();
+        Assert.NotNull(stats);
+        Assert.Contains("Rookie", Host.Screen());
+    }
+
+    [Fact]
+    public void TheCoinsTrackerShowsTheServersRows()
+    {
+        InLobby();
+        Host.Command("click CoinsTrack_pre.OnClickTrack", TextWriter.Null);
+        Host.Wait(1.5f);
+        CoinsTrack_pre track = Object.FindObjectOfType<CoinsTrack_pre>();
+        Assert.Equal("Hourly Bonus", track.m_TrackTitleLab[0].text);
+        Assert.Equal("+2,000", track.m_TrackValueLab[0].text);
+    }
+}
