@@ -105,3 +105,27 @@ public class LobbyTests
         Assert.Equal("+2,000", track.m_TrackValueLab[0].text);
     }
 }
+
+public class MachineListTests
+{
+    [Fact]
+    public void AMachineWhoseIndexIsTakenInItsTabIsDroppedAndTheTabsKeepTheirMachines()
+    {
+        LobbyTests.InLobby();
+        string xml;
+        using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient())
+        {
+            xml = http.PostAsync(TestGame.Server.Url + "getLobbyInfo", new System.Net.Http.FormUrlEncodedContent(
+                new Dictionary<string, string> { { "id", "100001" } })).Result.Content.ReadAsStringAsync().Result;
+        }
+        int end = xml.IndexOf("</slots>");
+        xml = xml.Insert(end, "<s sid=\"999\" n=\"Twin\" i=\"1\" it=\"1\" ic=\"Twin\" res=\"Twin.zip\" si=\"Twin.png\" f=\"0\" fn=\"0\" fb=\"0\" g=\"0\" rq=\"0\" a=\"1\" d=\"0\" io=\"1\" sv=\"0\" in=\"0\" itm=\"0\" />");
+        MissionDB missions = ControlMgr.Instance.m_DBMgr.m_MissionDB;
+        missions.SlotsInfo_CallBack(xml);
+        Assert.Equal(new[] { "ClassicSevens", "FruitParty", "GoldRush", "WildWest" }, missions.m_MissionDic0.Values.Select(m => m.name));
+        Assert.Equal(2, missions.m_MissionDic1.Count);
+        Assert.Equal(2, missions.m_MissionDic2.Count);
+        Assert.Equal(2, missions.m_MissionDic3.Count);
+        Assert.Equal(4, missions.m_MissionDic.Count);
+    }
+}
