@@ -144,6 +144,10 @@ public class DataBaseMgr : ViewBase
         m_slotsDB.InitSlotsLine();
     }
 
+    /// <summary>
+    /// Changes scene. "Loading" shows the Loading scene while the Game scene loads behind it; the
+    /// Loading scene lets the game in (op.allowSceneActivation) once its bar is full.
+    /// </summary>
     public void F_ChangeScence(string ScenceName)
     {
         if (ScenceName == global::ScenceName.Quit.ToString())
@@ -151,6 +155,19 @@ public class DataBaseMgr : ViewBase
             Application.Quit();
             return;
         }
+        if (ScenceName == "Loading")
+        {
+            Application.LoadLevel(ScenceName);
+            StartCoroutine(LoadGameBehindLoading());
+            return;
+        }
         op = Application.LoadLevelAsync(ScenceName);
+    }
+
+    System.Collections.IEnumerator LoadGameBehindLoading()
+    {
+        yield return null;
+        op = Application.LoadLevelAsync(global::ScenceName.Game.ToString());
+        op.allowSceneActivation = false;
     }
 }

@@ -170,15 +170,15 @@ public class GameView : ViewBase, EventHandler
     /// <param name="xml"></param>
     void DownLoadFinsh_CallBack(string xml)
     {
-        // 0 means finished, which chains the next queued download. Any other value stops the
-        // chain. Non-numeric text throws.
+        // 1 means finished, which chains the next queued download; 0 (stopped) or any other
+        // value stops the chain. Non-numeric text throws.
         int FailOrFinsh = int.Parse(xml);
         switch (FailOrFinsh)
         {
-            case 0:
+            case 1:
                 DownLoadNextLevel();
                 break;
-            case 1:
+            case 0:
                 break;
             default:
                 break;

@@ -43,9 +43,11 @@ public class UnLockNewMission_pre : ViewBase, AlertHandler, EventHandler
             m_ControlMgr.m_ResHelper.F_IsExitsResPackFile(m_ControlMgr.m_DBMgr.m_LvDB.V_LvUpOpenMission))
         {
             Debug.Log("资源包预先存在");
+            m_IsHaveResPack = true;
         }
         else
         {
+            m_IsHaveResPack = false;
         }
 
         // Background alpha 0 shows this pop-up without the usual dimmed backdrop.
@@ -111,13 +113,12 @@ public class UnLockNewMission_pre : ViewBase, AlertHandler, EventHandler
                 if (m_IsHaveResPack)
                 {
                     //用于传值给LoadingUI界面
-                    m_ControlMgr.m_DBMgr.Packindex = m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Index;
+                    m_ControlMgr.m_DBMgr.Packindex = wantMission.Index;
                     // These fields pass the target mission on to the Loading scene. PackNameRes is
-                    // the mission name, "_" and the current mission's IconType, for example
-                    // "slots5_2".
+                    // the mission name, "_" and its IconType, for example "slots5_2".
                     m_ControlMgr.m_DBMgr.PackName = m_ControlMgr.m_DBMgr.m_LvDB.V_LvUpOpenMission;
                     m_ControlMgr.m_DBMgr.PackNameRes = m_ControlMgr.m_DBMgr.m_LvDB.V_LvUpOpenMission + "_" +
-                    m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.IconType;
+                    wantMission.IconType;
                     m_ControlMgr.m_DBMgr.PackPath = MissionResPackPath;
                     // Entering the game is deferred to Update through m_IsCanEnterGame, so the
                     // scene change happens on the next frame.
