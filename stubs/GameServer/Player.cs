@@ -29,6 +29,10 @@ namespace GameServer
         public int JackpotPoolId;
         /// <summary>A "coming soon" placeholder tile: shown, not played.</summary>
         public bool ComingSoon;
+        /// <summary>The least game version the machine needs (sv); "0" for any.</summary>
+        public string NeedVersion = "0";
+        /// <summary>Bet tiers chosen before play (btc): "level-multiplier" entries, four of them; null for none.</summary>
+        public string BetTiers;
         public int Reels = 5;
         public int Rows = 3;
         /// <summary>Icons are drawn from 1..Icons.</summary>
@@ -183,16 +187,16 @@ namespace GameServer
         /// <summary>The lobby's machines, tab by tab, in the order shown.</summary>
         public List<Machine> Machines = new List<Machine>
         {
-            new Machine { Id = 101, Name = "ClassicSevens", Icon = "ClassicSevens", UnlockLevel = 1 },
-            new Machine { Id = 102, Name = "FruitParty", Icon = "FruitParty", UnlockLevel = 1 },
-            new Machine { Id = 103, Name = "GoldRush", Icon = "GoldRush", UnlockLevel = 1 },
-            new Machine { Id = 104, Name = "WildWest", Icon = "WildWest", UnlockLevel = 5, Rows = 4 },
-            new Machine { Id = 1101, Name = "ClassicSevens", Icon = "ClassicSevens", Category = "1", UnlockLevel = 1, RaceType = 0 },
-            new Machine { Id = 1102, Name = "FruitParty", Icon = "FruitParty", Category = "1", UnlockLevel = 1, RaceType = 1 },
-            new Machine { Id = 2103, Name = "GoldRush", Icon = "GoldRush", Category = "2", UnlockLevel = 1, JackpotPoolId = 1 },
-            new Machine { Id = 2104, Name = "WildWest", Icon = "WildWest", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2 },
-            new Machine { Id = 3103, Name = "GoldRush", Icon = "GoldRush", Category = "3", UnlockLevel = 1, MinBet = 1000 },
-            new Machine { Id = 3104, Name = "WildWest", Icon = "WildWest", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4 },
+            new Machine { Id = 101, Name = "LotusDreams", Icon = "LotusDreams", UnlockLevel = 1 },
+            new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1 },
+            new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10" },
+            new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4 },
+            new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
+            new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1 },
+            new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1 },
+            new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2 },
+            new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000 },
+            new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -220,7 +224,7 @@ namespace GameServer
         {
             new Propaganda { Id = "1", Sort = 1, Type = 0, Image = "banner_coins.png", Value = "coins_3" },
             new Propaganda { Id = "2", Sort = 2, Type = 12, Image = "banner_piggy.png" },
-            new Propaganda { Id = "3", Sort = 3, Type = 8, Image = "banner_goldrush.png", Value = "103" },
+            new Propaganda { Id = "3", Sort = 3, Type = 8, Image = "banner_junglewild.png", Value = "103" },
         };
 
         public List<Quest> Quests = new List<Quest>

@@ -66,11 +66,12 @@ namespace GameServer
         }
 
         /// <summary>MissionDB.SlotsInfo_CallBack: root/base@rs is put before each machine's res (its pack's
-        /// download url), @is before its si (its icon's url; the client turns ".png" into "_{layout}.png" and
-        /// downloads it; an empty icon url throws in ResHelper.F_DownLoadFile).</summary>
+        /// download url, /res/Name.zip, which Packs builds from Packs/Name/), @is before its si (its icon's url;
+        /// the client turns ".png" into "_{layout}.png" and downloads it; an empty icon url throws in
+        /// ResHelper.F_DownLoadFile).</summary>
         private static XElement BaseNode(Server s)
         {
-            return E("base", A("rs", "http://" + s.Host + "/res/"), A("is", "http://" + s.Host + "/icon/"));
+            return E("base", A("rs", "http://" + s.Host + Packs.UrlPath), A("is", "http://" + s.Host + "/icon/"));
         }
 
         /// <summary>MissionDB.SlotsInfo_CallBack: root/maxBet@value, the player's bets (LevelDB.m_Multiple2).</summary>
@@ -110,7 +111,8 @@ namespace GameServer
             }
             e.Add(A("res", m.Name + ".zip"), A("si", icon + ".png"), A("f", 0), A("fn", 0), A("fb", 0), A("g", 0),
                 A("rq", m.UnlockVip > 0 ? 2 : 0), A("a", m.UnlockVip > 0 ? m.UnlockVip : m.UnlockLevel), A("d", m.LastBet),
-                A("io", m.IsOpenFor(p) ? 1 : 0), A("sv", "0"), A("in", 0));
+                A("io", m.IsOpenFor(p) ? 1 : 0), A("sv", m.NeedVersion), A("in", 0));
+            if (m.BetTiers != null) e.Add(A("btc", m.BetTiers));
             Tournament t = p.Tournament;
             bool race = m.Category == "1" && t.Open && t.SecondsLeft > 0;
             e.Add(A("itm", race ? 1 : 0));

@@ -405,32 +405,33 @@ namespace UnityEngine
                 else if (ft.IsArray && ft.GetArrayRank() == 1)
                 {
                     Array a = Array.CreateInstance(ft.GetElementType(), BlankArrayLength);
-                    for (int i = 0; i < a.Length; i++) a.SetValue(Blank(ft.GetElementType(), f.Name + i, c), i);
+                    for (int i = 0; i < a.Length; i++) a.SetValue(Blank(ft.GetElementType(), f.Name + i, c, f.Name), i);
                     f.SetValue(c, a);
                 }
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
                 {
                     IList list = (IList)Activator.CreateInstance(ft);
-                    for (int i = 0; i < BlankArrayLength; i++) list.Add(Blank(ft.GetGenericArguments()[0], f.Name + i, c));
+                    for (int i = 0; i < BlankArrayLength; i++) list.Add(Blank(ft.GetGenericArguments()[0], f.Name + i, c, f.Name));
                     f.SetValue(c, list);
                 }
                 else if (typeof(Object).IsAssignableFrom(ft)) f.SetValue(c, Blank(ft, f.Name, c));
             }
         }
-        static object Blank(Type type, string name, Component owner)
+        static object Blank(Type type, string name, Component owner, string field = null)
         {
             if (type == typeof(string)) return "";
             if (type.IsValueType) return Activator.CreateInstance(type);
             if (!typeof(Object).IsAssignableFrom(type) || type.IsAbstract) return null;
             if (!IsStandIn(type))
                 return typeof(Component).IsAssignableFrom(type) ? FindObjects(type, true).FirstOrDefault() : null;
-            string key = owner.GetType().Name + "." + name;
+            string key = owner.GetType().Name + "." + (field ?? name);
             if (type == typeof(GameObject) && Lists().ContainsKey("prefab " + key))
                 return BuildPrefab(key);
             if (Lists().TryGetValue("child " + key, out List<string[]> child))
             {
                 var made = new List<Component>();
                 GameObject go = Build(child, false, made, owner.transform)[0];
+                go.name = name;
                 foreach (Component c in made) Wire(c);
                 return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
             }

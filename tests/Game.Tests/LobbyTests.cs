@@ -23,23 +23,23 @@ public class LobbyTests
     public void TheLobbyListsEachTabsMachinesAndALockedMachineShowsItsLevel()
     {
         InLobby();
-        Assert.Equal(new[] { "ClassicSevens", "FruitParty", "GoldRush", "WildWest" }, Tiles());
-        MissionBox_pre locked = Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == "WildWest");
+        Assert.Equal(new[] { "LotusDreams", "LuckyParrot", "JungleWild", "PolarMagic" }, Tiles());
+        MissionBox_pre locked = Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == "PolarMagic");
         Assert.True(locked.LockObj.activeInHierarchy);
         Assert.Equal("LV5", locked.UnLockInfo.text);
         Assert.False(Object.FindObjectsOfType<MissionBox_pre>().First().LockObj.activeInHierarchy);
 
         Host.Command("click ScencePanelController_pre.OnClickTour", TextWriter.Null);
-        Assert.Equal(new[] { "ClassicSevens", "FruitParty" }, Tiles());
+        Assert.Equal(new[] { "LotusDreams", "LuckyParrot" }, Tiles());
         Assert.Equal("1", ControlMgr.Instance.m_DBMgr.m_MissionDB.V_NeedMissionType);
         Host.Command("click ScencePanelController_pre.OnClickJackpot", TextWriter.Null);
-        Assert.Equal(new[] { "GoldRush", "WildWest" }, Tiles());
+        Assert.Equal(new[] { "JungleWild", "PolarMagic" }, Tiles());
         Host.Command("click ScencePanelController_pre.OnClickFeatur", TextWriter.Null);
         Assert.Equal(4, Tiles().Length);
         Host.Command("click ScencePanelController_pre.ClickHighLimit", TextWriter.Null);
         Engine.Run(1.5f);
         Assert.Equal("3", ControlMgr.Instance.m_DBMgr.m_MissionDB.V_NeedMissionType);
-        Assert.Equal(new[] { "GoldRush", "WildWest" }, Tiles());
+        Assert.Equal(new[] { "JungleWild", "PolarMagic" }, Tiles());
         Assert.Empty(Engine.Exceptions);
     }
 
@@ -53,7 +53,7 @@ public class LobbyTests
         Engine.Run(12f);
         Assert.Contains("Max", ticker.JackPotStr.text);
         Assert.DoesNotContain("Lily", ticker.JackPotStr.text);
-        Assert.Contains("WildWest", ticker.JackPotStr.text);
+        Assert.Contains("PolarMagic", ticker.JackPotStr.text);
         Assert.Contains("1002", missions.HasPlayJackPotID);
     }
 
@@ -122,7 +122,7 @@ public class MachineListTests
         xml = xml.Insert(end, "<s sid=\"999\" n=\"Twin\" i=\"1\" it=\"1\" ic=\"Twin\" res=\"Twin.zip\" si=\"Twin.png\" f=\"0\" fn=\"0\" fb=\"0\" g=\"0\" rq=\"0\" a=\"1\" d=\"0\" io=\"1\" sv=\"0\" in=\"0\" itm=\"0\" />");
         MissionDB missions = ControlMgr.Instance.m_DBMgr.m_MissionDB;
         missions.SlotsInfo_CallBack(xml);
-        Assert.Equal(new[] { "ClassicSevens", "FruitParty", "GoldRush", "WildWest" }, missions.m_MissionDic0.Values.Select(m => m.name));
+        Assert.Equal(new[] { "LotusDreams", "LuckyParrot", "JungleWild", "PolarMagic" }, missions.m_MissionDic0.Values.Select(m => m.name));
         Assert.Equal(2, missions.m_MissionDic1.Count);
         Assert.Equal(2, missions.m_MissionDic2.Count);
         Assert.Equal(2, missions.m_MissionDic3.Count);

@@ -12,10 +12,11 @@ public static class TestGame
 {
     public static readonly GameServer.Server Server = GameServer.Server.Start(0);
 
-    public static string Start()
+    public static string Start(System.Action<GameServer.Player> setup = null)
     {
         string data = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
         Server.Player = new GameServer.Player();
+        if (setup != null) setup(Server.Player);
         Server.ClearRequests();
         Host.Start(data, Server.Url);
         return data;
