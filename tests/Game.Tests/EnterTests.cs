@@ -101,3 +101,19 @@ public class EnterTests
         Assert.NotNull(Open<GameSysErr_pre>());
     }
 }
+
+public class PackTests
+{
+    [Fact]
+    public void APackIsThereWhenItsFileIsUnderTheResourceFolderAndNotBecauseOfItsNameAlone()
+    {
+        string data = TestGame.Start();
+        ResHelper res = ControlMgr.Instance.m_ResHelper;
+        Assert.False(res.F_IsHasMissionRes("LotusDreams"));
+        Assert.False(res.F_IsExitsResPackFile("LotusDreams"));
+        Directory.CreateDirectory(Path.Combine(data, "ms2"));
+        File.WriteAllBytes(Path.Combine(data, "ms2", "lotusdreams.ab"), TestGame.Server.Pack("LotusDreams"));
+        Assert.True(res.F_IsExitsResPackFile("LotusDreams"));
+        Assert.False(res.F_IsExitsResPackFile("LuckyParrot"));
+    }
+}
