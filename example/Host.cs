@@ -1,6 +1,7 @@
 // The short host: does the engine's part and nothing more. It sets the data folders, loads the
 // first scene from its scene list, runs frames, and takes typed lines in place of touch and screen:
-//   click <Component>.<Method> [argument]   calls that handler on the active component
+//   click <Component>[#n].<Method> [argument]   calls that handler on the active component (the n-th
+//                                           of several, in screen order; else the one opened last)
 //   wait <seconds>                          runs frames
 //   screen                                  prints the active objects, labels and sprites
 //   quit                                    ends it
@@ -81,7 +82,12 @@ public static class Host
         int dot = parts[0].LastIndexOf('.');
         if (dot < 0) return "click <Component>.<Method> [argument]\n";
         string type = parts[0].Substring(0, dot), method = parts[0].Substring(dot + 1);
-        MonoBehaviour component = ActiveComponents().LastOrDefault(c => c.GetType().Name == type);
+        // "Component#n" picks the n-th active one (from 1, in screen order) where several are shown.
+        int hash = type.IndexOf('#');
+        int nth = hash < 0 ? 0 : int.Parse(type.Substring(hash + 1));
+        if (hash >= 0) type = type.Substring(0, hash);
+        MonoBehaviour[] found = ActiveComponents().Where(c => c.GetType().Name == type).ToArray();
+        MonoBehaviour component = nth > 0 ? found.ElementAtOrDefault(nth - 1) : found.LastOrDefault();
         if (component == null) return "no active " + type + "\n";
         MethodInfo m = null;
         for (Type t = component.GetType(); t != null && m == null; t = t.BaseType)
