@@ -527,7 +527,15 @@ namespace UnityEngine
         /// <summary>The prefab entry that Resources.Load finds under this path, or null.</summary>
         internal static GameObject LoadPrefab(string path)
         {
-            return Lists().ContainsKey("prefab " + path) ? BuildPrefab(path) : null;
+            if (Lists().ContainsKey("prefab " + path)) return BuildPrefab(path);
+            // A prefab with no entry whose name is one of the game's components is that component
+            // on one object, as the plainest prefab of it would be.
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            Type type = null;
+            try { type = FindType(name); } catch (TypeLoadException) { }
+            if (type == null || IsStandIn(type) || !typeof(Component).IsAssignableFrom(type)) return null;
+            s_Lists["prefab " + path] = new List<string[]> { new[] { name, name } };
+            return BuildPrefab(path);
         }
 
         internal static void RequestScene(string name, AsyncOperation op)
