@@ -121,7 +121,7 @@ public partial class SlotsMachineDB : DataBase
     }
 
     /// <summary>
-    /// Takes the bet for this machine: the bet last used on it (machines with their own bet list
+    /// Takes the bet and the lines played for this machine: the bet last used on it (machines with their own bet list
     /// keep it on the mission, the others in the settings), or LevelDB's current choice when that
     /// bet is not in the list.
     /// </summary>
@@ -141,6 +141,7 @@ public partial class SlotsMachineDB : DataBase
             m_ControlMgr.m_DBMgr.m_LvDB.F_SetPlayUseBet(useBet);
         }
         m_selMult = (long)m_ControlMgr.m_DBMgr.m_LvDB.V_UseBet;
+        m_lineNum = m_NowMission.OpenRule;
     }
 
     /// <summary>
@@ -704,6 +705,15 @@ public partial class SlotsMachineDB : DataBase
             }
 
             m_LastWin = long.Parse(resultNode.Attributes["win"].Value);
+            // The server's balance after this spin, which the coin counter counts up to, and the
+            // experience it gives; enough experience asks the server for the level up.
+            LevelDB level = m_ControlMgr.m_DBMgr.m_LvDB;
+            level.F_SetPlayerPoint(long.Parse(resultNode.Attributes["plg"].Value));
+            level.F_SetPlayerExp(long.Parse(resultNode.Attributes["exp"].Value), long.Parse(resultNode.Attributes["cutexp"].Value));
+            if (level.V_NowNeedExpNum > 0 && level.V_CutExpNum >= level.V_NowNeedExpNum)
+            {
+                level.F_GetUserCanLevelUp();
+            }
 
             if (resultNode.Attributes["line"] != null && resultNode.Attributes["line"].Value != string.Empty)
             {

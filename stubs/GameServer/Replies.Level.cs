@@ -111,7 +111,7 @@ namespace GameServer
             }
             e.Add(A("res", m.Name + ".zip"), A("si", icon + ".png"), A("f", 0), A("fn", 0), A("fb", 0), A("g", 0),
                 A("rq", m.UnlockVip > 0 ? 2 : 0), A("a", m.UnlockVip > 0 ? m.UnlockVip : m.UnlockLevel), A("d", m.LastBet),
-                A("io", m.IsOpenFor(p) ? 1 : 0), A("sv", m.NeedVersion), A("in", 0));
+                A("io", m.IsOpenFor(p) ? 1 : 0), A("sv", m.NeedVersion), A("in", 0), A("r", m.Lines));
             if (m.BetTiers != null) e.Add(A("btc", m.BetTiers));
             Tournament t = p.Tournament;
             bool race = m.Category == "1" && t.Open && t.SecondsLeft > 0;

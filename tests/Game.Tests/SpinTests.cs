@@ -1,0 +1,38 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SpinTests
+{
+    static GameConsole_pre InGame()
+    {
+        TestGame.Start();
+        Host.Wait(4);
+        Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == "LotusDreams").OnClick();
+        Host.Wait(8);
+        Assert.Equal("Game", Application.loadedLevelName);
+        return Object.FindObjectOfType<GameConsole_pre>();
+    }
+
+    [Fact]
+    public void ASpinDebitsTheBetStopsOnTheServersIconsAndPaysTheWinningLine()
+    {
+        GameConsole_pre console = InGame();
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        Assert.Equal(2000, slots.V_PlayCost);
+        TestGame.Server.SetNextReply("spin", "<root><result icons=\"2,5,3,3,5,4,4,5,1,1,5,2,2,5,3\" win=\"4000\" line=\"1,5,5,4000\" special=\"\" plg=\"102000\" exp=\"2000\" cutexp=\"2000\" /></root>");
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.Equal(98000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Host.Wait(10);
+        Assert.Contains(TestGame.Server.Requests, r => r.Action == "spin" && r.Get("sid") == "101");
+        Assert.Equal("5", slots.F_GetIconByIndex(1));
+        Assert.Equal("2", slots.F_GetIconByIndex(0));
+        Assert.Equal(1, slots.V_WinRuleNum);
+        Assert.Equal(102000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal("$102,000", console.GoldNum.text);
+        Assert.Equal("$4,000", console.WinNum.text);
+        Assert.True(console.SpinBox2.enabled);
+        Assert.Empty(Engine.Exceptions);
+    }
+}
