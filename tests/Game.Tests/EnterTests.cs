@@ -24,7 +24,8 @@ public class EnterTests
     static string Enter(string machine, System.Action<GameServer.Player> setup = null)
     {
         string data = TestGame.Start(setup);
-        Host.Wait(4);
+        TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15);
+        Host.Wait(1);
         Tile(machine).OnClick();
         return data;
     }
@@ -47,7 +48,8 @@ public class EnterTests
         Assert.Empty(Engine.Exceptions);
 
         Host.Start(data, TestGame.Server.Url);
-        Host.Wait(4);
+        TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15);
+        Host.Wait(1);
         Tile("PolarMagic").OnClick();
         Host.Wait(0.3f);
         Assert.Equal("Loading", Application.loadedLevelName);

@@ -10,8 +10,8 @@ public class LobbyTests
     public static void InLobby()
     {
         TestGame.Start();
-        Host.Wait(4);
-        Assert.Equal("Scence", Application.loadedLevelName);
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15));
+        Host.Wait(2);
     }
 
     static string[] Tiles()

@@ -30,7 +30,8 @@ public class LoginTests
     {
         TestGame.Start();
         Listener l = Listen(EM_GAMEEVENT.CheckVerOk);
-        Host.Wait(2);
+        Assert.True(TestGame.WaitFor(() => l.Got.Contains(EM_GAMEEVENT.CheckVerOk)));
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "getGcmRegist")));
 
         GameServer.ReceivedRequest login = TestGame.Server.Requests.First();
         Assert.Equal("loading2", login.Action);
@@ -52,15 +53,15 @@ public class LoginTests
     {
         TestGame.Start();
         TestGame.Server.SetNextReply("loading2", GameServer.Server.MaintenanceReply("Back at noon", "Retry"));
-        Host.Wait(1);
+        Assert.True(TestGame.WaitFor(() => Open<GameSysErr_pre>() != null));
+        Host.Wait(0.1f);
         GameSysErr_pre err = Open<GameSysErr_pre>();
         Assert.NotNull(err);
         Assert.Equal("Back at noon", err.InfoLab.text);
         Assert.Equal("Retry", err.BtnLab.text);
 
         Host.Command("click GameSysErr_pre.F_ClosedAlert", TextWriter.Null);
-        Host.Wait(1);
-        Assert.Equal(2, TestGame.Server.Requests.Count(r => r.Action == "loading2"));
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "loading2") == 2 && ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint == 100000));
         Assert.Equal(100000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
     }
 
@@ -70,8 +71,7 @@ public class LoginTests
         TestGame.Start();
         TestGame.Server.Player.NewestVersion = "9.0";
         Listener l = Listen(EM_GAMEEVENT.CheckVerOk);
-        Host.Wait(1);
-        Assert.NotNull(Open<NeedUpdateVer_pre>());
+        Assert.True(TestGame.WaitFor(() => Open<NeedUpdateVer_pre>() != null));
         Assert.DoesNotContain(EM_GAMEEVENT.CheckVerOk, l.Got);
     }
 

@@ -6,10 +6,10 @@ public class SpinTests
 {
     static GameConsole_pre InGame()
     {
-        TestGame.Start();
-        Host.Wait(4);
+        LobbyTests.InLobby();
         Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == "LotusDreams").OnClick();
-        Host.Wait(8);
+        TestGame.WaitFor(() => Application.loadedLevelName == "Game", 15);
+        Host.Wait(3);
         Assert.Equal("Game", Application.loadedLevelName);
         return Object.FindObjectOfType<GameConsole_pre>();
     }
@@ -33,6 +33,22 @@ public class SpinTests
         Assert.Equal("$102,000", console.GoldNum.text);
         Assert.Equal("$4,000", console.WinNum.text);
         Assert.True(console.SpinBox2.enabled);
+        Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void BetUpDownAndMaxChangeTheCostWithinTheMachinesBets()
+    {
+        GameConsole_pre console = InGame();
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        long start = slots.V_PlayCost;
+        Host.Command("click GameConsole_pre.OnClickAdd", System.IO.TextWriter.Null);
+        long up = slots.V_PlayCost;
+        Assert.True(up > start);
+        Host.Command("click GameConsole_pre.OnClickMinus", System.IO.TextWriter.Null);
+        Assert.Equal(start, slots.V_PlayCost);
+        Host.Command("click GameConsole_pre.OnClickMaxBet", System.IO.TextWriter.Null);
+        Assert.Equal(ControlMgr.Instance.m_DBMgr.m_LvDB.V_MaxBet * slots.V_NowMission.OpenRule, slots.V_PlayCost);
         Assert.Empty(Engine.Exceptions);
     }
 }

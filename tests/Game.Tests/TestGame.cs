@@ -22,6 +22,17 @@ public static class TestGame
         return data;
     }
 
+    /// <summary>Runs frames at the clock's pace until the condition holds (at most maxSeconds).</summary>
+    public static bool WaitFor(System.Func<bool> condition, float maxSeconds = 10f)
+    {
+        for (float t = 0; t < maxSeconds; t += 0.1f)
+        {
+            if (condition()) return true;
+            Host.Wait(0.1f);
+        }
+        return condition();
+    }
+
     public static void Frames(int count)
     {
         for (int i = 0; i < count; i++) Engine.Frame(Host.FrameTime);
