@@ -275,8 +275,7 @@ public class RewardAnim_pre : ViewBase, EventHandler
     {
         if (EventId == EM_GAMEEVENT.StartPlayIconAnim)
         {
-            // Resumes the loop only when this symbol's index appears in the win positions. Because
-            // this is a substring check, index 1 also matches a position string such as "12".
+            // Resumes the loop only when this symbol's index is one of the win positions.
             if(m_ControlMgr.m_DBMgr.m_slotsDB.AllWinPos.Contains(iconIndex.ToString()))
             {
                 m_PlayAnim = true;

@@ -2204,7 +2204,10 @@ public partial class SlotsMachineDB : DataBase
     #region Machine features
 
     public Dictionary<string, string> AlightIconPos = new Dictionary<string, string>();
-    public string AllWinPos = string.Empty;
+    /// <summary>
+    /// The result positions of every win of the spin, one entry a position.
+    /// </summary>
+    public List<string> AllWinPos = new List<string>();
     public List<string> BigIconFlyPos = new List<string>();
     public string BigIconFlySuccess = string.Empty;
     public Dictionary<string, string[]> ChangeMultWildFreePosDic = new Dictionary<string, string[]>();

@@ -610,7 +610,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
             }
         }
         for (int j = 0; j < m_NeedShowSpeLine; j++) {
-            if (m_showListNew.Count > j) {
+            if (m_showListNew.Count > m_NeedShowLineNum + j) {
                 int LineIndex = m_ControlMgr.m_DBMgr.m_slotsDB.F_GetSpeWinLineIdByIndex(j);
                 string lineIdList = m_ControlMgr.m_DBMgr.m_slotsDB.F_GetSpeWinIconPosByIndex(j);
                 int IconId = m_ControlMgr.m_DBMgr.m_slotsDB.F_GetSpeWinIconIdByIndex(j);

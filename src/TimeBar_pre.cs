@@ -236,10 +236,9 @@ public class TimeBar_pre : ViewBase, EventHandler
         int time = m_ControlMgr.m_DBMgr.m_slotsDB.V_TimeBarTime;
         if (time > 0)
         {
-            // Seconds are shown as hh:mm:ss. Hours come from TimeSpan.Hours, so counts of a day or
-            // more wrap. For example, 90061 s shows as 01:01:01.
+            // Seconds are shown as hh:mm:ss with the total hours, e.g. 90061 s shows as 25:01:01.
             TimeSpan t = new TimeSpan(0, 0, m_ControlMgr.m_DBMgr.m_slotsDB.V_TimeBarTime);
-            TimeBarTimeLab.text = string.Format("{0:00}:{1:00}:{2:00}", t.Hours, t.Minutes, t.Seconds);
+            TimeBarTimeLab.text = string.Format("{0:00}:{1:00}:{2:00}", (int)t.TotalHours, t.Minutes, t.Seconds);
             TimeFalse[0].SetActive(false);
             TimeTrue[0].SetActive(true);
         }

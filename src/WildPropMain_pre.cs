@@ -113,7 +113,7 @@ public class WildPropMain_pre : ViewBase ,EventHandler{
                         {
                             while (m_WildPosList.Count < m_WildIndex)
                             {
-                                RandomNumWild = Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount - 1);
+                                RandomNumWild = Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount);
                                 if (!m_WildPosList.Contains(RandomNumWild))
                                 {
                                     m_WildPosList.Add(RandomNumWild);
@@ -141,8 +141,8 @@ public class WildPropMain_pre : ViewBase ,EventHandler{
         // forever if m_WildIndex exceeds the number of values the range can produce.
         while (m_WildPosList.Count < m_WildIndex)
         {
-            // The int overload excludes the max, so with V_AllIconCount 15 this draws 0 to 13.
-            RandomNumWild = Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount - 1);
+            // The int overload excludes the max, so with V_AllIconCount 15 this draws 0 to 14.
+            RandomNumWild = Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount);
             if (!m_WildPosList.Contains(RandomNumWild))
             {
                 m_WildPosList.Add(RandomNumWild);
@@ -179,7 +179,7 @@ public class WildPropMain_pre : ViewBase ,EventHandler{
         temp.name = "WildPropSon";
         temp.transform.parent = this.transform;
         Vector3 temp1 = Vector3.zero;
-        temp1 = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount - 1));
+        temp1 = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(Random.Range(0, m_ControlMgr.m_DBMgr.m_slotsDB.V_AllIconCount));
         temp.transform.localPosition = new Vector3(temp1.x, temp1.y, -1);
         temp.transform.localScale = new Vector3(1,1,1);
         WildPropSon_pre tempScp = temp.GetComponent<WildPropSon_pre>();

@@ -49,8 +49,8 @@ public class WildPropSon_pre : ViewBase
         m_SpeedUpAnim.AnimPlaySpeed = 7;
 
         m_Father = father;
-        // Int Random.Range excludes the max, so the last IndexList entry is never chosen.
-        m_ease = (EaseType)IndexList[Random.Range(0, IndexList.Length - 1)];
+        // Int Random.Range excludes the max, so any IndexList entry may be chosen.
+        m_ease = (EaseType)IndexList[Random.Range(0, IndexList.Length)];
         m_time = Random.Range(3f, 4f);
         // The curve passes through a random midpoint in this box before it reaches Pos.
         float x = Random.Range(-400f, 400f);

@@ -188,8 +188,8 @@ namespace GameServer
 
         // ---- SlotsMachineDB: the spin ----
 
-        /// <summary>Row of each reel for lines 1..20 (0 = top). Line ids are this table's; the client maps a line
-        /// id to cells through its own rule config, which is not in src.</summary>
+        /// <summary>Row of each reel for lines 1..20 (0 = top): the same pay lines as the client's
+        /// src/Resources/Config/RuleConfig.txt, which maps a line id to its cells.</summary>
         private static readonly int[][] LineRows =
         {
             new[] { 1, 1, 1, 1, 1 }, new[] { 0, 0, 0, 0, 0 }, new[] { 2, 2, 2, 2, 2 }, new[] { 0, 1, 2, 1, 0 },
