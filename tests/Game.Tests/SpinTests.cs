@@ -4,9 +4,11 @@ using Xunit;
 
 public class SpinTests
 {
-    static GameConsole_pre InGame()
+    static GameConsole_pre InGame(System.Action<GameServer.Player> setup = null)
     {
-        LobbyTests.InLobby();
+        TestGame.Start(setup);
+        TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15);
+        Host.Wait(2);
         Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == "LotusDreams").OnClick();
         TestGame.WaitFor(() => Application.loadedLevelName == "Game", 15);
         Host.Wait(3);
@@ -50,5 +52,17 @@ public class SpinTests
         Host.Command("click GameConsole_pre.OnClickMaxBet", System.IO.TextWriter.Null);
         Assert.Equal(ControlMgr.Instance.m_DBMgr.m_LvDB.V_MaxBet * slots.V_NowMission.OpenRule, slots.V_PlayCost);
         Assert.Empty(Engine.Exceptions);
+    }
+
+    [Fact]
+    public void ASpinWithFewerCoinsThanTheBetTakesNothingAndOpensTheShop()
+    {
+        GameConsole_pre console = InGame(p => p.Coins = 1000);
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ShopNew2_pre>() != null, 5));
+        Assert.Equal(1000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(1000, TestGame.Server.Player.Coins);
+        Assert.Equal("$1,000", console.GoldNum.text);
     }
 }
