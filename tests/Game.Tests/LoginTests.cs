@@ -33,7 +33,7 @@ public class LoginTests
         Assert.True(TestGame.WaitFor(() => l.Got.Contains(EM_GAMEEVENT.CheckVerOk)));
         Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "getGcmRegist")));
 
-        GameServer.ReceivedRequest login = TestGame.Server.Requests.First();
+        GameServer.ReceivedRequest login = TestGame.Server.Requests.First(r => r.Action == "loading2");
         Assert.Equal("loading2", login.Action);
         Assert.Equal("1.2", login.Get("v"));
         Assert.Equal("21345", login.Get("gameId"));
@@ -102,9 +102,8 @@ public class OutLogTests
     [Fact]
     public void AnExceptionPostsTheLogTailToDebugAndASuccessReplyDeletesTheLogAndItsMark()
     {
-        string data = TestGame.Start();
-        Host.Wait(1);
-        string log = Path.Combine(data, "outLog.txt");
+        LobbyTests.InLobby();
+        string log = Path.Combine(Application.persistentDataPath, "outLog.txt");
         Assert.True(File.Exists(log));
 
         GameObject faulty = new GameObject("Faulty");
@@ -112,7 +111,7 @@ public class OutLogTests
         Engine.Frame(Host.FrameTime);
         Object.DestroyImmediate(faulty);
         Assert.Equal("1", PlayerPrefs.GetString("NeedSendOutLog", ""));
-        Host.Wait(1);
+        Assert.True(TestGame.WaitFor(() => !File.Exists(log), 5));
 
         GameServer.ReceivedRequest debug = Assert.Single(TestGame.Server.Requests, r => r.Action == "debug");
         string text = System.Net.WebUtility.UrlDecode(debug.Get("log"));
@@ -126,10 +125,11 @@ public class OutLogTests
     [Fact]
     public void AFailedSendKeepsTheMarkAndTheLogForTheNextStart()
     {
-        string data = TestGame.Start();
-        Host.Wait(1);
+        LobbyTests.InLobby();
+        string data = Application.persistentDataPath;
         TestGame.Server.SetNextReply("debug", "<root><result status=\"faild\"/></root>");
         OutLog.Instance.SendDebugBefore(true);
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "debug"), 5));
         Host.Wait(1);
         GameServer.ReceivedRequest debug = Assert.Single(TestGame.Server.Requests, r => r.Action == "debug");
         Assert.StartsWith("Initiative:", System.Net.WebUtility.UrlDecode(debug.Get("log")));

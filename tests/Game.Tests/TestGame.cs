@@ -6,16 +6,18 @@ using Xunit;
 
 /// <summary>
 /// Starts the program as example/ does, in a fresh data folder, against the server stand-in on a
-/// loopback port (one server for the run, its player state new for each start).
+/// loopback port.
 /// </summary>
 public static class TestGame
 {
-    public static readonly GameServer.Server Server = GameServer.Server.Start(0);
+    public static GameServer.Server Server { get; private set; } = GameServer.Server.Start(0);
 
+    /// <summary>A new server for each start, so that posts still under way from the last game cannot reach it.</summary>
     public static string Start(System.Action<GameServer.Player> setup = null)
     {
         string data = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
-        Server.Player = new GameServer.Player();
+        Server.Stop();
+        Server = GameServer.Server.Start(0);
         if (setup != null) setup(Server.Player);
         Server.ClearRequests();
         Host.Start(data, Server.Url);
