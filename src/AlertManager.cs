@@ -104,7 +104,8 @@ public class AlertManager : ViewBase
             return;
         }
         info.View = Instantiate(prefab, transform);
-        info.View.name = info.Style.ToString();
+        // Named as the engine names a copy of the style's prefab; the game looks for "BigWinNew(Clone)".
+        info.View.name = info.Style + "(Clone)";
         m_OpenAlerts.Add(info);
         if (m_AlertBack != null)
         {

@@ -733,6 +733,8 @@ public partial class SlotsMachineDB : DataBase
                     m_winLineList.Add(positions);
                 }
             }
+            // Five of a kind on a line opens FiveInARow once the reels stop.
+            m_IsMaxIconShow = m_winNum.Contains(5);
 
             if (resultNode.Attributes["special"] != null && resultNode.Attributes["special"].Value != string.Empty)
             {
@@ -2757,9 +2759,18 @@ public partial class SlotsMachineDB : DataBase
 
     private bool m_IsMaxIconShow = false;
 
+    /// <summary>
+    /// Five of a kind in the last spin; reading it takes it, so SlotsWinLineMgr shows FiveInARow once
+    /// and goes on when the pop-up calls back.
+    /// </summary>
     public bool V_IsMaxIconShow
     {
-        get { return m_IsMaxIconShow; }
+        get
+        {
+            bool show = m_IsMaxIconShow;
+            m_IsMaxIconShow = false;
+            return show;
+        }
     }
 
     private List<int> m_LockIconIndex = new List<int>();

@@ -1162,6 +1162,9 @@ public class Slots_RowPre : ViewBase,EventHandler {
     }
     private void OnBounceInEnd() {
         m_isRoll = false;
+        // A landed strip is the old one from now on: the next spin rolls it out and removes it
+        // while the strip RowInEnd creates above rolls in.
+        m_IsDestroy = true;
         m_IfRollStart = false;
 		recvObj.SendMessage("RowInEnd", m_RowNum, SendMessageOptions.DontRequireReceiver);
         // After landing, the scroll distance built up over the spin is folded back: the icons move

@@ -73,8 +73,6 @@ public class UnLockNewMission_pre : ViewBase, AlertHandler, EventHandler
         else
         {
             Debug.Log("没找到资源包：" + m_ControlMgr.m_DBMgr.m_LvDB.V_LvUpOpenMission);
-            // m_IsHaveResPack is only ever set to false here and is never set true in this class,
-            // so OnClickToPlay goes to the loading path only if it has been set elsewhere.
             m_IsHaveResPack = false;
             //资源不存在 => 不处理
             //则 进入新关卡是库里面下载下来的资源,资源不存在不做处理会爆
@@ -113,6 +111,7 @@ public class UnLockNewMission_pre : ViewBase, AlertHandler, EventHandler
                 if (m_IsHaveResPack)
                 {
                     //用于传值给LoadingUI界面
+                    m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission = wantMission;
                     m_ControlMgr.m_DBMgr.Packindex = wantMission.Index;
                     // These fields pass the target mission on to the Loading scene. PackNameRes is
                     // the mission name, "_" and its IconType, for example "slots5_2".

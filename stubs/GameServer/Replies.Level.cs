@@ -18,13 +18,14 @@ namespace GameServer
         /// (Player.AddExp, on a spin); this reports them.</summary>
         private static string LevelUp(Server s, ReceivedRequest req, Player p)
         {
-            List<string> opened = new List<string>();
+            // openLevel: the name of the machine this level opens (UnLockNewMission_pre looks it up by name).
+            string opened = string.Empty;
             foreach (Machine m in p.Machines)
-                if (m.UnlockLevel == p.Level && p.Level > 1) opened.Add(m.Id.ToString(CultureInfo.InvariantCulture));
+                if (m.UnlockLevel == p.Level && p.Level > 1 && opened == string.Empty) opened = m.Name;
             return Root(
                 E("player", A("addVp", 0), A("lv", p.Level), A("exp", p.Exp), A("cutexp", p.CutExp), A("expup", p.ExpUp),
                     A("cutexpup", p.CutExpUp), A("pay", p.ClaimCoins), A("shareBonus", 0), A("vipMul", 1),
-                    A("lvbonus", p.LastLevelUpBonus), A("openLevel", string.Join(",", opened)),
+                    A("lvbonus", p.LastLevelUpBonus), A("openLevel", opened),
                     A("ntlvlbonus", p.LevelUpBonusPerLevel * (p.Level + 1)), A("ntlvlbet", p.NextLevelBet), A("bet", Join(p.Bets))),
                 DailyTasksNode(p));
         }

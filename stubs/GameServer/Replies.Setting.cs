@@ -90,7 +90,9 @@ namespace GameServer
         /// (root/box, root/playerclaim).</summary>
         private static string SpinR(Server s, ReceivedRequest req, Player p)
         {
-            return Root(TournamentNode(p), Box(), PlayerClaim(p, 0, 0));
+            // The tournament runs in the tournament machines (category "1") only.
+            Machine m = p.FindMachine(Int(req, "sid", 0));
+            return Root(m != null && m.Category == "1" ? TournamentNode(p) : E("tournament", A("tid", "0")), Box(), PlayerClaim(p, 0, 0));
         }
 
         /// <summary>root/tournament@tid ("0" = none); with a race also times (length), time (seconds left),

@@ -422,9 +422,9 @@ namespace UnityEngine
             if (type == typeof(string)) return "";
             if (type.IsValueType) return Activator.CreateInstance(type);
             if (!typeof(Object).IsAssignableFrom(type) || type.IsAbstract) return null;
-            if (!IsStandIn(type))
-                return typeof(Component).IsAssignableFrom(type) ? FindObjects(type, true).FirstOrDefault() : null;
             string key = owner.GetType().Name + "." + (field ?? name);
+            if (!IsStandIn(type) && !Lists().ContainsKey("child " + key))
+                return typeof(Component).IsAssignableFrom(type) ? FindObjects(type, true).FirstOrDefault() : null;
             if (type == typeof(GameObject) && Lists().ContainsKey("prefab " + key))
                 return BuildPrefab(key);
             if (Lists().TryGetValue("child " + key, out List<string[]> child))
