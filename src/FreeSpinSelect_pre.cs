@@ -121,7 +121,7 @@ public class FreeSpinSelect_pre : ViewBase, AlertHandler, EventHandler
                         EffFreeSpinWild[EffType].transform.localPosition = new Vector3(2.3f, 2.3f, 0);
                         EffFreeSpinWild[EffType].transform.localScale = new Vector3(0.99992f, 0.99992f, 1);
                     }
-                    if (EffType == 9)
+                    else if (EffType == 9)
                     {
                         EffFreeSpinWild[EffType].transform.localPosition = new Vector3(-30, 0, 0);
                         EffFreeSpinWild[EffType].transform.localScale = Vector3.one;

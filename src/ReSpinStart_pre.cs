@@ -197,8 +197,7 @@ public class ReSpinStart_pre : ViewBase , AlertHandler, EventHandler
 					}
 				}
 
-				// This scales MissionIcon from the first view, not MissionIcon2.
-				MissionIcon.transform.localScale=new Vector3(250,250,1);
+				MissionIcon2.transform.localScale=new Vector3(250,250,1);
 
 			}
 			FirstObj.SetActive (false);

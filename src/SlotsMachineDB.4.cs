@@ -765,6 +765,22 @@ public partial class SlotsMachineDB : DataBase
                 m_SlotsResult = EM_RewardStyle.SpecialReward;
             }
 
+            // Free spins: "free" is "left,all,won" (left after this spin, the round's total, and
+            // those this spin won), "freeWin" the coins the round has won, credited as it ends.
+            bool wasInFreeSpin = m_FreeSpinNum > 0;
+            string[] free = resultNode.Attributes["free"] != null ? resultNode.Attributes["free"].Value.Split(',') : new[] { "0", "0", "0" };
+            m_FreeSpinNum = int.Parse(free[0]);
+            m_FreeSpinAll = int.Parse(free[1]);
+            m_NewFreeSpin = int.Parse(free[2]);
+            m_IsNewFreeSpin = m_NewFreeSpin > 0;
+            m_IsStartFreeSpin = m_FreeSpinNum > 0;
+            m_InFreeSpin = m_FreeSpinNum > 0;
+            m_FirstEndFreeSpin = wasInFreeSpin && m_FreeSpinNum == 0;
+            if (resultNode.Attributes["freeWin"] != null)
+            {
+                m_FreeSpinBonusAll = long.Parse(resultNode.Attributes["freeWin"].Value);
+            }
+
             m_ControlMgr.m_PhoneHelper.StopSpinLate();
         }
         catch

@@ -40,6 +40,9 @@ namespace GameServer
         /// <summary>Lines played when the spin request does not say.</summary>
         public int Lines = 20;
         public long LastBet;
+        /// <summary>The free-spin round: spins left, the round's total, and the coins it has won.</summary>
+        public int FreeLeft, FreeAll;
+        public long FreeWin;
 
         public bool IsOpenFor(Player p)
         {
@@ -284,6 +287,9 @@ namespace GameServer
 
         /// <summary>Draws the reels; set a seeded one for repeatable spins.</summary>
         public Random Random = new Random();
+        /// <summary>A spin starts this many free spins (three scatters) one time in FreeSpinChance;
+        /// 0 never; NextFreeSpins above 0 makes the next paid spin start them.</summary>
+        public int FreeSpins = 10, FreeSpinChance = 40, NextFreeSpins;
 
         public static List<DailyTask> NewTasks()
         {

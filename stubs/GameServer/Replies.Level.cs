@@ -218,11 +218,28 @@ namespace GameServer
             long bet = Math.Max(1, Long(req, "bet", p.Bets[0]));
             int lines = Int(req, "line", 0);
             if (lines <= 0) lines = m.Lines;
-            long cost = bet * lines;
+            // A free spin costs nothing and plays the bet that started the round.
+            bool freeSpin = m.FreeLeft > 0;
+            if (freeSpin) bet = m.LastBet;
+            long cost = freeSpin ? 0 : bet * lines;
             if (p.Coins < cost)
                 return Root(E("error", A("id", 20003), A("msg", p.Coins)), E("event", A("flag", 1), A("isAd", 0)));
 
             int[] icons = DrawIcons(req, m, p);
+            // Three scatters (13) on reels 1, 3 and 5 start a round of free spins; its wins are
+            // kept and credited with the last one.
+            string special = "";
+            int won = 0;
+            if (!freeSpin && (p.NextFreeSpins > 0 || p.FreeSpinChance > 0 && p.Random.Next(p.FreeSpinChance) == 0))
+            {
+                won = p.NextFreeSpins > 0 ? p.NextFreeSpins : p.FreeSpins;
+                p.NextFreeSpins = 0;
+                m.FreeLeft = m.FreeAll = won;
+                m.FreeWin = 0;
+                int[] scatters = { Cell(m, 0, 1), Cell(m, 2, 1), Cell(m, 4, 1) };
+                foreach (int c in scatters) icons[c] = 13;
+                special = (LineRows.Length + 1) + ",13," + string.Join("_", scatters);
+            }
             long win = 0;
             List<string> wins = new List<string>();
             for (int l = 0; l < lines && l < LineRows.Length; l++)
@@ -231,25 +248,38 @@ namespace GameServer
                 int first = icons[Cell(m, 0, rows[0])];
                 int count = 1;
                 while (count < m.Reels && icons[Cell(m, count, rows[count % rows.Length])] == first) count++;
-                if (count < 3) continue;
+                if (count < 3 || first == 13) continue;
                 long w = bet * LinePay(count);
                 win += w;
                 wins.Add((l + 1) + "," + first + "," + count + "," + w.ToString(CultureInfo.InvariantCulture));
             }
+            long credit = win, freeWin = m.FreeWin;
+            if (freeSpin)
+            {
+                m.FreeLeft--;
+                freeWin = m.FreeWin += win;
+                credit = m.FreeLeft == 0 ? freeWin : 0;
+                if (m.FreeLeft == 0) m.FreeWin = 0;
+            }
 
-            p.Coins += win - cost;
+            p.Coins += credit - cost;
             p.CountSpin(m, cost, win);
             m.LastBet = bet;
             p.AddExp(cost);
             p.CountTasks(cost, win);
             if (p.Tournament.Open) p.Tournament.Points += win;
             p.HighestWin = Math.Max(p.HighestWin, win);
-            p.HighestWinRatio = Math.Max(p.HighestWinRatio, win / cost);
+            p.HighestWinRatio = Math.Max(p.HighestWinRatio, cost > 0 ? win / cost : 0);
 
             List<string> cells = new List<string>();
             foreach (int i in icons) cells.Add(i.ToString(CultureInfo.InvariantCulture));
-            return Root(E("result", A("icons", string.Join(",", cells)), A("win", win), A("line", string.Join("|", wins)),
-                A("special", ""), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level)));
+            XElement result = E("result", A("icons", string.Join(",", cells)), A("win", win), A("line", string.Join("|", wins)),
+                A("special", special), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level));
+            if (freeSpin || won > 0)
+            {
+                result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
+            }
+            return Root(result);
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }

@@ -1,0 +1,48 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class FreeSpinTests
+{
+    static GameConsole_pre InGame(System.Action<GameServer.Player> setup)
+    {
+        TestGame.Start(setup);
+        TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15);
+        Host.Wait(2);
+        Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == "LotusDreams").OnClick();
+        TestGame.WaitFor(() => Application.loadedLevelName == "Game", 15);
+        Host.Wait(3);
+        return Object.FindObjectOfType<GameConsole_pre>();
+    }
+
+    [Fact]
+    public void ScattersStartFreeSpinsThatRunByThemselvesAndTheSummaryCreditsTheirWin()
+    {
+        GameConsole_pre console = InGame(p => { p.NextFreeSpins = 3; p.Quests.Clear(); });
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        LevelDB level = ControlMgr.Instance.m_DBMgr.m_LvDB;
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinStart_pre>() != null, 15));
+        Assert.Equal("3", Object.FindObjectOfType<FreeSpinStart_pre>().FreeSpinNum.text);
+        Assert.Equal(98000, level.V_GetNowPoint);
+        Host.Command("click FreeSpinStart_pre.OnClickStart", System.IO.TextWriter.Null);
+
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "spin") == 2, 5));
+        Assert.True(TestGame.WaitFor(() => slots.V_FreeSpinNum == 2, 5));
+        Assert.Equal("3", Object.FindObjectOfType<ShowFreeSpin_pre>().FreeNumAllLab.text);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinEnd_pre>() != null, 20));
+        Assert.Equal(4, TestGame.Server.Requests.Count(r => r.Action == "spin"));
+        long roundWin = TestGame.Server.Player.Coins - 98000;
+        Assert.Equal(roundWin.ToString("n0"), Object.FindObjectOfType<FreeSpinEnd_pre>().WinNum.text);
+        Assert.Equal(TestGame.Server.Player.Coins, level.V_GetNowPoint);
+
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinEnd_pre>() == null && console.SpinObj.activeSelf && console.SpinBox2.enabled, 10));
+        Assert.True(TestGame.WaitFor(() => console.GoldNum.text == "$" + TestGame.Server.Player.Coins.ToString("n0"), 5));
+        Assert.Equal(0, slots.V_FreeSpinNum);
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.Equal(TestGame.Server.Player.Coins - 2000, level.V_GetNowPoint);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+}
