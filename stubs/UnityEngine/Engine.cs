@@ -437,6 +437,10 @@ namespace UnityEngine
             }
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
+                // A prefab's own child of the field's name is the one the field was wired to.
+                Transform own = owner.transform.m_Children.FirstOrDefault(t => t.gameObject.name == name);
+                if (own != null && (type == typeof(GameObject) || own.gameObject.GetComponent(type) != null))
+                    return type == typeof(GameObject) ? own.gameObject : (object)own.gameObject.GetComponent(type);
                 GameObject go = new GameObject(name);
                 go.transform.SetParent(owner.transform);
                 if (type == typeof(GameObject)) return go;
@@ -505,7 +509,16 @@ namespace UnityEngine
                     int dot = parts[0].LastIndexOf('.');
                     Component target = go.GetComponent(FindType(parts[0].Substring(0, dot)));
                     FieldInfo field = target.GetType().GetField(parts[0].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    field.SetValue(target, Convert.ChangeType(parts[1], field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                    if (field == null)
+                    {
+                        // A property such as a behaviour's "enabled".
+                        PropertyInfo property = target.GetType().GetProperty(parts[0].Substring(dot + 1));
+                        property.SetValue(target, Convert.ChangeType(parts[1], property.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
+                        continue;
+                    }
+                    // A GameObject field takes the object of that path in the same list.
+                    field.SetValue(target, field.FieldType == typeof(GameObject) ? made[parts[1]]
+                        : Convert.ChangeType(parts[1], field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                 }
             }
             return roots;

@@ -4,14 +4,14 @@ using Xunit;
 
 public class FreeSpinTests
 {
-    static GameConsole_pre InGame(System.Action<GameServer.Player> setup)
+    static GameConsole_pre InGame(System.Action<GameServer.Player> setup, string machine = "LotusDreams", float settle = 3)
     {
         TestGame.Start(setup);
         TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15);
         Host.Wait(2);
-        Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == "LotusDreams").OnClick();
+        Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == machine).OnClick();
         TestGame.WaitFor(() => Application.loadedLevelName == "Game", 15);
-        Host.Wait(3);
+        Host.Wait(settle);
         return Object.FindObjectOfType<GameConsole_pre>();
     }
 
@@ -43,6 +43,21 @@ public class FreeSpinTests
         console.OnClickSpin();
         console.OnClickSpinRelease();
         Assert.Equal(TestGame.Server.Player.Coins - 2000, level.V_GetNowPoint);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    [Fact]
+    public void TheMachinesRuleImageShowsForThreeSecondsAsItOpensAndThenTheGameGoesOn()
+    {
+        GameConsole_pre console = InGame(null, "LuckyParrot", 0.5f);
+        ShowSpecRule_pre rule = Object.FindObjectOfType<ShowSpecRule_pre>();
+        Assert.Equal("Rule", rule.SpecImg.spriteName);
+        Host.Wait(2);
+        Assert.False(rule.HideAnim.enabled);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ShowSpecRule_pre>() == null, 3));
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "spin") == 1, 5));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 }
