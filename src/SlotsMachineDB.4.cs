@@ -780,6 +780,13 @@ public partial class SlotsMachineDB : DataBase
             {
                 m_FreeSpinBonusAll = long.Parse(resultNode.Attributes["freeWin"].Value);
             }
+            // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
+            // box's icon first and then the others' in the order they open.
+            ScatterSelectIcon.Clear();
+            if (resultNode.Attributes["pick"] != null)
+            {
+                ScatterSelectIcon.AddRange(resultNode.Attributes["pick"].Value.Split(','));
+            }
 
             m_ControlMgr.m_PhoneHelper.StopSpinLate();
         }

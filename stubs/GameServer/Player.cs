@@ -290,6 +290,11 @@ namespace GameServer
         /// <summary>A spin starts this many free spins (three scatters) one time in FreeSpinChance;
         /// 0 never; NextFreeSpins above 0 makes the next paid spin start them.</summary>
         public int FreeSpins = 10, FreeSpinChance = 40, NextFreeSpins;
+        /// <summary>A spin shows two scatters and a pick of three boxes one time in ScatterPickChance (0
+        /// never); a pick that finds the third scatter (13) starts the free spins. NextScatterPick, the
+        /// boxes' icons (the picked one first), makes the next paid spin such a pick.</summary>
+        public int ScatterPickChance = 40;
+        public string NextScatterPick;
 
         public static List<DailyTask> NewTasks()
         {

@@ -230,7 +230,21 @@ namespace GameServer
             // kept and credited with the last one.
             string special = "";
             int won = 0;
-            if (!freeSpin && (p.NextFreeSpins > 0 || p.FreeSpinChance > 0 && p.Random.Next(p.FreeSpinChance) == 0))
+            string pick = null;
+            if (!freeSpin && (p.NextScatterPick != null || p.ScatterPickChance > 0 && p.Random.Next(p.ScatterPickChance) == 0))
+            {
+                pick = p.NextScatterPick;
+                p.NextScatterPick = null;
+                if (pick == null)
+                {
+                    string[] boxes = { "5", "7", "9" };
+                    boxes[p.Random.Next(3)] = "13";
+                    pick = string.Join(",", boxes);
+                }
+                icons[Cell(m, 0, 1)] = icons[Cell(m, 2, 1)] = 13;
+                if (pick.StartsWith("13,") && p.NextFreeSpins == 0) p.NextFreeSpins = p.FreeSpins;
+            }
+            if (!freeSpin && (p.NextFreeSpins > 0 || pick == null && p.FreeSpinChance > 0 && p.Random.Next(p.FreeSpinChance) == 0))
             {
                 won = p.NextFreeSpins > 0 ? p.NextFreeSpins : p.FreeSpins;
                 p.NextFreeSpins = 0;
@@ -275,6 +289,7 @@ namespace GameServer
             foreach (int i in icons) cells.Add(i.ToString(CultureInfo.InvariantCulture));
             XElement result = E("result", A("icons", string.Join(",", cells)), A("win", win), A("line", string.Join("|", wins)),
                 A("special", special), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level));
+            if (pick != null) result.Add(A("pick", pick));
             if (freeSpin || won > 0)
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));

@@ -516,8 +516,10 @@ namespace UnityEngine
                         property.SetValue(target, Convert.ChangeType(parts[1], property.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
                         continue;
                     }
-                    // A GameObject field takes the object of that path in the same list.
+                    // A GameObject field takes the object of that path in the same list, a Vector3 "x,y,z".
+                    float[] xyz = field.FieldType == typeof(Vector3) ? parts[1].Split(',').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray() : null;
                     field.SetValue(target, field.FieldType == typeof(GameObject) ? made[parts[1]]
+                        : xyz != null ? new Vector3(xyz[0], xyz[1], xyz[2])
                         : Convert.ChangeType(parts[1], field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                 }
             }

@@ -60,4 +60,24 @@ public class FreeSpinTests
         Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "spin") == 1, 5));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void TwoScattersOpenThePickWhoseBoxesShowTheServersIconsInPickOrderAndItClosesItself()
+    {
+        GameConsole_pre console = InGame(p => p.NextScatterPick = "5,13,7");
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<TwoScatterSelect_pre>() != null, 10));
+        TwoScatterSelect_pre pick = Object.FindObjectOfType<TwoScatterSelect_pre>();
+        Host.Wait(2.5f);
+        Host.Command("click TwoScatterSelect_pre.ClickIcon2", System.IO.TextWriter.Null);
+        Assert.Equal("5", pick.IconSprite[1].spriteName);
+        Host.Wait(2.5f);
+        Assert.Equal(new[] { "13", "5", "7" }, pick.IconSprite.Take(3).Select(i => i.spriteName));
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<TwoScatterSelect_pre>() == null, 3));
+        Assert.True(TestGame.WaitFor(() => console.SpinObj.activeSelf && console.SpinBox2.enabled, 5));
+        Assert.Empty(ControlMgr.Instance.m_DBMgr.m_slotsDB.ScatterSelectIcon);
+        Assert.Equal(0, ControlMgr.Instance.m_DBMgr.m_slotsDB.V_FreeSpinNum);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
