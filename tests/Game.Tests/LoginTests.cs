@@ -51,8 +51,8 @@ public class LoginTests
     [Fact]
     public void AMaintenanceReplyShowsTheServersMessageAndClosingItRetries()
     {
-        TestGame.Start();
-        TestGame.Server.SetNextReply("loading2", GameServer.Server.MaintenanceReply("Back at noon", "Retry"));
+        // Set before the game starts, which may post loading2 at once.
+        TestGame.Start(p => TestGame.Server.SetNextReply("loading2", GameServer.Server.MaintenanceReply("Back at noon", "Retry")));
         Assert.True(TestGame.WaitFor(() => Open<GameSysErr_pre>() != null));
         Host.Wait(0.1f);
         GameSysErr_pre err = Open<GameSysErr_pre>();
