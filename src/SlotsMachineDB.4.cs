@@ -773,8 +773,6 @@ public partial class SlotsMachineDB : DataBase
             m_FreeSpinAll = int.Parse(free[1]);
             m_NewFreeSpin = int.Parse(free[2]);
             m_IsNewFreeSpin = m_NewFreeSpin > 0;
-            m_IsStartFreeSpin = m_FreeSpinNum > 0;
-            m_InFreeSpin = m_FreeSpinNum > 0;
             m_FirstEndFreeSpin = wasInFreeSpin && m_FreeSpinNum == 0;
             if (resultNode.Attributes["freeWin"] != null)
             {
@@ -2038,18 +2036,15 @@ public partial class SlotsMachineDB : DataBase
         set { m_FreeSpinAniPos = value; }
     }
 
-    private bool m_InFreeSpin = false;
-
+    // In a free-spin round: free spins are left after the last spin.
     public bool V_InFreeSpin
     {
-        get { return m_InFreeSpin; }
+        get { return m_FreeSpinNum > 0; }
     }
-
-    private bool m_IsStartFreeSpin = false;
 
     public bool V_IsStartFreeSpin
     {
-        get { return m_IsStartFreeSpin; }
+        get { return m_FreeSpinNum > 0; }
     }
 
     private bool m_IsNewFreeSpin = false;

@@ -226,8 +226,8 @@ namespace GameServer
                 return Root(E("error", A("id", 20003), A("msg", p.Coins)), E("event", A("flag", 1), A("isAd", 0)));
 
             int[] icons = DrawIcons(req, m, p);
-            // Three scatters (13) on reels 1, 3 and 5 start a round of free spins; its wins are
-            // kept and credited with the last one.
+            // Two scatters (13) with a pick of three boxes, the picked one first; finding the third
+            // scatter starts the free spins.
             string special = "";
             int won = 0;
             string pick = null;
@@ -242,9 +242,11 @@ namespace GameServer
                     pick = string.Join(",", boxes);
                 }
                 icons[Cell(m, 0, 1)] = icons[Cell(m, 2, 1)] = 13;
-                if (pick.StartsWith("13,") && p.NextFreeSpins == 0) p.NextFreeSpins = p.FreeSpins;
             }
-            if (!freeSpin && (p.NextFreeSpins > 0 || pick == null && p.FreeSpinChance > 0 && p.Random.Next(p.FreeSpinChance) == 0))
+            // Three scatters on reels 1, 3 and 5 start a round of free spins; its wins are kept and
+            // credited with the last one.
+            bool pickFindsScatter = pick != null && pick.StartsWith("13,");
+            if (!freeSpin && (p.NextFreeSpins > 0 || pickFindsScatter || pick == null && p.FreeSpinChance > 0 && p.Random.Next(p.FreeSpinChance) == 0))
             {
                 won = p.NextFreeSpins > 0 ? p.NextFreeSpins : p.FreeSpins;
                 p.NextFreeSpins = 0;

@@ -504,26 +504,29 @@ namespace UnityEngine
                 if (entry.Contains("inactive")) { go.m_ActiveSelf = false; go.m_StartInactive = true; }
                 foreach (string setting in entry.Skip(1).Where(t => t.Contains('=')))
                 {
-                    // "Component.field=value": a value the scene gives that field.
+                    // "Component.member=value": a value the scene gives that field or property (such as
+                    // a behaviour's "enabled"); a GameObject takes the object of that path in the same
+                    // list, a Vector3 "x,y,z".
                     string[] parts = setting.Split('=', 2);
                     int dot = parts[0].LastIndexOf('.');
+                    string member = parts[0].Substring(dot + 1);
                     Component target = go.GetComponent(FindType(parts[0].Substring(0, dot)));
-                    FieldInfo field = target.GetType().GetField(parts[0].Substring(dot + 1), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    if (field == null)
-                    {
-                        // A property such as a behaviour's "enabled".
-                        PropertyInfo property = target.GetType().GetProperty(parts[0].Substring(dot + 1));
-                        property.SetValue(target, Convert.ChangeType(parts[1], property.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
-                        continue;
-                    }
-                    // A GameObject field takes the object of that path in the same list, a Vector3 "x,y,z".
-                    float[] xyz = field.FieldType == typeof(Vector3) ? parts[1].Split(',').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray() : null;
-                    field.SetValue(target, field.FieldType == typeof(GameObject) ? made[parts[1]]
-                        : xyz != null ? new Vector3(xyz[0], xyz[1], xyz[2])
-                        : Convert.ChangeType(parts[1], field.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                    FieldInfo field = target.GetType().GetField(member, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    PropertyInfo property = field == null ? target.GetType().GetProperty(member) : null;
+                    Type type = field != null ? field.FieldType : property.PropertyType;
+                    object value = type == typeof(GameObject) ? made[parts[1]]
+                        : type == typeof(Vector3) ? (object)ParseVector3(parts[1])
+                        : Convert.ChangeType(parts[1], type, System.Globalization.CultureInfo.InvariantCulture);
+                    if (field != null) field.SetValue(target, value);
+                    else property.SetValue(target, value);
                 }
             }
             return roots;
+        }
+        static Vector3 ParseVector3(string text)
+        {
+            float[] xyz = text.Split(',').Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            return new Vector3(xyz[0], xyz[1], xyz[2]);
         }
         static GameObject BuildPrefab(string key)
         {
