@@ -4,23 +4,14 @@ using Xunit;
 
 public class FreeSpinTests
 {
-    static GameConsole_pre InGame(System.Action<GameServer.Player> setup, string machine = "LotusDreams", float settle = 3)
-    {
-        TestGame.Start(setup);
-        TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15);
-        Host.Wait(2);
-        Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == machine).OnClick();
-        TestGame.WaitFor(() => Application.loadedLevelName == "Game", 15);
-        Host.Wait(settle);
-        return Object.FindObjectOfType<GameConsole_pre>();
-    }
-
     [Fact]
     public void ScattersStartFreeSpinsThatRunByThemselvesAndTheSummaryCreditsTheirWin()
     {
-        GameConsole_pre console = InGame(p => { p.NextFreeSpins = 3; p.Quests.Clear(); });
+        GameConsole_pre console = SpinTests.InGame(p => { p.NextFreeSpins = 3; p.Quests.Clear(); });
         SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
         LevelDB level = ControlMgr.Instance.m_DBMgr.m_LvDB;
+        // Reels that win nothing besides the scatters (the game's test icons go with the spin).
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
         console.OnClickSpin();
         console.OnClickSpinRelease();
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinStart_pre>() != null, 15));
@@ -37,7 +28,7 @@ public class FreeSpinTests
         Assert.Equal(roundWin.ToString("n0"), Object.FindObjectOfType<FreeSpinEnd_pre>().WinNum.text);
         Assert.Equal(TestGame.Server.Player.Coins, level.V_GetNowPoint);
 
-        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinEnd_pre>() == null && console.SpinObj.activeSelf && console.SpinBox2.enabled, 10));
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinEnd_pre>() == null && SpinTests.Idle(console), 10));
         Assert.True(TestGame.WaitFor(() => console.GoldNum.text == "$" + TestGame.Server.Player.Coins.ToString("n0"), 5));
         Assert.Equal(0, slots.V_FreeSpinNum);
         console.OnClickSpin();
@@ -49,7 +40,7 @@ public class FreeSpinTests
     [Fact]
     public void TheMachinesRuleImageShowsForThreeSecondsAsItOpensAndThenTheGameGoesOn()
     {
-        GameConsole_pre console = InGame(null, "LuckyParrot", 0.5f);
+        GameConsole_pre console = SpinTests.InGame(null, "LuckyParrot", 0.5f);
         ShowSpecRule_pre rule = Object.FindObjectOfType<ShowSpecRule_pre>();
         Assert.Equal("Rule", rule.SpecImg.spriteName);
         Host.Wait(2);
@@ -64,7 +55,7 @@ public class FreeSpinTests
     [Fact]
     public void TwoScattersOpenThePickWhoseBoxesShowTheServersIconsInPickOrderAndItClosesItself()
     {
-        GameConsole_pre console = InGame(p => p.NextScatterPick = "5,13,7");
+        GameConsole_pre console = SpinTests.InGame(p => p.NextScatterPick = "5,13,7");
         console.OnClickSpin();
         console.OnClickSpinRelease();
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<TwoScatterSelect_pre>() != null, 10));
@@ -75,7 +66,7 @@ public class FreeSpinTests
         Host.Wait(2.5f);
         Assert.Equal(new[] { "13", "5", "7" }, pick.IconSprite.Take(3).Select(i => i.spriteName));
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<TwoScatterSelect_pre>() == null, 3));
-        Assert.True(TestGame.WaitFor(() => console.SpinObj.activeSelf && console.SpinBox2.enabled, 5));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 5));
         Assert.Empty(ControlMgr.Instance.m_DBMgr.m_slotsDB.ScatterSelectIcon);
         Assert.Equal(0, ControlMgr.Instance.m_DBMgr.m_slotsDB.V_FreeSpinNum);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));

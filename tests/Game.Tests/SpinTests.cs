@@ -19,19 +19,20 @@ public class SpinTests
         return TestGame.Server.Requests.Count(r => r.Action == "spin");
     }
 
-    static bool Idle(GameConsole_pre console)
+    public static bool Idle(GameConsole_pre console)
     {
         return console.SpinObj.activeSelf && console.SpinBox2.enabled;
     }
 
-    static GameConsole_pre InGame(System.Action<GameServer.Player> setup = null)
+    /// <summary>Logs in and enters a machine from its lobby tile; settle is the wait after the Game scene opens.</summary>
+    public static GameConsole_pre InGame(System.Action<GameServer.Player> setup = null, string machine = "LotusDreams", float settle = 3)
     {
         TestGame.Start(setup);
         TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15);
         Host.Wait(2);
-        Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == "LotusDreams").OnClick();
+        Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == machine).OnClick();
         TestGame.WaitFor(() => Application.loadedLevelName == "Game", 15);
-        Host.Wait(3);
+        Host.Wait(settle);
         Assert.Equal("Game", Application.loadedLevelName);
         return Object.FindObjectOfType<GameConsole_pre>();
     }
@@ -177,6 +178,8 @@ public class SpinTests
         string packs = System.IO.Path.Combine(ControlMgr.Instance.m_DBMgr.V_ResPath, "ms2");
         System.IO.Directory.CreateDirectory(packs);
         System.IO.File.WriteAllBytes(System.IO.Path.Combine(packs, "luckyparrot.ab"), TestGame.Server.Pack("LuckyParrot"));
+        // Reels that win nothing (the game's test icons go with the spin), so the coins are the bet and the bonus.
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
         Spin(console);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<PlayerLevelUpNew_pre>() != null, 15));
         PlayerLevelUpNew_pre levelUp = Object.FindObjectOfType<PlayerLevelUpNew_pre>();
