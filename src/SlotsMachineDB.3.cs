@@ -45,51 +45,7 @@ public partial class SlotsMachineDB : DataBase
 
             XmlNode resultNode = m_xmlDoc.SelectSingleNode("root/result");
 
-            // "selfree" holds comma-separated entries of the form index_bonus_count, for example
-            // "2_500_8" adds index 2, bonus 500 and 8 spins. An entry with fewer than three parts
-            // throws.
-            if (resultNode.Attributes["selfree"] != null)
-            {
-                // In this branch the three lists are appended to and never cleared first, so they
-                // keep growing until a reply without "selfree" arrives.
-                m_IsSellectFreeSpin = true;
-
-                string[] BonusInfo = resultNode.Attributes["selfree"].Value.Split(',');
-
-                for (int i = 0; i < BonusInfo.Length; i++)
-                {
-                    string[] SplitInfo = BonusInfo[i].Split('_');
-
-                    m_NowMission.m_SellectFreeSpinIndexOne.Add(int.Parse(SplitInfo[0]));
-
-                    m_NowMission.m_SellectFreeSpinBonusOne.Add(long.Parse(SplitInfo[1]));
-
-                    m_NowMission.m_SellectFreeSpinNumOne.Add(int.Parse(SplitInfo[2]));
-                }
-
-                //特殊
-                if (BonusInfo.Length == 4)
-                {
-                    m_NowMission.m_SellectFreeSpinIndexOne.Add(5);
-
-                    m_NowMission.m_SellectFreeSpinBonusOne.Add(0);
-                }
-            }
-            else
-            {
-                m_IsSellectFreeSpin = false;
-
-                m_NowMission.m_SellectFreeSpinIndexOne.Clear();
-
-                m_NowMission.m_SellectFreeSpinBonusOne.Clear();
-
-                m_NowMission.m_SellectFreeSpinNumOne.Clear();
-
-            }
-
-
-
-
+            ReadSellectFreeSpin(resultNode);
 
             // "play" holds semicolon-separated entries of the form type:data, and only the
             // SMFreeSpin type is read. Data like "10_2,5" means 10 spins with left multiplier 2
@@ -147,6 +103,54 @@ public partial class SlotsMachineDB : DataBase
             // spin again.
             m_ControlMgr.m_DBMgr.m_slotsDB.UockSpin = false;
             m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CanSpin, null, null);
+        }
+    }
+
+    /// <summary>
+    /// The free-spin choices a reply starts the round with (FreeSpinSelect_pre shows them).
+    /// </summary>
+    void ReadSellectFreeSpin(XmlNode resultNode)
+    {
+        // "selfree" holds comma-separated entries of the form index_bonus_count, for example
+        // "2_500_8" adds index 2, bonus 500 and 8 spins. An entry with fewer than three parts
+        // throws.
+        if (resultNode.Attributes["selfree"] != null)
+        {
+            // In this branch the three lists are appended to and never cleared first, so they
+            // keep growing until a reply without "selfree" arrives.
+            m_IsSellectFreeSpin = true;
+
+            string[] BonusInfo = resultNode.Attributes["selfree"].Value.Split(',');
+
+            for (int i = 0; i < BonusInfo.Length; i++)
+            {
+                string[] SplitInfo = BonusInfo[i].Split('_');
+
+                m_NowMission.m_SellectFreeSpinIndexOne.Add(int.Parse(SplitInfo[0]));
+
+                m_NowMission.m_SellectFreeSpinBonusOne.Add(long.Parse(SplitInfo[1]));
+
+                m_NowMission.m_SellectFreeSpinNumOne.Add(int.Parse(SplitInfo[2]));
+            }
+
+            //特殊
+            if (BonusInfo.Length == 4)
+            {
+                m_NowMission.m_SellectFreeSpinIndexOne.Add(5);
+
+                m_NowMission.m_SellectFreeSpinBonusOne.Add(0);
+            }
+        }
+        else
+        {
+            m_IsSellectFreeSpin = false;
+
+            m_NowMission.m_SellectFreeSpinIndexOne.Clear();
+
+            m_NowMission.m_SellectFreeSpinBonusOne.Clear();
+
+            m_NowMission.m_SellectFreeSpinNumOne.Clear();
+
         }
     }
 

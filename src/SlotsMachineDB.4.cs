@@ -778,6 +778,28 @@ public partial class SlotsMachineDB : DataBase
             {
                 m_FreeSpinBonusAll = long.Parse(resultNode.Attributes["freeWin"].Value);
             }
+            ReadSellectFreeSpin(resultNode);
+            // "play": the machine's plays, "type:data" joined by ';'. A respin is "left_all_icon-pos,pos|...":
+            // the respins left, the series' count with its trigger, and the held cells of each icon.
+            string[] plays = resultNode.Attributes["play"] != null ? resultNode.Attributes["play"].Value.Split(';') : new string[0];
+            for (int i = 0; i < plays.Length; i++)
+            {
+                string[] play = plays[i].Split(':');
+                if ((EM_NewPlayType)int.Parse(play[0]) != EM_NewPlayType.Respin)
+                {
+                    continue;
+                }
+                string[] respin = play[1].Split('_');
+                m_RespinNum = int.Parse(respin[0]);
+                m_RespinAll = int.Parse(respin[1]);
+                m_RespinAnim.Clear();
+                foreach (string held in respin[2].Split('|'))
+                {
+                    string[] cells = held.Split('-');
+                    m_RespinAnim[int.Parse(cells[0])] = new List<string>(cells[1].Split(',')).ConvertAll(int.Parse);
+                }
+                m_IfRespin = true;
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();

@@ -3387,6 +3387,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
             }
             m_RespinOnce = true;
             m_ControlMgr.m_DBMgr.m_slotsDB.V_IfRespin = false;
+            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.Respin, "2");
             SlotsReward.F_PlayRespin(gameObject, "RespinEnd", true);
             return true;
         }
@@ -3399,9 +3400,14 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_RewardStyle != EM_RewardStyle.noReward) {
                 m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.StopWinSound);
             }
-            // The chain resumes before the final-round cleanup. A series whose count reaches 0 is
+            // The chain resumes before the final-round cleanup, after the notice of the respins to
+            // come (its first view as the series starts). A series whose count reaches 0 is
             // cleared after the next presentation starts.
-            SpinEndShowWinRule();
+            if (m_ControlMgr.m_DBMgr.m_slotsDB.V_RespinNum > 0) {
+                m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.ReSpinStart, m_ControlMgr.m_DBMgr.m_slotsDB.V_RespinNum == m_ControlMgr.m_DBMgr.m_slotsDB.V_RespinAll - 1 ? "" : "1", gameObject, "SpinEndShowWinRule", false);
+            } else {
+                SpinEndShowWinRule();
+            }
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_RespinNum == 0) {
                 m_ControlMgr.m_DBMgr.m_slotsDB.V_RespinNum = -1;
                 SlotsReward.CleanAllRespin();

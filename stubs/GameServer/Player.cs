@@ -43,6 +43,14 @@ namespace GameServer
         /// <summary>The free-spin round: spins left, the round's total, and the coins it has won.</summary>
         public int FreeLeft, FreeAll;
         public long FreeWin;
+        /// <summary>The free-spin choices ("id_bonus_count" joined by ',') the scatters offer instead of
+        /// FreeSpins; null for none. Choosing holds the choices offered while the one free spin that carries
+        /// the choice waits.</summary>
+        public string FreeSpinChoices, Choosing;
+        /// <summary>The respins a respin series plays (0: the machine has none), those left, and the held
+        /// cells' icon and cells.</summary>
+        public int Respins, RespinLeft, RespinIcon;
+        public int[] RespinCells;
 
         public bool IsOpenFor(Player p)
         {
@@ -191,11 +199,11 @@ namespace GameServer
         public List<Machine> Machines = new List<Machine>
         {
             new Machine { Id = 101, Name = "LotusDreams", Icon = "LotusDreams", UnlockLevel = 1 },
-            new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1 },
+            new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3 },
             new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10" },
             new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4 },
             new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
-            new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1 },
+            new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3 },
             new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1 },
             new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2 },
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000 },
@@ -295,6 +303,10 @@ namespace GameServer
         /// boxes' icons (the picked one first), makes the next paid spin such a pick.</summary>
         public int ScatterPickChance = 40;
         public string NextScatterPick;
+        /// <summary>In a machine with respins, a paid spin holds three equal icons on the middle row for its
+        /// respins one time in RespinChance (0 never); NextRespin makes the next paid spin do it.</summary>
+        public int RespinChance = 40;
+        public bool NextRespin;
 
         public static List<DailyTask> NewTasks()
         {

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Xml.Linq;
 
 namespace GameServer
@@ -219,9 +220,9 @@ namespace GameServer
             int lines = Int(req, "line", 0);
             if (lines <= 0) lines = m.Lines;
             // A free spin costs nothing and plays the bet that started the round.
-            bool freeSpin = m.FreeLeft > 0;
-            if (freeSpin) bet = m.LastBet;
-            long cost = freeSpin ? 0 : bet * lines;
+            bool freeSpin = m.FreeLeft > 0, respin = m.RespinLeft > 0;
+            if (freeSpin || respin) bet = m.LastBet;
+            long cost = freeSpin || respin ? 0 : bet * lines;
             if (p.Coins < cost)
                 return Root(E("error", A("id", 20003), A("msg", p.Coins)), E("event", A("flag", 1), A("isAd", 0)));
 
@@ -250,11 +251,27 @@ namespace GameServer
             {
                 won = p.NextFreeSpins > 0 ? p.NextFreeSpins : p.FreeSpins;
                 p.NextFreeSpins = 0;
+                // A machine with choices starts one free spin, which carries the choice (selFree).
+                m.Choosing = m.FreeSpinChoices;
+                if (m.Choosing != null) won = 1;
                 m.FreeLeft = m.FreeAll = won;
                 m.FreeWin = 0;
                 int[] scatters = { Cell(m, 0, 1), Cell(m, 2, 1), Cell(m, 4, 1) };
                 foreach (int c in scatters) icons[c] = 13;
                 special = (LineRows.Length + 1) + ",13," + string.Join("_", scatters);
+            }
+            // A respin series holds three equal icons on the middle row while the other cells spin.
+            if (!freeSpin && !respin && pick == null && won == 0 && m.Respins > 0 && (p.NextRespin || p.RespinChance > 0 && p.Random.Next(p.RespinChance) == 0))
+            {
+                p.NextRespin = false;
+                m.RespinLeft = m.Respins + 1;
+                m.RespinIcon = p.Random.Next(1, m.Icons + 1);
+                m.RespinCells = new[] { Cell(m, 0, 1), Cell(m, 1, 1), Cell(m, 2, 1) };
+            }
+            if (m.RespinLeft > 0)
+            {
+                foreach (int c in m.RespinCells) icons[c] = m.RespinIcon;
+                m.RespinLeft--;
             }
             long win = 0;
             List<string> wins = new List<string>();
@@ -270,6 +287,14 @@ namespace GameServer
                 wins.Add((l + 1) + "," + first + "," + count + "," + w.ToString(CultureInfo.InvariantCulture));
             }
             long credit = win, freeWin = m.FreeWin;
+            if (freeSpin && m.Choosing != null)
+            {
+                string[] choices = m.Choosing.Split(',');
+                string chosen = choices.FirstOrDefault(c => c.Split('_')[0] == req.Get("selFree")) ?? choices[0];
+                m.FreeLeft = m.FreeAll = int.Parse(chosen.Split('_')[2]);
+                p.Coins += long.Parse(chosen.Split('_')[1]);
+                m.Choosing = null;
+            }
             if (freeSpin)
             {
                 m.FreeLeft--;
@@ -292,11 +317,27 @@ namespace GameServer
             XElement result = E("result", A("icons", string.Join(",", cells)), A("win", win), A("line", string.Join("|", wins)),
                 A("special", special), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level));
             if (pick != null) result.Add(A("pick", pick));
+            if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
+            if (m.RespinCells != null) result.Add(A("play", "26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells)));
+            if (m.RespinLeft == 0) m.RespinCells = null;
             if (freeSpin || won > 0)
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
             }
             return Root(result);
+        }
+
+        /// <summary>checkRespinSave: a saved respin bet (SlotsMachineDB.CheckRespinSave_CallBack) offers the
+        /// free-spin choices, played at that bet by the next spin, which carries the choice.</summary>
+        private static string CheckRespinSave(Server s, ReceivedRequest req, Player p)
+        {
+            Machine m = p.FindMachine(Int(req, "sid", 0));
+            if (m == null) return Error(10001, "no machine " + req.Get("sid"));
+            m.LastBet = Math.Max(1, Long(req, "bet", p.Bets[0]));
+            m.FreeLeft = m.FreeAll = 1;
+            m.FreeWin = 0;
+            m.Choosing = m.FreeSpinChoices ?? "1_0_8,2_0_12,3_0_20";
+            return Root(E("result", A("selfree", m.Choosing)));
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }

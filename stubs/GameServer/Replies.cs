@@ -72,6 +72,7 @@ namespace GameServer
             { "updateAvatar", UpdateAvatar },      // no callback
             // RaceDB
             { "istournament", IsTournament },      // RaceDB.RaceOpen_CallBack
+            { "checkRespinSave", CheckRespinSave }, // SlotsMachineDB.CheckRespinSave_CallBack
             { "spinr", SpinR },                    // RaceDB.SpinR_CallBack
             { "getPersonal", Personal },           // RaceDB.RaceReward_CallBack
             { "tournament_more", TournamentMore }, // RaceDB.RaceMore_CallBack

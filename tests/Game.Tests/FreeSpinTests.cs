@@ -38,6 +38,59 @@ public class FreeSpinTests
     }
 
     [Fact]
+    public void TheFreeSpinChoiceGoesWithTheNextSpinWhichStartsTheChosenCount()
+    {
+        GameConsole_pre console = SpinTests.InGame(p => { p.NextFreeSpins = 1; p.Quests.Clear(); p.FindMachine(102).FreeSpinChoices = "1_0_5,2_0_2,3_0_9"; }, "LuckyParrot", 7);
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinSelect_pre>() != null, 15));
+        FreeSpinSelect_pre select = Object.FindObjectOfType<FreeSpinSelect_pre>();
+        Host.Wait(4.5f);
+        Assert.Equal(new[] { "5", "2", "9" }, new[] { select.FreeSpinWildLab1.text, select.FreeSpinWildLab2.text, select.FreeSpinWildLab3.text });
+        Host.Command("click FreeSpinSelect_pre.OnClickStart2", System.IO.TextWriter.Null);
+
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "spin") == 2, 10));
+        Assert.Equal("2", TestGame.Server.Requests.Last(r => r.Action == "spin").Get("selFree"));
+        Assert.True(TestGame.WaitFor(() => slots.V_FreeSpinAll == 2, 5));
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinEnd_pre>() != null, 15));
+        Assert.Equal(3, TestGame.Server.Requests.Count(r => r.Action == "spin"));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    [Fact]
+    public void ARespinHoldsItsCellsWhileTheOthersSpinForItsCountWithTheNoticeAndTheBar()
+    {
+        GameConsole_pre console = SpinTests.InGame(p => { p.NextRespin = true; p.Quests.Clear(); p.Random = new System.Random(7); }, "LuckyParrot", 7);
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ReSpinStart_pre>() != null, 15));
+        Assert.Equal("3", Object.FindObjectOfType<ReSpinStart_pre>().FreeSpinNum.text);
+        int held = TestGame.Server.Player.FindMachine(102).RespinIcon;
+        Assert.Equal(new[] { 1, 4, 7 }, slots.V_RespinAnim[held]);
+        Assert.Equal(3, Object.FindObjectsOfType<RespinMain_pre>().Length);
+        Assert.Equal("1", Object.FindObjectOfType<RespinBar_pre>().RespinNum.text);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ReSpinStart_pre>() == null, 4));
+
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ReSpinStart_pre>() != null, 15));
+        Assert.Equal("RESPIN 2 OF 3", Object.FindObjectOfType<ReSpinStart_pre>().FreeSpinNum2.text);
+        Assert.Equal(2, TestGame.Server.Requests.Count(r => r.Action == "spin"));
+        Assert.Equal(new[] { held, held, held }, new[] { 1, 4, 7 }.Select(c => int.Parse(slots.F_GetIconByIndex(c))));
+        Assert.True(TestGame.WaitFor(() => slots.V_RespinNum == -1 && SpinTests.Idle(console), 30));
+        Assert.Equal(4, TestGame.Server.Requests.Count(r => r.Action == "spin"));
+        Assert.Null(Object.FindObjectOfType<RespinBar_pre>());
+        Assert.Empty(Object.FindObjectsOfType<RespinMain_pre>());
+        long coins = TestGame.Server.Player.Coins;
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.Equal(coins - 2000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    [Fact]
     public void TheMachinesRuleImageShowsForThreeSecondsAsItOpensAndThenTheGameGoesOn()
     {
         GameConsole_pre console = SpinTests.InGame(null, "LuckyParrot", 0.5f);
