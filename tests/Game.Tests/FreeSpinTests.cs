@@ -45,7 +45,16 @@ public class FreeSpinTests
         ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
         console.OnClickSpin();
         console.OnClickSpinRelease();
+        // The scatters' special win: PandaAnim (the machine's free-spin effect 2) reveals them one by one and closes.
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<PandaAnim_pre>() != null, 15));
+        PandaAnim_pre panda = Object.FindObjectOfType<PandaAnim_pre>();
+        Host.Wait(0.2f);
+        Assert.Equal(new[] { "13", "13", "13" }, panda.PandaIcon.Take(3).Select(i => i.spriteName));
+        Assert.False(panda.PandaTween[0].gameObject.activeSelf);
+        Host.Wait(1.1f);
+        Assert.Equal(new[] { true, true, false }, panda.PandaTween.Take(3).Select(t => t.gameObject.activeSelf));
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinSelect_pre>() != null, 15));
+        Assert.Null(Object.FindObjectOfType<PandaAnim_pre>());
         FreeSpinSelect_pre select = Object.FindObjectOfType<FreeSpinSelect_pre>();
         Host.Wait(4.5f);
         Assert.Equal(new[] { "5", "2", "9" }, new[] { select.FreeSpinWildLab1.text, select.FreeSpinWildLab2.text, select.FreeSpinWildLab3.text });
