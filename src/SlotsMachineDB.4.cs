@@ -808,6 +808,8 @@ public partial class SlotsMachineDB : DataBase
                 ScatterSelectIcon.AddRange(resultNode.Attributes["pick"].Value.Split(','));
             }
 
+            // The spin mission's progress comes with the spin (root/target, as with spinr).
+            m_ControlMgr.m_DBMgr.m_SettingDB.SpinMission(xml);
             m_ControlMgr.m_PhoneHelper.StopSpinLate();
         }
         catch

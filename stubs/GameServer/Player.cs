@@ -51,6 +51,19 @@ namespace GameServer
         /// cells' icon and cells.</summary>
         public int Respins, RespinLeft, RespinIcon;
         public int[] RespinCells;
+        /// <summary>The spin mission (0 spins: none): win SpinTargetWin within SpinTargetCount spins to
+        /// collect SpinTargetBonus; SpinCount and SpinWin are this round's.</summary>
+        public int SpinTargetCount, SpinCount;
+        public long SpinTargetWin, SpinTargetBonus, SpinWin;
+
+        /// <summary>Counts a spin; a round that runs out of spins short of the target starts again.</summary>
+        public void CountTarget(long win)
+        {
+            if (SpinTargetCount == 0 || SpinWin >= SpinTargetWin) return;
+            if (SpinCount >= SpinTargetCount) SpinCount = 0;
+            SpinCount++;
+            SpinWin = SpinCount == 1 ? win : SpinWin + win;
+        }
 
         public bool IsOpenFor(Player p)
         {
@@ -199,11 +212,13 @@ namespace GameServer
         public List<Machine> Machines = new List<Machine>
         {
             new Machine { Id = 101, Name = "LotusDreams", Icon = "LotusDreams", UnlockLevel = 1 },
-            new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3 },
+            new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
+                SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000 },
             new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10" },
             new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4 },
             new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
-            new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3 },
+            new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
+                SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000 },
             new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1 },
             new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2 },
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000 },

@@ -305,6 +305,7 @@ namespace GameServer
 
             p.Coins += credit - cost;
             p.CountSpin(m, cost, win);
+            m.CountTarget(win);
             m.LastBet = bet;
             p.AddExp(cost);
             p.CountTasks(cost, win);
@@ -324,7 +325,27 @@ namespace GameServer
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
             }
-            return Root(result);
+            return Root(result, TargetNode(m));
+        }
+
+        /// <summary>SettingDB.SpinMission: root/target with the machine's spin mission; none without one.</summary>
+        private static XElement TargetNode(Machine m)
+        {
+            if (m == null || m.SpinTargetCount == 0) return null;
+            return E("target", A("targetCount", m.SpinTargetCount), A("spinCount", m.SpinCount), A("bonus", m.SpinTargetBonus),
+                A("win", m.SpinWin), A("targetWin", m.SpinTargetWin), A("canCollect", m.SpinWin >= m.SpinTargetWin ? "true" : "false"));
+        }
+
+        /// <summary>getTargetBonus (SpinMission_pre): pays a reached target and starts a new round.</summary>
+        private static string TargetBonus(Server s, ReceivedRequest req, Player p)
+        {
+            Machine m = p.FindMachine(Int(req, "sid", 0));
+            if (m == null || m.SpinTargetCount == 0 || m.SpinWin < m.SpinTargetWin) return Root(TargetNode(m));
+            p.Coins += m.SpinTargetBonus;
+            p.TrackCoins("Spin mission", m.SpinTargetBonus);
+            m.SpinCount = 0;
+            m.SpinWin = 0;
+            return Root(TargetNode(m));
         }
 
         /// <summary>checkRespinSave: a saved respin bet (SlotsMachineDB.CheckRespinSave_CallBack) offers the

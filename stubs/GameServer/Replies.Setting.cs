@@ -92,7 +92,7 @@ namespace GameServer
         {
             // The tournament runs in the tournament machines (category "1") only.
             Machine m = p.FindMachine(Int(req, "sid", 0));
-            return Root(m != null && m.Category == "1" ? TournamentNode(p) : E("tournament", A("tid", "0")), Box(), PlayerClaim(p, 0, 0));
+            return Root(m != null && m.Category == "1" ? TournamentNode(p) : E("tournament", A("tid", "0")), Box(), PlayerClaim(p, 0, 0), TargetNode(m));
         }
 
         /// <summary>root/tournament@tid ("0" = none); with a race also times (length), time (seconds left),

@@ -66,7 +66,7 @@ namespace GameServer
             { "getPlayerWins", PlayerWins },       // SettingDB.SelfLog_CallBack
             { "getRateBonus", Empty },             // SettingDB.RateBonus_CallBack (event "0")
             { "getReviewBonus", Empty },           // SettingDB.RateBag_CallBack (empty)
-            { "getTargetBonus", Empty },           // SpinMission_pre -> SettingDB.SpinMission: no spin target
+            { "getTargetBonus", TargetBonus },     // SpinMission_pre -> SettingDB.SpinMission
             { "winMultiplySpin", Empty },          // SpinTurntable_pre.OnClickSpinCallBack -> SettingDB.SpinTurntable: off
             { "getWinMultiplyBonus", Empty },      // no callback
             { "updateAvatar", UpdateAvatar },      // no callback
