@@ -56,7 +56,6 @@ public class HotSymbol_pre : ViewBase,EventHandler
             SymbolLabPer.text = "$" + kk.ToString("n0");
         }
 
-        // The handler listens for gameInfoChange, which is not among these registered events.
         RegisterEventHandle(EM_GAMEEVENT.CanSpin, this);
         RegisterEventHandle(EM_GAMEEVENT.FreeSpinClickSpin, this);
         RegisterEventHandle(EM_GAMEEVENT.slotsInfoChange, this);
@@ -88,7 +87,7 @@ public class HotSymbol_pre : ViewBase,EventHandler
 
     public void HandleEventMsg(EM_GAMEEVENT EventId, string Parameter1, string Parameter2)
     {
-        if (EventId == EM_GAMEEVENT.gameInfoChange)
+        if (EventId == EM_GAMEEVENT.slotsInfoChange)
         {
             float kk = m_ControlMgr.m_DBMgr.m_slotsDB.V_HotSymbolBonusPer * m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost;
             if ((kk - (int)kk) > 0)
