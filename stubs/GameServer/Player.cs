@@ -51,6 +51,9 @@ namespace GameServer
         /// cells' icon and cells.</summary>
         public int Respins, RespinLeft, RespinIcon;
         public int[] RespinCells;
+        /// <summary>The jackpot panel (pl entry 9, EM_NewPlayType.OneJackPot2): "go_all_minor,major,grand_minorBase,
+        /// majorBase,grandBase"; a jackpot pays fixed part + base x the spin's cost. Null for none.</summary>
+        public string OneJackPot;
 
         public bool IsOpenFor(Player p)
         {
@@ -200,13 +203,13 @@ namespace GameServer
         {
             new Machine { Id = 101, Name = "LotusDreams", Icon = "LotusDreams", UnlockLevel = 1 },
             new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3 },
-            new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10" },
+            new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10", OneJackPot = "0_10_50000,200000,1000000_10,20,50" },
             new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4 },
             new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
             new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3 },
-            new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1 },
+            new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50" },
             new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2 },
-            new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000 },
+            new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50" },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4 },
         };
 

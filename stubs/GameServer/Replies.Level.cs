@@ -86,7 +86,8 @@ namespace GameServer
         /// ic is the icon's name. Tournament machines (itm=1) need tdt (length), tt (seconds left), tty (race
         /// type), tp (pool, a number) and tps (players). A jackpot machine's pool is pl="28:poolId_v1,v2,v3,v4"
         /// (EM_NewPlayType.IndiaAllJackPot, lowest tier first), which getJackpot's root/pool then updates by
-        /// position. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
+        /// position; a machine with a jackpot panel adds "9:" + Machine.OneJackPot (EM_NewPlayType.OneJackPot2),
+        /// joined by ';'. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
         /// placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -121,8 +122,11 @@ namespace GameServer
             if (race)
                 e.Add(A("tdt", t.LengthSeconds), A("tt", t.SecondsLeft), A("tty", m.RaceType), A("tp", t.Pool), A("tps", t.Players));
             JackpotPool pool = p.FindPool(m.JackpotPoolId);
+            List<string> plays = new List<string>();
             if (pool != null && pool.Values.Count > 0)
-                e.Add(A("pl", "28:" + pool.Id + "_" + Join(pool.Values)));
+                plays.Add("28:" + pool.Id + "_" + Join(pool.Values));
+            if (m.OneJackPot != null) plays.Add("9:" + m.OneJackPot);
+            if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
                 e.Add(A("mb", m.MinBet));
