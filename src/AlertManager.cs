@@ -28,6 +28,8 @@ public class AlertManager : ViewBase
         { EM_AlertStyle.UnLockNewMissionNew, "UnLockNewMission_pre" },
         { EM_AlertStyle.MoveBarMiniGame, "MoveBarMniGame_pre" },
         { EM_AlertStyle.MoveBarWinStep, "MoveBarWinStep_Pre" },
+        // The jackpot panel's win (SlotsWinLineMgr) shows the common jackpot-win pop-up.
+        { EM_AlertStyle.OneJackPotBonus, "ComJackPotBonus_pre" },
     };
 
     /// <summary>

@@ -785,6 +785,17 @@ public partial class SlotsMachineDB : DataBase
             for (int i = 0; i < plays.Length; i++)
             {
                 string[] play = plays[i].Split(':');
+                // A jackpot of the panel (OneJackPotBar): "tier_coins", tier 1 minor, 2 major, 3 grand; the
+                // win pop-up pays the mission's OnceRewardNum on close.
+                if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.OneJackPot2)
+                {
+                    string[] jackpot = play[1].Split('_');
+                    m_OneJackPotBonusType = int.Parse(jackpot[0]);
+                    m_OneJackPotBonusValue = long.Parse(jackpot[1]);
+                    V_NowMission.OnceRewardNum = m_OneJackPotBonusValue;
+                    m_IfOneJackPotBonus = true;
+                    continue;
+                }
                 if ((EM_NewPlayType)int.Parse(play[0]) != EM_NewPlayType.Respin)
                 {
                     continue;

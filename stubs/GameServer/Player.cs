@@ -310,6 +310,10 @@ namespace GameServer
         /// respins one time in RespinChance (0 never); NextRespin makes the next paid spin do it.</summary>
         public int RespinChance = 40;
         public bool NextRespin;
+        /// <summary>In a machine with a jackpot panel, a paid spin wins one of its jackpots (1 minor, 2 major,
+        /// 3 grand) one time in OneJackPotChance (0 never); NextOneJackPot above 0 makes the next paid spin win
+        /// that one.</summary>
+        public int OneJackPotChance = 100, NextOneJackPot;
 
         public static List<DailyTask> NewTasks()
         {

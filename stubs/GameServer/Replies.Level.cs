@@ -211,7 +211,8 @@ namespace GameServer
         /// <summary>spin: the reply in the shape of the client's own tutorial result (SlotsMachineDB.F_RandFromServer):
         /// root/result@icons (one icon per cell, reel by reel, top to bottom - the order SlotsWinLineMgr numbers
         /// its cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp
-        /// (total and in-level experience), plus lv. The bet is per line: the spin costs bet * line. A posted
+        /// (total and in-level experience), plus lv, and a jackpot of the machine's panel as play "9:tier_coins"
+        /// (coins in plg). The bet is per line: the spin costs bet * line. A posted
         /// "icons" (the admin test value) is used instead of a draw. Short of coins: error 20003 with the coins, as
         /// WebHelper.checkErrXml and SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
         private static string Spin(Server s, ReceivedRequest req, Player p)
@@ -290,7 +291,17 @@ namespace GameServer
                 win += w;
                 wins.Add((l + 1) + "," + first + "," + count + "," + w.ToString(CultureInfo.InvariantCulture));
             }
-            long credit = win, freeWin = m.FreeWin;
+            // A jackpot of the machine's panel: fixed part + base x the spin's cost, credited with the spin.
+            int jackpot = 0;
+            long jackpotWin = 0;
+            if (!freeSpin && !respin && m.OneJackPot != null && (p.NextOneJackPot > 0 || p.OneJackPotChance > 0 && p.Random.Next(p.OneJackPotChance) == 0))
+            {
+                jackpot = p.NextOneJackPot > 0 ? p.NextOneJackPot : p.Random.Next(1, 4);
+                p.NextOneJackPot = 0;
+                string[] parts = m.OneJackPot.Split('_');
+                jackpotWin = long.Parse(parts[2].Split(',')[jackpot - 1]) + long.Parse(parts[3].Split(',')[jackpot - 1]) * cost;
+            }
+            long credit = win + jackpotWin, freeWin = m.FreeWin;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -324,6 +335,7 @@ namespace GameServer
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (m.RespinCells != null) result.Add(A("play", "26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells)));
             if (m.RespinLeft == 0) m.RespinCells = null;
+            if (jackpot > 0) result.Add(A("play", "9:" + jackpot + "_" + jackpotWin));
             if (freeSpin || won > 0)
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));

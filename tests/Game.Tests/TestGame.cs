@@ -18,8 +18,8 @@ public static class TestGame
         string data = Path.Combine(Path.GetTempPath(), "game-tests", Path.GetRandomFileName());
         Server.Stop();
         Server = GameServer.Server.Start(0);
-        // Free spins and scatter picks start only when a test asks for them.
-        Server.Player.FreeSpinChance = Server.Player.ScatterPickChance = Server.Player.RespinChance = 0;
+        // Free spins, scatter picks, respins and jackpots start only when a test asks for them.
+        Server.Player.FreeSpinChance = Server.Player.ScatterPickChance = Server.Player.RespinChance = Server.Player.OneJackPotChance = 0;
         if (setup != null) setup(Server.Player);
         Server.ClearRequests();
         Host.Start(data, Server.Url);
