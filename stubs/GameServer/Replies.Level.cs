@@ -86,7 +86,8 @@ namespace GameServer
         /// ic is the icon's name. Tournament machines (itm=1) need tdt (length), tt (seconds left), tty (race
         /// type), tp (pool, a number) and tps (players). A jackpot machine's pool is pl="28:poolId_v1,v2,v3,v4"
         /// (EM_NewPlayType.IndiaAllJackPot, lowest tier first), which getJackpot's root/pool then updates by
-        /// position. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
+        /// position; a machine with a jackpot panel adds "9:" + Machine.OneJackPot (EM_NewPlayType.OneJackPot2),
+        /// joined by ';'. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
         /// placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -121,8 +122,11 @@ namespace GameServer
             if (race)
                 e.Add(A("tdt", t.LengthSeconds), A("tt", t.SecondsLeft), A("tty", m.RaceType), A("tp", t.Pool), A("tps", t.Players));
             JackpotPool pool = p.FindPool(m.JackpotPoolId);
+            List<string> plays = new List<string>();
             if (pool != null && pool.Values.Count > 0)
-                e.Add(A("pl", "28:" + pool.Id + "_" + Join(pool.Values)));
+                plays.Add("28:" + pool.Id + "_" + Join(pool.Values));
+            if (m.OneJackPot != null) plays.Add("9:" + m.OneJackPot);
+            if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
                 e.Add(A("mb", m.MinBet));
@@ -207,7 +211,8 @@ namespace GameServer
         /// <summary>spin: the reply in the shape of the client's own tutorial result (SlotsMachineDB.F_RandFromServer):
         /// root/result@icons (one icon per cell, reel by reel, top to bottom - the order SlotsWinLineMgr numbers
         /// its cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp
-        /// (total and in-level experience), plus lv. The bet is per line: the spin costs bet * line. A posted
+        /// (total and in-level experience), plus lv, and a jackpot of the machine's panel as play "9:tier_coins"
+        /// (coins in plg). The bet is per line: the spin costs bet * line. A posted
         /// "icons" (the admin test value) is used instead of a draw. Short of coins: error 20003 with the coins, as
         /// WebHelper.checkErrXml and SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
         private static string Spin(Server s, ReceivedRequest req, Player p)
@@ -286,7 +291,17 @@ namespace GameServer
                 win += w;
                 wins.Add((l + 1) + "," + first + "," + count + "," + w.ToString(CultureInfo.InvariantCulture));
             }
-            long credit = win, freeWin = m.FreeWin;
+            // A jackpot of the machine's panel: fixed part + base x the spin's cost, credited with the spin.
+            int jackpot = 0;
+            long jackpotWin = 0;
+            if (!freeSpin && !respin && m.OneJackPot != null && (p.NextOneJackPot > 0 || p.OneJackPotChance > 0 && p.Random.Next(p.OneJackPotChance) == 0))
+            {
+                jackpot = p.NextOneJackPot > 0 ? p.NextOneJackPot : p.Random.Next(1, 4);
+                p.NextOneJackPot = 0;
+                string[] parts = m.OneJackPot.Split('_');
+                jackpotWin = long.Parse(parts[2].Split(',')[jackpot - 1]) + long.Parse(parts[3].Split(',')[jackpot - 1]) * cost;
+            }
+            long credit = win + jackpotWin, freeWin = m.FreeWin;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -321,6 +336,7 @@ namespace GameServer
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (m.RespinCells != null) result.Add(A("play", "26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells)));
             if (m.RespinLeft == 0) m.RespinCells = null;
+            if (jackpot > 0) result.Add(A("play", "9:" + jackpot + "_" + jackpotWin));
             if (freeSpin || won > 0)
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
