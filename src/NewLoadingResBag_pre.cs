@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Bet-level chooser: fills the bet lists for the mission, locks bets above the player's level,
-/// then loads the Game scene.
+/// then enters through the Loading scene, which loads the pack fields set here.
 /// </summary>
 public class NewLoadingResBag_pre : ViewBase, AlertHandler, EventHandler
 {
@@ -132,7 +132,7 @@ public class NewLoadingResBag_pre : ViewBase, AlertHandler, EventHandler
                 m_delayEnterTimeGo = 0;
                 m_ControlMgr.m_PhoneHelper.GetTimingTrackLelLoadingStart();
                 m_ControlMgr.m_EventMgr.SendEvent((EM_GAMEEVENT.ChangeSound), "0", null);
-                m_ControlMgr.m_DBMgr.F_ChangeScence("Game");
+                m_ControlMgr.m_DBMgr.F_ChangeScence("Loading");
                 #endregion
             }
         }

@@ -61,4 +61,20 @@ public class JackpotPanelTests
         Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "spin") == 2, 5));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void ABetTierChosenOnEnteringLoadsTheMachinesPackOnTheWayIn()
+    {
+        TestGame.Start(p => p.Quests.Clear());
+        TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15);
+        Host.Wait(2);
+        Object.FindObjectsOfType<MissionBox_pre>().First(b => b.m_missionInfo.name == "JungleWild").OnClick();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<NewLoadingResBag_pre>() != null, 5));
+        Host.Wait(1);
+        Host.Command("click NewLoadingResBag_pre.SetBetClick1", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Game", 15));
+        Host.Wait(3);
+        Assert.NotNull(Object.FindObjectOfType<OneJackPotBar_pre>());
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
