@@ -785,6 +785,20 @@ public partial class SlotsMachineDB : DataBase
             for (int i = 0; i < plays.Length; i++)
             {
                 string[] play = plays[i].Split(':');
+                // The dragon counters (DragonsBar) after this spin, in the mission's own shape
+                // "icon_side_now_all[_bet],...": each counter's step is what it gained.
+                if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.DragonsBar)
+                {
+                    int[] was = { F_GetDragonsDataByIndex(8).DragonsGo, F_GetDragonsDataByIndex(9).DragonsGo, F_GetDragonsDataByIndex(10).DragonsGo, F_GetDragonsDataByIndex(20).DragonsGo };
+                    F_SetDragonsMission(play[1]);
+                    V_NowMission.Dragons = play[1];
+                    m_Dragon1Num = F_GetDragonsDataByIndex(8).DragonsGo - was[0];
+                    m_Dragon2Num = F_GetDragonsDataByIndex(9).DragonsGo - was[1];
+                    m_Dragon3Num = F_GetDragonsDataByIndex(10).DragonsGo - was[2];
+                    m_Dragon4Num = F_GetDragonsDataByIndex(20).DragonsGo - was[3];
+                    m_DragonsValue = m_Dragon1Num != 0 || m_Dragon2Num != 0 || m_Dragon3Num != 0 || m_Dragon4Num != 0;
+                    continue;
+                }
                 if ((EM_NewPlayType)int.Parse(play[0]) != EM_NewPlayType.Respin)
                 {
                     continue;

@@ -51,6 +51,10 @@ namespace GameServer
         /// cells' icon and cells.</summary>
         public int Respins, RespinLeft, RespinIcon;
         public int[] RespinCells;
+        /// <summary>The dragon counters (DragonsBar, pl and play entry 27, EM_NewPlayType.DragonsBar):
+        /// "icon_side_now_all" joined by ','; each cell of the counter's reel (side 0 the first, 1 the last) that
+        /// shows its icon adds one, up to all. Null for none.</summary>
+        public string Dragons;
 
         public bool IsOpenFor(Player p)
         {
@@ -201,13 +205,13 @@ namespace GameServer
             new Machine { Id = 101, Name = "LotusDreams", Icon = "LotusDreams", UnlockLevel = 1 },
             new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3 },
             new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10" },
-            new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4 },
+            new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5" },
             new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
             new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3 },
             new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1 },
-            new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2 },
+            new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5" },
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000 },
-            new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4 },
+            new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>

@@ -86,7 +86,8 @@ namespace GameServer
         /// ic is the icon's name. Tournament machines (itm=1) need tdt (length), tt (seconds left), tty (race
         /// type), tp (pool, a number) and tps (players). A jackpot machine's pool is pl="28:poolId_v1,v2,v3,v4"
         /// (EM_NewPlayType.IndiaAllJackPot, lowest tier first), which getJackpot's root/pool then updates by
-        /// position. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
+        /// position; a machine with dragon counters adds "27:" + Machine.Dragons (EM_NewPlayType.DragonsBar),
+        /// joined by ';'. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
         /// placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -121,8 +122,11 @@ namespace GameServer
             if (race)
                 e.Add(A("tdt", t.LengthSeconds), A("tt", t.SecondsLeft), A("tty", m.RaceType), A("tp", t.Pool), A("tps", t.Players));
             JackpotPool pool = p.FindPool(m.JackpotPoolId);
+            List<string> plays = new List<string>();
             if (pool != null && pool.Values.Count > 0)
-                e.Add(A("pl", "28:" + pool.Id + "_" + Join(pool.Values)));
+                plays.Add("28:" + pool.Id + "_" + Join(pool.Values));
+            if (m.Dragons != null) plays.Add("27:" + m.Dragons);
+            if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
                 e.Add(A("mb", m.MinBet));
@@ -207,7 +211,8 @@ namespace GameServer
         /// <summary>spin: the reply in the shape of the client's own tutorial result (SlotsMachineDB.F_RandFromServer):
         /// root/result@icons (one icon per cell, reel by reel, top to bottom - the order SlotsWinLineMgr numbers
         /// its cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp
-        /// (total and in-level experience), plus lv. The bet is per line: the spin costs bet * line. A posted
+        /// (total and in-level experience), plus lv, and a machine's dragon counters after the spin as play
+        /// "27:" + Machine.Dragons. The bet is per line: the spin costs bet * line. A posted
         /// "icons" (the admin test value) is used instead of a draw. Short of coins: error 20003 with the coins, as
         /// WebHelper.checkErrXml and SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
         private static string Spin(Server s, ReceivedRequest req, Player p)
@@ -320,6 +325,7 @@ namespace GameServer
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (m.RespinCells != null) result.Add(A("play", "26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells)));
             if (m.RespinLeft == 0) m.RespinCells = null;
+            if (m.Dragons != null) result.Add(A("play", "27:" + CollectDragons(m, icons)));
             if (freeSpin || won > 0)
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
@@ -338,6 +344,23 @@ namespace GameServer
             m.FreeWin = 0;
             m.Choosing = m.FreeSpinChoices ?? "1_0_8,2_0_12,3_0_20";
             return Root(E("result", A("selfree", m.Choosing)));
+        }
+
+        /// <summary>The dragon counters after a spin: each cell of a counter's reel that shows its icon adds one,
+        /// up to the counter's all.</summary>
+        private static string CollectDragons(Machine m, int[] icons)
+        {
+            string[] counters = m.Dragons.Split(',');
+            for (int i = 0; i < counters.Length; i++)
+            {
+                string[] c = counters[i].Split('_');
+                int reel = c[1] == "0" ? 0 : m.Reels - 1, go = int.Parse(c[2]), all = int.Parse(c[3]);
+                for (int row = 0; row < m.Rows; row++)
+                    if (icons[Cell(m, reel, row)] == int.Parse(c[0])) go = Math.Min(all, go + 1);
+                c[2] = go.ToString(CultureInfo.InvariantCulture);
+                counters[i] = string.Join("_", c);
+            }
+            return m.Dragons = string.Join(",", counters);
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
