@@ -799,6 +799,17 @@ public partial class SlotsMachineDB : DataBase
                     m_DragonsValue = m_Dragon1Num != 0 || m_Dragon2Num != 0 || m_Dragon3Num != 0 || m_Dragon4Num != 0;
                     continue;
                 }
+                // The top collect bar (MoveBar) after this spin, in the mission's own shape "all_now_reward";
+                // a spin that collected moves it (HasTopCollect).
+                if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.TopCollectMove)
+                {
+                    string[] top = play[1].Split('_');
+                    HasTopCollect = float.Parse(top[1]) != V_NowMission.NowTopCollectNum;
+                    V_NowMission.AllTopCollectNum = float.Parse(top[0]);
+                    V_NowMission.NowTopCollectNum = float.Parse(top[1]);
+                    V_NowMission.RewardTopCollectNum = int.Parse(top[2]);
+                    continue;
+                }
                 if ((EM_NewPlayType)int.Parse(play[0]) != EM_NewPlayType.Respin)
                 {
                     continue;

@@ -55,6 +55,10 @@ namespace GameServer
         /// "icon_side_now_all" joined by ','; each cell of the counter's reel (side 0 the first, 1 the last) that
         /// shows its icon adds one, up to all. Null for none.</summary>
         public string Dragons;
+        /// <summary>The top collect bar (MoveBar, pl and play entry 23, EM_NewPlayType.TopCollectMove): "all_now_reward";
+        /// each cell that shows TopCollectIcon adds one to now, up to all. Null for none.</summary>
+        public string TopCollect;
+        public int TopCollectIcon;
 
         public bool IsOpenFor(Player p)
         {
@@ -205,13 +209,13 @@ namespace GameServer
             new Machine { Id = 101, Name = "LotusDreams", Icon = "LotusDreams", UnlockLevel = 1 },
             new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3 },
             new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10" },
-            new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5" },
+            new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
             new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3 },
             new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1 },
-            new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5" },
+            new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000 },
-            new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5" },
+            new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>

@@ -86,8 +86,8 @@ namespace GameServer
         /// ic is the icon's name. Tournament machines (itm=1) need tdt (length), tt (seconds left), tty (race
         /// type), tp (pool, a number) and tps (players). A jackpot machine's pool is pl="28:poolId_v1,v2,v3,v4"
         /// (EM_NewPlayType.IndiaAllJackPot, lowest tier first), which getJackpot's root/pool then updates by
-        /// position; a machine with dragon counters adds "27:" + Machine.Dragons (EM_NewPlayType.DragonsBar),
-        /// joined by ';'. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
+        /// position; a machine with dragon counters adds "27:" + Machine.Dragons (EM_NewPlayType.DragonsBar), one
+        /// with a top collect bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), joined by ';'. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
         /// placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -126,6 +126,7 @@ namespace GameServer
             if (pool != null && pool.Values.Count > 0)
                 plays.Add("28:" + pool.Id + "_" + Join(pool.Values));
             if (m.Dragons != null) plays.Add("27:" + m.Dragons);
+            if (m.TopCollect != null) plays.Add("23:" + m.TopCollect);
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
@@ -211,8 +212,8 @@ namespace GameServer
         /// <summary>spin: the reply in the shape of the client's own tutorial result (SlotsMachineDB.F_RandFromServer):
         /// root/result@icons (one icon per cell, reel by reel, top to bottom - the order SlotsWinLineMgr numbers
         /// its cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp
-        /// (total and in-level experience), plus lv, and a machine's dragon counters after the spin as play
-        /// "27:" + Machine.Dragons. The bet is per line: the spin costs bet * line. A posted
+        /// (total and in-level experience), plus lv, and a machine's dragon counters and top collect bar after
+        /// the spin as play "27:" + Machine.Dragons and "23:" + Machine.TopCollect, joined by ';'. The bet is per line: the spin costs bet * line. A posted
         /// "icons" (the admin test value) is used instead of a draw. Short of coins: error 20003 with the coins, as
         /// WebHelper.checkErrXml and SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
         private static string Spin(Server s, ReceivedRequest req, Player p)
@@ -325,7 +326,10 @@ namespace GameServer
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (m.RespinCells != null) result.Add(A("play", "26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells)));
             if (m.RespinLeft == 0) m.RespinCells = null;
-            if (m.Dragons != null) result.Add(A("play", "27:" + CollectDragons(m, icons)));
+            List<string> collects = new List<string>();
+            if (m.Dragons != null) collects.Add("27:" + CollectDragons(m, icons));
+            if (m.TopCollect != null) collects.Add("23:" + CollectTop(m, icons));
+            if (collects.Count > 0) result.Add(A("play", string.Join(";", collects)));
             if (freeSpin || won > 0)
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
@@ -361,6 +365,15 @@ namespace GameServer
                 counters[i] = string.Join("_", c);
             }
             return m.Dragons = string.Join(",", counters);
+        }
+
+        /// <summary>The top collect bar after a spin: each cell that shows TopCollectIcon adds one, up to all.</summary>
+        private static string CollectTop(Machine m, int[] icons)
+        {
+            string[] top = m.TopCollect.Split('_');
+            int all = int.Parse(top[0]);
+            top[1] = Math.Min(all, int.Parse(top[1]) + icons.Count(i => i == m.TopCollectIcon)).ToString(CultureInfo.InvariantCulture);
+            return m.TopCollect = string.Join("_", top);
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
