@@ -38,4 +38,20 @@ public class CollectBarTests
         Assert.Equal("4_4_0", TestGame.Server.Player.FindMachine(104).TopCollect);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void WhenTwoDragonCountersMoveInOneSpinTheBarSettlesAllFourFromTheSpinsCounters()
+    {
+        GameConsole_pre console = SpinTests.InGame(p => { p.Level = 5; p.Quests.Clear(); p.FindMachine(104).Dragons = "8_0_0_5,9_0_0_5,10_1_4_5,20_1_0_5"; }, "PolarMagic");
+        DragonsBar_pre bar = Object.FindObjectOfType<DragonsBar_pre>();
+        // An 8 on the first reel and a 10 on the last: two counters move, so DragonsMain_pre sends "999".
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "8,1,2,3,4,5,6,1,2,3,4,5,6,1,2,3,10,4,5,6";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => bar.Dragons3Go.text == "5", 15));
+        Assert.Equal(new[] { "1", "0", "5", "0" }, new[] { bar.Dragons1Go.text, bar.Dragons2Go.text, bar.Dragons3Go.text, bar.Dragons4Go.text });
+        Assert.Equal(new[] { false, false, true, false }, new[] { bar.Dragons1Around, bar.Dragons2Around, bar.Dragons3Around, bar.Dragons4Around }.Select(a => a.activeSelf));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
