@@ -55,8 +55,8 @@ namespace GameServer
         /// "icon_side_now_all" joined by ','; each cell of the counter's reel (side 0 the first, 1 the last) that
         /// shows its icon adds one, up to all. Null for none.</summary>
         public string Dragons;
-        /// <summary>The top collect bar (MoveBar, pl and play entry 23, EM_NewPlayType.TopCollectMove): "all_now_reward";
-        /// each cell that shows TopCollectIcon adds one to now, up to all. Null for none.</summary>
+        /// <summary>The top collect bar (MoveBar, pl and play entry 23, EM_NewPlayType.TopCollectMove):
+        /// "all_now_reward"; each cell that shows TopCollectIcon adds one to now, up to all. Null for none.</summary>
         public string TopCollect;
         public int TopCollectIcon;
 

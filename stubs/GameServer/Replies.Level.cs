@@ -87,8 +87,9 @@ namespace GameServer
         /// type), tp (pool, a number) and tps (players). A jackpot machine's pool is pl="28:poolId_v1,v2,v3,v4"
         /// (EM_NewPlayType.IndiaAllJackPot, lowest tier first), which getJackpot's root/pool then updates by
         /// position; a machine with dragon counters adds "27:" + Machine.Dragons (EM_NewPlayType.DragonsBar), one
-        /// with a top collect bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), joined by ';'. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
-        /// placeholder is is_c=1 with ci and nothing else read.</summary>
+        /// with a top collect bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), joined by ';'. VIP
+        /// machines carry mb (the least bet) and bets (the bets from it up). A coming-soon placeholder is is_c=1
+        /// with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
             List<XElement> tabs = new List<XElement>();
@@ -213,9 +214,10 @@ namespace GameServer
         /// root/result@icons (one icon per cell, reel by reel, top to bottom - the order SlotsWinLineMgr numbers
         /// its cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp
         /// (total and in-level experience), plus lv, and a machine's dragon counters and top collect bar after
-        /// the spin as play "27:" + Machine.Dragons and "23:" + Machine.TopCollect, joined by ';'. The bet is per line: the spin costs bet * line. A posted
-        /// "icons" (the admin test value) is used instead of a draw. Short of coins: error 20003 with the coins, as
-        /// WebHelper.checkErrXml and SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
+        /// the spin as play "27:" + Machine.Dragons and "23:" + Machine.TopCollect, joined by ';'. The bet is per
+        /// line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a draw.
+        /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
+        /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
         private static string Spin(Server s, ReceivedRequest req, Player p)
         {
             Machine m = p.FindMachine(Int(req, "sid", 0));
