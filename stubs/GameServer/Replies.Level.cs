@@ -87,8 +87,10 @@ namespace GameServer
         /// type), tp (pool, a number) and tps (players). A jackpot machine's pool is pl="28:poolId_v1,v2,v3,v4"
         /// (EM_NewPlayType.IndiaAllJackPot, lowest tier first), which getJackpot's root/pool then updates by
         /// position; a machine with a jackpot panel adds "9:" + Machine.OneJackPot (EM_NewPlayType.OneJackPot2),
-        /// joined by ';'. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
-        /// placeholder is is_c=1 with ci and nothing else read.</summary>
+        /// one with dragon counters "27:" + Machine.Dragons (EM_NewPlayType.DragonsBar), one with a top collect
+        /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), joined by ';'. VIP machines carry mb
+        /// (the least bet) and bets (the bets from it up). A coming-soon placeholder is is_c=1 with ci and
+        /// nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
             List<XElement> tabs = new List<XElement>();
@@ -126,6 +128,8 @@ namespace GameServer
             if (pool != null && pool.Values.Count > 0)
                 plays.Add("28:" + pool.Id + "_" + Join(pool.Values));
             if (m.OneJackPot != null) plays.Add("9:" + m.OneJackPot);
+            if (m.Dragons != null) plays.Add("27:" + m.Dragons);
+            if (m.TopCollect != null) plays.Add("23:" + m.TopCollect);
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
@@ -211,10 +215,11 @@ namespace GameServer
         /// <summary>spin: the reply in the shape of the client's own tutorial result (SlotsMachineDB.F_RandFromServer):
         /// root/result@icons (one icon per cell, reel by reel, top to bottom - the order SlotsWinLineMgr numbers
         /// its cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp
-        /// (total and in-level experience), plus lv, and a jackpot of the machine's panel as play "9:tier_coins"
-        /// (coins in plg). The bet is per line: the spin costs bet * line. A posted
-        /// "icons" (the admin test value) is used instead of a draw. Short of coins: error 20003 with the coins, as
-        /// WebHelper.checkErrXml and SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
+        /// (total and in-level experience), plus lv, and the machine's plays as play entries joined by ';': a
+        /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons
+        /// and top collect bar "23:" + Machine.TopCollect after the spin. The bet is per line: the spin costs
+        /// bet * line. A posted "icons" (the admin test value) is used instead of a draw. Short of coins: error
+        /// 20003 with the coins, as WebHelper.checkErrXml and SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
         private static string Spin(Server s, ReceivedRequest req, Player p)
         {
             Machine m = p.FindMachine(Int(req, "sid", 0));
@@ -334,9 +339,13 @@ namespace GameServer
                 A("special", special), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level));
             if (pick != null) result.Add(A("pick", pick));
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
-            if (m.RespinCells != null) result.Add(A("play", "26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells)));
+            List<string> plays = new List<string>();
+            if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
-            if (jackpot > 0) result.Add(A("play", "9:" + jackpot + "_" + jackpotWin));
+            if (jackpot > 0) plays.Add("9:" + jackpot + "_" + jackpotWin);
+            if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
+            if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
+            if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
@@ -375,6 +384,32 @@ namespace GameServer
             m.FreeWin = 0;
             m.Choosing = m.FreeSpinChoices ?? "1_0_8,2_0_12,3_0_20";
             return Root(E("result", A("selfree", m.Choosing)));
+        }
+
+        /// <summary>The dragon counters after a spin: each cell of a counter's reel that shows its icon adds one,
+        /// up to the counter's all.</summary>
+        private static string CollectDragons(Machine m, int[] icons)
+        {
+            string[] counters = m.Dragons.Split(',');
+            for (int i = 0; i < counters.Length; i++)
+            {
+                string[] c = counters[i].Split('_');
+                int reel = c[1] == "0" ? 0 : m.Reels - 1, go = int.Parse(c[2]), all = int.Parse(c[3]);
+                for (int row = 0; row < m.Rows; row++)
+                    if (icons[Cell(m, reel, row)] == int.Parse(c[0])) go = Math.Min(all, go + 1);
+                c[2] = go.ToString(CultureInfo.InvariantCulture);
+                counters[i] = string.Join("_", c);
+            }
+            return m.Dragons = string.Join(",", counters);
+        }
+
+        /// <summary>The top collect bar after a spin: each cell that shows TopCollectIcon adds one, up to all.</summary>
+        private static string CollectTop(Machine m, int[] icons)
+        {
+            string[] top = m.TopCollect.Split('_');
+            int all = int.Parse(top[0]);
+            top[1] = Math.Min(all, int.Parse(top[1]) + icons.Count(i => i == m.TopCollectIcon)).ToString(CultureInfo.InvariantCulture);
+            return m.TopCollect = string.Join("_", top);
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
