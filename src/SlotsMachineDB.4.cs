@@ -796,6 +796,16 @@ public partial class SlotsMachineDB : DataBase
                     m_IfOneJackPotBonus = true;
                     continue;
                 }
+                // The saved respin bets (SoaringEaglePlayer_pre's count): "bet,bet", none when empty.
+                if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.SaveRespinBar)
+                {
+                    V_NowMission.SaveRespinBet.Clear();
+                    if (play[1] != string.Empty)
+                    {
+                        V_NowMission.SaveRespinBet.AddRange(play[1].Split(','));
+                    }
+                    continue;
+                }
                 if ((EM_NewPlayType)int.Parse(play[0]) != EM_NewPlayType.Respin)
                 {
                     continue;

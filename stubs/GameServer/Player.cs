@@ -64,6 +64,9 @@ namespace GameServer
             SpinCount++;
             SpinWin = SpinCount == 1 ? win : SpinWin + win;
         }
+        /// <summary>The saved respin bets (pl entry 14, EM_NewPlayType.SaveRespinBar), oldest first: a respin drawn
+        /// in a free spin is saved at the round's bet and played later through checkRespinSave. Null for none.</summary>
+        public List<long> SavedRespins;
         /// <summary>The jackpot panel (pl entry 9, EM_NewPlayType.OneJackPot2): "go_all_minor,major,grand_minorBase,
         /// majorBase,grandBase"; a jackpot pays fixed part + base x the spin's cost. Null for none.</summary>
         public string OneJackPot;
@@ -216,12 +219,12 @@ namespace GameServer
         {
             new Machine { Id = 101, Name = "LotusDreams", Icon = "LotusDreams", UnlockLevel = 1 },
             new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
-                SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000 },
+                SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
             new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10", OneJackPot = "0_10_50000,200000,1000000_10,20,50" },
             new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4 },
             new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
             new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
-                SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000 },
+                SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
             new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50" },
             new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2 },
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50" },
@@ -329,6 +332,10 @@ namespace GameServer
         /// 3 grand) one time in OneJackPotChance (0 never); NextOneJackPot above 0 makes the next paid spin win
         /// that one.</summary>
         public int OneJackPotChance = 100, NextOneJackPot;
+        /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
+        /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
+        public int SaveRespinChance = 40;
+        public bool NextSaveRespin;
 
         public static List<DailyTask> NewTasks()
         {

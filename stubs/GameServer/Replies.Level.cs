@@ -87,7 +87,7 @@ namespace GameServer
         /// type), tp (pool, a number) and tps (players). A jackpot machine's pool is pl="28:poolId_v1,v2,v3,v4"
         /// (EM_NewPlayType.IndiaAllJackPot, lowest tier first), which getJackpot's root/pool then updates by
         /// position; a machine with a jackpot panel adds "9:" + Machine.OneJackPot (EM_NewPlayType.OneJackPot2),
-        /// joined by ';'. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
+        /// one that saves respins "14:" + its saved bets (EM_NewPlayType.SaveRespinBar), joined by ';'. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon
         /// placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -126,6 +126,7 @@ namespace GameServer
             if (pool != null && pool.Values.Count > 0)
                 plays.Add("28:" + pool.Id + "_" + Join(pool.Values));
             if (m.OneJackPot != null) plays.Add("9:" + m.OneJackPot);
+            if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
@@ -212,9 +213,10 @@ namespace GameServer
         /// root/result@icons (one icon per cell, reel by reel, top to bottom - the order SlotsWinLineMgr numbers
         /// its cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp
         /// (total and in-level experience), plus lv, and a jackpot of the machine's panel as play "9:tier_coins"
-        /// (coins in plg). The bet is per line: the spin costs bet * line. A posted
-        /// "icons" (the admin test value) is used instead of a draw. Short of coins: error 20003 with the coins, as
-        /// WebHelper.checkErrXml and SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
+        /// (coins in plg), and a machine's saved respin bets as play "14:bet,bet" (play entries joined by ';'). The
+        /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
+        /// draw. Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
+        /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
         private static string Spin(Server s, ReceivedRequest req, Player p)
         {
             Machine m = p.FindMachine(Int(req, "sid", 0));
@@ -310,6 +312,11 @@ namespace GameServer
                 p.Coins += long.Parse(chosen.Split('_')[1]);
                 m.Choosing = null;
             }
+            if (freeSpin && m.SavedRespins != null && (p.NextSaveRespin || p.SaveRespinChance > 0 && p.Random.Next(p.SaveRespinChance) == 0))
+            {
+                p.NextSaveRespin = false;
+                m.SavedRespins.Add(bet);
+            }
             if (freeSpin)
             {
                 m.FreeLeft--;
@@ -334,9 +341,12 @@ namespace GameServer
                 A("special", special), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level));
             if (pick != null) result.Add(A("pick", pick));
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
-            if (m.RespinCells != null) result.Add(A("play", "26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells)));
+            List<string> plays = new List<string>();
+            if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
-            if (jackpot > 0) result.Add(A("play", "9:" + jackpot + "_" + jackpotWin));
+            if (jackpot > 0) plays.Add("9:" + jackpot + "_" + jackpotWin);
+            if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
+            if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
@@ -365,12 +375,14 @@ namespace GameServer
         }
 
         /// <summary>checkRespinSave: a saved respin bet (SlotsMachineDB.CheckRespinSave_CallBack) offers the
-        /// free-spin choices, played at that bet by the next spin, which carries the choice.</summary>
+        /// free-spin choices, played at that bet by the next spin, which carries the choice; the bet leaves the
+        /// machine's saved respin bets.</summary>
         private static string CheckRespinSave(Server s, ReceivedRequest req, Player p)
         {
             Machine m = p.FindMachine(Int(req, "sid", 0));
             if (m == null) return Error(10001, "no machine " + req.Get("sid"));
             m.LastBet = Math.Max(1, Long(req, "bet", p.Bets[0]));
+            if (m.SavedRespins != null) m.SavedRespins.Remove(m.LastBet);
             m.FreeLeft = m.FreeAll = 1;
             m.FreeWin = 0;
             m.Choosing = m.FreeSpinChoices ?? "1_0_8,2_0_12,3_0_20";
