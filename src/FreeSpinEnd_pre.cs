@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The free-spin summary (EM_AlertStyle.FreeSpinEnd): shows the round's free spins and what they
-/// won, and closes on a tap or by itself after a few seconds; the opener then credits the win.
+/// won, and closes on a tap or by itself after a few seconds, telling the round's end (EndFreeSpin "1");
+/// the opener then credits the win.
 /// </summary>
 public class FreeSpinEnd_pre : ViewBase, AlertHandler
 {
@@ -40,6 +41,8 @@ public class FreeSpinEnd_pre : ViewBase, AlertHandler
             return;
         }
         m_IsClosed = true;
+        // The round is over: EndFreeSpin "1" (the listeners' end of free spins; "0" is their start).
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.EndFreeSpin, "1");
         m_ControlMgr.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.OK, string.Empty);
     }
 }

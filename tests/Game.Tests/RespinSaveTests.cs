@@ -53,6 +53,12 @@ public class RespinSaveTests
         Assert.Equal("2", bar.RespinNum.text);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinEnd_pre>() != null, 15));
         Assert.Equal(2, TestGame.Server.Requests.Count(r => r.Action == "spin"));
+
+        // The round over, the bar plays the next saved bet.
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "checkRespinSave") == 2, 15));
+        Assert.Equal(second.ToString(), TestGame.Server.Requests.Last(r => r.Action == "checkRespinSave").Get("bet"));
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinSelect_pre>() != null, 15));
+        Assert.Equal(new[] { first.ToString() }, slots.V_NowMission.SaveRespinBet);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 }
