@@ -88,9 +88,9 @@ namespace GameServer
         /// (EM_NewPlayType.IndiaAllJackPot, lowest tier first), which getJackpot's root/pool then updates by
         /// position; a machine with a jackpot panel adds "9:" + Machine.OneJackPot (EM_NewPlayType.OneJackPot2),
         /// one with dragon counters "27:" + Machine.Dragons (EM_NewPlayType.DragonsBar), one with a top collect
-        /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), joined by ';'. VIP machines carry mb
-        /// (the least bet) and bets (the bets from it up). A coming-soon placeholder is is_c=1 with ci and
-        /// nothing else read.</summary>
+        /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), one that saves respins "14:" + its saved
+        /// bets (EM_NewPlayType.SaveRespinBar), joined by ';'. VIP machines carry mb (the least bet) and bets (the
+        /// bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
             List<XElement> tabs = new List<XElement>();
@@ -130,6 +130,7 @@ namespace GameServer
             if (m.OneJackPot != null) plays.Add("9:" + m.OneJackPot);
             if (m.Dragons != null) plays.Add("27:" + m.Dragons);
             if (m.TopCollect != null) plays.Add("23:" + m.TopCollect);
+            if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
@@ -216,10 +217,11 @@ namespace GameServer
         /// root/result@icons (one icon per cell, reel by reel, top to bottom - the order SlotsWinLineMgr numbers
         /// its cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp
         /// (total and in-level experience), plus lv, and the machine's plays as play entries joined by ';': a
-        /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons
-        /// and top collect bar "23:" + Machine.TopCollect after the spin. The bet is per line: the spin costs
-        /// bet * line. A posted "icons" (the admin test value) is used instead of a draw. Short of coins: error
-        /// 20003 with the coins, as WebHelper.checkErrXml and SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
+        /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
+        /// top collect bar "23:" + Machine.TopCollect and saved respin bets "14:bet,bet" after the spin. The bet is
+        /// per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a draw.
+        /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
+        /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
         private static string Spin(Server s, ReceivedRequest req, Player p)
         {
             Machine m = p.FindMachine(Int(req, "sid", 0));
@@ -315,6 +317,11 @@ namespace GameServer
                 p.Coins += long.Parse(chosen.Split('_')[1]);
                 m.Choosing = null;
             }
+            if (freeSpin && m.SavedRespins != null && (p.NextSaveRespin || p.SaveRespinChance > 0 && p.Random.Next(p.SaveRespinChance) == 0))
+            {
+                p.NextSaveRespin = false;
+                m.SavedRespins.Add(bet);
+            }
             if (freeSpin)
             {
                 m.FreeLeft--;
@@ -345,6 +352,7 @@ namespace GameServer
             if (jackpot > 0) plays.Add("9:" + jackpot + "_" + jackpotWin);
             if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
             if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
+            if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
@@ -374,12 +382,14 @@ namespace GameServer
         }
 
         /// <summary>checkRespinSave: a saved respin bet (SlotsMachineDB.CheckRespinSave_CallBack) offers the
-        /// free-spin choices, played at that bet by the next spin, which carries the choice.</summary>
+        /// free-spin choices, played at that bet by the next spin, which carries the choice; the bet leaves the
+        /// machine's saved respin bets.</summary>
         private static string CheckRespinSave(Server s, ReceivedRequest req, Player p)
         {
             Machine m = p.FindMachine(Int(req, "sid", 0));
             if (m == null) return Error(10001, "no machine " + req.Get("sid"));
             m.LastBet = Math.Max(1, Long(req, "bet", p.Bets[0]));
+            if (m.SavedRespins != null) m.SavedRespins.Remove(m.LastBet);
             m.FreeLeft = m.FreeAll = 1;
             m.FreeWin = 0;
             m.Choosing = m.FreeSpinChoices ?? "1_0_8,2_0_12,3_0_20";
