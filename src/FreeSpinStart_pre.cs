@@ -38,6 +38,8 @@ public class FreeSpinStart_pre : ViewBase, AlertHandler
             return;
         }
         m_IsClosed = true;
+        // The round starts: EndFreeSpin "0" (the listeners' start of free spins, as FreeSpinSelect_pre sends it).
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.EndFreeSpin, "0");
         m_ControlMgr.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.OK, string.Empty);
     }
 }
