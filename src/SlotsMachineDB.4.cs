@@ -831,6 +831,21 @@ public partial class SlotsMachineDB : DataBase
                     }
                     continue;
                 }
+                // The collect bar (SpriteBar_pre, CollectTitle 9): "count_pos,pos", the mission's count after this
+                // spin and the cells whose pickups fly to the bar, none when empty.
+                if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.CollectSprite)
+                {
+                    string[] sprite = play[1].Split('_');
+                    V_NowMission.CollectSprite9 = sprite[0];
+                    m_collectNum = int.Parse(sprite[0]);
+                    m_collectPosIndexStr.Clear();
+                    if (sprite[1] != string.Empty)
+                    {
+                        m_collectPosIndexStr.AddRange(sprite[1].Split(','));
+                    }
+                    m_hasCollectSprite = m_collectPosIndexStr.Count > 0;
+                    continue;
+                }
                 if ((EM_NewPlayType)int.Parse(play[0]) != EM_NewPlayType.Respin)
                 {
                     continue;

@@ -78,6 +78,11 @@ namespace GameServer
         /// "all_now_reward"; each cell that shows TopCollectIcon adds one to now, up to all. Null for none.</summary>
         public string TopCollect;
         public int TopCollectIcon;
+        /// <summary>The collect bar of free spins (SpriteBar, pl entry 30, EM_NewPlayType.CollectSprite): the count
+        /// collected this round; in a free spin each cell that shows CollectSpriteIcon adds one, up to 9, and the
+        /// round's last spin starts it again from 0. Null for none.</summary>
+        public string CollectSprite;
+        public int CollectSpriteIcon;
 
         public bool IsOpenFor(Player p)
         {
@@ -228,14 +233,14 @@ namespace GameServer
             new Machine { Id = 101, Name = "LotusDreams", Icon = "LotusDreams", UnlockLevel = 1 },
             new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
                 SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
-            new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10", OneJackPot = "0_10_50000,200000,1000000_10,20,50" },
+            new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10", OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
             new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
             new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
                 SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
-            new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50" },
+            new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
             new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
-            new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50" },
+            new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
         };
 

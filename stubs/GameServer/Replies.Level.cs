@@ -89,7 +89,8 @@ namespace GameServer
         /// position; a machine with a jackpot panel adds "9:" + Machine.OneJackPot (EM_NewPlayType.OneJackPot2),
         /// one with dragon counters "27:" + Machine.Dragons (EM_NewPlayType.DragonsBar), one with a top collect
         /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), one that saves respins "14:" + its saved
-        /// bets (EM_NewPlayType.SaveRespinBar), joined by ';'. VIP machines carry mb (the least bet) and bets (the
+        /// bets (EM_NewPlayType.SaveRespinBar), one with a collect bar "30:" + Machine.CollectSprite
+        /// (EM_NewPlayType.CollectSprite), joined by ';'. VIP machines carry mb (the least bet) and bets (the
         /// bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -131,6 +132,7 @@ namespace GameServer
             if (m.Dragons != null) plays.Add("27:" + m.Dragons);
             if (m.TopCollect != null) plays.Add("23:" + m.TopCollect);
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
+            if (m.CollectSprite != null) plays.Add("30:" + m.CollectSprite);
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
@@ -218,7 +220,8 @@ namespace GameServer
         /// its cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp
         /// (total and in-level experience), plus lv, and the machine's plays as play entries joined by ';': a
         /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
-        /// top collect bar "23:" + Machine.TopCollect and saved respin bets "14:bet,bet" after the spin. The bet is
+        /// top collect bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar
+        /// "30:count_pos,pos" after the spin. The bet is
         /// per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
@@ -353,6 +356,7 @@ namespace GameServer
             if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
             if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
+            if (m.CollectSprite != null) plays.Add("30:" + CollectSprites(m, icons, freeSpin));
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
@@ -420,6 +424,22 @@ namespace GameServer
             int all = int.Parse(top[0]);
             top[1] = Math.Min(all, int.Parse(top[1]) + icons.Count(i => i == m.TopCollectIcon)).ToString(CultureInfo.InvariantCulture);
             return m.TopCollect = string.Join("_", top);
+        }
+
+        /// <summary>The collect bar after a spin, "count_pos,pos": in a free spin each cell that shows
+        /// CollectSpriteIcon adds one, up to 9, and is a pickup; after the round's last spin the count starts again.</summary>
+        private static string CollectSprites(Machine m, int[] icons, bool freeSpin)
+        {
+            int count = int.Parse(m.CollectSprite);
+            List<string> cells = new List<string>();
+            for (int i = 0; freeSpin && i < icons.Length; i++)
+            {
+                if (icons[i] != m.CollectSpriteIcon) continue;
+                cells.Add(i.ToString(CultureInfo.InvariantCulture));
+                count = Math.Min(9, count + 1);
+            }
+            m.CollectSprite = freeSpin && m.FreeLeft == 0 ? "0" : count.ToString(CultureInfo.InvariantCulture);
+            return count.ToString(CultureInfo.InvariantCulture) + "_" + string.Join(",", cells);
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
