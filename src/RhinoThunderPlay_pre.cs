@@ -327,9 +327,7 @@ public class RhinoThunderPlay_pre : ViewBase, EventHandler
     {
         if (m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(m_myMission.name, "ThunderBonusIconAudio") != null)
         {
-            // The check looks for "ThunderBonusIconAudio" but the clip actually loaded is
-            // "BonusIconAudio".
-            m_ThunderBonusIconAudio = m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(m_myMission.name, "BonusIconAudio");
+            m_ThunderBonusIconAudio = m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(m_myMission.name, "ThunderBonusIconAudio");
         }
         if (m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(m_myMission.name, "HasThunderJackpotAudio") != null)
         {
