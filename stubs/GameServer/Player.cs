@@ -78,6 +78,10 @@ namespace GameServer
         /// "all_now_reward"; each cell that shows TopCollectIcon adds one to now, up to all. Null for none.</summary>
         public string TopCollect;
         public int TopCollectIcon;
+        /// <summary>The thunder jackpots (RhinoThunderPlay_pre, pl entry 2, EM_NewPlayType.RhinoThunder):
+        /// "mini,minor,major,grand_miniBase,minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the
+        /// spin's cost. Null for none.</summary>
+        public string RhinoThunder;
 
         public bool IsOpenFor(Player p)
         {
@@ -237,6 +241,7 @@ namespace GameServer
             new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50" },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
+            new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -340,6 +345,9 @@ namespace GameServer
         /// 3 grand) one time in OneJackPotChance (0 never); NextOneJackPot above 0 makes the next paid spin win
         /// that one.</summary>
         public int OneJackPotChance = 100, NextOneJackPot;
+        /// <summary>In a machine with thunder jackpots, a paid spin wins one of them (1 mini, 2 minor, 3 major, 4 grand)
+        /// one time in RhinoThunderChance (0 never); NextRhinoThunder above 0 makes the next paid spin win that one.</summary>
+        public int RhinoThunderChance = 100, NextRhinoThunder;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -89,7 +89,8 @@ namespace GameServer
         /// position; a machine with a jackpot panel adds "9:" + Machine.OneJackPot (EM_NewPlayType.OneJackPot2),
         /// one with dragon counters "27:" + Machine.Dragons (EM_NewPlayType.DragonsBar), one with a top collect
         /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), one that saves respins "14:" + its saved
-        /// bets (EM_NewPlayType.SaveRespinBar), joined by ';'. VIP machines carry mb (the least bet) and bets (the
+        /// bets (EM_NewPlayType.SaveRespinBar), one with thunder jackpots "2:" + Machine.RhinoThunder
+        /// (EM_NewPlayType.RhinoThunder), joined by ';'. VIP machines carry mb (the least bet) and bets (the
         /// bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -131,6 +132,7 @@ namespace GameServer
             if (m.Dragons != null) plays.Add("27:" + m.Dragons);
             if (m.TopCollect != null) plays.Add("23:" + m.TopCollect);
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
+            if (m.RhinoThunder != null) plays.Add("2:" + m.RhinoThunder);
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
@@ -218,7 +220,8 @@ namespace GameServer
         /// its cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp
         /// (total and in-level experience), plus lv, and the machine's plays as play entries joined by ';': a
         /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
-        /// top collect bar "23:" + Machine.TopCollect and saved respin bets "14:bet,bet" after the spin. The bet is
+        /// top collect bar "23:" + Machine.TopCollect and saved respin bets "14:bet,bet" after the spin, and a thunder
+        /// jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand, coins in plg). The bet is
         /// per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
@@ -308,7 +311,17 @@ namespace GameServer
                 string[] parts = m.OneJackPot.Split('_');
                 jackpotWin = long.Parse(parts[2].Split(',')[jackpot - 1]) + long.Parse(parts[3].Split(',')[jackpot - 1]) * cost;
             }
-            long credit = win + jackpotWin, freeWin = m.FreeWin;
+            // A thunder jackpot: fixed part + base x the spin's cost, credited with the spin.
+            int thunder = 0;
+            long thunderWin = 0;
+            if (!freeSpin && !respin && m.RhinoThunder != null && (p.NextRhinoThunder > 0 || p.RhinoThunderChance > 0 && p.Random.Next(p.RhinoThunderChance) == 0))
+            {
+                thunder = p.NextRhinoThunder > 0 ? p.NextRhinoThunder : p.Random.Next(1, 5);
+                p.NextRhinoThunder = 0;
+                string[] parts = m.RhinoThunder.Split('_');
+                thunderWin = long.Parse(parts[0].Split(',')[thunder - 1]) + long.Parse(parts[1].Split(',')[thunder - 1]) * cost;
+            }
+            long credit = win + jackpotWin + thunderWin, freeWin = m.FreeWin;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -350,6 +363,7 @@ namespace GameServer
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
             if (jackpot > 0) plays.Add("9:" + jackpot + "_" + jackpotWin);
+            if (thunder > 0) plays.Add("2:1:" + (thunder - 1) + ":" + thunderWin);
             if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
             if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
