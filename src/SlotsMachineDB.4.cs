@@ -821,6 +821,13 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.RewardTopCollectNum = int.Parse(top[2]);
                     continue;
                 }
+                // A thunder hit (RhinoThunderPlay_pre), the whole entry "2:kind:icon[:coins]": kind 1 a jackpot (icon 0
+                // mini .. 3 grand) whose coins the win pop-up pays.
+                if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.RhinoThunder)
+                {
+                    V_NowMission.RhinoThunderData = play;
+                    continue;
+                }
                 // The saved respin bets (SoaringEaglePlayer_pre's count): "bet,bet", none when empty.
                 if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.SaveRespinBar)
                 {

@@ -19,7 +19,7 @@ public static class TestGame
         Server.Stop();
         Server = GameServer.Server.Start(0);
         // Free spins, scatter picks, respins and jackpots start only when a test asks for them.
-        Server.Player.FreeSpinChance = Server.Player.ScatterPickChance = Server.Player.RespinChance = Server.Player.OneJackPotChance = Server.Player.SaveRespinChance = 0;
+        Server.Player.FreeSpinChance = Server.Player.ScatterPickChance = Server.Player.RespinChance = Server.Player.OneJackPotChance = Server.Player.SaveRespinChance = Server.Player.RhinoThunderChance = 0;
         if (setup != null) setup(Server.Player);
         Server.ClearRequests();
         Host.Start(data, Server.Url);
