@@ -23,7 +23,7 @@ public class LobbyTests
     public void TheLobbyListsEachTabsMachinesAndALockedMachineShowsItsLevel()
     {
         InLobby();
-        Assert.Equal(new[] { "LotusDreams", "LuckyParrot", "JungleWild", "PolarMagic" }, Tiles());
+        Assert.Equal(new[] { "LotusDreams", "LuckyParrot", "JungleWild", "PolarMagic", "ThunderRidge" }, Tiles());
         MissionBox_pre locked = Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == "PolarMagic");
         Assert.True(locked.LockObj.activeInHierarchy);
         Assert.Equal("LV5", locked.UnLockInfo.text);
@@ -35,7 +35,7 @@ public class LobbyTests
         Host.Command("click ScencePanelController_pre.OnClickJackpot", TextWriter.Null);
         Assert.Equal(new[] { "JungleWild", "PolarMagic" }, Tiles());
         Host.Command("click ScencePanelController_pre.OnClickFeatur", TextWriter.Null);
-        Assert.Equal(4, Tiles().Length);
+        Assert.Equal(5, Tiles().Length);
         Host.Command("click ScencePanelController_pre.ClickHighLimit", TextWriter.Null);
         Engine.Run(1.5f);
         Assert.Equal("3", ControlMgr.Instance.m_DBMgr.m_MissionDB.V_NeedMissionType);
@@ -122,10 +122,10 @@ public class MachineListTests
         xml = xml.Insert(end, "<s sid=\"999\" n=\"Twin\" i=\"1\" it=\"1\" ic=\"Twin\" res=\"Twin.zip\" si=\"Twin.png\" f=\"0\" fn=\"0\" fb=\"0\" g=\"0\" rq=\"0\" a=\"1\" d=\"0\" io=\"1\" sv=\"0\" in=\"0\" itm=\"0\" />");
         MissionDB missions = ControlMgr.Instance.m_DBMgr.m_MissionDB;
         missions.SlotsInfo_CallBack(xml);
-        Assert.Equal(new[] { "LotusDreams", "LuckyParrot", "JungleWild", "PolarMagic" }, missions.m_MissionDic0.Values.Select(m => m.name));
+        Assert.Equal(new[] { "LotusDreams", "LuckyParrot", "JungleWild", "PolarMagic", "ThunderRidge" }, missions.m_MissionDic0.Values.Select(m => m.name));
         Assert.Equal(2, missions.m_MissionDic1.Count);
         Assert.Equal(2, missions.m_MissionDic2.Count);
         Assert.Equal(2, missions.m_MissionDic3.Count);
-        Assert.Equal(4, missions.m_MissionDic.Count);
+        Assert.Equal(5, missions.m_MissionDic.Count);
     }
 }
