@@ -304,26 +304,10 @@ namespace GameServer
                 win += w;
                 wins.Add((l + 1) + "," + first + "," + count + "," + w.ToString(CultureInfo.InvariantCulture));
             }
-            // A jackpot of the machine's panel: fixed part + base x the spin's cost, credited with the spin.
-            int jackpot = 0;
-            long jackpotWin = 0;
-            if (!freeSpin && !respin && m.OneJackPot != null && (p.NextOneJackPot > 0 || p.OneJackPotChance > 0 && p.Random.Next(p.OneJackPotChance) == 0))
-            {
-                jackpot = p.NextOneJackPot > 0 ? p.NextOneJackPot : p.Random.Next(1, 4);
-                p.NextOneJackPot = 0;
-                string[] parts = m.OneJackPot.Split('_');
-                jackpotWin = long.Parse(parts[2].Split(',')[jackpot - 1]) + long.Parse(parts[3].Split(',')[jackpot - 1]) * cost;
-            }
-            // A thunder jackpot: fixed part + base x the spin's cost, credited with the spin.
-            int thunder = 0;
-            long thunderWin = 0;
-            if (!freeSpin && !respin && m.RhinoThunder != null && (p.NextRhinoThunder > 0 || p.RhinoThunderChance > 0 && p.Random.Next(p.RhinoThunderChance) == 0))
-            {
-                thunder = p.NextRhinoThunder > 0 ? p.NextRhinoThunder : p.Random.Next(1, 5);
-                p.NextRhinoThunder = 0;
-                string[] parts = m.RhinoThunder.Split('_');
-                thunderWin = long.Parse(parts[0].Split(',')[thunder - 1]) + long.Parse(parts[1].Split(',')[thunder - 1]) * cost;
-            }
+            // A jackpot of the machine's panel, and a thunder jackpot, each credited with the spin.
+            long jackpotWin = 0, thunderWin = 0;
+            int jackpot = freeSpin || respin || m.OneJackPot == null ? 0 : DrawJackpot(p, ref p.NextOneJackPot, p.OneJackPotChance, m.OneJackPot, 2, cost, out jackpotWin);
+            int thunder = freeSpin || respin || m.RhinoThunder == null ? 0 : DrawJackpot(p, ref p.NextRhinoThunder, p.RhinoThunderChance, m.RhinoThunder, 0, cost, out thunderWin);
             long credit = win + jackpotWin + thunderWin, freeWin = m.FreeWin;
             if (freeSpin && m.Choosing != null)
             {
@@ -377,6 +361,20 @@ namespace GameServer
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
             }
             return Root(result, TargetNode(m));
+        }
+
+        /// <summary>A jackpot won one paid spin in chance, or the tier next forces (then cleared): its tier (1 up,
+        /// 0 for none) and coins, fixed part + base x the spin's cost, from the "_"-parts at and at + 1 of values,
+        /// one ','-entry a tier.</summary>
+        private static int DrawJackpot(Player p, ref int next, int chance, string values, int at, long cost, out long coins)
+        {
+            coins = 0;
+            if (next <= 0 && (chance <= 0 || p.Random.Next(chance) != 0)) return 0;
+            string[] parts = values.Split('_');
+            int tier = next > 0 ? next : p.Random.Next(1, parts[at].Split(',').Length + 1);
+            next = 0;
+            coins = long.Parse(parts[at].Split(',')[tier - 1]) + long.Parse(parts[at + 1].Split(',')[tier - 1]) * cost;
+            return tier;
         }
 
         /// <summary>SettingDB.SpinMission: root/target with the machine's spin mission; none without one.</summary>

@@ -10,7 +10,6 @@ public class JackpotPanelTests
         // JungleWild's panel (pl entry 9): fixed parts 50000, 200000, 1000000 and bases 10, 20, 50 per coin of the spin's cost.
         GameConsole_pre console = SpinTests.InGame(p => { p.FindMachine(103).BetTiers = null; p.Quests.Clear(); }, "JungleWild");
         SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
-        LevelDB level = ControlMgr.Instance.m_DBMgr.m_LvDB;
         SlotsAndRewardMgr overlays = Object.FindObjectOfType<SlotsAndRewardMgr>();
         OneJackPotBar_pre bar = Object.FindObjectOfType<OneJackPotBar_pre>();
         Assert.NotNull(bar);
@@ -34,22 +33,31 @@ public class JackpotPanelTests
         Assert.Equal((50000 + 10 * cost2).ToString("n0"), bar.MiniValue.text);
         Assert.Equal((1000000 + 50 * cost2).ToString("n0"), bar.MegaValue.text);
 
-        // The server's minor jackpot on a spin whose reels win nothing: the win pop-up counts up to it.
-        long coins = TestGame.Server.Player.Coins;
-        long jackpot = 50000 + 10 * cost2;
+        // The server's minor jackpot on a spin whose reels win nothing.
         TestGame.Server.Player.NextOneJackPot = 1;
+        AJackpotSpinCountsUpAndPaysOnClose(console, 50000 + 10 * cost2);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    /// <summary>Spins reels that win nothing while the server holds a jackpot worth jackpot: the win pop-up counts up
+    /// to it, closing it pays it, and spinning goes on.</summary>
+    public static void AJackpotSpinCountsUpAndPaysOnClose(GameConsole_pre console, long jackpot)
+    {
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        long cost = slots.V_PlayCost;
+        long coins = TestGame.Server.Player.Coins;
         ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
         console.OnClickSpin();
         console.OnClickSpinRelease();
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ComJackPotBonus_pre>() != null, 15));
         ComJackPotBonus_pre bonus = Object.FindObjectOfType<ComJackPotBonus_pre>();
-        Assert.Equal(coins - cost2 + jackpot, TestGame.Server.Player.Coins);
-        Assert.Equal(TestGame.Server.Player.Coins, level.V_GetNowPoint);
+        Assert.Equal(coins - cost + jackpot, TestGame.Server.Player.Coins);
+        Assert.Equal(TestGame.Server.Player.Coins, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
         Host.Wait(0.3f);
         Assert.InRange(long.Parse(bonus.WinBonus[0].text.Replace(",", "")), 1, jackpot - 1);
         Host.Wait(1.5f);
         Assert.Equal(jackpot.ToString("n0"), bonus.WinBonus[0].text);
-        Assert.Equal("$" + (coins - cost2).ToString("n0"), console.GoldNum.text);
+        Assert.Equal("$" + (coins - cost).ToString("n0"), console.GoldNum.text);
 
         // Closing pays it: the coin counter reaches the server's balance and spinning goes on.
         Host.Command("click ComJackPotBonus_pre.OnClickClose", System.IO.TextWriter.Null);
@@ -59,7 +67,6 @@ public class JackpotPanelTests
         console.OnClickSpin();
         console.OnClickSpinRelease();
         Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "spin") == 2, 5));
-        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 
     [Fact]

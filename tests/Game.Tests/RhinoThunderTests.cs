@@ -11,7 +11,6 @@ public class RhinoThunderTests
         // coin of the spin's cost.
         GameConsole_pre console = SpinTests.InGame(p => p.Quests.Clear(), "ThunderRidge");
         SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
-        LevelDB level = ControlMgr.Instance.m_DBMgr.m_LvDB;
         SlotsAndRewardMgr overlays = Object.FindObjectOfType<SlotsAndRewardMgr>();
         RhinoThunderPlay_pre thunder = Object.FindObjectOfType<RhinoThunderPlay_pre>();
         Assert.NotNull(thunder);
@@ -34,32 +33,10 @@ public class RhinoThunderTests
         Assert.Equal((50000 + 10 * cost2).ToString("n0"), thunder.MinorValue.text);
         Assert.Equal((1000000 + 50 * cost2).ToString("n0"), thunder.GrandValue.text);
 
-        // The server's minor thunder jackpot on a spin whose reels win nothing: the win pop-up counts up to it.
-        long coins = TestGame.Server.Player.Coins;
-        long jackpot = 50000 + 10 * cost2;
+        // The server's minor thunder jackpot on a spin whose reels win nothing.
         TestGame.Server.Player.NextRhinoThunder = 2;
-        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
-        console.OnClickSpin();
-        console.OnClickSpinRelease();
-        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ComJackPotBonus_pre>() != null, 15));
-        ComJackPotBonus_pre bonus = Object.FindObjectOfType<ComJackPotBonus_pre>();
-        Assert.Equal(coins - cost2 + jackpot, TestGame.Server.Player.Coins);
-        Assert.Equal(TestGame.Server.Player.Coins, level.V_GetNowPoint);
-        Host.Wait(0.3f);
-        Assert.InRange(long.Parse(bonus.WinBonus[0].text.Replace(",", "")), 1, jackpot - 1);
-        Host.Wait(1.5f);
-        Assert.Equal(jackpot.ToString("n0"), bonus.WinBonus[0].text);
-        Assert.Equal("$" + (coins - cost2).ToString("n0"), console.GoldNum.text);
-
-        // Closing pays it: the coin counter reaches the server's balance and spinning goes on.
-        Host.Command("click ComJackPotBonus_pre.OnClickClose", System.IO.TextWriter.Null);
-        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ComJackPotBonus_pre>() == null && SpinTests.Idle(console), 10));
-        Assert.True(TestGame.WaitFor(() => console.GoldNum.text == "$" + TestGame.Server.Player.Coins.ToString("n0"), 5));
-        Assert.Equal(0, slots.V_NowMission.OnceRewardNum);
+        JackpotPanelTests.AJackpotSpinCountsUpAndPaysOnClose(console, 50000 + 10 * cost2);
         Assert.Null(slots.V_NowMission.RhinoThunderData);
-        console.OnClickSpin();
-        console.OnClickSpinRelease();
-        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "spin") == 2, 5));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 }
