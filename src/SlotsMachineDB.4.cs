@@ -785,9 +785,10 @@ public partial class SlotsMachineDB : DataBase
             for (int i = 0; i < plays.Length; i++)
             {
                 string[] play = plays[i].Split(':');
+                EM_NewPlayType type = (EM_NewPlayType)int.Parse(play[0]);
                 // A jackpot of the panel (OneJackPotBar): "tier_coins", tier 1 minor, 2 major, 3 grand; the
                 // win pop-up pays the mission's OnceRewardNum on close.
-                if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.OneJackPot2)
+                if (type == EM_NewPlayType.OneJackPot2)
                 {
                     string[] jackpot = play[1].Split('_');
                     m_OneJackPotBonusType = int.Parse(jackpot[0]);
@@ -798,7 +799,7 @@ public partial class SlotsMachineDB : DataBase
                 }
                 // The dragon counters (DragonsBar) after this spin, in the mission's own shape
                 // "icon_side_now_all[_bet],...": each counter's step is what it gained.
-                if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.DragonsBar)
+                if (type == EM_NewPlayType.DragonsBar)
                 {
                     int[] was = { F_GetDragonsDataByIndex(8).DragonsGo, F_GetDragonsDataByIndex(9).DragonsGo, F_GetDragonsDataByIndex(10).DragonsGo, F_GetDragonsDataByIndex(20).DragonsGo };
                     F_SetDragonsMission(play[1]);
@@ -812,7 +813,7 @@ public partial class SlotsMachineDB : DataBase
                 }
                 // The top collect bar (MoveBar) after this spin, in the mission's own shape "all_now_reward";
                 // a spin that collected moves it (HasTopCollect).
-                if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.TopCollectMove)
+                if (type == EM_NewPlayType.TopCollectMove)
                 {
                     string[] top = play[1].Split('_');
                     HasTopCollect = float.Parse(top[1]) != V_NowMission.NowTopCollectNum;
@@ -823,13 +824,13 @@ public partial class SlotsMachineDB : DataBase
                 }
                 // A thunder hit (RhinoThunderPlay_pre), the whole entry "2:kind:icon[:coins]": kind 1 a jackpot (icon 0
                 // mini .. 3 grand) whose coins the win pop-up pays.
-                if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.RhinoThunder)
+                if (type == EM_NewPlayType.RhinoThunder)
                 {
                     V_NowMission.RhinoThunderData = play;
                     continue;
                 }
                 // The saved respin bets (SoaringEaglePlayer_pre's count): "bet,bet", none when empty.
-                if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.SaveRespinBar)
+                if (type == EM_NewPlayType.SaveRespinBar)
                 {
                     V_NowMission.SaveRespinBet.Clear();
                     if (play[1] != string.Empty)
@@ -840,7 +841,7 @@ public partial class SlotsMachineDB : DataBase
                 }
                 // The collect bar (SpriteBar_pre, CollectTitle 9): "count_pos,pos", the mission's count after this
                 // spin and the cells whose pickups fly to the bar, none when empty.
-                if ((EM_NewPlayType)int.Parse(play[0]) == EM_NewPlayType.CollectSprite)
+                if (type == EM_NewPlayType.CollectSprite)
                 {
                     string[] sprite = play[1].Split('_');
                     V_NowMission.CollectSprite9 = sprite[0];
@@ -853,7 +854,7 @@ public partial class SlotsMachineDB : DataBase
                     m_hasCollectSprite = m_collectPosIndexStr.Count > 0;
                     continue;
                 }
-                if ((EM_NewPlayType)int.Parse(play[0]) != EM_NewPlayType.Respin)
+                if (type != EM_NewPlayType.Respin)
                 {
                     continue;
                 }
