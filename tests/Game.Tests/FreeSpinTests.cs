@@ -7,7 +7,7 @@ public class FreeSpinTests
     [Fact]
     public void ScattersStartFreeSpinsThatRunByThemselvesAndTheSummaryCreditsTheirWin()
     {
-        GameConsole_pre console = SpinTests.InGame(p => { p.NextFreeSpins = 3; p.Quests.Clear(); p.Random = new System.Random(3); });
+        GameConsole_pre console = SpinTests.InGame(p => { p.NextFreeSpins = 3; p.Quests.Clear(); });
         SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
         LevelDB level = ControlMgr.Instance.m_DBMgr.m_LvDB;
         // Reels that win nothing besides the scatters (the game's test icons go with the spin).
@@ -40,7 +40,7 @@ public class FreeSpinTests
     [Fact]
     public void TheFreeSpinChoiceGoesWithTheNextSpinWhichStartsTheChosenCount()
     {
-        GameConsole_pre console = SpinTests.InGame(p => { p.NextFreeSpins = 1; p.Quests.Clear(); p.Random = new System.Random(3); p.FindMachine(102).FreeSpinChoices = "1_0_5,2_0_2,3_0_9"; }, "LuckyParrot", 7);
+        GameConsole_pre console = SpinTests.InGame(p => { p.NextFreeSpins = 1; p.Quests.Clear(); p.FindMachine(102).FreeSpinChoices = "1_0_5,2_0_2,3_0_9"; }, "LuckyParrot", 7);
         SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
         ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
         console.OnClickSpin();
@@ -117,7 +117,7 @@ public class FreeSpinTests
     [Fact]
     public void TwoScattersOpenThePickWhoseBoxesShowTheServersIconsInPickOrderAndItClosesItself()
     {
-        GameConsole_pre console = SpinTests.InGame(p => p.NextScatterPick = "5,13,7");
+        GameConsole_pre console = SpinTests.InGame(p => { p.NextScatterPick = "5,13,7"; });
         console.OnClickSpin();
         console.OnClickSpinRelease();
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<TwoScatterSelect_pre>() != null, 10));

@@ -11,7 +11,7 @@ public class RespinSaveTests
         GameConsole_pre console = SpinTests.InGame(p =>
         {
             p.Quests.Clear();
-            p.Random = new System.Random(3);
+           
             first = p.Bets[1];
             second = p.Bets[2];
             p.FindMachine(102).SavedRespins.AddRange(new[] { first, second });

@@ -128,7 +128,7 @@ public class SpinTests
     public void AutoSpinRunsItsCountOrUntilTheStopTapAndALongPressStartsIt()
     {
         // Seeded reels: a random five of a kind would wait for its tap and stop the auto-spin.
-        GameConsole_pre console = InGame(p => p.Random = new System.Random(3));
+        GameConsole_pre console = InGame();
         Host.Command("click GameConsole_pre.OnClick10", System.IO.TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => Spins() == 10 && Idle(console), 90));
         Host.Wait(5);

@@ -7,7 +7,7 @@ public class SpriteBarTests
     [Fact]
     public void JungleWildsFreeSpinsShowTheCollectBarWhosePickupsFlyToItAndLightItsSlots()
     {
-        GameConsole_pre console = SpinTests.InGame(p => { p.NextFreeSpins = 2; p.Quests.Clear(); p.Random = new System.Random(3); p.FindMachine(103).BetTiers = null; }, "JungleWild");
+        GameConsole_pre console = SpinTests.InGame(p => { p.NextFreeSpins = 2; p.Quests.Clear(); p.FindMachine(103).BetTiers = null; }, "JungleWild");
         SlotsAndRewardMgr mgr = Object.FindObjectOfType<SlotsAndRewardMgr>();
         ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
         console.OnClickSpin();
