@@ -869,6 +869,16 @@ public partial class SlotsMachineDB : DataBase
                 }
                 m_IfRespin = true;
             }
+            // A hot symbol starts with this spin: "hot" is "icon,per,seconds", its icon, what it pays per coin of
+            // the bet and how long it lasts.
+            if (resultNode.Attributes["hot"] != null)
+            {
+                string[] hot = resultNode.Attributes["hot"].Value.Split(',');
+                m_HotSymbolIcon = int.Parse(hot[0]);
+                m_HotSymbolBonusPer = float.Parse(hot[1]);
+                m_HotSymbolTime = int.Parse(hot[2]);
+                m_IfHotSymbol = m_IfHotSymbolOnce = true;
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();

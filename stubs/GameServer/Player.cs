@@ -87,6 +87,9 @@ namespace GameServer
         /// "mini,minor,major,grand_miniBase,minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the
         /// spin's cost. Null for none.</summary>
         public string RhinoThunder;
+        /// <summary>The hot symbol a paid spin may start (HotSymbol_pre): "icon,per,seconds", its icon, what it pays
+        /// per coin of the bet and how long it lasts. Null for none.</summary>
+        public string HotSymbol;
 
         public bool IsOpenFor(Player p)
         {
@@ -237,14 +240,14 @@ namespace GameServer
             new Machine { Id = 101, Name = "LotusDreams", Icon = "LotusDreams", UnlockLevel = 1 },
             new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
                 SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
-            new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10", OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
+            new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10", OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
             new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
             new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
                 SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
-            new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
+            new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
             new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
-            new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
+            new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
         };
@@ -353,6 +356,10 @@ namespace GameServer
         /// <summary>In a machine with thunder jackpots, a paid spin wins one of them (1 mini, 2 minor, 3 major, 4 grand)
         /// one time in RhinoThunderChance (0 never); NextRhinoThunder above 0 makes the next paid spin win that one.</summary>
         public int RhinoThunderChance = 100, NextRhinoThunder;
+        /// <summary>In a machine with a hot symbol, a paid spin starts it one time in HotSymbolChance (0 never);
+        /// NextHotSymbol makes the next paid spin start it.</summary>
+        public int HotSymbolChance = 50;
+        public bool NextHotSymbol;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

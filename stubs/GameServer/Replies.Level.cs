@@ -224,8 +224,8 @@ namespace GameServer
         /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
         /// top collect bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar
         /// "30:count_pos,pos" after the spin, and a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
-        /// coins in plg). The bet is
-        /// per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a draw.
+        /// coins in plg); hot, a hot symbol's start (Machine.HotSymbol). The bet is per line: the spin costs
+        /// bet * line. A posted "icons" (the admin test value) is used instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
         private static string Spin(Server s, ReceivedRequest req, Player p)
@@ -309,6 +309,8 @@ namespace GameServer
             int jackpot = freeSpin || respin || m.OneJackPot == null ? 0 : DrawJackpot(p, ref p.NextOneJackPot, p.OneJackPotChance, m.OneJackPot, 2, cost, out jackpotWin);
             int thunder = freeSpin || respin || m.RhinoThunder == null ? 0 : DrawJackpot(p, ref p.NextRhinoThunder, p.RhinoThunderChance, m.RhinoThunder, 0, cost, out thunderWin);
             long credit = win + jackpotWin + thunderWin, freeWin = m.FreeWin;
+            bool hot = !freeSpin && !respin && m.HotSymbol != null && (p.NextHotSymbol || p.HotSymbolChance > 0 && p.Random.Next(p.HotSymbolChance) == 0);
+            if (hot) p.NextHotSymbol = false;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -346,6 +348,7 @@ namespace GameServer
                 A("special", special), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level));
             if (pick != null) result.Add(A("pick", pick));
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
+            if (hot) result.Add(A("hot", m.HotSymbol));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
