@@ -87,6 +87,10 @@ namespace GameServer
         /// "mini,minor,major,grand_miniBase,minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the
         /// spin's cost. Null for none.</summary>
         public string RhinoThunder;
+        /// <summary>The surf-cash jackpots (SurfCashJackpot_pre, pl entry 1, EM_NewPlayType.SurfCashTurntable):
+        /// "mini,minor,major,grand,mega_miniBase,minorBase,majorBase,grandBase,megaBase"; the panel shows each as fixed
+        /// part + base x the spin's cost. Null for none.</summary>
+        public string SurfCash;
 
         public bool IsOpenFor(Player p)
         {
@@ -247,6 +251,7 @@ namespace GameServer
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
+            new Machine { Id = 107, Name = "WaveRider", Icon = "WaveRider", UnlockLevel = 1, SurfCash = "10000,50000,200000,1000000,5000000_5,10,20,50,100" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>

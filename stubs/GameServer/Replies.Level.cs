@@ -91,7 +91,8 @@ namespace GameServer
         /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), one that saves respins "14:" + its saved
         /// bets (EM_NewPlayType.SaveRespinBar), one with a collect bar "30:" + Machine.CollectSprite
         /// (EM_NewPlayType.CollectSprite), one with thunder jackpots "2:" + Machine.RhinoThunder
-        /// (EM_NewPlayType.RhinoThunder), joined by ';'. VIP machines carry mb (the least bet) and bets (the
+        /// (EM_NewPlayType.RhinoThunder), one with surf-cash jackpots "1:" + Machine.SurfCash
+        /// (EM_NewPlayType.SurfCashTurntable), joined by ';'. VIP machines carry mb (the least bet) and bets (the
         /// bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -135,6 +136,7 @@ namespace GameServer
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + m.CollectSprite);
             if (m.RhinoThunder != null) plays.Add("2:" + m.RhinoThunder);
+            if (m.SurfCash != null) plays.Add("1:" + m.SurfCash);
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
