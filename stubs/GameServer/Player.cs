@@ -87,6 +87,13 @@ namespace GameServer
         /// "mini,minor,major,grand_miniBase,minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the
         /// spin's cost. Null for none.</summary>
         public string RhinoThunder;
+        /// <summary>The four jackpots of the GloriousPlay overlay (pl entry 7, EM_NewPlayType.GloriousPlay):
+        /// "mini,minor,major,grand_miniBase,minorBase,majorBase,grandBase"; each shows fixed part + base x the spin's
+        /// cost. Null for none.</summary>
+        public string GloriousPlay;
+        /// <summary>The lobby entry's jt: a machine with four jackpot bases (GloriousPlay) and jt shows them on its
+        /// lobby tile (UnionJackpot_pre). Null for none.</summary>
+        public string UnionJackpot;
 
         public bool IsOpenFor(Player p)
         {
@@ -247,6 +254,7 @@ namespace GameServer
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
+            new Machine { Id = 113, Name = "GoldenCrown", Icon = "GoldenCrown", UnlockLevel = 1, GloriousPlay = "20000,100000,500000,2000000_5,10,25,100", UnionJackpot = "1" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>

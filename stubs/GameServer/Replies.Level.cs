@@ -91,8 +91,9 @@ namespace GameServer
         /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), one that saves respins "14:" + its saved
         /// bets (EM_NewPlayType.SaveRespinBar), one with a collect bar "30:" + Machine.CollectSprite
         /// (EM_NewPlayType.CollectSprite), one with thunder jackpots "2:" + Machine.RhinoThunder
-        /// (EM_NewPlayType.RhinoThunder), joined by ';'. VIP machines carry mb (the least bet) and bets (the
-        /// bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
+        /// (EM_NewPlayType.RhinoThunder), one with four jackpots "7:" + Machine.GloriousPlay
+        /// (EM_NewPlayType.GloriousPlay), joined by ';'; jt (Machine.UnionJackpot) shows those four on the lobby
+        /// tile. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
             List<XElement> tabs = new List<XElement>();
@@ -135,7 +136,9 @@ namespace GameServer
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + m.CollectSprite);
             if (m.RhinoThunder != null) plays.Add("2:" + m.RhinoThunder);
+            if (m.GloriousPlay != null) plays.Add("7:" + m.GloriousPlay);
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
+            if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
             if (m.MinBet > 0)
             {
                 e.Add(A("mb", m.MinBet));
