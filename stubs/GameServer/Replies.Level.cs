@@ -92,8 +92,10 @@ namespace GameServer
         /// bets (EM_NewPlayType.SaveRespinBar), one with a collect bar "30:" + Machine.CollectSprite
         /// (EM_NewPlayType.CollectSprite), one with thunder jackpots "2:" + Machine.RhinoThunder
         /// (EM_NewPlayType.RhinoThunder), one with surf-cash jackpots "1:" + Machine.SurfCash
-        /// (EM_NewPlayType.SurfCashTurntable), joined by ';'. VIP machines carry mb (the least bet) and bets (the
-        /// bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
+        /// (EM_NewPlayType.SurfCashTurntable), one with four jackpots "7:" + Machine.GloriousPlay
+        /// (EM_NewPlayType.GloriousPlay), joined by ';'; jt (Machine.UnionJackpot) shows those four on the lobby
+        /// tile. VIP machines carry mb (the least bet) and bets (the bets from it up). A coming-soon placeholder is
+        /// is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
             List<XElement> tabs = new List<XElement>();
@@ -137,7 +139,9 @@ namespace GameServer
             if (m.CollectSprite != null) plays.Add("30:" + m.CollectSprite);
             if (m.RhinoThunder != null) plays.Add("2:" + m.RhinoThunder);
             if (m.SurfCash != null) plays.Add("1:" + m.SurfCash);
+            if (m.GloriousPlay != null) plays.Add("7:" + m.GloriousPlay);
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
+            if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
             if (m.MinBet > 0)
             {
                 e.Add(A("mb", m.MinBet));
