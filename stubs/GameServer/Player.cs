@@ -87,6 +87,15 @@ namespace GameServer
         /// "mini,minor,major,grand_miniBase,minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the
         /// spin's cost. Null for none.</summary>
         public string RhinoThunder;
+        /// <summary>The win-lock respin jackpots (EmeraldFairyPlay_pre, pl and play entry 4, EM_NewPlayType.WinLockRespin):
+        /// "minor,major,grand_minorBase,majorBase,grandBase"; a won series pays fixed part + base x its paid spin's
+        /// cost. Null for none.</summary>
+        public string WinLockRespin;
+        /// <summary>The win-lock respin series under way: the respins left, the jackpot it pays (tier 1 minor .. 3
+        /// grand, and coins) and the locked cells "cell-icon"; null cells for none.</summary>
+        public int LockRespinLeft, LockRespinTier;
+        public long LockRespinCoins;
+        public List<string> LockRespinCells;
 
         public bool IsOpenFor(Player p)
         {
@@ -247,6 +256,7 @@ namespace GameServer
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
+            new Machine { Id = 108, Name = "FairyGlen", Icon = "FairyGlen", UnlockLevel = 1, WinLockRespin = "50000,200000,1000000_10,20,50" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -353,6 +363,10 @@ namespace GameServer
         /// <summary>In a machine with thunder jackpots, a paid spin wins one of them (1 mini, 2 minor, 3 major, 4 grand)
         /// one time in RhinoThunderChance (0 never); NextRhinoThunder above 0 makes the next paid spin win that one.</summary>
         public int RhinoThunderChance = 100, NextRhinoThunder;
+        /// <summary>In a machine with win-lock respins, a paid spin wins a series that pays one of its jackpots (1 minor,
+        /// 2 major, 3 grand) one time in WinLockRespinChance (0 never); NextWinLockRespin above 0 makes the next paid
+        /// spin win that one.</summary>
+        public int WinLockRespinChance = 100, NextWinLockRespin;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

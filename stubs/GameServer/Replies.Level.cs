@@ -91,8 +91,9 @@ namespace GameServer
         /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), one that saves respins "14:" + its saved
         /// bets (EM_NewPlayType.SaveRespinBar), one with a collect bar "30:" + Machine.CollectSprite
         /// (EM_NewPlayType.CollectSprite), one with thunder jackpots "2:" + Machine.RhinoThunder
-        /// (EM_NewPlayType.RhinoThunder), joined by ';'. VIP machines carry mb (the least bet) and bets (the
-        /// bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
+        /// (EM_NewPlayType.RhinoThunder), one with win-lock respins "4:" + Machine.WinLockRespin + "_lv_cells" (the
+        /// series under way, EM_NewPlayType.WinLockRespin), joined by ';'. VIP machines carry mb (the least bet) and
+        /// bets (the bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
             List<XElement> tabs = new List<XElement>();
@@ -135,6 +136,7 @@ namespace GameServer
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + m.CollectSprite);
             if (m.RhinoThunder != null) plays.Add("2:" + m.RhinoThunder);
+            if (m.WinLockRespin != null) plays.Add("4:" + m.WinLockRespin + "_" + LockRespinCells(m));
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
@@ -223,7 +225,8 @@ namespace GameServer
         /// (total and in-level experience), plus lv, and the machine's plays as play entries joined by ';': a
         /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
         /// top collect bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar
-        /// "30:count_pos,pos" after the spin, and a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
+        /// "30:count_pos,pos" after the spin, a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
+        /// coins in plg), and a win-lock respin "4:lv_cells_jackpot_coins" (jackpot -1 none, 0 minor .. 2 grand,
         /// coins in plg). The bet is
         /// per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
@@ -238,7 +241,7 @@ namespace GameServer
             int lines = Int(req, "line", 0);
             if (lines <= 0) lines = m.Lines;
             // A free spin costs nothing and plays the bet that started the round.
-            bool freeSpin = m.FreeLeft > 0, respin = m.RespinLeft > 0;
+            bool freeSpin = m.FreeLeft > 0, respin = m.RespinLeft > 0 || m.LockRespinLeft > 0;
             if (freeSpin || respin) bet = m.LastBet;
             long cost = freeSpin || respin ? 0 : bet * lines;
             if (p.Coins < cost)
@@ -291,6 +294,37 @@ namespace GameServer
                 foreach (int c in m.RespinCells) icons[c] = m.RespinIcon;
                 m.RespinLeft--;
             }
+            // A win-lock respin series: a won paid spin locks two cells of the middle row, each respin keeps them and
+            // locks the next, and the last respin pays the jackpot won, credited with it.
+            string lockRespin = null;
+            long lockRespinWin = 0;
+            if (m.LockRespinLeft > 0)
+            {
+                m.LockRespinLeft--;
+                foreach (string c in m.LockRespinCells) icons[int.Parse(c.Split('-')[0])] = int.Parse(c.Split('-')[1]);
+                if (m.LockRespinLeft > 0)
+                {
+                    int next = Cell(m, m.LockRespinCells.Count, 1);
+                    m.LockRespinCells.Add(next + "-" + icons[next]);
+                    lockRespin = LockRespinCells(m) + "_-1_0";
+                }
+                else
+                {
+                    lockRespinWin = m.LockRespinCoins;
+                    lockRespin = "0__" + (m.LockRespinTier - 1) + "_" + lockRespinWin;
+                    m.LockRespinCells = null;
+                }
+            }
+            else if (!freeSpin && !respin && m.WinLockRespin != null)
+            {
+                m.LockRespinTier = DrawJackpot(p, ref p.NextWinLockRespin, p.WinLockRespinChance, m.WinLockRespin, 0, cost, out m.LockRespinCoins);
+                if (m.LockRespinTier > 0)
+                {
+                    m.LockRespinLeft = LockRespins;
+                    m.LockRespinCells = new List<string> { Cell(m, 0, 1) + "-" + icons[Cell(m, 0, 1)], Cell(m, 1, 1) + "-" + icons[Cell(m, 1, 1)] };
+                    lockRespin = LockRespinCells(m) + "_-1_0";
+                }
+            }
             long win = 0;
             List<string> wins = new List<string>();
             for (int l = 0; l < lines && l < LineRows.Length; l++)
@@ -308,7 +342,7 @@ namespace GameServer
             long jackpotWin = 0, thunderWin = 0;
             int jackpot = freeSpin || respin || m.OneJackPot == null ? 0 : DrawJackpot(p, ref p.NextOneJackPot, p.OneJackPotChance, m.OneJackPot, 2, cost, out jackpotWin);
             int thunder = freeSpin || respin || m.RhinoThunder == null ? 0 : DrawJackpot(p, ref p.NextRhinoThunder, p.RhinoThunderChance, m.RhinoThunder, 0, cost, out thunderWin);
-            long credit = win + jackpotWin + thunderWin, freeWin = m.FreeWin;
+            long credit = win + jackpotWin + thunderWin + lockRespinWin, freeWin = m.FreeWin;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -351,6 +385,7 @@ namespace GameServer
             if (m.RespinLeft == 0) m.RespinCells = null;
             if (jackpot > 0) plays.Add("9:" + jackpot + "_" + jackpotWin);
             if (thunder > 0) plays.Add("2:1:" + (thunder - 1) + ":" + thunderWin);
+            if (lockRespin != null) plays.Add("4:" + lockRespin);
             if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
             if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
@@ -361,6 +396,16 @@ namespace GameServer
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
             }
             return Root(result, TargetNode(m));
+        }
+
+        /// <summary>The respins of a win-lock respin series.</summary>
+        private const int LockRespins = 2;
+
+        /// <summary>A win-lock respin series' "lv_cells": the reels lit (one for each spin of the series played) and the
+        /// locked cells "cell-icon" joined by ','; "0_" for none.</summary>
+        private static string LockRespinCells(Machine m)
+        {
+            return m.LockRespinCells == null ? "0_" : (m.LockRespinCells.Count - 1) + "_" + string.Join(",", m.LockRespinCells);
         }
 
         /// <summary>A jackpot won one paid spin in chance, or the tier next forces (then cleared): its tier (1 up,
