@@ -829,6 +829,24 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.RhinoThunderData = play;
                     continue;
                 }
+                // The win-lock respin (EmeraldFairyPlay_pre): "lv_cells_jackpot_coins", the reels lit, the locked cells
+                // "cell-sprite" joined by ',' (its respins go on while there are any) and the jackpot the series pays (-1
+                // none, 0 minor, 1 major, 2 grand) with its coins.
+                if (type == EM_NewPlayType.WinLockRespin)
+                {
+                    string[] winLock = play[1].Split('_');
+                    V_NowMission.WinRespinLockLv = int.Parse(winLock[0]);
+                    V_NowMission.WinRespinLockPos.Clear();
+                    if (winLock[1] != string.Empty)
+                    {
+                        V_NowMission.WinRespinLockPos.AddRange(winLock[1].Split(','));
+                    }
+                    V_NowMission.HasMedusaRespin = V_NowMission.WinRespinLockPos.Count > 0;
+                    V_NowMission.RespinSpinNumNow = V_NowMission.HasMedusaRespin ? 1 : 0;
+                    V_NowMission.ComJackpotIndex = winLock[2];
+                    V_NowMission.ComJackpotBonus = long.Parse(winLock[3]);
+                    continue;
+                }
                 // The saved respin bets (SoaringEaglePlayer_pre's count): "bet,bet", none when empty.
                 if (type == EM_NewPlayType.SaveRespinBar)
                 {
