@@ -101,6 +101,15 @@ namespace GameServer
         /// <summary>The lobby entry's jt: a machine with four jackpot bases (GloriousPlay) and jt shows them on its
         /// lobby tile (UnionJackpot_pre). Null for none.</summary>
         public string UnionJackpot;
+        /// <summary>The win-lock respin jackpots (EmeraldFairyPlay_pre, pl and play entry 4, EM_NewPlayType.WinLockRespin):
+        /// "minor,major,grand_minorBase,majorBase,grandBase"; a won series pays fixed part + base x its paid spin's
+        /// cost. Null for none.</summary>
+        public string WinLockRespin;
+        /// <summary>The win-lock respin series under way: the respins left, the jackpot it pays (tier 1 minor .. 3
+        /// grand, and coins) and the locked cells "cell-icon"; null cells for none.</summary>
+        public int LockRespinLeft, LockRespinTier;
+        public long LockRespinCoins;
+        public List<string> LockRespinCells;
 
         public bool IsOpenFor(Player p)
         {
@@ -263,6 +272,7 @@ namespace GameServer
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
             new Machine { Id = 107, Name = "WaveRider", Icon = "WaveRider", UnlockLevel = 1, SurfCash = "10000,50000,200000,1000000,5000000_5,10,20,50,100" },
             new Machine { Id = 113, Name = "GoldenCrown", Icon = "GoldenCrown", UnlockLevel = 1, GloriousPlay = "20000,100000,500000,2000000_5,10,25,100", UnionJackpot = "1" },
+            new Machine { Id = 108, Name = "FairyGlen", Icon = "FairyGlen", UnlockLevel = 1, WinLockRespin = "50000,200000,1000000_10,20,50" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -373,6 +383,10 @@ namespace GameServer
         /// NextHotSymbol makes the next paid spin start it.</summary>
         public int HotSymbolChance = 50;
         public bool NextHotSymbol;
+        /// <summary>In a machine with win-lock respins, a paid spin wins a series that pays one of its jackpots (1 minor,
+        /// 2 major, 3 grand) one time in WinLockRespinChance (0 never); NextWinLockRespin above 0 makes the next paid
+        /// spin win that one.</summary>
+        public int WinLockRespinChance = 100, NextWinLockRespin;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;
