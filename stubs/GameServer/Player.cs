@@ -87,6 +87,13 @@ namespace GameServer
         /// "mini,minor,major,grand_miniBase,minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the
         /// spin's cost. Null for none.</summary>
         public string RhinoThunder;
+        /// <summary>The time bar (TimeBar_pre, the timeBar action and each paid spin's root/timeBar, type 22 "Spin {0}
+        /// times before time runs out"): TimeBarGo paid spins of TimeBarAll before TimeBarEnds. The spin that fills
+        /// it pays TimeBarPrize + TimeBarPerSecond for each second left, credited with it; a bar filled or out of
+        /// time makes way for a new one of TimeBarSeconds. TimeBarAll 0 for none.</summary>
+        public int TimeBarAll, TimeBarGo, TimeBarSeconds;
+        public long TimeBarPrize, TimeBarPerSecond;
+        public DateTime TimeBarEnds;
 
         public bool IsOpenFor(Player p)
         {
@@ -247,6 +254,7 @@ namespace GameServer
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
+            new Machine { Id = 106, Name = "ClockTower", Icon = "ClockTower", UnlockLevel = 1, TimeBarAll = 50, TimeBarSeconds = 3600, TimeBarPrize = 50000, TimeBarPerSecond = 10 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>

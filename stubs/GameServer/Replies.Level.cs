@@ -224,7 +224,7 @@ namespace GameServer
         /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
         /// top collect bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar
         /// "30:count_pos,pos" after the spin, and a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
-        /// coins in plg). The bet is
+        /// coins in plg); a paid spin in a machine with a time bar adds root/timeBar (its bonus in plg). The bet is
         /// per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
@@ -308,7 +308,10 @@ namespace GameServer
             long jackpotWin = 0, thunderWin = 0;
             int jackpot = freeSpin || respin || m.OneJackPot == null ? 0 : DrawJackpot(p, ref p.NextOneJackPot, p.OneJackPotChance, m.OneJackPot, 2, cost, out jackpotWin);
             int thunder = freeSpin || respin || m.RhinoThunder == null ? 0 : DrawJackpot(p, ref p.NextRhinoThunder, p.RhinoThunderChance, m.RhinoThunder, 0, cost, out thunderWin);
-            long credit = win + jackpotWin + thunderWin, freeWin = m.FreeWin;
+            // A paid spin moves the time bar; the one that fills it pays its bonus, credited with the spin.
+            long timeBarC = 0, timeBarT = 0;
+            int timeBarLeft = m.TimeBarAll > 0 && cost > 0 ? CountTimeBar(m, out timeBarC, out timeBarT) : 0;
+            long credit = win + jackpotWin + thunderWin + timeBarC + timeBarT, freeWin = m.FreeWin;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -360,7 +363,7 @@ namespace GameServer
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
             }
-            return Root(result, TargetNode(m));
+            return Root(result, TargetNode(m), m.TimeBarAll > 0 && cost > 0 ? TimeBarNode(m, timeBarLeft, timeBarC, timeBarT) : null);
         }
 
         /// <summary>A jackpot won one paid spin in chance, or the tier next forces (then cleared): its tier (1 up,
@@ -383,6 +386,45 @@ namespace GameServer
             if (m == null || m.SpinTargetCount == 0) return null;
             return E("target", A("targetCount", m.SpinTargetCount), A("spinCount", m.SpinCount), A("bonus", m.SpinTargetBonus),
                 A("win", m.SpinWin), A("targetWin", m.SpinTargetWin), A("canCollect", m.SpinWin >= m.SpinTargetWin ? "true" : "false"));
+        }
+
+        /// <summary>timeBar (SlotsMachineDB.TimeBar_CallBack): the machine's time bar, a new one when the last is
+        /// filled or out of time.</summary>
+        private static string TimeBar(Server s, ReceivedRequest req, Player p)
+        {
+            Machine m = p.FindMachine(Int(req, "sid", 0));
+            if (m == null || m.TimeBarAll == 0) return Error(10001, "no time bar in machine " + req.Get("sid"));
+            return Root(TimeBarNode(m, TimeBarLeft(m), 0, 0));
+        }
+
+        /// <summary>The seconds left of the machine's time bar; a bar filled or out of time makes way for a new one.</summary>
+        private static int TimeBarLeft(Machine m)
+        {
+            if (m.TimeBarEnds <= DateTime.Now || m.TimeBarGo >= m.TimeBarAll)
+            {
+                m.TimeBarGo = 0;
+                m.TimeBarEnds = DateTime.Now.AddSeconds(m.TimeBarSeconds);
+            }
+            return (int)(m.TimeBarEnds - DateTime.Now).TotalSeconds;
+        }
+
+        /// <summary>Counts a paid spin on the time bar: the one that fills it wins the prize (bonusC) and
+        /// TimeBarPerSecond for each second left (bonusT). Returns the seconds left.</summary>
+        private static int CountTimeBar(Machine m, out long bonusC, out long bonusT)
+        {
+            int left = TimeBarLeft(m);
+            m.TimeBarGo++;
+            bonusC = m.TimeBarGo >= m.TimeBarAll ? m.TimeBarPrize : 0;
+            bonusT = m.TimeBarGo >= m.TimeBarAll ? m.TimeBarPerSecond * left : 0;
+            return left;
+        }
+
+        /// <summary>root/timeBar as TimeBar_CallBack reads it: all, go, time (seconds left), type 22 (TimeBar_pre's
+        /// "Spin {0} times") and the bonus of a spin that filled it, bonus = bonusC + bonusT (0 otherwise).</summary>
+        private static XElement TimeBarNode(Machine m, int left, long bonusC, long bonusT)
+        {
+            return E("timeBar", A("all", m.TimeBarAll), A("go", m.TimeBarGo), A("time", left), A("type", 22),
+                A("bonus", bonusC + bonusT), A("bonusC", bonusC), A("bonusT", bonusT));
         }
 
         /// <summary>getTargetBonus (SpinMission_pre): pays a reached target and starts a new round.</summary>
