@@ -877,6 +877,12 @@ public partial class SlotsMachineDB : DataBase
                 ScatterSelectIcon.AddRange(resultNode.Attributes["pick"].Value.Split(','));
             }
 
+            // A paid spin's time bar comes with it (root/timeBar, as with timeBar); TimeBar_pre takes it as the spin ends.
+            XmlNode timeBar = m_xmlDoc.SelectSingleNode("root/timeBar");
+            if (timeBar != null)
+            {
+                ReadTimeBar(timeBar);
+            }
             // The spin mission's progress comes with the spin (root/target, as with spinr).
             m_ControlMgr.m_DBMgr.m_SettingDB.SpinMission(xml);
             m_ControlMgr.m_PhoneHelper.StopSpinLate();
@@ -3154,7 +3160,7 @@ public partial class SlotsMachineDB : DataBase
     }
 
     /// <summary>
-    /// "root/timeBar" holds all, go, time and type; the bar is then told to show.
+    /// "root/timeBar" holds the bar (ReadTimeBar); the bar is then told to show.
     /// </summary>
     void TimeBar_CallBack(string xml)
     {
@@ -3162,17 +3168,28 @@ public partial class SlotsMachineDB : DataBase
         {
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(xml);
-            XmlNode node = doc.SelectSingleNode("root/timeBar");
-            m_TimeBarAll = int.Parse(node.Attributes["all"].Value);
-            m_TimeBarGo = int.Parse(node.Attributes["go"].Value);
-            m_TimeBarTime = int.Parse(node.Attributes["time"].Value);
-            m_TimeBarType = int.Parse(node.Attributes["type"].Value);
+            ReadTimeBar(doc.SelectSingleNode("root/timeBar"));
             m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.TimeBar, "1", null);
         }
         catch
         {
             Debug.LogError("服务器返回信息出错了");
         }
+    }
+
+    /// <summary>
+    /// A time bar node (the timeBar reply's, or a paid spin's): all, go, time and type, and the bonus of the spin
+    /// that filled it, "bonus" (0 for none) with its parts "bonusC" and "bonusT", which TimeBarBonus_pre shows.
+    /// </summary>
+    void ReadTimeBar(XmlNode node)
+    {
+        m_TimeBarAll = int.Parse(node.Attributes["all"].Value);
+        m_TimeBarGo = int.Parse(node.Attributes["go"].Value);
+        m_TimeBarTime = int.Parse(node.Attributes["time"].Value);
+        m_TimeBarType = int.Parse(node.Attributes["type"].Value);
+        m_TimeBarBonusAll = long.Parse(node.Attributes["bonus"].Value);
+        m_TimeBarBonusC = long.Parse(node.Attributes["bonusC"].Value);
+        m_TimeBarBonusT = long.Parse(node.Attributes["bonusT"].Value);
     }
 
     #endregion

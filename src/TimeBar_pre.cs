@@ -142,19 +142,17 @@ public class TimeBar_pre : ViewBase, EventHandler
             }
             else if (Parameter1 == "1")
             {
+                // The server's bar is taken even when SetTimeBarOnOff already shows MainObj, as it does on entering.
                 if (this.gameObject.activeSelf)
                 {
-                    if (MainObj.activeSelf == false)
-                    {
-                        MainObj.SetActive(true);
+                    MainObj.SetActive(true);
 
-                        CheckTitle();
-                        CheckLoading();
-                        m_StartPassTime = true;
-                        m_PassTime = 0;
-                        ReflushTime();
-                        m_Father.SendMessage("TimeBarStart", SendMessageOptions.DontRequireReceiver);
-                    }
+                    CheckTitle();
+                    CheckLoading();
+                    m_StartPassTime = true;
+                    m_PassTime = 0;
+                    ReflushTime();
+                    m_Father.SendMessage("TimeBarStart", SendMessageOptions.DontRequireReceiver);
                 }
             }
             else if (Parameter1 == "2")
