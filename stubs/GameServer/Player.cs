@@ -110,6 +110,13 @@ namespace GameServer
         public int LockRespinLeft, LockRespinTier;
         public long LockRespinCoins;
         public List<string> LockRespinCells;
+        /// <summary>The time bar (TimeBar_pre, the timeBar action and each paid spin's root/timeBar, type 22 "Spin {0}
+        /// times before time runs out"): TimeBarGo paid spins of TimeBarAll before TimeBarEnds. The spin that fills
+        /// it pays TimeBarPrize + TimeBarPerSecond for each second left, credited with it; a bar filled or out of
+        /// time makes way for a new one of TimeBarSeconds. TimeBarAll 0 for none.</summary>
+        public int TimeBarAll, TimeBarGo, TimeBarSeconds;
+        public long TimeBarPrize, TimeBarPerSecond;
+        public DateTime TimeBarEnds;
 
         public bool IsOpenFor(Player p)
         {
@@ -273,6 +280,7 @@ namespace GameServer
             new Machine { Id = 107, Name = "WaveRider", Icon = "WaveRider", UnlockLevel = 1, SurfCash = "10000,50000,200000,1000000,5000000_5,10,20,50,100" },
             new Machine { Id = 113, Name = "GoldenCrown", Icon = "GoldenCrown", UnlockLevel = 1, GloriousPlay = "20000,100000,500000,2000000_5,10,25,100", UnionJackpot = "1" },
             new Machine { Id = 108, Name = "FairyGlen", Icon = "FairyGlen", UnlockLevel = 1, WinLockRespin = "50000,200000,1000000_10,20,50" },
+            new Machine { Id = 106, Name = "ClockTower", Icon = "ClockTower", UnlockLevel = 1, TimeBarAll = 50, TimeBarSeconds = 3600, TimeBarPrize = 50000, TimeBarPerSecond = 10 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
