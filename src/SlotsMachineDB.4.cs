@@ -829,6 +829,13 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.RhinoThunderData = play;
                     continue;
                 }
+                // The wheel of the jackpot panel (CuddlyPlay_pre), "values_bases_level_wheels_mult_jackpot_coins": a
+                // level other than the mission's turns that wheel; jackpot -1 none, 0 minor .. 2 grand.
+                if (type == EM_NewPlayType.CuddlyPlay)
+                {
+                    V_NowMission.CuddlyPlayAllDate = play[1].Split('_');
+                    continue;
+                }
                 // The saved respin bets (SoaringEaglePlayer_pre's count): "bet,bet", none when empty.
                 if (type == EM_NewPlayType.SaveRespinBar)
                 {

@@ -87,6 +87,10 @@ namespace GameServer
         /// "mini,minor,major,grand_miniBase,minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the
         /// spin's cost. Null for none.</summary>
         public string RhinoThunder;
+        /// <summary>The jackpots of the wheel panel (CuddlyPlay_pre, pl entry 6, EM_NewPlayType.CuddlyPlay):
+        /// "minor,major,grand_minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the spin's cost.
+        /// Null for none.</summary>
+        public string CuddlyPlay;
 
         public bool IsOpenFor(Player p)
         {
@@ -247,6 +251,7 @@ namespace GameServer
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
+            new Machine { Id = 110, Name = "TeddyTown", Icon = "TeddyTown", UnlockLevel = 1, CuddlyPlay = "50000,200000,1000000_10,20,50" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -353,6 +358,10 @@ namespace GameServer
         /// <summary>In a machine with thunder jackpots, a paid spin wins one of them (1 mini, 2 minor, 3 major, 4 grand)
         /// one time in RhinoThunderChance (0 never); NextRhinoThunder above 0 makes the next paid spin win that one.</summary>
         public int RhinoThunderChance = 100, NextRhinoThunder;
+        /// <summary>In a machine with a wheel panel, a paid spin turns the wheel to one of its jackpots (1 minor,
+        /// 2 major, 3 grand) one time in CuddlyPlayChance (0 never); NextCuddlyPlay above 0 makes the next paid spin
+        /// win that one.</summary>
+        public int CuddlyPlayChance = 100, NextCuddlyPlay;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

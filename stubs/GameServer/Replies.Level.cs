@@ -91,7 +91,8 @@ namespace GameServer
         /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), one that saves respins "14:" + its saved
         /// bets (EM_NewPlayType.SaveRespinBar), one with a collect bar "30:" + Machine.CollectSprite
         /// (EM_NewPlayType.CollectSprite), one with thunder jackpots "2:" + Machine.RhinoThunder
-        /// (EM_NewPlayType.RhinoThunder), joined by ';'. VIP machines carry mb (the least bet) and bets (the
+        /// (EM_NewPlayType.RhinoThunder), one with a wheel panel "6:" + Machine.CuddlyPlay + "_0" (wheel level 0,
+        /// EM_NewPlayType.CuddlyPlay), joined by ';'. VIP machines carry mb (the least bet) and bets (the
         /// bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -135,6 +136,7 @@ namespace GameServer
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + m.CollectSprite);
             if (m.RhinoThunder != null) plays.Add("2:" + m.RhinoThunder);
+            if (m.CuddlyPlay != null) plays.Add("6:" + m.CuddlyPlay + "_0");
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
@@ -224,7 +226,8 @@ namespace GameServer
         /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
         /// top collect bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar
         /// "30:count_pos,pos" after the spin, and a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
-        /// coins in plg). The bet is
+        /// coins in plg), and a wheel jackpot "6:" + Machine.CuddlyPlay + "_1_" + CuddlyWheels + "_2_tier_coins"
+        /// (the wheel of level 0 turns, level 1 after it; tier 0 minor .. 2 grand, coins in plg). The bet is
         /// per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
@@ -304,11 +307,12 @@ namespace GameServer
                 win += w;
                 wins.Add((l + 1) + "," + first + "," + count + "," + w.ToString(CultureInfo.InvariantCulture));
             }
-            // A jackpot of the machine's panel, and a thunder jackpot, each credited with the spin.
-            long jackpotWin = 0, thunderWin = 0;
+            // A jackpot of the machine's panel, a thunder jackpot and a wheel jackpot, each credited with the spin.
+            long jackpotWin = 0, thunderWin = 0, cuddlyWin = 0;
             int jackpot = freeSpin || respin || m.OneJackPot == null ? 0 : DrawJackpot(p, ref p.NextOneJackPot, p.OneJackPotChance, m.OneJackPot, 2, cost, out jackpotWin);
             int thunder = freeSpin || respin || m.RhinoThunder == null ? 0 : DrawJackpot(p, ref p.NextRhinoThunder, p.RhinoThunderChance, m.RhinoThunder, 0, cost, out thunderWin);
-            long credit = win + jackpotWin + thunderWin, freeWin = m.FreeWin;
+            int cuddly = freeSpin || respin || m.CuddlyPlay == null ? 0 : DrawJackpot(p, ref p.NextCuddlyPlay, p.CuddlyPlayChance, m.CuddlyPlay, 0, cost, out cuddlyWin);
+            long credit = win + jackpotWin + thunderWin + cuddlyWin, freeWin = m.FreeWin;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -351,6 +355,7 @@ namespace GameServer
             if (m.RespinLeft == 0) m.RespinCells = null;
             if (jackpot > 0) plays.Add("9:" + jackpot + "_" + jackpotWin);
             if (thunder > 0) plays.Add("2:1:" + (thunder - 1) + ":" + thunderWin);
+            if (cuddly > 0) plays.Add("6:" + m.CuddlyPlay + "_1_" + CuddlyWheels + "_2_" + (cuddly - 1) + "_" + cuddlyWin);
             if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
             if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
@@ -362,6 +367,10 @@ namespace GameServer
             }
             return Root(result, TargetNode(m));
         }
+
+        /// <summary>The values of the wheel panel's wheels, one '|'-entry a level (CuddlyPlay_pre reads the turning
+        /// wheel's first value).</summary>
+        private const string CuddlyWheels = "2,3,5|3,5,8|5,8,20";
 
         /// <summary>A jackpot won one paid spin in chance, or the tier next forces (then cleared): its tier (1 up,
         /// 0 for none) and coins, fixed part + base x the spin's cost, from the "_"-parts at and at + 1 of values,

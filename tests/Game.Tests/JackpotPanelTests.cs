@@ -40,8 +40,9 @@ public class JackpotPanelTests
     }
 
     /// <summary>Spins reels that win nothing while the server holds a jackpot worth jackpot: the win pop-up counts up
-    /// to it, closing it pays it, and spinning goes on.</summary>
-    public static void AJackpotSpinCountsUpAndPaysOnClose(GameConsole_pre console, long jackpot)
+    /// to it on its label shown (0, or 1 minor .. 3 grand for a pop-up opened with the tier's name), closing it pays it,
+    /// and spinning goes on.</summary>
+    public static void AJackpotSpinCountsUpAndPaysOnClose(GameConsole_pre console, long jackpot, int shown = 0)
     {
         SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
         long cost = slots.V_PlayCost;
@@ -54,9 +55,9 @@ public class JackpotPanelTests
         Assert.Equal(coins - cost + jackpot, TestGame.Server.Player.Coins);
         Assert.Equal(TestGame.Server.Player.Coins, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
         Host.Wait(0.3f);
-        Assert.InRange(long.Parse(bonus.WinBonus[0].text.Replace(",", "")), 1, jackpot - 1);
+        Assert.InRange(long.Parse(bonus.WinBonus[shown].text.Replace(",", "")), 1, jackpot - 1);
         Host.Wait(1.5f);
-        Assert.Equal(jackpot.ToString("n0"), bonus.WinBonus[0].text);
+        Assert.Equal(jackpot.ToString("n0"), bonus.WinBonus[shown].text);
         Assert.Equal("$" + (coins - cost).ToString("n0"), console.GoldNum.text);
 
         // Closing pays it: the coin counter reaches the server's balance and spinning goes on.
