@@ -132,6 +132,7 @@ public enum EM_NewPlayType
     OneJackPot = 29,
     CollectSprite = 30,
     CollectIconChIcon = 31,
+    RagingBuffalo = 32,
 }
 
 /// <summary>

@@ -836,6 +836,13 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.CuddlyPlayAllDate = play[1].Split('_');
                     continue;
                 }
+                // The buffalo's change in a free spin (RangingBuffaloPlay_pre): "icon,icon", the icons whose cells it
+                // changed into its own.
+                if (type == EM_NewPlayType.RagingBuffalo)
+                {
+                    V_NowMission.RagingBuffaloDataFreeSpin = play[1].Split('_');
+                    continue;
+                }
                 // The saved respin bets (SoaringEaglePlayer_pre's count): "bet,bet", none when empty.
                 if (type == EM_NewPlayType.SaveRespinBar)
                 {

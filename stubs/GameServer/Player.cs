@@ -91,6 +91,9 @@ namespace GameServer
         /// "minor,major,grand_minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the spin's cost.
         /// Null for none.</summary>
         public string CuddlyPlay;
+        /// <summary>The buffalo's icon (RangingBuffaloPlay_pre, play entry 32, EM_NewPlayType.RagingBuffalo): in a
+        /// free spin the buffalo changes every cell of two other icons into it. 0 for none.</summary>
+        public int RagingBuffalo;
 
         public bool IsOpenFor(Player p)
         {
@@ -252,6 +255,7 @@ namespace GameServer
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
             new Machine { Id = 110, Name = "TeddyTown", Icon = "TeddyTown", UnlockLevel = 1, CuddlyPlay = "50000,200000,1000000_10,20,50" },
+            new Machine { Id = 111, Name = "BisonPlains", Icon = "BisonPlains", UnlockLevel = 1, RagingBuffalo = 8 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -362,6 +366,10 @@ namespace GameServer
         /// 2 major, 3 grand) one time in CuddlyPlayChance (0 never); NextCuddlyPlay above 0 makes the next paid spin
         /// win that one.</summary>
         public int CuddlyPlayChance = 100, NextCuddlyPlay;
+        /// <summary>In a machine with a buffalo, a free spin changes two icons into the buffalo's one time in
+        /// RagingBuffaloChance (0 never); NextRagingBuffalo ("icon,icon") makes the next free spin change those.</summary>
+        public int RagingBuffaloChance = 5;
+        public string NextRagingBuffalo;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

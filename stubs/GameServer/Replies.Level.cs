@@ -227,7 +227,8 @@ namespace GameServer
         /// top collect bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar
         /// "30:count_pos,pos" after the spin, and a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
         /// coins in plg), and a wheel jackpot "6:" + Machine.CuddlyPlay + "_1_" + CuddlyWheels + "_2_tier_coins"
-        /// (the wheel of level 0 turns, level 1 after it; tier 0 minor .. 2 grand, coins in plg). The bet is
+        /// (the wheel of level 0 turns, level 1 after it; tier 0 minor .. 2 grand, coins in plg), and in a free spin
+        /// the buffalo's change "32:icon,icon" (the icons whose cells show the buffalo's icon instead). The bet is
         /// per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
@@ -294,6 +295,16 @@ namespace GameServer
                 foreach (int c in m.RespinCells) icons[c] = m.RespinIcon;
                 m.RespinLeft--;
             }
+            // In a free spin the buffalo changes every cell of two other icons into its own.
+            string buffalo = null;
+            if (freeSpin && m.RagingBuffalo > 0 && (p.NextRagingBuffalo != null || p.RagingBuffaloChance > 0 && p.Random.Next(p.RagingBuffaloChance) == 0))
+            {
+                buffalo = p.NextRagingBuffalo ?? string.Join(",", Enumerable.Range(1, m.Icons).Where(i => i != m.RagingBuffalo).OrderBy(i => p.Random.Next()).Take(2));
+                p.NextRagingBuffalo = null;
+                string[] changed = buffalo.Split(',');
+                for (int c = 0; c < icons.Length; c++)
+                    if (changed.Contains(icons[c].ToString(CultureInfo.InvariantCulture))) icons[c] = m.RagingBuffalo;
+            }
             long win = 0;
             List<string> wins = new List<string>();
             for (int l = 0; l < lines && l < LineRows.Length; l++)
@@ -356,6 +367,7 @@ namespace GameServer
             if (jackpot > 0) plays.Add("9:" + jackpot + "_" + jackpotWin);
             if (thunder > 0) plays.Add("2:1:" + (thunder - 1) + ":" + thunderWin);
             if (cuddly > 0) plays.Add("6:" + m.CuddlyPlay + "_1_" + CuddlyWheels + "_2_" + (cuddly - 1) + "_" + cuddlyWin);
+            if (buffalo != null) plays.Add("32:" + buffalo);
             if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
             if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
