@@ -847,6 +847,20 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.ComJackpotBonus = long.Parse(winLock[3]);
                     continue;
                 }
+                // The wheel of the jackpot panel (CuddlyPlay_pre), "values_bases_level_wheels_mult_jackpot_coins": a
+                // level other than the mission's turns that wheel; jackpot -1 none, 0 minor .. 2 grand.
+                if (type == EM_NewPlayType.CuddlyPlay)
+                {
+                    V_NowMission.CuddlyPlayAllDate = play[1].Split('_');
+                    continue;
+                }
+                // The buffalo's change in a free spin (RangingBuffaloPlay_pre): "icon,icon", the icons whose cells it
+                // changed into its own.
+                if (type == EM_NewPlayType.RagingBuffalo)
+                {
+                    V_NowMission.RagingBuffaloDataFreeSpin = play[1].Split('_');
+                    continue;
+                }
                 // The saved respin bets (SoaringEaglePlayer_pre's count): "bet,bet", none when empty.
                 if (type == EM_NewPlayType.SaveRespinBar)
                 {

@@ -117,6 +117,13 @@ namespace GameServer
         public int TimeBarAll, TimeBarGo, TimeBarSeconds;
         public long TimeBarPrize, TimeBarPerSecond;
         public DateTime TimeBarEnds;
+        /// <summary>The jackpots of the wheel panel (CuddlyPlay_pre, pl entry 6, EM_NewPlayType.CuddlyPlay):
+        /// "minor,major,grand_minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the spin's cost.
+        /// Null for none.</summary>
+        public string CuddlyPlay;
+        /// <summary>The buffalo's icon (RangingBuffaloPlay_pre, play entry 32, EM_NewPlayType.RagingBuffalo): in a
+        /// free spin the buffalo changes every cell of two other icons into it. 0 for none.</summary>
+        public int RagingBuffalo;
 
         public bool IsOpenFor(Player p)
         {
@@ -281,6 +288,8 @@ namespace GameServer
             new Machine { Id = 113, Name = "GoldenCrown", Icon = "GoldenCrown", UnlockLevel = 1, GloriousPlay = "20000,100000,500000,2000000_5,10,25,100", UnionJackpot = "1" },
             new Machine { Id = 108, Name = "FairyGlen", Icon = "FairyGlen", UnlockLevel = 1, WinLockRespin = "50000,200000,1000000_10,20,50" },
             new Machine { Id = 106, Name = "ClockTower", Icon = "ClockTower", UnlockLevel = 1, TimeBarAll = 50, TimeBarSeconds = 3600, TimeBarPrize = 50000, TimeBarPerSecond = 10 },
+            new Machine { Id = 110, Name = "TeddyTown", Icon = "TeddyTown", UnlockLevel = 1, CuddlyPlay = "50000,200000,1000000_10,20,50" },
+            new Machine { Id = 111, Name = "BisonPlains", Icon = "BisonPlains", UnlockLevel = 1, RagingBuffalo = 8 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -395,6 +404,14 @@ namespace GameServer
         /// 2 major, 3 grand) one time in WinLockRespinChance (0 never); NextWinLockRespin above 0 makes the next paid
         /// spin win that one.</summary>
         public int WinLockRespinChance = 100, NextWinLockRespin;
+        /// <summary>In a machine with a wheel panel, a paid spin turns the wheel to one of its jackpots (1 minor,
+        /// 2 major, 3 grand) one time in CuddlyPlayChance (0 never); NextCuddlyPlay above 0 makes the next paid spin
+        /// win that one.</summary>
+        public int CuddlyPlayChance = 100, NextCuddlyPlay;
+        /// <summary>In a machine with a buffalo, a free spin changes two icons into the buffalo's one time in
+        /// RagingBuffaloChance (0 never); NextRagingBuffalo ("icon,icon") makes the next free spin change those.</summary>
+        public int RagingBuffaloChance = 5;
+        public string NextRagingBuffalo;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

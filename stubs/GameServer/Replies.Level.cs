@@ -94,7 +94,8 @@ namespace GameServer
         /// (EM_NewPlayType.RhinoThunder), one with surf-cash jackpots "1:" + Machine.SurfCash
         /// (EM_NewPlayType.SurfCashTurntable), one with four jackpots "7:" + Machine.GloriousPlay
         /// (EM_NewPlayType.GloriousPlay), one with win-lock respins "4:" + Machine.WinLockRespin + "_lv_cells" (the
-        /// series under way, EM_NewPlayType.WinLockRespin), joined by ';'; jt (Machine.UnionJackpot) shows the four
+        /// series under way, EM_NewPlayType.WinLockRespin), one with a wheel panel "6:" + Machine.CuddlyPlay + "_0"
+        /// (wheel level 0, EM_NewPlayType.CuddlyPlay), joined by ';'; jt (Machine.UnionJackpot) shows the four
         /// jackpots on the lobby tile. VIP machines carry mb (the least bet) and bets (the bets from it up). A
         /// coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
@@ -142,6 +143,7 @@ namespace GameServer
             if (m.SurfCash != null) plays.Add("1:" + m.SurfCash);
             if (m.GloriousPlay != null) plays.Add("7:" + m.GloriousPlay);
             if (m.WinLockRespin != null) plays.Add("4:" + m.WinLockRespin + "_" + LockRespinCells(m));
+            if (m.CuddlyPlay != null) plays.Add("6:" + m.CuddlyPlay + "_0");
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
             if (m.MinBet > 0)
@@ -232,10 +234,13 @@ namespace GameServer
         /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
         /// top collect bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar
         /// "30:count_pos,pos" after the spin, a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
-        /// coins in plg), and a win-lock respin "4:lv_cells_jackpot_coins" (jackpot -1 none, 0 minor .. 2 grand,
-        /// coins in plg); hot, a hot symbol's start (Machine.HotSymbol); a paid spin in a machine with a time bar
-        /// adds root/timeBar (its bonus in plg). The bet is per line: the spin costs bet * line. A posted "icons"
-        /// (the admin test value) is used instead of a draw.
+        /// coins in plg), a win-lock respin "4:lv_cells_jackpot_coins" (jackpot -1 none, 0 minor .. 2 grand,
+        /// coins in plg), a wheel jackpot "6:" + Machine.CuddlyPlay + "_1_" + CuddlyWheels + "_2_tier_coins"
+        /// (the wheel of level 0 turns, level 1 after it; tier 0 minor .. 2 grand, coins in plg), and in a free spin
+        /// the buffalo's change "32:icon,icon" (the icons whose cells show the buffalo's icon instead); hot, a hot
+        /// symbol's start (Machine.HotSymbol); a paid spin in a machine with a time bar adds root/timeBar (its bonus
+        /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
+        /// instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
         private static string Spin(Server s, ReceivedRequest req, Player p)
@@ -332,6 +337,16 @@ namespace GameServer
                     lockRespin = LockRespinCells(m) + "_-1_0";
                 }
             }
+            // In a free spin the buffalo changes every cell of two other icons into its own.
+            string buffalo = null;
+            if (freeSpin && m.RagingBuffalo > 0 && (p.NextRagingBuffalo != null || p.RagingBuffaloChance > 0 && p.Random.Next(p.RagingBuffaloChance) == 0))
+            {
+                buffalo = p.NextRagingBuffalo ?? string.Join(",", Enumerable.Range(1, m.Icons).Where(i => i != m.RagingBuffalo).OrderBy(i => p.Random.Next()).Take(2));
+                p.NextRagingBuffalo = null;
+                string[] changed = buffalo.Split(',');
+                for (int c = 0; c < icons.Length; c++)
+                    if (changed.Contains(icons[c].ToString(CultureInfo.InvariantCulture))) icons[c] = m.RagingBuffalo;
+            }
             long win = 0;
             List<string> wins = new List<string>();
             for (int l = 0; l < lines && l < LineRows.Length; l++)
@@ -345,14 +360,15 @@ namespace GameServer
                 win += w;
                 wins.Add((l + 1) + "," + first + "," + count + "," + w.ToString(CultureInfo.InvariantCulture));
             }
-            // A jackpot of the machine's panel, and a thunder jackpot, each credited with the spin.
-            long jackpotWin = 0, thunderWin = 0;
+            // A jackpot of the machine's panel, a thunder jackpot and a wheel jackpot, each credited with the spin.
+            long jackpotWin = 0, thunderWin = 0, cuddlyWin = 0;
             int jackpot = freeSpin || respin || m.OneJackPot == null ? 0 : DrawJackpot(p, ref p.NextOneJackPot, p.OneJackPotChance, m.OneJackPot, 2, cost, out jackpotWin);
             int thunder = freeSpin || respin || m.RhinoThunder == null ? 0 : DrawJackpot(p, ref p.NextRhinoThunder, p.RhinoThunderChance, m.RhinoThunder, 0, cost, out thunderWin);
+            int cuddly = freeSpin || respin || m.CuddlyPlay == null ? 0 : DrawJackpot(p, ref p.NextCuddlyPlay, p.CuddlyPlayChance, m.CuddlyPlay, 0, cost, out cuddlyWin);
             // A paid spin moves the time bar; the one that fills it pays its bonus, credited with the spin.
             long timeBarC = 0, timeBarT = 0;
             int timeBarLeft = m.TimeBarAll > 0 && cost > 0 ? CountTimeBar(m, out timeBarC, out timeBarT) : 0;
-            long credit = win + jackpotWin + thunderWin + lockRespinWin + timeBarC + timeBarT, freeWin = m.FreeWin;
+            long credit = win + jackpotWin + thunderWin + cuddlyWin + lockRespinWin + timeBarC + timeBarT, freeWin = m.FreeWin;
             bool hot = !freeSpin && !respin && m.HotSymbol != null && (p.NextHotSymbol || p.HotSymbolChance > 0 && p.Random.Next(p.HotSymbolChance) == 0);
             if (hot) p.NextHotSymbol = false;
             if (freeSpin && m.Choosing != null)
@@ -399,6 +415,8 @@ namespace GameServer
             if (jackpot > 0) plays.Add("9:" + jackpot + "_" + jackpotWin);
             if (thunder > 0) plays.Add("2:1:" + (thunder - 1) + ":" + thunderWin);
             if (lockRespin != null) plays.Add("4:" + lockRespin);
+            if (cuddly > 0) plays.Add("6:" + m.CuddlyPlay + "_1_" + CuddlyWheels + "_2_" + (cuddly - 1) + "_" + cuddlyWin);
+            if (buffalo != null) plays.Add("32:" + buffalo);
             if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
             if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
@@ -420,6 +438,10 @@ namespace GameServer
         {
             return m.LockRespinCells == null ? "0_" : (m.LockRespinCells.Count - 1) + "_" + string.Join(",", m.LockRespinCells);
         }
+
+        /// <summary>The values of the wheel panel's wheels, one '|'-entry a level (CuddlyPlay_pre reads the turning
+        /// wheel's first value).</summary>
+        private const string CuddlyWheels = "2,3,5|3,5,8|5,8,20";
 
         /// <summary>A jackpot won one paid spin in chance, or the tier next forces (then cleared): its tier (1 up,
         /// 0 for none) and coins, fixed part + base x the spin's cost, from the "_"-parts at and at + 1 of values,
