@@ -87,6 +87,14 @@ namespace GameServer
         /// "mini,minor,major,grand_miniBase,minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the
         /// spin's cost. Null for none.</summary>
         public string RhinoThunder;
+        /// <summary>The two-wild collect bars (CollectWildTwoBar_pre, OnlyWildTwoBar_pre): "pos,.._left,.._bet,..", one
+        /// ','-entry a reel: the wild it has collected ("1", "0" none), the spins its locked wild has left and the spin's
+        /// cost (bet x lines) they hold at; sent as pl and play entries 19 "pos_bet" (EM_NewPlayType.CollectWildTwo) and
+        /// 20 "left_bet" (EM_NewPlayType.CollectWildSame). A spin showing CollectWildIcon on a reel that is not locked
+        /// collects it: the first lights a dot, the second locks the reel for two spins (left "2", "1", then "0"), which
+        /// show the icon on all its cells. A spin at another cost starts every reel over. Null for none.</summary>
+        public string CollectWilds;
+        public int CollectWildIcon;
 
         public bool IsOpenFor(Player p)
         {
@@ -247,6 +255,7 @@ namespace GameServer
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
+            new Machine { Id = 112, Name = "TwinFeathers", Icon = "TwinFeathers", UnlockLevel = 1, Icons = 11, CollectWilds = "0,0,0,0,0_0,0,0,0,0_0,0,0,0,0", CollectWildIcon = 11 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>

@@ -91,7 +91,8 @@ namespace GameServer
         /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), one that saves respins "14:" + its saved
         /// bets (EM_NewPlayType.SaveRespinBar), one with a collect bar "30:" + Machine.CollectSprite
         /// (EM_NewPlayType.CollectSprite), one with thunder jackpots "2:" + Machine.RhinoThunder
-        /// (EM_NewPlayType.RhinoThunder), joined by ';'. VIP machines carry mb (the least bet) and bets (the
+        /// (EM_NewPlayType.RhinoThunder), one with two-wild collect bars "19:pos_bet" and "20:left_bet" from
+        /// Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), joined by ';'. VIP machines carry mb (the least bet) and bets (the
         /// bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -135,6 +136,7 @@ namespace GameServer
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + m.CollectSprite);
             if (m.RhinoThunder != null) plays.Add("2:" + m.RhinoThunder);
+            if (m.CollectWilds != null) plays.AddRange(CollectWildPlays(m));
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
@@ -223,8 +225,8 @@ namespace GameServer
         /// (total and in-level experience), plus lv, and the machine's plays as play entries joined by ';': a
         /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
         /// top collect bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar
-        /// "30:count_pos,pos" after the spin, and a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
-        /// coins in plg). The bet is
+        /// "30:count_pos,pos" after the spin, a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
+        /// coins in plg), and the two-wild collect bars "19:pos_bet" and "20:left_bet" after the spin. The bet is
         /// per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
@@ -291,6 +293,7 @@ namespace GameServer
                 foreach (int c in m.RespinCells) icons[c] = m.RespinIcon;
                 m.RespinLeft--;
             }
+            if (m.CollectWilds != null) CollectWildsAfter(m, icons, bet * lines);
             long win = 0;
             List<string> wins = new List<string>();
             for (int l = 0; l < lines && l < LineRows.Length; l++)
@@ -355,6 +358,7 @@ namespace GameServer
             if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + CollectSprites(m, icons, freeSpin));
+            if (m.CollectWilds != null) plays.AddRange(CollectWildPlays(m));
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
@@ -452,6 +456,48 @@ namespace GameServer
             }
             m.CollectSprite = freeSpin && m.FreeLeft == 0 ? "0" : count.ToString(CultureInfo.InvariantCulture);
             return count.ToString(CultureInfo.InvariantCulture) + "_" + string.Join(",", cells);
+        }
+
+        /// <summary>The two-wild collect bars after a spin at cost: a reel held at another cost starts over; a locked
+        /// reel shows CollectWildIcon on all its cells and counts one spin down; another reel showing the icon collects
+        /// it, the first lighting its dot and the second locking the reel for two spins.</summary>
+        private static void CollectWildsAfter(Machine m, int[] icons, long cost)
+        {
+            string[] parts = m.CollectWilds.Split('_');
+            string[] pos = parts[0].Split(','), left = parts[1].Split(','), bets = parts[2].Split(',');
+            string at = cost.ToString(CultureInfo.InvariantCulture);
+            for (int reel = 0; reel < pos.Length; reel++)
+            {
+                if (bets[reel] != "0" && bets[reel] != at) pos[reel] = left[reel] = bets[reel] = "0";
+                if (left[reel] != "0")
+                {
+                    for (int row = 0; row < m.Rows; row++) icons[Cell(m, reel, row)] = m.CollectWildIcon;
+                    left[reel] = (int.Parse(left[reel]) - 1).ToString(CultureInfo.InvariantCulture);
+                    if (left[reel] == "0") bets[reel] = "0";
+                    continue;
+                }
+                bool wild = false;
+                for (int row = 0; row < m.Rows; row++) wild |= icons[Cell(m, reel, row)] == m.CollectWildIcon;
+                if (!wild) continue;
+                if (pos[reel] == "0")
+                {
+                    pos[reel] = "1";
+                    bets[reel] = at;
+                }
+                else
+                {
+                    pos[reel] = "0";
+                    left[reel] = "2";
+                }
+            }
+            m.CollectWilds = string.Join(",", pos) + "_" + string.Join(",", left) + "_" + string.Join(",", bets);
+        }
+
+        /// <summary>Machine.CollectWilds as the entries 19 "pos_bet" and 20 "left_bet".</summary>
+        private static string[] CollectWildPlays(Machine m)
+        {
+            string[] parts = m.CollectWilds.Split('_');
+            return new[] { "19:" + parts[0] + "_" + parts[2], "20:" + parts[1] + "_" + parts[2] };
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
