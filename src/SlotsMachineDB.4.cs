@@ -854,6 +854,31 @@ public partial class SlotsMachineDB : DataBase
                     m_hasCollectSprite = m_collectPosIndexStr.Count > 0;
                     continue;
                 }
+                // The two-wild collect bar (CollectWildTwoBar_pre) after this spin, in the mission's own shape
+                // "pos,.._bet,..": each reel's collected wild ("0" none); a new one is a pickup (HasCollectWild).
+                // The bets are the lobby's: in play the game screen keeps CollectWildBet itself.
+                if (type == EM_NewPlayType.CollectWildTwo)
+                {
+                    string[] pos = play[1].Split('_')[0].Split(',');
+                    for (int j = 0; j < pos.Length; j++)
+                    {
+                        HasCollectWild |= pos[j] != "0" && (V_NowMission.CollectWildPos == null || V_NowMission.CollectWildPos[j] == "0");
+                    }
+                    V_NowMission.CollectWildPos = pos;
+                    continue;
+                }
+                // The locked wild reels (both bars) after this spin, in the mission's own shape "left,.._bet,..": the
+                // spins each reel's locked wild has left, "2" as it locks (a pickup), kept for the bars in
+                // CollectRemaining and, for a return to their bet, in CollectRemainingOld.
+                if (type == EM_NewPlayType.CollectWildSame)
+                {
+                    string left = play[1].Split('_')[0];
+                    V_NowMission.CollectWildSurplusNum = left.Split(',');
+                    CollectRemaining = left.Split(',');
+                    CollectRemainingOld = left.Split(',');
+                    HasCollectWild |= System.Array.IndexOf(CollectRemaining, "2") >= 0;
+                    continue;
+                }
                 if (type != EM_NewPlayType.Respin)
                 {
                     continue;
