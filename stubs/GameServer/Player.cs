@@ -124,6 +124,14 @@ namespace GameServer
         /// <summary>The buffalo's icon (RangingBuffaloPlay_pre, play entry 32, EM_NewPlayType.RagingBuffalo): in a
         /// free spin the buffalo changes every cell of two other icons into it. 0 for none.</summary>
         public int RagingBuffalo;
+        /// <summary>The two-wild collect bars (CollectWildTwoBar_pre, OnlyWildTwoBar_pre): "pos,.._left,.._bet,..", one
+        /// ','-entry a reel: the wild it has collected ("1", "0" none), the spins its locked wild has left and the spin's
+        /// cost (bet x lines) they hold at; sent as pl and play entries 19 "pos_bet" (EM_NewPlayType.CollectWildTwo) and
+        /// 20 "left_bet" (EM_NewPlayType.CollectWildSame). A spin showing CollectWildIcon on a reel that is not locked
+        /// collects it: the first lights a dot, the second locks the reel for two spins (left "2", "1", then "0"), which
+        /// show the icon on all its cells. A spin at another cost starts every reel over. Null for none.</summary>
+        public string CollectWilds;
+        public int CollectWildIcon;
 
         public bool IsOpenFor(Player p)
         {
@@ -290,6 +298,7 @@ namespace GameServer
             new Machine { Id = 106, Name = "ClockTower", Icon = "ClockTower", UnlockLevel = 1, TimeBarAll = 50, TimeBarSeconds = 3600, TimeBarPrize = 50000, TimeBarPerSecond = 10 },
             new Machine { Id = 110, Name = "TeddyTown", Icon = "TeddyTown", UnlockLevel = 1, CuddlyPlay = "50000,200000,1000000_10,20,50" },
             new Machine { Id = 111, Name = "BisonPlains", Icon = "BisonPlains", UnlockLevel = 1, RagingBuffalo = 8 },
+            new Machine { Id = 112, Name = "TwinFeathers", Icon = "TwinFeathers", UnlockLevel = 1, Icons = 11, CollectWilds = "0,0,0,0,0_0,0,0,0,0_0,0,0,0,0", CollectWildIcon = 11 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>

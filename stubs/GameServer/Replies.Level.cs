@@ -95,7 +95,8 @@ namespace GameServer
         /// (EM_NewPlayType.SurfCashTurntable), one with four jackpots "7:" + Machine.GloriousPlay
         /// (EM_NewPlayType.GloriousPlay), one with win-lock respins "4:" + Machine.WinLockRespin + "_lv_cells" (the
         /// series under way, EM_NewPlayType.WinLockRespin), one with a wheel panel "6:" + Machine.CuddlyPlay + "_0"
-        /// (wheel level 0, EM_NewPlayType.CuddlyPlay), joined by ';'; jt (Machine.UnionJackpot) shows the four
+        /// (wheel level 0, EM_NewPlayType.CuddlyPlay), one with two-wild collect bars "19:pos_bet" and "20:left_bet" from
+        /// Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), joined by ';'; jt (Machine.UnionJackpot) shows the four
         /// jackpots on the lobby tile. VIP machines carry mb (the least bet) and bets (the bets from it up). A
         /// coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
@@ -144,6 +145,7 @@ namespace GameServer
             if (m.GloriousPlay != null) plays.Add("7:" + m.GloriousPlay);
             if (m.WinLockRespin != null) plays.Add("4:" + m.WinLockRespin + "_" + LockRespinCells(m));
             if (m.CuddlyPlay != null) plays.Add("6:" + m.CuddlyPlay + "_0");
+            if (m.CollectWilds != null) plays.AddRange(CollectWildPlays(m));
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
             if (m.MinBet > 0)
@@ -237,7 +239,8 @@ namespace GameServer
         /// coins in plg), a win-lock respin "4:lv_cells_jackpot_coins" (jackpot -1 none, 0 minor .. 2 grand,
         /// coins in plg), a wheel jackpot "6:" + Machine.CuddlyPlay + "_1_" + CuddlyWheels + "_2_tier_coins"
         /// (the wheel of level 0 turns, level 1 after it; tier 0 minor .. 2 grand, coins in plg), and in a free spin
-        /// the buffalo's change "32:icon,icon" (the icons whose cells show the buffalo's icon instead); hot, a hot
+        /// the buffalo's change "32:icon,icon" (the icons whose cells show the buffalo's icon instead), and the
+        /// two-wild collect bars "19:pos_bet" and "20:left_bet" after the spin; hot, a hot
         /// symbol's start (Machine.HotSymbol); a paid spin in a machine with a time bar adds root/timeBar (its bonus
         /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
         /// instead of a draw.
@@ -347,6 +350,7 @@ namespace GameServer
                 for (int c = 0; c < icons.Length; c++)
                     if (changed.Contains(icons[c].ToString(CultureInfo.InvariantCulture))) icons[c] = m.RagingBuffalo;
             }
+            if (m.CollectWilds != null) CollectWildsAfter(m, icons, bet * lines);
             long win = 0;
             List<string> wins = new List<string>();
             for (int l = 0; l < lines && l < LineRows.Length; l++)
@@ -421,6 +425,7 @@ namespace GameServer
             if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + CollectSprites(m, icons, freeSpin));
+            if (m.CollectWilds != null) plays.AddRange(CollectWildPlays(m));
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
@@ -571,6 +576,48 @@ namespace GameServer
             }
             m.CollectSprite = freeSpin && m.FreeLeft == 0 ? "0" : count.ToString(CultureInfo.InvariantCulture);
             return count.ToString(CultureInfo.InvariantCulture) + "_" + string.Join(",", cells);
+        }
+
+        /// <summary>The two-wild collect bars after a spin at cost: a reel held at another cost starts over; a locked
+        /// reel shows CollectWildIcon on all its cells and counts one spin down; another reel showing the icon collects
+        /// it, the first lighting its dot and the second locking the reel for two spins.</summary>
+        private static void CollectWildsAfter(Machine m, int[] icons, long cost)
+        {
+            string[] parts = m.CollectWilds.Split('_');
+            string[] pos = parts[0].Split(','), left = parts[1].Split(','), bets = parts[2].Split(',');
+            string at = cost.ToString(CultureInfo.InvariantCulture);
+            for (int reel = 0; reel < pos.Length; reel++)
+            {
+                if (bets[reel] != "0" && bets[reel] != at) pos[reel] = left[reel] = bets[reel] = "0";
+                if (left[reel] != "0")
+                {
+                    for (int row = 0; row < m.Rows; row++) icons[Cell(m, reel, row)] = m.CollectWildIcon;
+                    left[reel] = (int.Parse(left[reel]) - 1).ToString(CultureInfo.InvariantCulture);
+                    if (left[reel] == "0") bets[reel] = "0";
+                    continue;
+                }
+                bool wild = false;
+                for (int row = 0; row < m.Rows; row++) wild |= icons[Cell(m, reel, row)] == m.CollectWildIcon;
+                if (!wild) continue;
+                if (pos[reel] == "0")
+                {
+                    pos[reel] = "1";
+                    bets[reel] = at;
+                }
+                else
+                {
+                    pos[reel] = "0";
+                    left[reel] = "2";
+                }
+            }
+            m.CollectWilds = string.Join(",", pos) + "_" + string.Join(",", left) + "_" + string.Join(",", bets);
+        }
+
+        /// <summary>Machine.CollectWilds as the entries 19 "pos_bet" and 20 "left_bet".</summary>
+        private static string[] CollectWildPlays(Machine m)
+        {
+            string[] parts = m.CollectWilds.Split('_');
+            return new[] { "19:" + parts[0] + "_" + parts[2], "20:" + parts[1] + "_" + parts[2] };
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
