@@ -87,6 +87,14 @@ namespace GameServer
         /// "mini,minor,major,grand_miniBase,minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the
         /// spin's cost. Null for none.</summary>
         public string RhinoThunder;
+        /// <summary>Fred's walkers' jackpots (FredsMis_pre, pl and play entry 5, EM_NewPlayType.FredsMis):
+        /// "minor,major,grand_minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the round's bet
+        /// cost. Null for none. In a free spin each cell showing the wild (11), and each cell a walker reached in the
+        /// last free spin (shown as the wild), holds a walker that walks one reel left (none on the first reel);
+        /// the cells walkers reach turn green. FredsMisWalkers are the cells walkers reached that carry on to the
+        /// next free spin, FredsMisGreen the round's green cells; both start again after the round's last spin.</summary>
+        public string FredsMis;
+        public List<int> FredsMisWalkers = new List<int>(), FredsMisGreen = new List<int>();
 
         public bool IsOpenFor(Player p)
         {
@@ -247,6 +255,7 @@ namespace GameServer
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9 },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
+            new Machine { Id = 109, Name = "MistyTrail", Icon = "MistyTrail", UnlockLevel = 1, Rows = 4, Icons = 11, FredsMis = "20000,100000,500000_10,20,50" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -353,6 +362,10 @@ namespace GameServer
         /// <summary>In a machine with thunder jackpots, a paid spin wins one of them (1 mini, 2 minor, 3 major, 4 grand)
         /// one time in RhinoThunderChance (0 never); NextRhinoThunder above 0 makes the next paid spin win that one.</summary>
         public int RhinoThunderChance = 100, NextRhinoThunder;
+        /// <summary>In a machine with Fred's walkers, a free spin that has walkers wins one of their jackpots (1 minor,
+        /// 2 major, 3 grand) one time in FredsMisChance (0 never); NextFredsMis above 0 makes the next free spin with
+        /// walkers win that one.</summary>
+        public int FredsMisChance = 100, NextFredsMis;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -91,7 +91,8 @@ namespace GameServer
         /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), one that saves respins "14:" + its saved
         /// bets (EM_NewPlayType.SaveRespinBar), one with a collect bar "30:" + Machine.CollectSprite
         /// (EM_NewPlayType.CollectSprite), one with thunder jackpots "2:" + Machine.RhinoThunder
-        /// (EM_NewPlayType.RhinoThunder), joined by ';'. VIP machines carry mb (the least bet) and bets (the
+        /// (EM_NewPlayType.RhinoThunder), one with Fred's walkers "5:" + Machine.FredsMis + "__" + its green cells
+        /// (EM_NewPlayType.FredsMis, no walkers), joined by ';'. VIP machines carry mb (the least bet) and bets (the
         /// bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -135,6 +136,7 @@ namespace GameServer
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + m.CollectSprite);
             if (m.RhinoThunder != null) plays.Add("2:" + m.RhinoThunder);
+            if (m.FredsMis != null) plays.Add("5:" + m.FredsMis + "__" + string.Join(",", m.FredsMisGreen));
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.MinBet > 0)
             {
@@ -224,7 +226,9 @@ namespace GameServer
         /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
         /// top collect bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar
         /// "30:count_pos,pos" after the spin, and a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
-        /// coins in plg). The bet is
+        /// coins in plg), and Fred's walkers "5:" + Machine.FredsMis + "_walkers_green_jackpot_coins" (walkers
+        /// "from-count" joined by ',', the round's green cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg).
+        /// The bet is
         /// per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
@@ -291,6 +295,7 @@ namespace GameServer
                 foreach (int c in m.RespinCells) icons[c] = m.RespinIcon;
                 m.RespinLeft--;
             }
+            string walkers = freeSpin && m.FredsMis != null ? WalkFredsMis(m, icons) : "";
             long win = 0;
             List<string> wins = new List<string>();
             for (int l = 0; l < lines && l < LineRows.Length; l++)
@@ -329,6 +334,10 @@ namespace GameServer
                 credit = m.FreeLeft == 0 ? freeWin : 0;
                 if (m.FreeLeft == 0) m.FreeWin = 0;
             }
+            // A jackpot of Fred's walkers, fixed part + base x the round's bet cost, credited with the spin.
+            long fredsMisWin = 0;
+            int fredsMis = walkers == "" ? 0 : DrawJackpot(p, ref p.NextFredsMis, p.FredsMisChance, m.FredsMis, 0, bet * lines, out fredsMisWin);
+            credit += fredsMisWin;
 
             p.Coins += credit - cost;
             p.CountSpin(m, cost, win);
@@ -355,6 +364,12 @@ namespace GameServer
             if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + CollectSprites(m, icons, freeSpin));
+            if (m.FredsMis != null) plays.Add("5:" + m.FredsMis + "_" + walkers + "_" + string.Join(",", m.FredsMisGreen) + "_" + (fredsMis - 1) + "_" + fredsMisWin);
+            if (m.FredsMis != null && m.FreeLeft == 0)
+            {
+                m.FredsMisWalkers.Clear();
+                m.FredsMisGreen.Clear();
+            }
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
@@ -363,7 +378,7 @@ namespace GameServer
             return Root(result, TargetNode(m));
         }
 
-        /// <summary>A jackpot won one paid spin in chance, or the tier next forces (then cleared): its tier (1 up,
+        /// <summary>A jackpot won one spin in chance, or the tier next forces (then cleared): its tier (1 up,
         /// 0 for none) and coins, fixed part + base x the spin's cost, from the "_"-parts at and at + 1 of values,
         /// one ','-entry a tier.</summary>
         private static int DrawJackpot(Player p, ref int next, int chance, string values, int at, long cost, out long coins)
@@ -452,6 +467,25 @@ namespace GameServer
             }
             m.CollectSprite = freeSpin && m.FreeLeft == 0 ? "0" : count.ToString(CultureInfo.InvariantCulture);
             return count.ToString(CultureInfo.InvariantCulture) + "_" + string.Join(",", cells);
+        }
+
+        /// <summary>Fred's walkers in a free spin: the cells walkers reached in the last free spin show the wild; each
+        /// cell showing it holds a walker that walks one reel left (none on the first reel); the cells reached turn
+        /// green and the walkers that moved carry on. Returns the walkers "from-count" joined by ','.</summary>
+        private static string WalkFredsMis(Machine m, int[] icons)
+        {
+            foreach (int c in m.FredsMisWalkers) icons[c] = 11;
+            m.FredsMisWalkers.Clear();
+            List<string> walkers = new List<string>();
+            for (int c = 0; c < icons.Length; c++)
+            {
+                if (icons[c] != 11) continue;
+                int steps = c >= m.Rows ? 1 : 0, reached = c - steps * m.Rows;
+                walkers.Add(c + "-" + steps);
+                if (!m.FredsMisGreen.Contains(reached)) m.FredsMisGreen.Add(reached);
+                if (steps > 0) m.FredsMisWalkers.Add(reached);
+            }
+            return string.Join(",", walkers);
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
