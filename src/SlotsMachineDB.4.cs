@@ -829,6 +829,18 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.RhinoThunderData = play;
                     continue;
                 }
+                // Fred's walkers (FredsMis_pre), the lobby entry's "values_bases_walkers_green" with "_jackpot_coins":
+                // the walkers "from-count" (none when empty), the round's green cells and a jackpot (-1 none, 0 minor
+                // .. 2 grand) with its coins, which the last walker to finish shows.
+                if (type == EM_NewPlayType.FredsMis)
+                {
+                    string[] fredsMis = play[1].Split('_');
+                    V_NowMission.FredsMisWalkerInfo = fredsMis[2] != string.Empty ? fredsMis[2].Split(',') : null;
+                    V_NowMission.FredsMisWalkerGreen = fredsMis[3].Split(',');
+                    V_NowMission.FredsMisJackpotIndex = fredsMis[4];
+                    V_NowMission.FredsMisJackpotBonus = long.Parse(fredsMis[5]);
+                    continue;
+                }
                 // The saved respin bets (SoaringEaglePlayer_pre's count): "bet,bet", none when empty.
                 if (type == EM_NewPlayType.SaveRespinBar)
                 {
