@@ -64,11 +64,13 @@ public class FredsMisTests
         Host.Wait(1.5f);
         Assert.Equal(jackpot.ToString("n0"), bonus.WinBonus[1].text);
         Assert.Equal(shown, console.GoldNum.text);
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7,8,1,2,3,4";
         Host.Command("click ComJackPotBonus_pre.OnClickClose", System.IO.TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => console.GoldNum.text == "$" + TestGame.Server.Player.Coins.ToString("n0"), 5));
         Assert.Null(slots.V_NowMission.FredsMisWalkerInfo);
 
-        // The second free spin: the walker goes on from 6 to the first reel (2); the round's end clears the cells.
+        // The second free spin, with no wild of its own: the walker goes on from 6 to the first reel (2); the round's
+        // end clears the cells.
         Assert.True(TestGame.WaitFor(() => fredsMis.LockFredsMisGreenDic.ContainsKey(2), 20));
         Assert.Equal(new[] { "6", "2" }, slots.V_NowMission.FredsMisWalkerGreen);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinEnd_pre>() != null, 20));
