@@ -132,6 +132,14 @@ namespace GameServer
         /// show the icon on all its cells. A spin at another cost starts every reel over. Null for none.</summary>
         public string CollectWilds;
         public int CollectWildIcon;
+        /// <summary>Fred's walkers' jackpots (FredsMis_pre, pl and play entry 5, EM_NewPlayType.FredsMis):
+        /// "minor,major,grand_minorBase,majorBase,grandBase"; a jackpot pays fixed part + base x the round's bet
+        /// cost. Null for none. In a free spin each cell showing the wild (11), and each cell a walker reached in the
+        /// last free spin (shown as the wild), holds a walker that walks one reel left (none on the first reel);
+        /// the cells walkers reach turn green. FredsMisWalkers are the cells walkers reached that carry on to the
+        /// next free spin, FredsMisGreen the round's green cells; both start again after the round's last spin.</summary>
+        public string FredsMis;
+        public List<int> FredsMisWalkers = new List<int>(), FredsMisGreen = new List<int>();
 
         public bool IsOpenFor(Player p)
         {
@@ -299,6 +307,7 @@ namespace GameServer
             new Machine { Id = 110, Name = "TeddyTown", Icon = "TeddyTown", UnlockLevel = 1, CuddlyPlay = "50000,200000,1000000_10,20,50" },
             new Machine { Id = 111, Name = "BisonPlains", Icon = "BisonPlains", UnlockLevel = 1, RagingBuffalo = 8 },
             new Machine { Id = 112, Name = "TwinFeathers", Icon = "TwinFeathers", UnlockLevel = 1, Icons = 11, CollectWilds = "0,0,0,0,0_0,0,0,0,0_0,0,0,0,0", CollectWildIcon = 11 },
+            new Machine { Id = 109, Name = "MistyTrail", Icon = "MistyTrail", UnlockLevel = 1, Rows = 4, Icons = 11, FredsMis = "20000,100000,500000_10,20,50" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -421,6 +430,10 @@ namespace GameServer
         /// RagingBuffaloChance (0 never); NextRagingBuffalo ("icon,icon") makes the next free spin change those.</summary>
         public int RagingBuffaloChance = 5;
         public string NextRagingBuffalo;
+        /// <summary>In a machine with Fred's walkers, a free spin that has walkers wins one of their jackpots (1 minor,
+        /// 2 major, 3 grand) one time in FredsMisChance (0 never); NextFredsMis above 0 makes the next free spin with
+        /// walkers win that one.</summary>
+        public int FredsMisChance = 100, NextFredsMis;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -96,7 +96,8 @@ namespace GameServer
         /// (EM_NewPlayType.GloriousPlay), one with win-lock respins "4:" + Machine.WinLockRespin + "_lv_cells" (the
         /// series under way, EM_NewPlayType.WinLockRespin), one with a wheel panel "6:" + Machine.CuddlyPlay + "_0"
         /// (wheel level 0, EM_NewPlayType.CuddlyPlay), one with two-wild collect bars "19:pos_bet" and "20:left_bet" from
-        /// Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), joined by ';'; jt (Machine.UnionJackpot) shows the four
+        /// Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), one with Fred's walkers "5:" +
+        /// Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), joined by ';'; jt (Machine.UnionJackpot) shows the four
         /// jackpots on the lobby tile. VIP machines carry mb (the least bet) and bets (the bets from it up). A
         /// coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
@@ -146,6 +147,7 @@ namespace GameServer
             if (m.WinLockRespin != null) plays.Add("4:" + m.WinLockRespin + "_" + LockRespinCells(m));
             if (m.CuddlyPlay != null) plays.Add("6:" + m.CuddlyPlay + "_0");
             if (m.CollectWilds != null) plays.AddRange(CollectWildPlays(m));
+            if (m.FredsMis != null) plays.Add("5:" + m.FredsMis + "__" + string.Join(",", m.FredsMisGreen));
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
             if (m.MinBet > 0)
@@ -240,7 +242,9 @@ namespace GameServer
         /// coins in plg), a wheel jackpot "6:" + Machine.CuddlyPlay + "_1_" + CuddlyWheels + "_2_tier_coins"
         /// (the wheel of level 0 turns, level 1 after it; tier 0 minor .. 2 grand, coins in plg), and in a free spin
         /// the buffalo's change "32:icon,icon" (the icons whose cells show the buffalo's icon instead), and the
-        /// two-wild collect bars "19:pos_bet" and "20:left_bet" after the spin; hot, a hot
+        /// two-wild collect bars "19:pos_bet" and "20:left_bet" after the spin, and Fred's walkers "5:" +
+        /// Machine.FredsMis + "_walkers_green_jackpot_coins" (walkers "from-count" joined by ',', the round's green
+        /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg); hot, a hot
         /// symbol's start (Machine.HotSymbol); a paid spin in a machine with a time bar adds root/timeBar (its bonus
         /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
         /// instead of a draw.
@@ -351,6 +355,7 @@ namespace GameServer
                     if (changed.Contains(icons[c].ToString(CultureInfo.InvariantCulture))) icons[c] = m.RagingBuffalo;
             }
             if (m.CollectWilds != null) CollectWildsAfter(m, icons, bet * lines);
+            string walkers = freeSpin && m.FredsMis != null ? WalkFredsMis(m, icons) : "";
             long win = 0;
             List<string> wins = new List<string>();
             for (int l = 0; l < lines && l < LineRows.Length; l++)
@@ -395,6 +400,10 @@ namespace GameServer
                 credit = m.FreeLeft == 0 ? freeWin : 0;
                 if (m.FreeLeft == 0) m.FreeWin = 0;
             }
+            // A jackpot of Fred's walkers, fixed part + base x the round's bet cost, credited with the spin.
+            long fredsMisWin = 0;
+            int fredsMis = walkers == "" ? 0 : DrawJackpot(p, ref p.NextFredsMis, p.FredsMisChance, m.FredsMis, 0, bet * lines, out fredsMisWin);
+            credit += fredsMisWin;
 
             p.Coins += credit - cost;
             p.CountSpin(m, cost, win);
@@ -426,6 +435,12 @@ namespace GameServer
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + CollectSprites(m, icons, freeSpin));
             if (m.CollectWilds != null) plays.AddRange(CollectWildPlays(m));
+            if (m.FredsMis != null) plays.Add("5:" + m.FredsMis + "_" + walkers + "_" + string.Join(",", m.FredsMisGreen) + "_" + (fredsMis - 1) + "_" + fredsMisWin);
+            if (m.FredsMis != null && m.FreeLeft == 0)
+            {
+                m.FredsMisWalkers.Clear();
+                m.FredsMisGreen.Clear();
+            }
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
@@ -448,7 +463,7 @@ namespace GameServer
         /// wheel's first value).</summary>
         private const string CuddlyWheels = "2,3,5|3,5,8|5,8,20";
 
-        /// <summary>A jackpot won one paid spin in chance, or the tier next forces (then cleared): its tier (1 up,
+        /// <summary>A jackpot won one spin in chance, or the tier next forces (then cleared): its tier (1 up,
         /// 0 for none) and coins, fixed part + base x the spin's cost, from the "_"-parts at and at + 1 of values,
         /// one ','-entry a tier.</summary>
         private static int DrawJackpot(Player p, ref int next, int chance, string values, int at, long cost, out long coins)
@@ -618,6 +633,25 @@ namespace GameServer
         {
             string[] parts = m.CollectWilds.Split('_');
             return new[] { "19:" + parts[0] + "_" + parts[2], "20:" + parts[1] + "_" + parts[2] };
+        }
+
+        /// <summary>Fred's walkers in a free spin: the cells walkers reached in the last free spin show the wild; each
+        /// cell showing it holds a walker that walks one reel left (none on the first reel); the cells reached turn
+        /// green and the walkers that moved carry on. Returns the walkers "from-count" joined by ','.</summary>
+        private static string WalkFredsMis(Machine m, int[] icons)
+        {
+            foreach (int c in m.FredsMisWalkers) icons[c] = 11;
+            m.FredsMisWalkers.Clear();
+            List<string> walkers = new List<string>();
+            for (int c = 0; c < icons.Length; c++)
+            {
+                if (icons[c] != 11) continue;
+                int steps = c >= m.Rows ? 1 : 0, reached = c - steps * m.Rows;
+                walkers.Add(c + "-" + steps);
+                if (!m.FredsMisGreen.Contains(reached)) m.FredsMisGreen.Add(reached);
+                if (steps > 0) m.FredsMisWalkers.Add(reached);
+            }
+            return string.Join(",", walkers);
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
