@@ -90,6 +90,11 @@ namespace GameServer
         /// <summary>The hot symbol a paid spin may start (HotSymbol_pre): "icon,per,seconds", its icon, what it pays
         /// per coin of the bet and how long it lasts. Null for none.</summary>
         public string HotSymbol;
+        /// <summary>The diamond collect bar (DiamondBar_pre; the lobby's i_n, i_ns and ic_b, the spin's play entry 24,
+        /// EM_NewPlayType.WalletBar): "now_full_bonus"; each cell that shows DiamondIcon adds one to now, up to full,
+        /// and a bar that fills pays bonus x the spin's bet x lines (its cost) and starts again from 0. Null for none.</summary>
+        public string Diamond;
+        public int DiamondIcon;
 
         public bool IsOpenFor(Player p)
         {
@@ -250,6 +255,7 @@ namespace GameServer
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
+            new Machine { Id = 114, Name = "GemCavern", Icon = "GemCavern", UnlockLevel = 1, Diamond = "0_20_50", DiamondIcon = 8 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>

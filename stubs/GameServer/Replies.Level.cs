@@ -91,7 +91,8 @@ namespace GameServer
         /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), one that saves respins "14:" + its saved
         /// bets (EM_NewPlayType.SaveRespinBar), one with a collect bar "30:" + Machine.CollectSprite
         /// (EM_NewPlayType.CollectSprite), one with thunder jackpots "2:" + Machine.RhinoThunder
-        /// (EM_NewPlayType.RhinoThunder), joined by ';'. VIP machines carry mb (the least bet) and bets (the
+        /// (EM_NewPlayType.RhinoThunder), joined by ';'. A machine with a diamond bar carries its count i_n, full
+        /// count i_ns and bonus ic_b (Machine.Diamond). VIP machines carry mb (the least bet) and bets (the
         /// bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -136,6 +137,11 @@ namespace GameServer
             if (m.CollectSprite != null) plays.Add("30:" + m.CollectSprite);
             if (m.RhinoThunder != null) plays.Add("2:" + m.RhinoThunder);
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
+            if (m.Diamond != null)
+            {
+                string[] bar = m.Diamond.Split('_');
+                e.Add(A("i_n", bar[0]), A("i_ns", bar[1]), A("ic_b", bar[2]));
+            }
             if (m.MinBet > 0)
             {
                 e.Add(A("mb", m.MinBet));
@@ -224,7 +230,8 @@ namespace GameServer
         /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
         /// top collect bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar
         /// "30:count_pos,pos" after the spin, and a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
-        /// coins in plg); hot, a hot symbol's start (Machine.HotSymbol). The bet is per line: the spin costs
+        /// coins in plg), the diamond bar "24:now_full_bonus_coins" (coins a bar that filled pays, in plg); hot, a
+        /// hot symbol's start (Machine.HotSymbol). The bet is per line: the spin costs
         /// bet * line. A posted "icons" (the admin test value) is used instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
@@ -332,6 +339,10 @@ namespace GameServer
                 if (m.FreeLeft == 0) m.FreeWin = 0;
             }
 
+            // The diamond bar's count; the bonus of a bar that fills is credited with the spin.
+            long diamondWin = 0;
+            string diamond = m.Diamond == null ? null : CollectDiamonds(m, icons, bet * lines, out diamondWin);
+            credit += diamondWin;
             p.Coins += credit - cost;
             p.CountSpin(m, cost, win);
             m.CountTarget(win);
@@ -358,6 +369,7 @@ namespace GameServer
             if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + CollectSprites(m, icons, freeSpin));
+            if (diamond != null) plays.Add("24:" + diamond);
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
@@ -455,6 +467,18 @@ namespace GameServer
             }
             m.CollectSprite = freeSpin && m.FreeLeft == 0 ? "0" : count.ToString(CultureInfo.InvariantCulture);
             return count.ToString(CultureInfo.InvariantCulture) + "_" + string.Join(",", cells);
+        }
+
+        /// <summary>The diamond bar after a spin, "now_full_bonus_coins": each cell that shows DiamondIcon adds one, up
+        /// to full; a bar that fills pays coins, bonus x cost, and starts again from 0.</summary>
+        private static string CollectDiamonds(Machine m, int[] icons, long cost, out long coins)
+        {
+            string[] bar = m.Diamond.Split('_');
+            int full = int.Parse(bar[1]);
+            int now = Math.Min(full, int.Parse(bar[0]) + icons.Count(i => i == m.DiamondIcon));
+            coins = now == full ? long.Parse(bar[2]) * cost : 0;
+            m.Diamond = (now == full ? 0 : now).ToString(CultureInfo.InvariantCulture) + "_" + bar[1] + "_" + bar[2];
+            return now.ToString(CultureInfo.InvariantCulture) + "_" + bar[1] + "_" + bar[2] + "_" + coins.ToString(CultureInfo.InvariantCulture);
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
