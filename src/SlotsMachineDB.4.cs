@@ -854,6 +854,19 @@ public partial class SlotsMachineDB : DataBase
                     m_hasCollectSprite = m_collectPosIndexStr.Count > 0;
                     continue;
                 }
+                // The diamond bar (DiamondBar_pre) after this spin, in the mission's shape "now_full_bonus", and the
+                // coins a bar that filled pays: a spin that moved it sends DiamondPoint, a paid one opens DiamondBonus.
+                if (type == EM_NewPlayType.WalletBar)
+                {
+                    string[] bar = play[1].Split('_');
+                    m_IfGetDiamond = int.Parse(bar[0]) != V_NowMission.IconNowNum;
+                    V_NowMission.IconNowNum = int.Parse(bar[0]);
+                    V_NowMission.IconFullNum = int.Parse(bar[1]);
+                    V_NowMission.IconBonus = float.Parse(bar[2]);
+                    m_IconColl = long.Parse(bar[3]);
+                    m_IfGetDiamondBonus = m_IconColl > 0;
+                    continue;
+                }
                 if (type != EM_NewPlayType.Respin)
                 {
                     continue;
