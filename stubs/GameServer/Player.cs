@@ -140,6 +140,11 @@ namespace GameServer
         /// next free spin, FredsMisGreen the round's green cells; both start again after the round's last spin.</summary>
         public string FredsMis;
         public List<int> FredsMisWalkers = new List<int>(), FredsMisGreen = new List<int>();
+        /// <summary>The diamond collect bar (DiamondBar_pre; the lobby's i_n, i_ns and ic_b, the spin's play entry 24,
+        /// EM_NewPlayType.WalletBar): "now_full_bonus"; each cell that shows DiamondIcon adds one to now, up to full,
+        /// and a bar that fills pays bonus x the spin's bet x lines (its cost) and starts again from 0. Null for none.</summary>
+        public string Diamond;
+        public int DiamondIcon;
 
         public bool IsOpenFor(Player p)
         {
@@ -308,6 +313,7 @@ namespace GameServer
             new Machine { Id = 111, Name = "BisonPlains", Icon = "BisonPlains", UnlockLevel = 1, RagingBuffalo = 8 },
             new Machine { Id = 112, Name = "TwinFeathers", Icon = "TwinFeathers", UnlockLevel = 1, Icons = 11, CollectWilds = "0,0,0,0,0_0,0,0,0,0_0,0,0,0,0", CollectWildIcon = 11 },
             new Machine { Id = 109, Name = "MistyTrail", Icon = "MistyTrail", UnlockLevel = 1, Rows = 4, Icons = 11, FredsMis = "20000,100000,500000_10,20,50" },
+            new Machine { Id = 114, Name = "GemCavern", Icon = "GemCavern", UnlockLevel = 1, Diamond = "0_20_50", DiamondIcon = 8 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>

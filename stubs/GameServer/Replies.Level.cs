@@ -98,7 +98,8 @@ namespace GameServer
         /// (wheel level 0, EM_NewPlayType.CuddlyPlay), one with two-wild collect bars "19:pos_bet" and "20:left_bet" from
         /// Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), one with Fred's walkers "5:" +
         /// Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), joined by ';'; jt (Machine.UnionJackpot) shows the four
-        /// jackpots on the lobby tile. VIP machines carry mb (the least bet) and bets (the bets from it up). A
+        /// jackpots on the lobby tile. A machine with a diamond bar carries its count i_n, full count i_ns and bonus
+        /// ic_b (Machine.Diamond). VIP machines carry mb (the least bet) and bets (the bets from it up). A
         /// coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -150,6 +151,11 @@ namespace GameServer
             if (m.FredsMis != null) plays.Add("5:" + m.FredsMis + "__" + string.Join(",", m.FredsMisGreen));
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
+            if (m.Diamond != null)
+            {
+                string[] bar = m.Diamond.Split('_');
+                e.Add(A("i_n", bar[0]), A("i_ns", bar[1]), A("ic_b", bar[2]));
+            }
             if (m.MinBet > 0)
             {
                 e.Add(A("mb", m.MinBet));
@@ -244,7 +250,8 @@ namespace GameServer
         /// the buffalo's change "32:icon,icon" (the icons whose cells show the buffalo's icon instead), and the
         /// two-wild collect bars "19:pos_bet" and "20:left_bet" after the spin, and Fred's walkers "5:" +
         /// Machine.FredsMis + "_walkers_green_jackpot_coins" (walkers "from-count" joined by ',', the round's green
-        /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg); hot, a hot
+        /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg), the diamond bar "24:now_full_bonus_coins"
+        /// (coins a bar that filled pays, in plg); hot, a hot
         /// symbol's start (Machine.HotSymbol); a paid spin in a machine with a time bar adds root/timeBar (its bonus
         /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
         /// instead of a draw.
@@ -405,6 +412,10 @@ namespace GameServer
             int fredsMis = walkers == "" ? 0 : DrawJackpot(p, ref p.NextFredsMis, p.FredsMisChance, m.FredsMis, 0, bet * lines, out fredsMisWin);
             credit += fredsMisWin;
 
+            // The diamond bar's count; the bonus of a bar that fills is credited with the spin.
+            long diamondWin = 0;
+            string diamond = m.Diamond == null ? null : CollectDiamonds(m, icons, bet * lines, out diamondWin);
+            credit += diamondWin;
             p.Coins += credit - cost;
             p.CountSpin(m, cost, win);
             m.CountTarget(win);
@@ -441,6 +452,7 @@ namespace GameServer
                 m.FredsMisWalkers.Clear();
                 m.FredsMisGreen.Clear();
             }
+            if (diamond != null) plays.Add("24:" + diamond);
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
@@ -652,6 +664,18 @@ namespace GameServer
                 if (steps > 0) m.FredsMisWalkers.Add(reached);
             }
             return string.Join(",", walkers);
+        }
+
+        /// <summary>The diamond bar after a spin, "now_full_bonus_coins": each cell that shows DiamondIcon adds one, up
+        /// to full; a bar that fills pays coins, bonus x cost, and starts again from 0.</summary>
+        private static string CollectDiamonds(Machine m, int[] icons, long cost, out long coins)
+        {
+            string[] bar = m.Diamond.Split('_');
+            int full = int.Parse(bar[1]);
+            int now = Math.Min(full, int.Parse(bar[0]) + icons.Count(i => i == m.DiamondIcon));
+            coins = now == full ? long.Parse(bar[2]) * cost : 0;
+            m.Diamond = (now == full ? 0 : now).ToString(CultureInfo.InvariantCulture) + "_" + bar[1] + "_" + bar[2];
+            return now.ToString(CultureInfo.InvariantCulture) + "_" + bar[1] + "_" + bar[2] + "_" + coins.ToString(CultureInfo.InvariantCulture);
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
