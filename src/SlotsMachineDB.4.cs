@@ -879,6 +879,13 @@ public partial class SlotsMachineDB : DataBase
                 m_HotSymbolTime = int.Parse(hot[2]);
                 m_IfHotSymbol = m_IfHotSymbolOnce = true;
             }
+            // A wild prop with this spin: "usewild" is the cells it turns wild, "pos,pos,...".
+            if (resultNode.Attributes["usewild"] != null)
+            {
+                m_UseWildResult.Clear();
+                m_UseWildResult.AddRange(new List<string>(resultNode.Attributes["usewild"].Value.Split(',')).ConvertAll(int.Parse));
+                m_IfWildProp = true;
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();

@@ -94,6 +94,8 @@ namespace GameServer
         /// "mini,minor,major,grand,mega_miniBase,minorBase,majorBase,grandBase,megaBase"; the panel shows each as fixed
         /// part + base x the spin's cost. Null for none.</summary>
         public string SurfCash;
+        /// <summary>How many cells a wild prop turns wild (WildPropMain_pre, the spin's usewild); 0 for none.</summary>
+        public int WildProp;
 
         public bool IsOpenFor(Player p)
         {
@@ -255,6 +257,7 @@ namespace GameServer
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
             new Machine { Id = 107, Name = "WaveRider", Icon = "WaveRider", UnlockLevel = 1, SurfCash = "10000,50000,200000,1000000,5000000_5,10,20,50,100" },
+            new Machine { Id = 120, Name = "MagicWand", Icon = "MagicWand", UnlockLevel = 1, Rows = 4, WildProp = 3 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -365,6 +368,10 @@ namespace GameServer
         /// NextHotSymbol makes the next paid spin start it.</summary>
         public int HotSymbolChance = 50;
         public bool NextHotSymbol;
+        /// <summary>In a machine with a wild prop, a paid spin uses one one time in WildPropChance (0 never), on
+        /// Machine.WildProp random cells; NextWildProp ("pos,pos,...") makes the next paid spin use one on those cells.</summary>
+        public int WildPropChance = 30;
+        public string NextWildProp;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

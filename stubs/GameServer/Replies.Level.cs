@@ -226,8 +226,9 @@ namespace GameServer
         /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
         /// top collect bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar
         /// "30:count_pos,pos" after the spin, and a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
-        /// coins in plg); hot, a hot symbol's start (Machine.HotSymbol). The bet is per line: the spin costs
-        /// bet * line. A posted "icons" (the admin test value) is used instead of a draw.
+        /// coins in plg); hot, a hot symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns
+        /// wild (its lines do not count them). The bet is per line: the spin costs bet * line. A posted "icons"
+        /// (the admin test value) is used instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
         private static string Spin(Server s, ReceivedRequest req, Player p)
@@ -313,6 +314,8 @@ namespace GameServer
             long credit = win + jackpotWin + thunderWin, freeWin = m.FreeWin;
             bool hot = !freeSpin && !respin && m.HotSymbol != null && (p.NextHotSymbol || p.HotSymbolChance > 0 && p.Random.Next(p.HotSymbolChance) == 0);
             if (hot) p.NextHotSymbol = false;
+            string useWild = freeSpin || respin || m.WildProp == 0 ? null : p.NextWildProp ?? (p.WildPropChance > 0 && p.Random.Next(p.WildPropChance) == 0 ? DrawCells(p, m, m.WildProp) : null);
+            if (useWild != null) p.NextWildProp = null;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -351,6 +354,7 @@ namespace GameServer
             if (pick != null) result.Add(A("pick", pick));
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (hot) result.Add(A("hot", m.HotSymbol));
+            if (useWild != null) result.Add(A("usewild", useWild));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -457,6 +461,12 @@ namespace GameServer
             }
             m.CollectSprite = freeSpin && m.FreeLeft == 0 ? "0" : count.ToString(CultureInfo.InvariantCulture);
             return count.ToString(CultureInfo.InvariantCulture) + "_" + string.Join(",", cells);
+        }
+
+        /// <summary>count different cells of the reels, at random, "pos,pos,...".</summary>
+        private static string DrawCells(Player p, Machine m, int count)
+        {
+            return string.Join(",", Enumerable.Range(0, m.Reels * m.Rows).OrderBy(c => p.Random.Next()).Take(count));
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
