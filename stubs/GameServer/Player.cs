@@ -145,6 +145,8 @@ namespace GameServer
         /// and a bar that fills pays bonus x the spin's bet x lines (its cost) and starts again from 0. Null for none.</summary>
         public string Diamond;
         public int DiamondIcon;
+        /// <summary>How many cells a wild prop turns wild (WildPropMain_pre, the spin's usewild); 0 for none.</summary>
+        public int WildProp;
 
         public bool IsOpenFor(Player p)
         {
@@ -314,6 +316,7 @@ namespace GameServer
             new Machine { Id = 112, Name = "TwinFeathers", Icon = "TwinFeathers", UnlockLevel = 1, Icons = 11, CollectWilds = "0,0,0,0,0_0,0,0,0,0_0,0,0,0,0", CollectWildIcon = 11 },
             new Machine { Id = 109, Name = "MistyTrail", Icon = "MistyTrail", UnlockLevel = 1, Rows = 4, Icons = 11, FredsMis = "20000,100000,500000_10,20,50" },
             new Machine { Id = 114, Name = "GemCavern", Icon = "GemCavern", UnlockLevel = 1, Diamond = "0_20_50", DiamondIcon = 8 },
+            new Machine { Id = 120, Name = "MagicWand", Icon = "MagicWand", UnlockLevel = 1, Rows = 4, WildProp = 3 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -440,6 +443,10 @@ namespace GameServer
         /// 2 major, 3 grand) one time in FredsMisChance (0 never); NextFredsMis above 0 makes the next free spin with
         /// walkers win that one.</summary>
         public int FredsMisChance = 100, NextFredsMis;
+        /// <summary>In a machine with a wild prop, a paid spin uses one one time in WildPropChance (0 never), on
+        /// Machine.WildProp random cells; NextWildProp ("pos,pos,...") makes the next paid spin use one on those cells.</summary>
+        public int WildPropChance = 30;
+        public string NextWildProp;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

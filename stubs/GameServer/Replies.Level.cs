@@ -252,7 +252,8 @@ namespace GameServer
         /// Machine.FredsMis + "_walkers_green_jackpot_coins" (walkers "from-count" joined by ',', the round's green
         /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg), the diamond bar "24:now_full_bonus_coins"
         /// (coins a bar that filled pays, in plg); hot, a hot
-        /// symbol's start (Machine.HotSymbol); a paid spin in a machine with a time bar adds root/timeBar (its bonus
+        /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
+        /// them); a paid spin in a machine with a time bar adds root/timeBar (its bonus
         /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
         /// instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
@@ -387,6 +388,8 @@ namespace GameServer
             long credit = win + jackpotWin + thunderWin + cuddlyWin + lockRespinWin + timeBarC + timeBarT, freeWin = m.FreeWin;
             bool hot = !freeSpin && !respin && m.HotSymbol != null && (p.NextHotSymbol || p.HotSymbolChance > 0 && p.Random.Next(p.HotSymbolChance) == 0);
             if (hot) p.NextHotSymbol = false;
+            string useWild = freeSpin || respin || m.WildProp == 0 ? null : p.NextWildProp ?? (p.WildPropChance > 0 && p.Random.Next(p.WildPropChance) == 0 ? DrawCells(p, m, m.WildProp) : null);
+            if (useWild != null) p.NextWildProp = null;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -433,6 +436,7 @@ namespace GameServer
             if (pick != null) result.Add(A("pick", pick));
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (hot) result.Add(A("hot", m.HotSymbol));
+            if (useWild != null) result.Add(A("usewild", useWild));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -676,6 +680,12 @@ namespace GameServer
             coins = now == full ? long.Parse(bar[2]) * cost : 0;
             m.Diamond = (now == full ? 0 : now).ToString(CultureInfo.InvariantCulture) + "_" + bar[1] + "_" + bar[2];
             return now.ToString(CultureInfo.InvariantCulture) + "_" + bar[1] + "_" + bar[2] + "_" + coins.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>count different cells of the reels, at random, "pos,pos,...".</summary>
+        private static string DrawCells(Player p, Machine m, int count)
+        {
+            return string.Join(",", Enumerable.Range(0, m.Reels * m.Rows).OrderBy(c => p.Random.Next()).Take(count));
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
