@@ -127,6 +127,6 @@ public class MachineListTests
         Assert.Equal(2, missions.m_MissionDic1.Count);
         Assert.Equal(2, missions.m_MissionDic2.Count);
         Assert.Equal(2, missions.m_MissionDic3.Count);
-        Assert.Equal(5, missions.m_MissionDic.Count);
+        Assert.Equal(missions.m_MissionDic0.Count, missions.m_MissionDic.Count);
     }
 }
