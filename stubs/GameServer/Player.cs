@@ -147,6 +147,10 @@ namespace GameServer
         public int DiamondIcon;
         /// <summary>How many cells a wild prop turns wild (WildPropMain_pre, the spin's usewild); 0 for none.</summary>
         public int WildProp;
+        /// <summary>The top bars' jackpots (WildRosePlayer_pre, pl and play entry 17, EM_NewPlayType.WildRosePlayer;
+        /// VampireMoneyPlayer_pre, entry 16, EM_NewPlayType.VampireMoneyJackPot): "minor,major,grand_minorBase,
+        /// majorBase,grandBase"; a jackpot pays fixed part + base x the spin's cost. Null for none.</summary>
+        public string WildRose, VampireMoney;
 
         public bool IsOpenFor(Player p)
         {
@@ -317,6 +321,8 @@ namespace GameServer
             new Machine { Id = 109, Name = "MistyTrail", Icon = "MistyTrail", UnlockLevel = 1, Rows = 4, Icons = 11, FredsMis = "20000,100000,500000_10,20,50" },
             new Machine { Id = 114, Name = "GemCavern", Icon = "GemCavern", UnlockLevel = 1, Diamond = "0_20_50", DiamondIcon = 8 },
             new Machine { Id = 120, Name = "MagicWand", Icon = "MagicWand", UnlockLevel = 1, Rows = 4, WildProp = 3 },
+            new Machine { Id = 122, Name = "RoseGarden", Icon = "RoseGarden", UnlockLevel = 1, WildRose = "50000,200000,1000000_10,20,50" },
+            new Machine { Id = 123, Name = "NightCastle", Icon = "NightCastle", UnlockLevel = 1, VampireMoney = "30000,150000,800000_5,15,40" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -447,6 +453,10 @@ namespace GameServer
         /// Machine.WildProp random cells; NextWildProp ("pos,pos,...") makes the next paid spin use one on those cells.</summary>
         public int WildPropChance = 30;
         public string NextWildProp;
+        /// <summary>In a machine with a top bar's jackpots, a paid spin wins one of them (1 minor, 2 major, 3 grand) one
+        /// time in WildRoseChance or VampireMoneyChance (0 never); NextWildRose or NextVampireMoney above 0 makes the
+        /// next paid spin win that one.</summary>
+        public int WildRoseChance = 100, NextWildRose, VampireMoneyChance = 100, NextVampireMoney;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -97,7 +97,9 @@ namespace GameServer
         /// series under way, EM_NewPlayType.WinLockRespin), one with a wheel panel "6:" + Machine.CuddlyPlay + "_0"
         /// (wheel level 0, EM_NewPlayType.CuddlyPlay), one with two-wild collect bars "19:pos_bet" and "20:left_bet" from
         /// Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), one with Fred's walkers "5:" +
-        /// Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), joined by ';'; jt (Machine.UnionJackpot) shows the four
+        /// Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), one with a top bar's
+        /// jackpots "17:" + Machine.WildRose (EM_NewPlayType.WildRosePlayer) or "16:" + Machine.VampireMoney
+        /// (EM_NewPlayType.VampireMoneyJackPot), joined by ';'; jt (Machine.UnionJackpot) shows the four
         /// jackpots on the lobby tile. A machine with a diamond bar carries its count i_n, full count i_ns and bonus
         /// ic_b (Machine.Diamond). VIP machines carry mb (the least bet) and bets (the bets from it up). A
         /// coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
@@ -149,6 +151,8 @@ namespace GameServer
             if (m.CuddlyPlay != null) plays.Add("6:" + m.CuddlyPlay + "_0");
             if (m.CollectWilds != null) plays.AddRange(CollectWildPlays(m));
             if (m.FredsMis != null) plays.Add("5:" + m.FredsMis + "__" + string.Join(",", m.FredsMisGreen));
+            if (m.WildRose != null) plays.Add("17:" + m.WildRose);
+            if (m.VampireMoney != null) plays.Add("16:" + m.VampireMoney);
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
             if (m.Diamond != null)
@@ -251,7 +255,7 @@ namespace GameServer
         /// two-wild collect bars "19:pos_bet" and "20:left_bet" after the spin, and Fred's walkers "5:" +
         /// Machine.FredsMis + "_walkers_green_jackpot_coins" (walkers "from-count" joined by ',', the round's green
         /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg), the diamond bar "24:now_full_bonus_coins"
-        /// (coins a bar that filled pays, in plg); hot, a hot
+        /// (coins a bar that filled pays, in plg), a top bar's jackpot "17:coins" or "16:coins" (in plg); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
         /// them); a paid spin in a machine with a time bar adds root/timeBar (its bonus
         /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
@@ -382,10 +386,14 @@ namespace GameServer
             int jackpot = freeSpin || respin || m.OneJackPot == null ? 0 : DrawJackpot(p, ref p.NextOneJackPot, p.OneJackPotChance, m.OneJackPot, 2, cost, out jackpotWin);
             int thunder = freeSpin || respin || m.RhinoThunder == null ? 0 : DrawJackpot(p, ref p.NextRhinoThunder, p.RhinoThunderChance, m.RhinoThunder, 0, cost, out thunderWin);
             int cuddly = freeSpin || respin || m.CuddlyPlay == null ? 0 : DrawJackpot(p, ref p.NextCuddlyPlay, p.CuddlyPlayChance, m.CuddlyPlay, 0, cost, out cuddlyWin);
+            // A jackpot of a top bar (WildRose, VampireMoney), credited with the spin.
+            long wildRoseWin = 0, vampireMoneyWin = 0;
+            int wildRose = freeSpin || respin || m.WildRose == null ? 0 : DrawJackpot(p, ref p.NextWildRose, p.WildRoseChance, m.WildRose, 0, cost, out wildRoseWin);
+            int vampireMoney = freeSpin || respin || m.VampireMoney == null ? 0 : DrawJackpot(p, ref p.NextVampireMoney, p.VampireMoneyChance, m.VampireMoney, 0, cost, out vampireMoneyWin);
             // A paid spin moves the time bar; the one that fills it pays its bonus, credited with the spin.
             long timeBarC = 0, timeBarT = 0;
             int timeBarLeft = m.TimeBarAll > 0 && cost > 0 ? CountTimeBar(m, out timeBarC, out timeBarT) : 0;
-            long credit = win + jackpotWin + thunderWin + cuddlyWin + lockRespinWin + timeBarC + timeBarT, freeWin = m.FreeWin;
+            long credit = win + jackpotWin + thunderWin + cuddlyWin + wildRoseWin + vampireMoneyWin + lockRespinWin + timeBarC + timeBarT, freeWin = m.FreeWin;
             bool hot = !freeSpin && !respin && m.HotSymbol != null && (p.NextHotSymbol || p.HotSymbolChance > 0 && p.Random.Next(p.HotSymbolChance) == 0);
             if (hot) p.NextHotSymbol = false;
             string useWild = freeSpin || respin || m.WildProp == 0 ? null : p.NextWildProp ?? (p.WildPropChance > 0 && p.Random.Next(p.WildPropChance) == 0 ? DrawCells(p, m, m.WildProp) : null);
@@ -457,6 +465,8 @@ namespace GameServer
                 m.FredsMisGreen.Clear();
             }
             if (diamond != null) plays.Add("24:" + diamond);
+            if (wildRose > 0) plays.Add("17:" + wildRoseWin);
+            if (vampireMoney > 0) plays.Add("16:" + vampireMoneyWin);
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
