@@ -147,6 +147,13 @@ namespace GameServer
         public int DiamondIcon;
         /// <summary>How many cells a wild prop turns wild (WildPropMain_pre, the spin's usewild); 0 for none.</summary>
         public int WildProp;
+        /// <summary>The jackpot bets the lobby entry's bj lists (MissionDB's JackpotBet, "bet,bet"), which the client adds
+        /// to its bets on entering; null for none.</summary>
+        public string JackpotBets;
+        /// <summary>The double jackpot the player chose, the index of its icon in the pack's OneJackPot doubleJackPot list
+        /// as the spin's selJackpot carries it; -1 for none yet. Kept for the session only: nothing in the client says
+        /// what the choice changes, so the stand-in pays no jackpot differently for it.</summary>
+        public int SelectedJackpot = -1;
 
         public bool IsOpenFor(Player p)
         {
@@ -317,6 +324,7 @@ namespace GameServer
             new Machine { Id = 109, Name = "MistyTrail", Icon = "MistyTrail", UnlockLevel = 1, Rows = 4, Icons = 11, FredsMis = "20000,100000,500000_10,20,50" },
             new Machine { Id = 114, Name = "GemCavern", Icon = "GemCavern", UnlockLevel = 1, Diamond = "0_20_50", DiamondIcon = 8 },
             new Machine { Id = 120, Name = "MagicWand", Icon = "MagicWand", UnlockLevel = 1, Rows = 4, WildProp = 3 },
+            new Machine { Id = 116, Name = "TwinCrowns", Icon = "TwinCrowns", UnlockLevel = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50", JackpotBets = "300,4000" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>

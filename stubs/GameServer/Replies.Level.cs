@@ -98,7 +98,7 @@ namespace GameServer
         /// (wheel level 0, EM_NewPlayType.CuddlyPlay), one with two-wild collect bars "19:pos_bet" and "20:left_bet" from
         /// Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), one with Fred's walkers "5:" +
         /// Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), joined by ';'; jt (Machine.UnionJackpot) shows the four
-        /// jackpots on the lobby tile. A machine with a diamond bar carries its count i_n, full count i_ns and bonus
+        /// jackpots on the lobby tile; bj (Machine.JackpotBets) lists the machine's jackpot bets. A machine with a diamond bar carries its count i_n, full count i_ns and bonus
         /// ic_b (Machine.Diamond). VIP machines carry mb (the least bet) and bets (the bets from it up). A
         /// coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
@@ -151,6 +151,7 @@ namespace GameServer
             if (m.FredsMis != null) plays.Add("5:" + m.FredsMis + "__" + string.Join(",", m.FredsMisGreen));
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
+            if (m.JackpotBets != null) e.Add(A("bj", m.JackpotBets));
             if (m.Diamond != null)
             {
                 string[] bar = m.Diamond.Split('_');
@@ -254,7 +255,7 @@ namespace GameServer
         /// (coins a bar that filled pays, in plg); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
         /// them); a paid spin in a machine with a time bar adds root/timeBar (its bonus
-        /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
+        /// in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
         /// instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
@@ -274,6 +275,8 @@ namespace GameServer
             if (p.Coins < cost)
                 return Root(E("error", A("id", 20003), A("msg", p.Coins)), E("event", A("flag", 1), A("isAd", 0)));
 
+            // The double jackpot chosen on entering (selJackpot, the icon's index) is kept for the session.
+            m.SelectedJackpot = Int(req, "selJackpot", m.SelectedJackpot);
             int[] icons = DrawIcons(req, m, p);
             // Two scatters (13) with a pick of three boxes, the picked one first; finding the third
             // scatter starts the free spins.
