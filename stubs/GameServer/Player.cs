@@ -151,6 +151,13 @@ namespace GameServer
         /// VampireMoneyPlayer_pre, entry 16, EM_NewPlayType.VampireMoneyJackPot): "minor,major,grand_minorBase,
         /// majorBase,grandBase"; a jackpot pays fixed part + base x the spin's cost. Null for none.</summary>
         public string WildRose, VampireMoney;
+        /// <summary>The jackpot bets the lobby entry's bj lists (MissionDB's JackpotBet, "bet,bet"), which the client adds
+        /// to its bets on entering; null for none.</summary>
+        public string JackpotBets;
+        /// <summary>The double jackpot the player chose, the index of its icon in the pack's OneJackPot doubleJackPot list
+        /// as the spin's selJackpot carries it; -1 for none yet. Kept for the session only: nothing in the client says
+        /// what the choice changes, so the stand-in pays no jackpot differently for it.</summary>
+        public int SelectedJackpot = -1;
 
         public bool IsOpenFor(Player p)
         {
@@ -323,6 +330,7 @@ namespace GameServer
             new Machine { Id = 120, Name = "MagicWand", Icon = "MagicWand", UnlockLevel = 1, Rows = 4, WildProp = 3 },
             new Machine { Id = 122, Name = "RoseGarden", Icon = "RoseGarden", UnlockLevel = 1, WildRose = "50000,200000,1000000_10,20,50" },
             new Machine { Id = 123, Name = "NightCastle", Icon = "NightCastle", UnlockLevel = 1, VampireMoney = "30000,150000,800000_5,15,40" },
+            new Machine { Id = 116, Name = "TwinCrowns", Icon = "TwinCrowns", UnlockLevel = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50", JackpotBets = "300,4000" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
