@@ -147,6 +147,19 @@ namespace GameServer
         public int DiamondIcon;
         /// <summary>How many cells a wild prop turns wild (WildPropMain_pre, the spin's usewild); 0 for none.</summary>
         public int WildProp;
+        /// <summary>The once-jackpot bar (OnceJackPotBar_pre, pl and play entry 22, EM_NewPlayType.OnceJackPot):
+        /// "minor,major,grand_minorBase,majorBase,grandBase"; the lobby entry's first part is what the bar shows (the
+        /// client reads no bases for this entry, so they are 0). OnceCollect is its row's count: each cell of a paid spin
+        /// showing OnceCollectIcon adds one, up to OnceCollectFull; a spin that collects and fills the row wins one of
+        /// the jackpots (fixed part + base x the spin's cost), and a won jackpot starts the row again. Null for none.</summary>
+        public string OnceJackPot;
+        public int OnceCollect, OnceCollectIcon;
+        /// <summary>The collect-icon jackpot bar (CollectIconJackPotBar_pre, pl and play entry 21,
+        /// EM_NewPlayType.CollectIconJackPot): the counts of its four tiers, "mini,minor,major,grand". A paid spin
+        /// showing CollectIconIcon adds its cells to one tier, up to CollectIconFull; a full tier starts again with its
+        /// next collect. It pays no prize. Null for none.</summary>
+        public string CollectIcon;
+        public int CollectIconIcon;
 
         public bool IsOpenFor(Player p)
         {
@@ -317,6 +330,8 @@ namespace GameServer
             new Machine { Id = 109, Name = "MistyTrail", Icon = "MistyTrail", UnlockLevel = 1, Rows = 4, Icons = 11, FredsMis = "20000,100000,500000_10,20,50" },
             new Machine { Id = 114, Name = "GemCavern", Icon = "GemCavern", UnlockLevel = 1, Diamond = "0_20_50", DiamondIcon = 8 },
             new Machine { Id = 120, Name = "MagicWand", Icon = "MagicWand", UnlockLevel = 1, Rows = 4, WildProp = 3 },
+            new Machine { Id = 117, Name = "OnceUponGold", Icon = "OnceUponGold", UnlockLevel = 1, OnceJackPot = "20000,100000,500000_0,0,0", OnceCollectIcon = 8 },
+            new Machine { Id = 118, Name = "IconVault", Icon = "IconVault", UnlockLevel = 1, CollectIcon = "0,0,0,0", CollectIconIcon = 8 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -447,6 +462,13 @@ namespace GameServer
         /// Machine.WildProp random cells; NextWildProp ("pos,pos,...") makes the next paid spin use one on those cells.</summary>
         public int WildPropChance = 30;
         public string NextWildProp;
+        /// <summary>In a machine with a once-jackpot bar, a paid spin that collects without filling the row wins one of
+        /// its jackpots (1 minor, 2 major, 3 grand) one time in OnceJackPotChance (0 never); NextOnceJackPot above 0
+        /// makes the next paid spin that collects win that one.</summary>
+        public int OnceJackPotChance = 100, NextOnceJackPot;
+        /// <summary>In a machine with a collect-icon jackpot bar, a collecting spin adds to a tier drawn at random;
+        /// NextCollectIcon above 0 (1 mini .. 4 grand) makes the next one add to that tier.</summary>
+        public int NextCollectIcon;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

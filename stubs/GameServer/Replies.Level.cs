@@ -97,7 +97,9 @@ namespace GameServer
         /// series under way, EM_NewPlayType.WinLockRespin), one with a wheel panel "6:" + Machine.CuddlyPlay + "_0"
         /// (wheel level 0, EM_NewPlayType.CuddlyPlay), one with two-wild collect bars "19:pos_bet" and "20:left_bet" from
         /// Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), one with Fred's walkers "5:" +
-        /// Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), joined by ';'; jt (Machine.UnionJackpot) shows the four
+        /// Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), one with a once-jackpot bar
+        /// "22:" + Machine.OnceJackPot (EM_NewPlayType.OnceJackPot), one with a collect-icon jackpot bar "21:_" +
+        /// Machine.CollectIcon (EM_NewPlayType.CollectIconJackPot), joined by ';'; jt (Machine.UnionJackpot) shows the four
         /// jackpots on the lobby tile. A machine with a diamond bar carries its count i_n, full count i_ns and bonus
         /// ic_b (Machine.Diamond). VIP machines carry mb (the least bet) and bets (the bets from it up). A
         /// coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
@@ -149,6 +151,8 @@ namespace GameServer
             if (m.CuddlyPlay != null) plays.Add("6:" + m.CuddlyPlay + "_0");
             if (m.CollectWilds != null) plays.AddRange(CollectWildPlays(m));
             if (m.FredsMis != null) plays.Add("5:" + m.FredsMis + "__" + string.Join(",", m.FredsMisGreen));
+            if (m.OnceJackPot != null) plays.Add("22:" + m.OnceJackPot);
+            if (m.CollectIcon != null) plays.Add("21:_" + m.CollectIcon);
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
             if (m.Diamond != null)
@@ -251,7 +255,8 @@ namespace GameServer
         /// two-wild collect bars "19:pos_bet" and "20:left_bet" after the spin, and Fred's walkers "5:" +
         /// Machine.FredsMis + "_walkers_green_jackpot_coins" (walkers "from-count" joined by ',', the round's green
         /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg), the diamond bar "24:now_full_bonus_coins"
-        /// (coins a bar that filled pays, in plg); hot, a hot
+        /// (coins a bar that filled pays, in plg), a paid spin's once-jackpot row "22:count_pos,pos_coins" (coins in
+        /// plg) and collect-icon jackpot bar "21:cells_counts_tier_now"; hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
         /// them); a paid spin in a machine with a time bar adds root/timeBar (its bonus
         /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
@@ -419,6 +424,11 @@ namespace GameServer
             long diamondWin = 0;
             string diamond = m.Diamond == null ? null : CollectDiamonds(m, icons, bet * lines, out diamondWin);
             credit += diamondWin;
+            // The once-jackpot bar's row; a jackpot it wins is credited with the spin.
+            long onceWin = 0;
+            string once = freeSpin || respin || m.OnceJackPot == null ? null : CollectOnce(p, m, icons, cost, out onceWin);
+            credit += onceWin;
+            string collectIcon = freeSpin || respin || m.CollectIcon == null ? null : CollectIcons(p, m, icons);
             p.Coins += credit - cost;
             p.CountSpin(m, cost, win);
             m.CountTarget(win);
@@ -457,6 +467,8 @@ namespace GameServer
                 m.FredsMisGreen.Clear();
             }
             if (diamond != null) plays.Add("24:" + diamond);
+            if (once != null) plays.Add("22:" + once);
+            if (collectIcon != null) plays.Add("21:" + collectIcon);
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
@@ -607,6 +619,46 @@ namespace GameServer
             }
             m.CollectSprite = freeSpin && m.FreeLeft == 0 ? "0" : count.ToString(CultureInfo.InvariantCulture);
             return count.ToString(CultureInfo.InvariantCulture) + "_" + string.Join(",", cells);
+        }
+
+        /// <summary>The cells a once-jackpot row holds.</summary>
+        private const int OnceCollectFull = 5;
+
+        /// <summary>The once-jackpot bar after a paid spin, "count_pos,pos_coins": each cell showing OnceCollectIcon is a
+        /// pickup adding one to the row, up to OnceCollectFull; a spin that collects wins a jackpot when it fills the row,
+        /// else one time in OnceJackPotChance, and its coins start the row again.</summary>
+        private static string CollectOnce(Player p, Machine m, int[] icons, long cost, out long coins)
+        {
+            coins = 0;
+            List<string> cells = new List<string>();
+            for (int i = 0; i < icons.Length; i++)
+                if (icons[i] == m.OnceCollectIcon) cells.Add(i.ToString(CultureInfo.InvariantCulture));
+            int count = Math.Min(OnceCollectFull, m.OnceCollect + cells.Count);
+            if (cells.Count > 0) DrawJackpot(p, ref p.NextOnceJackPot, count == OnceCollectFull ? 1 : p.OnceJackPotChance, m.OnceJackPot, 0, cost, out coins);
+            m.OnceCollect = coins > 0 ? 0 : count;
+            return count.ToString(CultureInfo.InvariantCulture) + "_" + string.Join(",", cells) + "_" + coins.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>The most a collect-icon jackpot tier counts.</summary>
+        private const int CollectIconFull = 5;
+
+        /// <summary>The collect-icon jackpot bar after a paid spin, "cells_counts_tier_now": the cells showing
+        /// CollectIconIcon ('|'-joined) add to one tier (0 mini .. 3 grand, drawn or NextCollectIcon; -1 for none), up to
+        /// CollectIconFull, a full tier starting again; counts are the four tiers', now the tier's "count/full".</summary>
+        private static string CollectIcons(Player p, Machine m, int[] icons)
+        {
+            List<string> cells = new List<string>();
+            for (int i = 0; i < icons.Length; i++)
+                if (icons[i] == m.CollectIconIcon) cells.Add(i.ToString(CultureInfo.InvariantCulture));
+            string[] counts = m.CollectIcon.Split(',');
+            if (cells.Count == 0) return "_" + m.CollectIcon + "_-1_";
+            int tier = p.NextCollectIcon > 0 ? p.NextCollectIcon - 1 : p.Random.Next(counts.Length);
+            p.NextCollectIcon = 0;
+            int was = int.Parse(counts[tier]);
+            int now = Math.Min(CollectIconFull, (was == CollectIconFull ? 0 : was) + cells.Count);
+            counts[tier] = now.ToString(CultureInfo.InvariantCulture);
+            m.CollectIcon = string.Join(",", counts);
+            return string.Join("|", cells) + "_" + m.CollectIcon + "_" + tier + "_" + now + "/" + CollectIconFull;
         }
 
         /// <summary>The two-wild collect bars after a spin at cost: a reel held at another cost starts over; a locked
