@@ -30,6 +30,8 @@ public class AlertManager : ViewBase
         { EM_AlertStyle.MoveBarWinStep, "MoveBarWinStep_Pre" },
         // The jackpot panel's win (SlotsWinLineMgr) shows the common jackpot-win pop-up.
         { EM_AlertStyle.OneJackPotBonus, "ComJackPotBonus_pre" },
+        // So does the once-jackpot bar's (OnceJackPotBar_pre).
+        { EM_AlertStyle.OnceJackPotBonus, "ComJackPotBonus_pre" },
     };
 
     /// <summary>

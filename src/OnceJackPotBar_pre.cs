@@ -197,7 +197,7 @@ public class OnceJackPotBar_pre : ViewBase, EventHandler
         ShowCollect();
         if (m_myMission.OnceRewardNum > 0)
         {
-            m_ControlMgr.m_AlertMgr.F_WaitForShowAlert(EM_AlertStyle.WildRoseJackPotBonus, 1.0f, GetJackPotName(m_myMission.OnceRewardNum), gameObject, "OnceJackPotBonusEnd");
+            m_ControlMgr.m_AlertMgr.F_WaitForShowAlert(EM_AlertStyle.OnceJackPotBonus, 1.0f, GetJackPotName(m_myMission.OnceRewardNum), gameObject, "OnceJackPotBonusEnd");
         }
         else
         {

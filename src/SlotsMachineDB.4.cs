@@ -936,6 +936,30 @@ public partial class SlotsMachineDB : DataBase
                     m_IfGetDiamondBonus = m_IconColl > 0;
                     continue;
                 }
+                // The once-jackpot bar (OnceJackPotBar_pre), "count_pos,pos_coins": its row's count after this spin, the
+                // cells whose pickups fly to it (a collect, m_hasOnceJackPotCollect) and the jackpot it wins, which the
+                // win pop-up pays on close.
+                if (type == EM_NewPlayType.OnceJackPot)
+                {
+                    string[] once = play[1].Split('_');
+                    V_NowMission.OnceCollectNum = int.Parse(once[0]);
+                    V_NowMission.OnceCollectPos = once[1] != string.Empty ? once[1].Split(',') : new string[0];
+                    V_NowMission.OnceRewardNum = long.Parse(once[2]);
+                    m_hasOnceJackPotCollect = V_NowMission.OnceCollectPos.Length > 0;
+                    continue;
+                }
+                // The collect-icon jackpot bar (CollectIconJackPotBar_pre), the lobby entry's "cells_counts" with
+                // "_tier_now": the tier this spin moved (-1 none, HasCollectIconJackPot) and its progress.
+                if (type == EM_NewPlayType.CollectIconJackPot)
+                {
+                    string[] collect = play[1].Split('_');
+                    V_NowMission.CollectIconJackPot = collect[0].Split('|');
+                    V_NowMission.CollectIconBonus = collect[1].Split(',');
+                    V_NowMission.CollectIconBonusPos = int.Parse(collect[2]);
+                    V_NowMission.CollectIconBonusNow = collect[3];
+                    HasCollectIconJackPot = V_NowMission.CollectIconBonusPos >= 0;
+                    continue;
+                }
                 if (type != EM_NewPlayType.Respin)
                 {
                     continue;
