@@ -147,6 +147,12 @@ namespace GameServer
         public int DiamondIcon;
         /// <summary>How many cells a wild prop turns wild (WildPropMain_pre, the spin's usewild); 0 for none.</summary>
         public int WildProp;
+        /// <summary>The Medusa respin's icon (MedusaRespinGame_pre, pl and play entry 13, EM_NewPlayType.MedusaRespin): a
+        /// won series holds cells showing it through its respins. 0 for none.</summary>
+        public int MedusaRespin;
+        /// <summary>The Medusa respin series under way: the respins left and the held cells.</summary>
+        public int MedusaLeft;
+        public List<int> MedusaCells = new List<int>();
 
         public bool IsOpenFor(Player p)
         {
@@ -317,6 +323,7 @@ namespace GameServer
             new Machine { Id = 109, Name = "MistyTrail", Icon = "MistyTrail", UnlockLevel = 1, Rows = 4, Icons = 11, FredsMis = "20000,100000,500000_10,20,50" },
             new Machine { Id = 114, Name = "GemCavern", Icon = "GemCavern", UnlockLevel = 1, Diamond = "0_20_50", DiamondIcon = 8 },
             new Machine { Id = 120, Name = "MagicWand", Icon = "MagicWand", UnlockLevel = 1, Rows = 4, WildProp = 3 },
+            new Machine { Id = 119, Name = "SerpentIsle", Icon = "SerpentIsle", UnlockLevel = 1, MedusaRespin = 10 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -447,6 +454,10 @@ namespace GameServer
         /// Machine.WildProp random cells; NextWildProp ("pos,pos,...") makes the next paid spin use one on those cells.</summary>
         public int WildPropChance = 30;
         public string NextWildProp;
+        /// <summary>In a machine with Medusa respins, a paid spin wins a series one time in MedusaRespinChance (0 never);
+        /// NextMedusaRespin makes the next paid spin win one.</summary>
+        public int MedusaRespinChance = 100;
+        public bool NextMedusaRespin;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -97,7 +97,8 @@ namespace GameServer
         /// series under way, EM_NewPlayType.WinLockRespin), one with a wheel panel "6:" + Machine.CuddlyPlay + "_0"
         /// (wheel level 0, EM_NewPlayType.CuddlyPlay), one with two-wild collect bars "19:pos_bet" and "20:left_bet" from
         /// Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), one with Fred's walkers "5:" +
-        /// Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), joined by ';'; jt (Machine.UnionJackpot) shows the four
+        /// Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), one with Medusa respins "13:" + the
+        /// series under way (EM_NewPlayType.MedusaRespin, "true_cells_icon" or "false"), joined by ';'; jt (Machine.UnionJackpot) shows the four
         /// jackpots on the lobby tile. A machine with a diamond bar carries its count i_n, full count i_ns and bonus
         /// ic_b (Machine.Diamond). VIP machines carry mb (the least bet) and bets (the bets from it up). A
         /// coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
@@ -149,6 +150,7 @@ namespace GameServer
             if (m.CuddlyPlay != null) plays.Add("6:" + m.CuddlyPlay + "_0");
             if (m.CollectWilds != null) plays.AddRange(CollectWildPlays(m));
             if (m.FredsMis != null) plays.Add("5:" + m.FredsMis + "__" + string.Join(",", m.FredsMisGreen));
+            if (m.MedusaRespin > 0) plays.Add("13:" + MedusaCells(m));
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
             if (m.Diamond != null)
@@ -251,7 +253,8 @@ namespace GameServer
         /// two-wild collect bars "19:pos_bet" and "20:left_bet" after the spin, and Fred's walkers "5:" +
         /// Machine.FredsMis + "_walkers_green_jackpot_coins" (walkers "from-count" joined by ',', the round's green
         /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg), the diamond bar "24:now_full_bonus_coins"
-        /// (coins a bar that filled pays, in plg); hot, a hot
+        /// (coins a bar that filled pays, in plg), a Medusa respin "13:true_cells_icon" as a series starts and with each
+        /// respin ("13:false" with its last); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
         /// them); a paid spin in a machine with a time bar adds root/timeBar (its bonus
         /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
@@ -268,7 +271,7 @@ namespace GameServer
             int lines = Int(req, "line", 0);
             if (lines <= 0) lines = m.Lines;
             // A free spin costs nothing and plays the bet that started the round.
-            bool freeSpin = m.FreeLeft > 0, respin = m.RespinLeft > 0 || m.LockRespinLeft > 0;
+            bool freeSpin = m.FreeLeft > 0, respin = m.RespinLeft > 0 || m.LockRespinLeft > 0 || m.MedusaLeft > 0;
             if (freeSpin || respin) bet = m.LastBet;
             long cost = freeSpin || respin ? 0 : bet * lines;
             if (p.Coins < cost)
@@ -351,6 +354,32 @@ namespace GameServer
                     m.LockRespinCells = new List<string> { Cell(m, 0, 1) + "-" + icons[Cell(m, 0, 1)], Cell(m, 1, 1) + "-" + icons[Cell(m, 1, 1)] };
                     lockRespin = LockRespinCells(m) + "_-1_0";
                 }
+            }
+            // A Medusa respin series: a won paid spin holds two cells of the middle row showing the machine's Medusa icon,
+            // each respin keeps them and holds the next, and after the last one the series is over.
+            string medusa = null;
+            if (m.MedusaLeft > 0)
+            {
+                m.MedusaLeft--;
+                foreach (int c in m.MedusaCells) icons[c] = m.MedusaRespin;
+                if (m.MedusaLeft > 0)
+                {
+                    m.MedusaCells.Add(Cell(m, m.MedusaCells.Count, 1));
+                    icons[m.MedusaCells[m.MedusaCells.Count - 1]] = m.MedusaRespin;
+                }
+                else
+                {
+                    m.MedusaCells.Clear();
+                }
+                medusa = MedusaCells(m);
+            }
+            else if (!freeSpin && !respin && m.MedusaRespin > 0 && (p.NextMedusaRespin || p.MedusaRespinChance > 0 && p.Random.Next(p.MedusaRespinChance) == 0))
+            {
+                p.NextMedusaRespin = false;
+                m.MedusaLeft = MedusaRespins;
+                m.MedusaCells.AddRange(new[] { Cell(m, 0, 1), Cell(m, 1, 1) });
+                foreach (int c in m.MedusaCells) icons[c] = m.MedusaRespin;
+                medusa = MedusaCells(m);
             }
             // In a free spin the buffalo changes every cell of two other icons into its own.
             string buffalo = null;
@@ -443,6 +472,7 @@ namespace GameServer
             if (jackpot > 0) plays.Add("9:" + jackpot + "_" + jackpotWin);
             if (thunder > 0) plays.Add("2:1:" + (thunder - 1) + ":" + thunderWin);
             if (lockRespin != null) plays.Add("4:" + lockRespin);
+            if (medusa != null) plays.Add("13:" + medusa);
             if (cuddly > 0) plays.Add("6:" + m.CuddlyPlay + "_1_" + CuddlyWheels + "_2_" + (cuddly - 1) + "_" + cuddlyWin);
             if (buffalo != null) plays.Add("32:" + buffalo);
             if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
@@ -463,6 +493,16 @@ namespace GameServer
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
             }
             return Root(result, TargetNode(m), m.TimeBarAll > 0 && cost > 0 ? TimeBarNode(m, timeBarLeft, timeBarC, timeBarT) : null);
+        }
+
+        /// <summary>The respins of a Medusa respin series.</summary>
+        private const int MedusaRespins = 2;
+
+        /// <summary>A Medusa respin series' state: "true_cells_icon" while it goes on (the held cells joined by ','),
+        /// "false" when there is none.</summary>
+        private static string MedusaCells(Machine m)
+        {
+            return m.MedusaCells.Count == 0 ? "false" : "true_" + string.Join(",", m.MedusaCells) + "_" + m.MedusaRespin;
         }
 
         /// <summary>The respins of a win-lock respin series.</summary>
