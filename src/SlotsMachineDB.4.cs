@@ -847,6 +847,17 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.ComJackpotBonus = long.Parse(winLock[3]);
                     continue;
                 }
+                // The Medusa respin (MedusaRespinGame_pre), in the mission's own shape: "true_cells_icon" while its respins
+                // go on, the held cells joined by ',' and the icon they show, "false" when the series is over.
+                if (type == EM_NewPlayType.MedusaRespin)
+                {
+                    string[] medusa = play[1].Split('_');
+                    V_NowMission.HasMedusaRespin = medusa[0] == "true";
+                    V_NowMission.RespinSpinNumNow = V_NowMission.HasMedusaRespin ? 1 : 0;
+                    V_NowMission.MedusaRespinLockPos = medusa.Length > 1 ? medusa[1].Split(',') : null;
+                    V_NowMission.MedusaRespinLockIcon = medusa.Length > 1 ? uint.Parse(medusa[2]) : 0;
+                    continue;
+                }
                 // The wheel of the jackpot panel (CuddlyPlay_pre), "values_bases_level_wheels_mult_jackpot_coins": a
                 // level other than the mission's turns that wheel; jackpot -1 none, 0 minor .. 2 grand.
                 if (type == EM_NewPlayType.CuddlyPlay)
