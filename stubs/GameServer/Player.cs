@@ -153,6 +153,13 @@ namespace GameServer
         /// <summary>The Medusa respin series under way: the respins left and the held cells.</summary>
         public int MedusaLeft;
         public List<int> MedusaCells = new List<int>();
+        /// <summary>The new respin's jackpots (ReSpinNew_pre, pl and play entry 18, EM_NewPlayType.ReSpinNew): "minor,major,grand".
+        /// A won series holds cells showing the money icon (20) through its respins and pays their values with the
+        /// last. Null for none.</summary>
+        public string ReSpinNew;
+        /// <summary>The new respin series under way: the respins left and the held cells "cell-0-coins".</summary>
+        public int ReSpinNewLeft;
+        public List<string> ReSpinNewCells = new List<string>();
 
         public bool IsOpenFor(Player p)
         {
@@ -324,6 +331,7 @@ namespace GameServer
             new Machine { Id = 114, Name = "GemCavern", Icon = "GemCavern", UnlockLevel = 1, Diamond = "0_20_50", DiamondIcon = 8 },
             new Machine { Id = 120, Name = "MagicWand", Icon = "MagicWand", UnlockLevel = 1, Rows = 4, WildProp = 3 },
             new Machine { Id = 119, Name = "SerpentIsle", Icon = "SerpentIsle", UnlockLevel = 1, MedusaRespin = 10 },
+            new Machine { Id = 121, Name = "EchoSpins", Icon = "EchoSpins", UnlockLevel = 1, ReSpinNew = "50000,200000,1000000" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -458,6 +466,10 @@ namespace GameServer
         /// NextMedusaRespin makes the next paid spin win one.</summary>
         public int MedusaRespinChance = 100;
         public bool NextMedusaRespin;
+        /// <summary>In a machine with new respins, a paid spin wins a series one time in ReSpinNewChance (0 never);
+        /// NextReSpinNew makes the next paid spin win one.</summary>
+        public int ReSpinNewChance = 100;
+        public bool NextReSpinNew;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -98,7 +98,8 @@ namespace GameServer
         /// (wheel level 0, EM_NewPlayType.CuddlyPlay), one with two-wild collect bars "19:pos_bet" and "20:left_bet" from
         /// Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), one with Fred's walkers "5:" +
         /// Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), one with Medusa respins "13:" + the
-        /// series under way (EM_NewPlayType.MedusaRespin, "true_cells_icon" or "false"), joined by ';'; jt (Machine.UnionJackpot) shows the four
+        /// series under way (EM_NewPlayType.MedusaRespin, "true_cells_icon" or "false"), one with new respins "18:" +
+        /// Machine.ReSpinNew + "_left_all_cells" (the series under way, EM_NewPlayType.ReSpinNew), joined by ';'; jt (Machine.UnionJackpot) shows the four
         /// jackpots on the lobby tile. A machine with a diamond bar carries its count i_n, full count i_ns and bonus
         /// ic_b (Machine.Diamond). VIP machines carry mb (the least bet) and bets (the bets from it up). A
         /// coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
@@ -151,6 +152,7 @@ namespace GameServer
             if (m.CollectWilds != null) plays.AddRange(CollectWildPlays(m));
             if (m.FredsMis != null) plays.Add("5:" + m.FredsMis + "__" + string.Join(",", m.FredsMisGreen));
             if (m.MedusaRespin > 0) plays.Add("13:" + MedusaCells(m));
+            if (m.ReSpinNew != null) plays.Add("18:" + ReSpinNewCells(m));
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
             if (m.Diamond != null)
@@ -254,7 +256,8 @@ namespace GameServer
         /// Machine.FredsMis + "_walkers_green_jackpot_coins" (walkers "from-count" joined by ',', the round's green
         /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg), the diamond bar "24:now_full_bonus_coins"
         /// (coins a bar that filled pays, in plg), a Medusa respin "13:true_cells_icon" as a series starts and with each
-        /// respin ("13:false" with its last); hot, a hot
+        /// respin ("13:false" with its last), a new respin "18:" + Machine.ReSpinNew + "_left_all_cells_coins" as a
+        /// series starts and with each respin (coins, in plg, with its last); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
         /// them); a paid spin in a machine with a time bar adds root/timeBar (its bonus
         /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
@@ -271,7 +274,7 @@ namespace GameServer
             int lines = Int(req, "line", 0);
             if (lines <= 0) lines = m.Lines;
             // A free spin costs nothing and plays the bet that started the round.
-            bool freeSpin = m.FreeLeft > 0, respin = m.RespinLeft > 0 || m.LockRespinLeft > 0 || m.MedusaLeft > 0;
+            bool freeSpin = m.FreeLeft > 0, respin = m.RespinLeft > 0 || m.LockRespinLeft > 0 || m.MedusaLeft > 0 || m.ReSpinNewLeft > 0;
             if (freeSpin || respin) bet = m.LastBet;
             long cost = freeSpin || respin ? 0 : bet * lines;
             if (p.Coins < cost)
@@ -381,6 +384,29 @@ namespace GameServer
                 foreach (int c in m.MedusaCells) icons[c] = m.MedusaRespin;
                 medusa = MedusaCells(m);
             }
+            // A new respin series: a won paid spin holds the middle cells of reels 1, 3 and 5 showing the money icon (20),
+            // each worth its order x the spin's cost; each respin keeps them, the first holds the top cell of reel 4
+            // too, and the last pays their values, credited with it.
+            string reSpinNew = null;
+            long reSpinNewWin = 0;
+            if (m.ReSpinNewLeft > 0)
+            {
+                m.ReSpinNewLeft--;
+                if (m.ReSpinNewLeft == ReSpinNews - 1)
+                    m.ReSpinNewCells.Add(Cell(m, 3, 0) + "-0-" + (m.ReSpinNewCells.Count + 1) * long.Parse(m.ReSpinNewCells[0].Split('-')[2]));
+                foreach (string c in m.ReSpinNewCells) icons[int.Parse(c.Split('-')[0])] = ReSpinNewIcon;
+                if (m.ReSpinNewLeft == 0) reSpinNewWin = m.ReSpinNewCells.Sum(c => long.Parse(c.Split('-')[2]));
+                reSpinNew = ReSpinNewCells(m) + "_" + reSpinNewWin;
+                if (m.ReSpinNewLeft == 0) m.ReSpinNewCells.Clear();
+            }
+            else if (!freeSpin && !respin && m.ReSpinNew != null && (p.NextReSpinNew || p.ReSpinNewChance > 0 && p.Random.Next(p.ReSpinNewChance) == 0))
+            {
+                p.NextReSpinNew = false;
+                m.ReSpinNewLeft = ReSpinNews;
+                for (int r = 0; r < 3; r++) m.ReSpinNewCells.Add(Cell(m, 2 * r, 1) + "-0-" + (r + 1) * cost);
+                foreach (string c in m.ReSpinNewCells) icons[int.Parse(c.Split('-')[0])] = ReSpinNewIcon;
+                reSpinNew = ReSpinNewCells(m) + "_0";
+            }
             // In a free spin the buffalo changes every cell of two other icons into its own.
             string buffalo = null;
             if (freeSpin && m.RagingBuffalo > 0 && (p.NextRagingBuffalo != null || p.RagingBuffaloChance > 0 && p.Random.Next(p.RagingBuffaloChance) == 0))
@@ -414,7 +440,7 @@ namespace GameServer
             // A paid spin moves the time bar; the one that fills it pays its bonus, credited with the spin.
             long timeBarC = 0, timeBarT = 0;
             int timeBarLeft = m.TimeBarAll > 0 && cost > 0 ? CountTimeBar(m, out timeBarC, out timeBarT) : 0;
-            long credit = win + jackpotWin + thunderWin + cuddlyWin + lockRespinWin + timeBarC + timeBarT, freeWin = m.FreeWin;
+            long credit = win + jackpotWin + thunderWin + cuddlyWin + lockRespinWin + reSpinNewWin + timeBarC + timeBarT, freeWin = m.FreeWin;
             bool hot = !freeSpin && !respin && m.HotSymbol != null && (p.NextHotSymbol || p.HotSymbolChance > 0 && p.Random.Next(p.HotSymbolChance) == 0);
             if (hot) p.NextHotSymbol = false;
             string useWild = freeSpin || respin || m.WildProp == 0 ? null : p.NextWildProp ?? (p.WildPropChance > 0 && p.Random.Next(p.WildPropChance) == 0 ? DrawCells(p, m, m.WildProp) : null);
@@ -473,6 +499,7 @@ namespace GameServer
             if (thunder > 0) plays.Add("2:1:" + (thunder - 1) + ":" + thunderWin);
             if (lockRespin != null) plays.Add("4:" + lockRespin);
             if (medusa != null) plays.Add("13:" + medusa);
+            if (reSpinNew != null) plays.Add("18:" + reSpinNew);
             if (cuddly > 0) plays.Add("6:" + m.CuddlyPlay + "_1_" + CuddlyWheels + "_2_" + (cuddly - 1) + "_" + cuddlyWin);
             if (buffalo != null) plays.Add("32:" + buffalo);
             if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
@@ -493,6 +520,16 @@ namespace GameServer
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
             }
             return Root(result, TargetNode(m), m.TimeBarAll > 0 && cost > 0 ? TimeBarNode(m, timeBarLeft, timeBarC, timeBarT) : null);
+        }
+
+        /// <summary>The respins of a new respin series and the money icon its held cells show.</summary>
+        private const int ReSpinNews = 2, ReSpinNewIcon = 20;
+
+        /// <summary>A new respin series' state: Machine.ReSpinNew + "_left_all_cells", the held cells "cell-0-coins"
+        /// joined by ',' (none when empty).</summary>
+        private static string ReSpinNewCells(Machine m)
+        {
+            return m.ReSpinNew + "_" + m.ReSpinNewLeft + "_" + ReSpinNews + "_" + string.Join(",", m.ReSpinNewCells);
         }
 
         /// <summary>The respins of a Medusa respin series.</summary>
