@@ -858,6 +858,19 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.MedusaRespinLockIcon = medusa.Length > 1 ? uint.Parse(medusa[2]) : 0;
                     continue;
                 }
+                // The new respin (ReSpinNew_pre), the mission's "values_now_all_info" with "_bonus": the respins left (they
+                // go on while there are any) of all, the held cells "cell-type-value" joined by ',' (none when empty),
+                // whose labels the reels show, and the coins the series pays with its last respin.
+                if (type == EM_NewPlayType.ReSpinNew)
+                {
+                    string[] reSpin = play[1].Split('_');
+                    V_NowMission.RespinSpinNumNow = int.Parse(reSpin[1]);
+                    V_NowMission.RespinSpinNumAll = int.Parse(reSpin[2]);
+                    V_NowMission.m_IfNewRespin = V_NowMission.RespinSpinNumNow > 0;
+                    V_NowMission.RespinNewInfo = reSpin[3] != string.Empty ? reSpin[3].Split(',') : null;
+                    V_NowMission.RespinBonus = long.Parse(reSpin[4]);
+                    continue;
+                }
                 // The wheel of the jackpot panel (CuddlyPlay_pre), "values_bases_level_wheels_mult_jackpot_coins": a
                 // level other than the mission's turns that wheel; jackpot -1 none, 0 minor .. 2 grand.
                 if (type == EM_NewPlayType.CuddlyPlay)
