@@ -171,6 +171,19 @@ namespace GameServer
         /// next collect. It pays no prize. Null for none.</summary>
         public string CollectIcon;
         public int CollectIconIcon;
+        /// <summary>The Medusa respin's icon (MedusaRespinGame_pre, pl and play entry 13, EM_NewPlayType.MedusaRespin): a
+        /// won series holds cells showing it through its respins. 0 for none.</summary>
+        public int MedusaRespin;
+        /// <summary>The Medusa respin series under way: the respins left and the held cells.</summary>
+        public int MedusaLeft;
+        public List<int> MedusaCells = new List<int>();
+        /// <summary>The new respin's jackpots (ReSpinNew_pre, pl and play entry 18, EM_NewPlayType.ReSpinNew): "minor,major,grand".
+        /// A won series holds cells showing the money icon (20) through its respins and pays their values with the
+        /// last. Null for none.</summary>
+        public string ReSpinNew;
+        /// <summary>The new respin series under way: the respins left and the held cells "cell-0-coins".</summary>
+        public int ReSpinNewLeft;
+        public List<string> ReSpinNewCells = new List<string>();
 
         public bool IsOpenFor(Player p)
         {
@@ -346,6 +359,8 @@ namespace GameServer
             new Machine { Id = 116, Name = "TwinCrowns", Icon = "TwinCrowns", UnlockLevel = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50", JackpotBets = "300,4000" },
             new Machine { Id = 117, Name = "OnceUponGold", Icon = "OnceUponGold", UnlockLevel = 1, OnceJackPot = "20000,100000,500000_0,0,0", OnceCollectIcon = 8 },
             new Machine { Id = 118, Name = "IconVault", Icon = "IconVault", UnlockLevel = 1, CollectIcon = "0,0,0,0", CollectIconIcon = 8 },
+            new Machine { Id = 119, Name = "SerpentIsle", Icon = "SerpentIsle", UnlockLevel = 1, MedusaRespin = 10 },
+            new Machine { Id = 121, Name = "EchoSpins", Icon = "EchoSpins", UnlockLevel = 1, ReSpinNew = "50000,200000,1000000" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -487,6 +502,14 @@ namespace GameServer
         /// <summary>In a machine with a collect-icon jackpot bar, a collecting spin adds to a tier drawn at random;
         /// NextCollectIcon above 0 (1 mini .. 4 grand) makes the next one add to that tier.</summary>
         public int NextCollectIcon;
+        /// <summary>In a machine with Medusa respins, a paid spin wins a series one time in MedusaRespinChance (0 never);
+        /// NextMedusaRespin makes the next paid spin win one.</summary>
+        public int MedusaRespinChance = 100;
+        public bool NextMedusaRespin;
+        /// <summary>In a machine with new respins, a paid spin wins a series one time in ReSpinNewChance (0 never);
+        /// NextReSpinNew makes the next paid spin win one.</summary>
+        public int ReSpinNewChance = 100;
+        public bool NextReSpinNew;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

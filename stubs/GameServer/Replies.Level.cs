@@ -101,7 +101,9 @@ namespace GameServer
         /// jackpots "17:" + Machine.WildRose (EM_NewPlayType.WildRosePlayer) or "16:" + Machine.VampireMoney
         /// (EM_NewPlayType.VampireMoneyJackPot), one with a once-jackpot bar "22:" + Machine.OnceJackPot
         /// (EM_NewPlayType.OnceJackPot), one with a collect-icon jackpot bar "21:_" + Machine.CollectIcon
-        /// (EM_NewPlayType.CollectIconJackPot), joined by ';'; jt (Machine.UnionJackpot) shows the four
+        /// (EM_NewPlayType.CollectIconJackPot), one with Medusa respins "13:" + the series under way
+        /// (EM_NewPlayType.MedusaRespin, "true_cells_icon" or "false"), one with new respins "18:" + Machine.ReSpinNew +
+        /// "_left_all_cells" (the series under way, EM_NewPlayType.ReSpinNew), joined by ';'; jt (Machine.UnionJackpot) shows the four
         /// jackpots on the lobby tile; bj (Machine.JackpotBets) lists the machine's jackpot bets. A machine with a
         /// diamond bar carries its count i_n, full count i_ns and bonus
         /// ic_b (Machine.Diamond). VIP machines carry mb (the least bet) and bets (the bets from it up). A
@@ -158,6 +160,8 @@ namespace GameServer
             if (m.VampireMoney != null) plays.Add("16:" + m.VampireMoney);
             if (m.OnceJackPot != null) plays.Add("22:" + m.OnceJackPot);
             if (m.CollectIcon != null) plays.Add("21:_" + m.CollectIcon);
+            if (m.MedusaRespin > 0) plays.Add("13:" + MedusaCells(m));
+            if (m.ReSpinNew != null) plays.Add("18:" + ReSpinNewCells(m));
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
             if (m.JackpotBets != null) e.Add(A("bj", m.JackpotBets));
@@ -263,7 +267,9 @@ namespace GameServer
         /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg), the diamond bar "24:now_full_bonus_coins"
         /// (coins a bar that filled pays, in plg), a top bar's jackpot "17:coins" or "16:coins" (in plg), a paid spin's
         /// once-jackpot row "22:count_pos,pos_coins" (coins in plg) and collect-icon jackpot bar
-        /// "21:cells_counts_tier_now"; hot, a hot
+        /// "21:cells_counts_tier_now", a Medusa respin "13:true_cells_icon" as a series starts and with each respin
+        /// ("13:false" with its last), a new respin "18:" + Machine.ReSpinNew + "_left_all_cells_coins" as a series
+        /// starts and with each respin (coins, in plg, with its last); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
         /// them); a paid spin in a machine with a time bar adds root/timeBar (its bonus
         /// in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
@@ -280,7 +286,7 @@ namespace GameServer
             int lines = Int(req, "line", 0);
             if (lines <= 0) lines = m.Lines;
             // A free spin costs nothing and plays the bet that started the round.
-            bool freeSpin = m.FreeLeft > 0, respin = m.RespinLeft > 0 || m.LockRespinLeft > 0;
+            bool freeSpin = m.FreeLeft > 0, respin = m.RespinLeft > 0 || m.LockRespinLeft > 0 || m.MedusaLeft > 0 || m.ReSpinNewLeft > 0;
             if (freeSpin || respin) bet = m.LastBet;
             long cost = freeSpin || respin ? 0 : bet * lines;
             if (p.Coins < cost)
@@ -366,6 +372,55 @@ namespace GameServer
                     lockRespin = LockRespinCells(m) + "_-1_0";
                 }
             }
+            // A Medusa respin series: a won paid spin holds two cells of the middle row showing the machine's Medusa icon,
+            // each respin keeps them and holds the next, and after the last one the series is over.
+            string medusa = null;
+            if (m.MedusaLeft > 0)
+            {
+                m.MedusaLeft--;
+                foreach (int c in m.MedusaCells) icons[c] = m.MedusaRespin;
+                if (m.MedusaLeft > 0)
+                {
+                    m.MedusaCells.Add(Cell(m, m.MedusaCells.Count, 1));
+                    icons[m.MedusaCells[m.MedusaCells.Count - 1]] = m.MedusaRespin;
+                }
+                else
+                {
+                    m.MedusaCells.Clear();
+                }
+                medusa = MedusaCells(m);
+            }
+            else if (!freeSpin && !respin && m.MedusaRespin > 0 && (p.NextMedusaRespin || p.MedusaRespinChance > 0 && p.Random.Next(p.MedusaRespinChance) == 0))
+            {
+                p.NextMedusaRespin = false;
+                m.MedusaLeft = MedusaRespins;
+                m.MedusaCells.AddRange(new[] { Cell(m, 0, 1), Cell(m, 1, 1) });
+                foreach (int c in m.MedusaCells) icons[c] = m.MedusaRespin;
+                medusa = MedusaCells(m);
+            }
+            // A new respin series: a won paid spin holds the middle cells of reels 1, 3 and 5 showing the money icon (20),
+            // each worth its order x the spin's cost; each respin keeps them, the first holds the top cell of reel 4
+            // too, and the last pays their values, credited with it.
+            string reSpinNew = null;
+            long reSpinNewWin = 0;
+            if (m.ReSpinNewLeft > 0)
+            {
+                m.ReSpinNewLeft--;
+                if (m.ReSpinNewLeft == ReSpinNews - 1)
+                    m.ReSpinNewCells.Add(Cell(m, 3, 0) + "-0-" + (m.ReSpinNewCells.Count + 1) * long.Parse(m.ReSpinNewCells[0].Split('-')[2]));
+                foreach (string c in m.ReSpinNewCells) icons[int.Parse(c.Split('-')[0])] = ReSpinNewIcon;
+                if (m.ReSpinNewLeft == 0) reSpinNewWin = m.ReSpinNewCells.Sum(c => long.Parse(c.Split('-')[2]));
+                reSpinNew = ReSpinNewCells(m) + "_" + reSpinNewWin;
+                if (m.ReSpinNewLeft == 0) m.ReSpinNewCells.Clear();
+            }
+            else if (!freeSpin && !respin && m.ReSpinNew != null && (p.NextReSpinNew || p.ReSpinNewChance > 0 && p.Random.Next(p.ReSpinNewChance) == 0))
+            {
+                p.NextReSpinNew = false;
+                m.ReSpinNewLeft = ReSpinNews;
+                for (int r = 0; r < 3; r++) m.ReSpinNewCells.Add(Cell(m, 2 * r, 1) + "-0-" + (r + 1) * cost);
+                foreach (string c in m.ReSpinNewCells) icons[int.Parse(c.Split('-')[0])] = ReSpinNewIcon;
+                reSpinNew = ReSpinNewCells(m) + "_0";
+            }
             // In a free spin the buffalo changes every cell of two other icons into its own.
             string buffalo = null;
             if (freeSpin && m.RagingBuffalo > 0 && (p.NextRagingBuffalo != null || p.RagingBuffaloChance > 0 && p.Random.Next(p.RagingBuffaloChance) == 0))
@@ -403,7 +458,7 @@ namespace GameServer
             // A paid spin moves the time bar; the one that fills it pays its bonus, credited with the spin.
             long timeBarC = 0, timeBarT = 0;
             int timeBarLeft = m.TimeBarAll > 0 && cost > 0 ? CountTimeBar(m, out timeBarC, out timeBarT) : 0;
-            long credit = win + jackpotWin + thunderWin + cuddlyWin + wildRoseWin + vampireMoneyWin + lockRespinWin + timeBarC + timeBarT, freeWin = m.FreeWin;
+            long credit = win + jackpotWin + thunderWin + cuddlyWin + wildRoseWin + vampireMoneyWin + lockRespinWin + reSpinNewWin + timeBarC + timeBarT, freeWin = m.FreeWin;
             bool hot = !freeSpin && !respin && m.HotSymbol != null && (p.NextHotSymbol || p.HotSymbolChance > 0 && p.Random.Next(p.HotSymbolChance) == 0);
             if (hot) p.NextHotSymbol = false;
             string useWild = freeSpin || respin || m.WildProp == 0 ? null : p.NextWildProp ?? (p.WildPropChance > 0 && p.Random.Next(p.WildPropChance) == 0 ? DrawCells(p, m, m.WildProp) : null);
@@ -466,6 +521,8 @@ namespace GameServer
             if (jackpot > 0) plays.Add("9:" + jackpot + "_" + jackpotWin);
             if (thunder > 0) plays.Add("2:1:" + (thunder - 1) + ":" + thunderWin);
             if (lockRespin != null) plays.Add("4:" + lockRespin);
+            if (medusa != null) plays.Add("13:" + medusa);
+            if (reSpinNew != null) plays.Add("18:" + reSpinNew);
             if (cuddly > 0) plays.Add("6:" + m.CuddlyPlay + "_1_" + CuddlyWheels + "_2_" + (cuddly - 1) + "_" + cuddlyWin);
             if (buffalo != null) plays.Add("32:" + buffalo);
             if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
@@ -490,6 +547,26 @@ namespace GameServer
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
             }
             return Root(result, TargetNode(m), m.TimeBarAll > 0 && cost > 0 ? TimeBarNode(m, timeBarLeft, timeBarC, timeBarT) : null);
+        }
+
+        /// <summary>The respins of a new respin series and the money icon its held cells show.</summary>
+        private const int ReSpinNews = 2, ReSpinNewIcon = 20;
+
+        /// <summary>A new respin series' state: Machine.ReSpinNew + "_left_all_cells", the held cells "cell-0-coins"
+        /// joined by ',' (none when empty).</summary>
+        private static string ReSpinNewCells(Machine m)
+        {
+            return m.ReSpinNew + "_" + m.ReSpinNewLeft + "_" + ReSpinNews + "_" + string.Join(",", m.ReSpinNewCells);
+        }
+
+        /// <summary>The respins of a Medusa respin series.</summary>
+        private const int MedusaRespins = 2;
+
+        /// <summary>A Medusa respin series' state: "true_cells_icon" while it goes on (the held cells joined by ','),
+        /// "false" when there is none.</summary>
+        private static string MedusaCells(Machine m)
+        {
+            return m.MedusaCells.Count == 0 ? "false" : "true_" + string.Join(",", m.MedusaCells) + "_" + m.MedusaRespin;
         }
 
         /// <summary>The respins of a win-lock respin series.</summary>
