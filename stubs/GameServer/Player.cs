@@ -147,6 +147,10 @@ namespace GameServer
         public int DiamondIcon;
         /// <summary>How many cells a wild prop turns wild (WildPropMain_pre, the spin's usewild); 0 for none.</summary>
         public int WildProp;
+        /// <summary>How many cells the phoenix ignites (Alight_pre, the spin's alight), each left a wild; 0 for none.</summary>
+        public int Alight;
+        /// <summary>Two wild birds (TwoBirdWild_pre, the spin's flyrank) each turn a reel wild.</summary>
+        public bool TwoBirdWild;
 
         public bool IsOpenFor(Player p)
         {
@@ -317,6 +321,8 @@ namespace GameServer
             new Machine { Id = 109, Name = "MistyTrail", Icon = "MistyTrail", UnlockLevel = 1, Rows = 4, Icons = 11, FredsMis = "20000,100000,500000_10,20,50" },
             new Machine { Id = 114, Name = "GemCavern", Icon = "GemCavern", UnlockLevel = 1, Diamond = "0_20_50", DiamondIcon = 8 },
             new Machine { Id = 120, Name = "MagicWand", Icon = "MagicWand", UnlockLevel = 1, Rows = 4, WildProp = 3 },
+            new Machine { Id = 124, Name = "PhoenixPeak", Icon = "PhoenixPeak", UnlockLevel = 1, Alight = 3 },
+            new Machine { Id = 125, Name = "BirdsOfPrey", Icon = "BirdsOfPrey", UnlockLevel = 1, TwoBirdWild = true },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -447,6 +453,14 @@ namespace GameServer
         /// Machine.WildProp random cells; NextWildProp ("pos,pos,...") makes the next paid spin use one on those cells.</summary>
         public int WildPropChance = 30;
         public string NextWildProp;
+        /// <summary>In a machine with the phoenix, a paid spin ignites Machine.Alight random cells one time in AlightChance
+        /// (0 never); NextAlight ("pos,pos,...") makes the next paid spin ignite those cells.</summary>
+        public int AlightChance = 20;
+        public string NextAlight;
+        /// <summary>In a machine with the two wild birds, they turn two random reels wild in a paid spin one time in
+        /// TwoBirdWildChance (0 never); NextTwoBirdWild ("reel,reel", 0 the first) makes the next paid spin turn those.</summary>
+        public int TwoBirdWildChance = 20;
+        public string NextTwoBirdWild;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -253,7 +253,8 @@ namespace GameServer
         /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg), the diamond bar "24:now_full_bonus_coins"
         /// (coins a bar that filled pays, in plg); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
-        /// them); a paid spin in a machine with a time bar adds root/timeBar (its bonus
+        /// them); alight, the cells the phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither
+        /// counted by the lines either); a paid spin in a machine with a time bar adds root/timeBar (its bonus
         /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
         /// instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
@@ -390,6 +391,10 @@ namespace GameServer
             if (hot) p.NextHotSymbol = false;
             string useWild = freeSpin || respin || m.WildProp == 0 ? null : p.NextWildProp ?? (p.WildPropChance > 0 && p.Random.Next(p.WildPropChance) == 0 ? DrawCells(p, m, m.WildProp) : null);
             if (useWild != null) p.NextWildProp = null;
+            string alight = freeSpin || respin || m.Alight == 0 ? null : p.NextAlight ?? (p.AlightChance > 0 && p.Random.Next(p.AlightChance) == 0 ? DrawCells(p, m, m.Alight) : null);
+            if (alight != null) p.NextAlight = null;
+            string flyRank = freeSpin || respin || !m.TwoBirdWild ? null : p.NextTwoBirdWild ?? (p.TwoBirdWildChance > 0 && p.Random.Next(p.TwoBirdWildChance) == 0 ? string.Join(",", Enumerable.Range(0, m.Reels).OrderBy(r => p.Random.Next()).Take(2)) : null);
+            if (flyRank != null) p.NextTwoBirdWild = null;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -437,6 +442,8 @@ namespace GameServer
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (hot) result.Add(A("hot", m.HotSymbol));
             if (useWild != null) result.Add(A("usewild", useWild));
+            if (alight != null) result.Add(A("alight", alight));
+            if (flyRank != null) result.Add(A("flyrank", flyRank));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
