@@ -968,6 +968,21 @@ public partial class SlotsMachineDB : DataBase
                 m_UseWildResult.AddRange(new List<string>(resultNode.Attributes["usewild"].Value.Split(',')).ConvertAll(int.Parse));
                 m_IfWildProp = true;
             }
+            // The phoenix (Alight_pre) with this spin: "alight" is the cells it ignites, "pos,pos,...", each left a wild.
+            if (resultNode.Attributes["alight"] != null)
+            {
+                AlightIconPos.Clear();
+                foreach (string pos in resultNode.Attributes["alight"].Value.Split(','))
+                {
+                    AlightIconPos[pos] = string.Empty;
+                }
+            }
+            // The two wild birds (TwoBirdWild_pre) with this spin: "flyrank" is the reels they turn wild, "reel,reel".
+            if (resultNode.Attributes["flyrank"] != null)
+            {
+                m_FlyRankNum.Clear();
+                m_FlyRankNum.AddRange(new List<string>(resultNode.Attributes["flyrank"].Value.Split(',')).ConvertAll(int.Parse));
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();
