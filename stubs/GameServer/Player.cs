@@ -184,6 +184,10 @@ namespace GameServer
         /// <summary>The new respin series under way: the respins left and the held cells "cell-0-coins".</summary>
         public int ReSpinNewLeft;
         public List<string> ReSpinNewCells = new List<string>();
+        /// <summary>How many cells the phoenix ignites (Alight_pre, the spin's alight), each left a wild; 0 for none.</summary>
+        public int Alight;
+        /// <summary>Two wild birds (TwoBirdWild_pre, the spin's flyrank) each turn a reel wild.</summary>
+        public bool TwoBirdWild;
 
         public bool IsOpenFor(Player p)
         {
@@ -361,6 +365,8 @@ namespace GameServer
             new Machine { Id = 118, Name = "IconVault", Icon = "IconVault", UnlockLevel = 1, CollectIcon = "0,0,0,0", CollectIconIcon = 8 },
             new Machine { Id = 119, Name = "SerpentIsle", Icon = "SerpentIsle", UnlockLevel = 1, MedusaRespin = 10 },
             new Machine { Id = 121, Name = "EchoSpins", Icon = "EchoSpins", UnlockLevel = 1, ReSpinNew = "50000,200000,1000000" },
+            new Machine { Id = 124, Name = "PhoenixPeak", Icon = "PhoenixPeak", UnlockLevel = 1, Alight = 3 },
+            new Machine { Id = 125, Name = "BirdsOfPrey", Icon = "BirdsOfPrey", UnlockLevel = 1, TwoBirdWild = true },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -510,6 +516,14 @@ namespace GameServer
         /// NextReSpinNew makes the next paid spin win one.</summary>
         public int ReSpinNewChance = 100;
         public bool NextReSpinNew;
+        /// <summary>In a machine with the phoenix, a paid spin ignites Machine.Alight random cells one time in AlightChance
+        /// (0 never); NextAlight ("pos,pos,...") makes the next paid spin ignite those cells.</summary>
+        public int AlightChance = 20;
+        public string NextAlight;
+        /// <summary>In a machine with the two wild birds, they turn two random reels wild in a paid spin one time in
+        /// TwoBirdWildChance (0 never); NextTwoBirdWild ("reel,reel", 0 the first) makes the next paid spin turn those.</summary>
+        public int TwoBirdWildChance = 20;
+        public string NextTwoBirdWild;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;
