@@ -147,6 +147,9 @@ namespace GameServer
         public int DiamondIcon;
         /// <summary>How many cells a wild prop turns wild (WildPropMain_pre, the spin's usewild); 0 for none.</summary>
         public int WildProp;
+        /// <summary>How many stops a jump wild makes after its start cell (JumpWild_pre, the spin's jumpwild); 0 for
+        /// none.</summary>
+        public int JumpWild;
 
         public bool IsOpenFor(Player p)
         {
@@ -317,6 +320,7 @@ namespace GameServer
             new Machine { Id = 109, Name = "MistyTrail", Icon = "MistyTrail", UnlockLevel = 1, Rows = 4, Icons = 11, FredsMis = "20000,100000,500000_10,20,50" },
             new Machine { Id = 114, Name = "GemCavern", Icon = "GemCavern", UnlockLevel = 1, Diamond = "0_20_50", DiamondIcon = 8 },
             new Machine { Id = 120, Name = "MagicWand", Icon = "MagicWand", UnlockLevel = 1, Rows = 4, WildProp = 3 },
+            new Machine { Id = 126, Name = "Hopscotch", Icon = "Hopscotch", UnlockLevel = 1, Rows = 4, JumpWild = 2 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -447,6 +451,11 @@ namespace GameServer
         /// Machine.WildProp random cells; NextWildProp ("pos,pos,...") makes the next paid spin use one on those cells.</summary>
         public int WildPropChance = 30;
         public string NextWildProp;
+        /// <summary>In a machine with jump wilds, a paid spin starts one one time in JumpWildChance (0 never), from a
+        /// random cell over Machine.JumpWild random stops; NextJumpWild ("start-pos_change,pos_change,...") makes the
+        /// next paid spin start that one.</summary>
+        public int JumpWildChance = 30;
+        public string NextJumpWild;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -253,8 +253,9 @@ namespace GameServer
         /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg), the diamond bar "24:now_full_bonus_coins"
         /// (coins a bar that filled pays, in plg); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
-        /// them); a paid spin in a machine with a time bar adds root/timeBar (its bonus
-        /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
+        /// them); jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a
+        /// wild, 2 a moving wild; its lines do not count them); a paid spin in a machine with a time bar adds
+        /// root/timeBar (its bonus in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
         /// instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
@@ -390,6 +391,8 @@ namespace GameServer
             if (hot) p.NextHotSymbol = false;
             string useWild = freeSpin || respin || m.WildProp == 0 ? null : p.NextWildProp ?? (p.WildPropChance > 0 && p.Random.Next(p.WildPropChance) == 0 ? DrawCells(p, m, m.WildProp) : null);
             if (useWild != null) p.NextWildProp = null;
+            string jumpWild = freeSpin || respin || m.JumpWild == 0 ? null : p.NextJumpWild ?? (p.JumpWildChance > 0 && p.Random.Next(p.JumpWildChance) == 0 ? DrawJump(p, m) : null);
+            if (jumpWild != null) p.NextJumpWild = null;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -437,6 +440,7 @@ namespace GameServer
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (hot) result.Add(A("hot", m.HotSymbol));
             if (useWild != null) result.Add(A("usewild", useWild));
+            if (jumpWild != null) result.Add(A("jumpwild", jumpWild));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -686,6 +690,14 @@ namespace GameServer
         private static string DrawCells(Player p, Machine m, int count)
         {
             return string.Join(",", Enumerable.Range(0, m.Reels * m.Rows).OrderBy(c => p.Random.Next()).Take(count));
+        }
+
+        /// <summary>A jump wild from a random cell over Machine.JumpWild other random cells, each stop leaving nothing (0),
+        /// a wild (1) or a moving wild (2): "start-pos_change,pos_change,...".</summary>
+        private static string DrawJump(Player p, Machine m)
+        {
+            int[] cells = Enumerable.Range(0, m.Reels * m.Rows).OrderBy(c => p.Random.Next()).Take(m.JumpWild + 1).ToArray();
+            return cells[0] + "-" + string.Join(",", cells.Skip(1).Select(c => c + "_" + p.Random.Next(3)));
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
