@@ -968,6 +968,16 @@ public partial class SlotsMachineDB : DataBase
                 m_UseWildResult.AddRange(new List<string>(resultNode.Attributes["usewild"].Value.Split(',')).ConvertAll(int.Parse));
                 m_IfWildProp = true;
             }
+            // Jump wilds with this spin: "jumpwild" is each jumper's start cell and its stops, "start-pos_change,..."
+            // joined by '|' (JumpEffArr_pre's path: change 0 leaves nothing, 1 a wild, 2 a moving wild).
+            JumpWildIconPos.Clear();
+            if (resultNode.Attributes["jumpwild"] != null)
+            {
+                foreach (string jump in resultNode.Attributes["jumpwild"].Value.Split('|'))
+                {
+                    JumpWildIconPos[int.Parse(jump.Split('-')[0])] = jump.Split('-')[1];
+                }
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();
