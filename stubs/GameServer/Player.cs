@@ -188,6 +188,9 @@ namespace GameServer
         public int Alight;
         /// <summary>Two wild birds (TwoBirdWild_pre, the spin's flyrank) each turn a reel wild.</summary>
         public bool TwoBirdWild;
+        /// <summary>How many stops a jump wild makes after its start cell (JumpWild_pre, the spin's jumpwild); 0 for
+        /// none.</summary>
+        public int JumpWild;
 
         public bool IsOpenFor(Player p)
         {
@@ -367,6 +370,7 @@ namespace GameServer
             new Machine { Id = 121, Name = "EchoSpins", Icon = "EchoSpins", UnlockLevel = 1, ReSpinNew = "50000,200000,1000000" },
             new Machine { Id = 124, Name = "PhoenixPeak", Icon = "PhoenixPeak", UnlockLevel = 1, Alight = 3 },
             new Machine { Id = 125, Name = "BirdsOfPrey", Icon = "BirdsOfPrey", UnlockLevel = 1, TwoBirdWild = true },
+            new Machine { Id = 126, Name = "Hopscotch", Icon = "Hopscotch", UnlockLevel = 1, Rows = 4, JumpWild = 2 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -524,6 +528,11 @@ namespace GameServer
         /// TwoBirdWildChance (0 never); NextTwoBirdWild ("reel,reel", 0 the first) makes the next paid spin turn those.</summary>
         public int TwoBirdWildChance = 20;
         public string NextTwoBirdWild;
+        /// <summary>In a machine with jump wilds, a paid spin starts one one time in JumpWildChance (0 never), from a
+        /// random cell over Machine.JumpWild random stops; NextJumpWild ("start-pos_change,pos_change,...") makes the
+        /// next paid spin start that one.</summary>
+        public int JumpWildChance = 30;
+        public string NextJumpWild;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -272,9 +272,11 @@ namespace GameServer
         /// starts and with each respin (coins, in plg, with its last); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
         /// them); alight, the cells the phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither
-        /// counted by the lines either); a paid spin in a machine with a time bar adds root/timeBar (its bonus in
-        /// plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The bet is per
-        /// line: the spin costs bet * line. A posted "icons" (the admin test value) is used
+        /// counted by the lines either); jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change"
+        /// (change 0 nothing, 1 a wild, 2 a moving wild; its lines do not count them); a paid spin in a machine with a
+        /// time bar adds root/timeBar (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as
+        /// Machine.SelectedJackpot. The bet is per line: the spin costs bet * line. A posted "icons" (the admin test
+        /// value) is used
         /// instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
@@ -469,6 +471,8 @@ namespace GameServer
             if (alight != null) p.NextAlight = null;
             string flyRank = freeSpin || respin || !m.TwoBirdWild ? null : p.NextTwoBirdWild ?? (p.TwoBirdWildChance > 0 && p.Random.Next(p.TwoBirdWildChance) == 0 ? string.Join(",", Enumerable.Range(0, m.Reels).OrderBy(r => p.Random.Next()).Take(2)) : null);
             if (flyRank != null) p.NextTwoBirdWild = null;
+            string jumpWild = freeSpin || respin || m.JumpWild == 0 ? null : p.NextJumpWild ?? (p.JumpWildChance > 0 && p.Random.Next(p.JumpWildChance) == 0 ? DrawJump(p, m) : null);
+            if (jumpWild != null) p.NextJumpWild = null;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -523,6 +527,7 @@ namespace GameServer
             if (useWild != null) result.Add(A("usewild", useWild));
             if (alight != null) result.Add(A("alight", alight));
             if (flyRank != null) result.Add(A("flyrank", flyRank));
+            if (jumpWild != null) result.Add(A("jumpwild", jumpWild));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -838,6 +843,14 @@ namespace GameServer
         private static string DrawCells(Player p, Machine m, int count)
         {
             return string.Join(",", Enumerable.Range(0, m.Reels * m.Rows).OrderBy(c => p.Random.Next()).Take(count));
+        }
+
+        /// <summary>A jump wild from a random cell over Machine.JumpWild other random cells, each stop leaving nothing (0),
+        /// a wild (1) or a moving wild (2): "start-pos_change,pos_change,...".</summary>
+        private static string DrawJump(Player p, Machine m)
+        {
+            int[] cells = Enumerable.Range(0, m.Reels * m.Rows).OrderBy(c => p.Random.Next()).Take(m.JumpWild + 1).ToArray();
+            return cells[0] + "-" + string.Join(",", cells.Skip(1).Select(c => c + "_" + p.Random.Next(3)));
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
