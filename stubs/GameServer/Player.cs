@@ -147,6 +147,13 @@ namespace GameServer
         public int DiamondIcon;
         /// <summary>How many cells a wild prop turns wild (WildPropMain_pre, the spin's usewild); 0 for none.</summary>
         public int WildProp;
+        /// <summary>A compass wild (CompassWildMain_pre, the spin's compass): a paid spin may stop a compass on a cell;
+        /// its needle turns to one of eight directions, numbered 3 x the reel step + the row step (1 down, 4 down
+        /// right, 3 right, 2 up right, -1 up, -4 up left, -3 left, -2 down left), and the cells that way to the edge of
+        /// the reels turn wild.</summary>
+        public bool CompassWild;
+        /// <summary>How many reels a big-rank wild covers (BigRankWildMain_pre, the spin's bigrank); 0 for none.</summary>
+        public int BigRankWild;
 
         public bool IsOpenFor(Player p)
         {
@@ -317,6 +324,8 @@ namespace GameServer
             new Machine { Id = 109, Name = "MistyTrail", Icon = "MistyTrail", UnlockLevel = 1, Rows = 4, Icons = 11, FredsMis = "20000,100000,500000_10,20,50" },
             new Machine { Id = 114, Name = "GemCavern", Icon = "GemCavern", UnlockLevel = 1, Diamond = "0_20_50", DiamondIcon = 8 },
             new Machine { Id = 120, Name = "MagicWand", Icon = "MagicWand", UnlockLevel = 1, Rows = 4, WildProp = 3 },
+            new Machine { Id = 127, Name = "CompassRose", Icon = "CompassRose", UnlockLevel = 1, CompassWild = true },
+            new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -447,6 +456,14 @@ namespace GameServer
         /// Machine.WildProp random cells; NextWildProp ("pos,pos,...") makes the next paid spin use one on those cells.</summary>
         public int WildPropChance = 30;
         public string NextWildProp;
+        /// <summary>In a machine with a compass wild, a paid spin stops one on a random cell, turned a random way, one time
+        /// in CompassWildChance (0 never); NextCompassWild ("cell_direction") makes the next paid spin stop one there.</summary>
+        public int CompassWildChance = 30;
+        public string NextCompassWild;
+        /// <summary>In a machine with big-rank wilds, a paid spin has one cover Machine.BigRankWild random reels one time
+        /// in BigRankWildChance (0 never); NextBigRankWild ("reel,reel", from 0) makes the next paid spin cover those.</summary>
+        public int BigRankWildChance = 30;
+        public string NextBigRankWild;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

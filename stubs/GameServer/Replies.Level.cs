@@ -253,7 +253,9 @@ namespace GameServer
         /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg), the diamond bar "24:now_full_bonus_coins"
         /// (coins a bar that filled pays, in plg); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
-        /// them); a paid spin in a machine with a time bar adds root/timeBar (its bonus
+        /// them); compass, a compass wild "cell_direction_pos,pos" (the cells it turns wild, Machine.CompassWild);
+        /// bigrank, the cells of the reels a big-rank wild covers "pos,pos" (Machine.BigRankWild; the lines count
+        /// neither); a paid spin in a machine with a time bar adds root/timeBar (its bonus
         /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
         /// instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
@@ -390,6 +392,10 @@ namespace GameServer
             if (hot) p.NextHotSymbol = false;
             string useWild = freeSpin || respin || m.WildProp == 0 ? null : p.NextWildProp ?? (p.WildPropChance > 0 && p.Random.Next(p.WildPropChance) == 0 ? DrawCells(p, m, m.WildProp) : null);
             if (useWild != null) p.NextWildProp = null;
+            string compass = freeSpin || respin || !m.CompassWild ? null : p.NextCompassWild ?? (p.CompassWildChance > 0 && p.Random.Next(p.CompassWildChance) == 0 ? DrawCompass(p, m) : null);
+            if (compass != null) p.NextCompassWild = null;
+            string bigRank = freeSpin || respin || m.BigRankWild == 0 ? null : p.NextBigRankWild ?? (p.BigRankWildChance > 0 && p.Random.Next(p.BigRankWildChance) == 0 ? string.Join(",", Enumerable.Range(0, m.Reels).OrderBy(r => p.Random.Next()).Take(m.BigRankWild).OrderBy(r => r)) : null);
+            if (bigRank != null) p.NextBigRankWild = null;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -437,6 +443,8 @@ namespace GameServer
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (hot) result.Add(A("hot", m.HotSymbol));
             if (useWild != null) result.Add(A("usewild", useWild));
+            if (compass != null) result.Add(A("compass", compass + "_" + string.Join(",", CompassCells(m, compass))));
+            if (bigRank != null) result.Add(A("bigrank", string.Join(",", bigRank.Split(',').SelectMany(r => Enumerable.Range(0, m.Rows).Select(row => Cell(m, int.Parse(r), row))))));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -686,6 +694,32 @@ namespace GameServer
         private static string DrawCells(Player p, Machine m, int count)
         {
             return string.Join(",", Enumerable.Range(0, m.Reels * m.Rows).OrderBy(c => p.Random.Next()).Take(count));
+        }
+
+        /// <summary>A compass on a random cell turned a random way that has cells ahead of it, "cell_direction".</summary>
+        private static string DrawCompass(Player p, Machine m)
+        {
+            int[] directions = { 1, 4, 3, 2, -1, -4, -3, -2 };
+            while (true)
+            {
+                string compass = p.Random.Next(m.Reels * m.Rows) + "_" + directions[p.Random.Next(directions.Length)];
+                if (CompassCells(m, compass).Count > 0) return compass;
+            }
+        }
+
+        /// <summary>The cells a compass "cell_direction" points at, from the next one to the edge of the reels; a
+        /// direction is 3 x the reel step + the row step.</summary>
+        private static List<int> CompassCells(Machine m, string compass)
+        {
+            string[] parts = compass.Split('_');
+            int cell = int.Parse(parts[0]), direction = int.Parse(parts[1]);
+            int reelStep = (int)Math.Round(direction / 3.0), rowStep = direction - 3 * reelStep;
+            List<int> cells = new List<int>();
+            for (int reel = cell / m.Rows + reelStep, row = cell % m.Rows + rowStep; reel >= 0 && reel < m.Reels && row >= 0 && row < m.Rows; reel += reelStep, row += rowStep)
+            {
+                cells.Add(Cell(m, reel, row));
+            }
+            return cells;
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }

@@ -19,7 +19,7 @@ public static class TestGame
         Server.Stop();
         Server = GameServer.Server.Start(0);
         // Free spins, scatter picks, respins and jackpots start only when a test asks for them.
-        Server.Player.FreeSpinChance = Server.Player.ScatterPickChance = Server.Player.RespinChance = Server.Player.OneJackPotChance = Server.Player.SaveRespinChance = Server.Player.RhinoThunderChance = Server.Player.HotSymbolChance = Server.Player.WinLockRespinChance = Server.Player.CuddlyPlayChance = Server.Player.RagingBuffaloChance = Server.Player.FredsMisChance = Server.Player.WildPropChance = 0;
+        Server.Player.FreeSpinChance = Server.Player.ScatterPickChance = Server.Player.RespinChance = Server.Player.OneJackPotChance = Server.Player.SaveRespinChance = Server.Player.RhinoThunderChance = Server.Player.HotSymbolChance = Server.Player.WinLockRespinChance = Server.Player.CuddlyPlayChance = Server.Player.RagingBuffaloChance = Server.Player.FredsMisChance = Server.Player.WildPropChance = Server.Player.CompassWildChance = Server.Player.BigRankWildChance = 0;
         // Seeded reels: a random five of a kind (whose pop-up waits for a tap) cannot stop a test's spins.
         Server.Player.Random = new System.Random(3);
         if (setup != null) setup(Server.Player);
