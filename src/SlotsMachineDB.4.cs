@@ -968,6 +968,24 @@ public partial class SlotsMachineDB : DataBase
                 m_UseWildResult.AddRange(new List<string>(resultNode.Attributes["usewild"].Value.Split(',')).ConvertAll(int.Parse));
                 m_IfWildProp = true;
             }
+            // A compass wild with this spin: "compass" is "cell_direction_pos,pos,...", the cell it stops on, the way its
+            // needle turns and the cells that way it turns wild.
+            if (resultNode.Attributes["compass"] != null)
+            {
+                string[] compass = resultNode.Attributes["compass"].Value.Split('_');
+                m_CompassWildStartPos = int.Parse(compass[0]);
+                m_CompassWildDir = int.Parse(compass[1]);
+                m_CompassWildEndPos.Clear();
+                m_CompassWildEndPos.AddRange(new List<string>(compass[2].Split(',')).ConvertAll(int.Parse));
+                m_IfCompassWild = true;
+            }
+            // Big-rank wilds with this spin: "bigrank" is the cells of the reels they cover, V_IconInRowCount a reel.
+            if (resultNode.Attributes["bigrank"] != null)
+            {
+                m_BigRankWildIndex.Clear();
+                m_BigRankWildIndex.AddRange(new List<string>(resultNode.Attributes["bigrank"].Value.Split(',')).ConvertAll(int.Parse));
+                m_IsNeedBigRankWild = true;
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();
@@ -2570,6 +2588,7 @@ public partial class SlotsMachineDB : DataBase
     public bool V_IsNeedBigRankWild
     {
         get { return m_IsNeedBigRankWild; }
+        set { m_IsNeedBigRankWild = value; }
     }
 
     // Icon each reel is cloned to.

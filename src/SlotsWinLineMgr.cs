@@ -2894,6 +2894,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
         if (m_ControlMgr.m_DBMgr.m_slotsDB.V_IsNeedBigRankWild) {
             m_BigRankWild = true;
             SlotsReward.F_CreateBigRankWildMain(gameObject, "PlayEndBigRankWild");
+            m_ControlMgr.m_DBMgr.m_slotsDB.V_IsNeedBigRankWild = false;
             return true;
         }
         return false;

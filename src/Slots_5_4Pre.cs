@@ -1255,7 +1255,14 @@ public class Slots_5_4Pre : ViewBase , EventHandler
     {
         // Maps a flat icon index (0..19, four per reel) to its reel and the position inside it;
         // e.g. 13 fails "13-15>0", passes "13-11>0", so it returns Row_4 with rowIconIndex 1.
-        // Index 16 and up goes to Row_5, so 19 gives position 3.
+        // Index 16 and up goes to Row_5, so 19 gives position 3. Standing for the five-by-three
+        // panel, it counts the cells as the reels show them (V_AddIconEachRow).
+        if (m_ControlMgr.m_DBMgr.m_slotsDB.V_SlotPanel == EM_SlotPanelType.FiveThree)
+        {
+            int reel = m_ControlMgr.m_DBMgr.m_slotsDB.F_GetRowNum(iconIndex);
+            rowIconIndex = iconIndex - m_ControlMgr.m_DBMgr.m_slotsDB.V_AddIconEachRow[reel];
+            return RowLists[reel];
+        }
         if (iconIndex - 15 > 0)
         {
             // Subtracts 16 although the test is against 15, so 16 maps to position 0 of Row_5;
