@@ -960,6 +960,12 @@ public partial class SlotsMachineDB : DataBase
                     m_IfGetDiamondBonus = m_IconColl > 0;
                     continue;
                 }
+                // A jackpot of the top bar (WildRosePlayer_pre 17, VampireMoneyPlayer_pre 16): the coins it pays.
+                if (type == EM_NewPlayType.WildRosePlayer || type == EM_NewPlayType.VampireMoneyJackPot)
+                {
+                    V_NowMission.OnceRewardNum = long.Parse(play[1]);
+                    continue;
+                }
                 // The once-jackpot bar (OnceJackPotBar_pre), "count_pos,pos_coins": its row's count after this spin, the
                 // cells whose pickups fly to it (a collect, m_hasOnceJackPotCollect) and the jackpot it wins, which the
                 // win pop-up pays on close.
