@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Panel over the reels showing the machine's shared jackpot pools, top tier first; it follows
-/// the pool values the server pushes.
+/// the pool values getJackpot brings (JackPotMissonOk).
 /// </summary>
 public class AllJackPot_pre : ViewBase, EventHandler
 {
