@@ -147,6 +147,11 @@ namespace GameServer
         public int DiamondIcon;
         /// <summary>How many cells a wild prop turns wild (WildPropMain_pre, the spin's usewild); 0 for none.</summary>
         public int WildProp;
+        /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
+        /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
+        /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
+        public string JackPot;
+        public int JackPotIcon;
 
         public bool IsOpenFor(Player p)
         {
@@ -317,6 +322,7 @@ namespace GameServer
             new Machine { Id = 109, Name = "MistyTrail", Icon = "MistyTrail", UnlockLevel = 1, Rows = 4, Icons = 11, FredsMis = "20000,100000,500000_10,20,50" },
             new Machine { Id = 114, Name = "GemCavern", Icon = "GemCavern", UnlockLevel = 1, Diamond = "0_20_50", DiamondIcon = 8 },
             new Machine { Id = 120, Name = "MagicWand", Icon = "MagicWand", UnlockLevel = 1, Rows = 4, WildProp = 3 },
+            new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>

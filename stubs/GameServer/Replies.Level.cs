@@ -99,7 +99,7 @@ namespace GameServer
         /// Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), one with Fred's walkers "5:" +
         /// Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), joined by ';'; jt (Machine.UnionJackpot) shows the four
         /// jackpots on the lobby tile. A machine with a diamond bar carries its count i_n, full count i_ns and bonus
-        /// ic_b (Machine.Diamond). VIP machines carry mb (the least bet) and bets (the bets from it up). A
+        /// ic_b (Machine.Diamond), one with a jackpot bar its counts i_j (Machine.JackPot). VIP machines carry mb (the least bet) and bets (the bets from it up). A
         /// coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
         private static List<XElement> Slots(Player p)
         {
@@ -156,6 +156,7 @@ namespace GameServer
                 string[] bar = m.Diamond.Split('_');
                 e.Add(A("i_n", bar[0]), A("i_ns", bar[1]), A("ic_b", bar[2]));
             }
+            if (m.JackPot != null) e.Add(A("i_j", m.JackPot));
             if (m.MinBet > 0)
             {
                 e.Add(A("mb", m.MinBet));
@@ -253,7 +254,8 @@ namespace GameServer
         /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg), the diamond bar "24:now_full_bonus_coins"
         /// (coins a bar that filled pays, in plg); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
-        /// them); a paid spin in a machine with a time bar adds root/timeBar (its bonus
+        /// them); i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry); a paid spin in a
+        /// machine with a time bar adds root/timeBar (its bonus
         /// in plg). The bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used
         /// instead of a draw.
         /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
@@ -437,6 +439,7 @@ namespace GameServer
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (hot) result.Add(A("hot", m.HotSymbol));
             if (useWild != null) result.Add(A("usewild", useWild));
+            if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -686,6 +689,21 @@ namespace GameServer
         private static string DrawCells(Player p, Machine m, int count)
         {
             return string.Join(",", Enumerable.Range(0, m.Reels * m.Rows).OrderBy(c => p.Random.Next()).Take(count));
+        }
+
+        /// <summary>The jackpot bar after a spin, "count_target,...": each cell that shows JackPotIcon + an entry's index
+        /// adds one to that entry's count, up to its target.</summary>
+        private static string CollectJackPot(Machine m, int[] icons)
+        {
+            string[] entries = m.JackPot.Split(',');
+            for (int i = 0; i < entries.Length; i++)
+            {
+                string[] entry = entries[i].Split('_');
+                int count = Math.Min(int.Parse(entry[1]), int.Parse(entry[0]) + icons.Count(c => c == m.JackPotIcon + i));
+                entries[i] = count.ToString(CultureInfo.InvariantCulture) + "_" + entry[1];
+            }
+            m.JackPot = string.Join(",", entries);
+            return m.JackPot;
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
