@@ -968,6 +968,11 @@ public partial class SlotsMachineDB : DataBase
                 m_UseWildResult.AddRange(new List<string>(resultNode.Attributes["usewild"].Value.Split(',')).ConvertAll(int.Parse));
                 m_IfWildProp = true;
             }
+            // The jackpot bar's counts after this spin (JackPotBar_pre), in the lobby entry's shape "count_target,...".
+            if (resultNode.Attributes["i_j"] != null)
+            {
+                V_NowMission.JackPot = resultNode.Attributes["i_j"].Value;
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();
