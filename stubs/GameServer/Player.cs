@@ -198,6 +198,11 @@ namespace GameServer
         public bool CompassWild;
         /// <summary>How many reels a big-rank wild covers (BigRankWildMain_pre, the spin's bigrank); 0 for none.</summary>
         public int BigRankWild;
+        /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
+        /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
+        /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
+        public string JackPot;
+        public int JackPotIcon;
 
         public bool IsOpenFor(Player p)
         {
@@ -380,6 +385,7 @@ namespace GameServer
             new Machine { Id = 126, Name = "Hopscotch", Icon = "Hopscotch", UnlockLevel = 1, Rows = 4, JumpWild = 2 },
             new Machine { Id = 127, Name = "CompassRose", Icon = "CompassRose", UnlockLevel = 1, CompassWild = true },
             new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
+            new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>

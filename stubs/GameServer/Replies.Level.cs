@@ -79,35 +79,36 @@ namespace GameServer
         /// <summary>MissionDB.SlotsInfo_CallBack: root/maxBet@value, the player's bets (LevelDB.m_Multiple2).</summary>
         private static XElement MaxBetNode(Player p) { return E("maxBet", A("value", Join(p.Bets))); }
 
-        /// <summary>MissionDB.SlotsInfo_CallBack: one root/slots@type per lobby tab ("0" regular, "1" tournament,
-        /// "2" jackpot, "3" VIP) with one s per machine. sid, f, fn, fb, g, d, io, itm and sv are read without a
-        /// null check; i must run 0..n-1 within each tab (the layout loop reads by position); io=1 is open
-        /// (islcok = io == 0); rq=0 a=level or rq=2 a=VIP level is the unlock rule; it=1 is a full-column icon;
-        /// ic is the icon's name. Tournament machines (itm=1) need tdt (length), tt (seconds left), tty (race
-        /// type), tp (pool, a number) and tps (players). A jackpot machine's pool is pl="28:poolId_v1,v2,v3,v4"
-        /// (EM_NewPlayType.IndiaAllJackPot, lowest tier first), which getJackpot's root/pool then updates by
-        /// position; a machine with a jackpot panel adds "9:" + Machine.OneJackPot (EM_NewPlayType.OneJackPot2),
-        /// one with dragon counters "27:" + Machine.Dragons (EM_NewPlayType.DragonsBar), one with a top collect
-        /// bar "23:" + Machine.TopCollect (EM_NewPlayType.TopCollectMove), one that saves respins "14:" + its saved
-        /// bets (EM_NewPlayType.SaveRespinBar), one with a collect bar "30:" + Machine.CollectSprite
+        /// <summary>MissionDB.SlotsInfo_CallBack: one root/slots@type per lobby tab ("0" regular, "1" tournament, "2"
+        /// jackpot, "3" VIP) with one s per machine. sid, f, fn, fb, g, d, io, itm and sv are read without a null
+        /// check; i must run 0..n-1 within each tab (the layout loop reads by position); io=1 is open (islcok = io ==
+        /// 0); rq=0 a=level or rq=2 a=VIP level is the unlock rule; it=1 is a full-column icon; ic is the icon's name.
+        /// Tournament machines (itm=1) need tdt (length), tt (seconds left), tty (race type), tp (pool, a number) and
+        /// tps (players). A jackpot machine's pool is pl="28:poolId_v1,v2,v3,v4" (EM_NewPlayType.IndiaAllJackPot,
+        /// lowest tier first), which getJackpot's root/pool then updates by position; a machine with a jackpot panel
+        /// adds "9:" + Machine.OneJackPot (EM_NewPlayType.OneJackPot2), one with dragon counters "27:" +
+        /// Machine.Dragons (EM_NewPlayType.DragonsBar), one with a top collect bar "23:" + Machine.TopCollect
+        /// (EM_NewPlayType.TopCollectMove), one that saves respins "14:" + its saved bets
+        /// (EM_NewPlayType.SaveRespinBar), one with a collect bar "30:" + Machine.CollectSprite
         /// (EM_NewPlayType.CollectSprite), one with thunder jackpots "2:" + Machine.RhinoThunder
         /// (EM_NewPlayType.RhinoThunder), one with surf-cash jackpots "1:" + Machine.SurfCash
         /// (EM_NewPlayType.SurfCashTurntable), one with four jackpots "7:" + Machine.GloriousPlay
         /// (EM_NewPlayType.GloriousPlay), one with win-lock respins "4:" + Machine.WinLockRespin + "_lv_cells" (the
         /// series under way, EM_NewPlayType.WinLockRespin), one with a wheel panel "6:" + Machine.CuddlyPlay + "_0"
-        /// (wheel level 0, EM_NewPlayType.CuddlyPlay), one with two-wild collect bars "19:pos_bet" and "20:left_bet" from
-        /// Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), one with Fred's walkers "5:" +
-        /// Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), one with a top bar's
+        /// (wheel level 0, EM_NewPlayType.CuddlyPlay), one with two-wild collect bars "19:pos_bet" and "20:left_bet"
+        /// from Machine.CollectWilds (EM_NewPlayType.CollectWildTwo and CollectWildSame), one with Fred's walkers "5:"
+        /// + Machine.FredsMis + "__" + its green cells (EM_NewPlayType.FredsMis, no walkers), one with a top bar's
         /// jackpots "17:" + Machine.WildRose (EM_NewPlayType.WildRosePlayer) or "16:" + Machine.VampireMoney
         /// (EM_NewPlayType.VampireMoneyJackPot), one with a once-jackpot bar "22:" + Machine.OnceJackPot
         /// (EM_NewPlayType.OnceJackPot), one with a collect-icon jackpot bar "21:_" + Machine.CollectIcon
         /// (EM_NewPlayType.CollectIconJackPot), one with Medusa respins "13:" + the series under way
-        /// (EM_NewPlayType.MedusaRespin, "true_cells_icon" or "false"), one with new respins "18:" + Machine.ReSpinNew +
-        /// "_left_all_cells" (the series under way, EM_NewPlayType.ReSpinNew), joined by ';'; jt (Machine.UnionJackpot) shows the four
-        /// jackpots on the lobby tile; bj (Machine.JackpotBets) lists the machine's jackpot bets. A machine with a
-        /// diamond bar carries its count i_n, full count i_ns and bonus
-        /// ic_b (Machine.Diamond). VIP machines carry mb (the least bet) and bets (the bets from it up). A
-        /// coming-soon placeholder is is_c=1 with ci and nothing else read.</summary>
+        /// (EM_NewPlayType.MedusaRespin, "true_cells_icon" or "false"), one with new respins "18:" + Machine.ReSpinNew
+        /// + "_left_all_cells" (the series under way, EM_NewPlayType.ReSpinNew), joined by ';'; jt
+        /// (Machine.UnionJackpot) shows the four jackpots on the lobby tile; bj (Machine.JackpotBets) lists the
+        /// machine's jackpot bets. A machine with a diamond bar carries its count i_n, full count i_ns and bonus ic_b
+        /// (Machine.Diamond), one with a jackpot bar its counts i_j (Machine.JackPot). VIP machines carry mb (the least
+        /// bet) and bets (the bets from it up). A coming-soon placeholder is is_c=1 with ci and nothing else
+        /// read.</summary>
         private static List<XElement> Slots(Player p)
         {
             List<XElement> tabs = new List<XElement>();
@@ -170,6 +171,7 @@ namespace GameServer
                 string[] bar = m.Diamond.Split('_');
                 e.Add(A("i_n", bar[0]), A("i_ns", bar[1]), A("ic_b", bar[2]));
             }
+            if (m.JackPot != null) e.Add(A("i_j", m.JackPot));
             if (m.MinBet > 0)
             {
                 e.Add(A("mb", m.MinBet));
@@ -252,35 +254,33 @@ namespace GameServer
         private static long LinePay(int count) { return count >= 5 ? 100 : count == 4 ? 20 : 5; }
 
         /// <summary>spin: the reply in the shape of the client's own tutorial result (SlotsMachineDB.F_RandFromServer):
-        /// root/result@icons (one icon per cell, reel by reel, top to bottom - the order SlotsWinLineMgr numbers
-        /// its cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp
-        /// (total and in-level experience), plus lv, and the machine's plays as play entries joined by ';': a
-        /// respin, a jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons,
-        /// top collect bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar
-        /// "30:count_pos,pos" after the spin, a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand,
-        /// coins in plg), a win-lock respin "4:lv_cells_jackpot_coins" (jackpot -1 none, 0 minor .. 2 grand,
-        /// coins in plg), a wheel jackpot "6:" + Machine.CuddlyPlay + "_1_" + CuddlyWheels + "_2_tier_coins"
-        /// (the wheel of level 0 turns, level 1 after it; tier 0 minor .. 2 grand, coins in plg), and in a free spin
-        /// the buffalo's change "32:icon,icon" (the icons whose cells show the buffalo's icon instead), and the
-        /// two-wild collect bars "19:pos_bet" and "20:left_bet" after the spin, and Fred's walkers "5:" +
-        /// Machine.FredsMis + "_walkers_green_jackpot_coins" (walkers "from-count" joined by ',', the round's green
-        /// cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg), the diamond bar "24:now_full_bonus_coins"
-        /// (coins a bar that filled pays, in plg), a top bar's jackpot "17:coins" or "16:coins" (in plg), a paid spin's
-        /// once-jackpot row "22:count_pos,pos_coins" (coins in plg) and collect-icon jackpot bar
-        /// "21:cells_counts_tier_now", a Medusa respin "13:true_cells_icon" as a series starts and with each respin
-        /// ("13:false" with its last), a new respin "18:" + Machine.ReSpinNew + "_left_all_cells_coins" as a series
-        /// starts and with each respin (coins, in plg, with its last); hot, a hot
-        /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count
-        /// them); alight, the cells the phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither
-        /// counted by the lines either); jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change"
-        /// (change 0 nothing, 1 a wild, 2 a moving wild; its lines do not count them); compass, a compass wild
-        /// "cell_direction_pos,pos" (the cells it turns wild, Machine.CompassWild); bigrank, the cells of the reels a
-        /// big-rank wild covers "pos,pos" (Machine.BigRankWild; the lines count neither); a paid spin in a machine
-        /// with a time bar adds root/timeBar (its bonus in plg). A posted selJackpot (the double jackpot chosen) is
-        /// kept as Machine.SelectedJackpot. The bet is per line: the spin costs bet * line. A posted "icons" (the
-        /// admin test value) is used
-        /// instead of a draw.
-        /// Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
+        /// root/result@icons (one icon per cell, reel by reel, top to bottom - the order SlotsWinLineMgr numbers its
+        /// cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp (total
+        /// and in-level experience), plus lv, and the machine's plays as play entries joined by ';': a respin, a
+        /// jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons, top collect
+        /// bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar "30:count_pos,pos" after the
+        /// spin, a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand, coins in plg), a win-lock respin
+        /// "4:lv_cells_jackpot_coins" (jackpot -1 none, 0 minor .. 2 grand, coins in plg), a wheel jackpot "6:" +
+        /// Machine.CuddlyPlay + "_1_" + CuddlyWheels + "_2_tier_coins" (the wheel of level 0 turns, level 1 after it;
+        /// tier 0 minor .. 2 grand, coins in plg), and in a free spin the buffalo's change "32:icon,icon" (the icons
+        /// whose cells show the buffalo's icon instead), and the two-wild collect bars "19:pos_bet" and "20:left_bet"
+        /// after the spin, and Fred's walkers "5:" + Machine.FredsMis + "_walkers_green_jackpot_coins" (walkers
+        /// "from-count" joined by ',', the round's green cells, a jackpot -1 none, 0 minor .. 2 grand, coins in plg),
+        /// the diamond bar "24:now_full_bonus_coins" (coins a bar that filled pays, in plg), a top bar's jackpot
+        /// "17:coins" or "16:coins" (in plg), a paid spin's once-jackpot row "22:count_pos,pos_coins" (coins in plg)
+        /// and collect-icon jackpot bar "21:cells_counts_tier_now", a Medusa respin "13:true_cells_icon" as a series
+        /// starts and with each respin ("13:false" with its last), a new respin "18:" + Machine.ReSpinNew +
+        /// "_left_all_cells_coins" as a series starts and with each respin (coins, in plg, with its last); hot, a hot
+        /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count them);
+        /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry); alight, the cells the
+        /// phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither counted by the lines either);
+        /// jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a wild, 2 a
+        /// moving wild; its lines do not count them); compass, a compass wild "cell_direction_pos,pos" (the cells it
+        /// turns wild, Machine.CompassWild); bigrank, the cells of the reels a big-rank wild covers "pos,pos"
+        /// (Machine.BigRankWild; the lines count neither); a paid spin in a machine with a time bar adds root/timeBar
+        /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
+        /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
+        /// draw. Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
         private static string Spin(Server s, ReceivedRequest req, Player p)
         {
@@ -536,6 +536,7 @@ namespace GameServer
             if (jumpWild != null) result.Add(A("jumpwild", jumpWild));
             if (compass != null) result.Add(A("compass", compass + "_" + string.Join(",", CompassCells(m, compass))));
             if (bigRank != null) result.Add(A("bigrank", string.Join(",", bigRank.Split(',').SelectMany(r => Enumerable.Range(0, m.Rows).Select(row => Cell(m, int.Parse(r), row))))));
+            if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -885,6 +886,21 @@ namespace GameServer
                 cells.Add(Cell(m, reel, row));
             }
             return cells;
+        }
+
+        /// <summary>The jackpot bar after a spin, "count_target,...": each cell that shows JackPotIcon + an entry's index
+        /// adds one to that entry's count, up to its target.</summary>
+        private static string CollectJackPot(Machine m, int[] icons)
+        {
+            string[] entries = m.JackPot.Split(',');
+            for (int i = 0; i < entries.Length; i++)
+            {
+                string[] entry = entries[i].Split('_');
+                int count = Math.Min(int.Parse(entry[1]), int.Parse(entry[0]) + icons.Count(c => c == m.JackPotIcon + i));
+                entries[i] = count.ToString(CultureInfo.InvariantCulture) + "_" + entry[1];
+            }
+            m.JackPot = string.Join(",", entries);
+            return m.JackPot;
         }
 
         private static int Cell(Machine m, int reel, int row) { return reel * m.Rows + Math.Min(row, m.Rows - 1); }
