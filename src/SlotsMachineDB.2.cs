@@ -1196,11 +1196,10 @@ public partial class SlotsMachineDB : DataBase
             {
                 if (nodeList.Count > 0)
                 {
+                    // The machine's own names only: none of the previous machine's remain.
+                    m_ALLTopCollectName.Clear();
                     for (int i = 0; i < nodeList.Count; i++)
                     {
-                        // Names are appended without clearing the list first. Entries from an
-                        // earlier call remain unless that call hit the clear in the no-node
-                        // branches.
                         if(nodeList[i].Attributes["allTopCollect"]!=null)
                         {
                             m_ALLTopCollectName.Add(nodeList[i].Attributes["allTopCollect"].Value);
@@ -1342,8 +1341,7 @@ public partial class SlotsMachineDB : DataBase
 
                         if (nodeList[i].Attributes["doubleJackPot"] != null)
                         {
-                            // Icons are appended without clearing first when the attribute exists.
-                            // The list is cleared only when a node lacks the attribute.
+                            m_DoubleJackPotIconList.Clear();
                             string[] temp = nodeList[i].Attributes["doubleJackPot"].Value.Split(new char[] { ',' });
                             for (int j = 0; j < temp.Length; j++)
                             {

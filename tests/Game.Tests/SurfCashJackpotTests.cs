@@ -43,4 +43,20 @@ public class SurfCashJackpotTests
         Assert.Equal((1000000 + 50 * cost2).ToString("n0"), panel.GrandValue.text);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void AfterAnotherMachineWaveRiderShowsOnlyItsOwnOverlay()
+    {
+        SpinTests.InGame(p => p.Quests.Clear(), "ThunderRidge");
+        Assert.NotNull(Object.FindObjectOfType<RhinoThunderPlay_pre>());
+        Host.Command("click RaceingPanel_pre.OnClickBackHome", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 10));
+        Host.Wait(2);
+        Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == "WaveRider").OnClick();
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Game", 15));
+        Host.Wait(3);
+        Assert.NotNull(Object.FindObjectOfType<SurfCashJackpot_pre>());
+        Assert.Null(Object.FindObjectOfType<RhinoThunderPlay_pre>());
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
