@@ -198,6 +198,12 @@ namespace GameServer
         public bool CompassWild;
         /// <summary>How many reels a big-rank wild covers (BigRankWildMain_pre, the spin's bigrank); 0 for none.</summary>
         public int BigRankWild;
+        /// <summary>Big icons fly onto the reels (BigIconFly_pre, BigIconFly2_pre; the spin's bigicon): a paid spin may fly
+        /// one of 1*1, 1*3, 2*2 or 3*3 cells onto a random block of the reels.</summary>
+        public bool BigIcon;
+        /// <summary>Multiplier labels rise from cells as the reels stop (BigIconFly2_pre; the spin's play entry 3), their
+        /// sum x the spin's cost paid in a win panel.</summary>
+        public bool MultIconFly;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -385,6 +391,8 @@ namespace GameServer
             new Machine { Id = 126, Name = "Hopscotch", Icon = "Hopscotch", UnlockLevel = 1, Rows = 4, JumpWild = 2 },
             new Machine { Id = 127, Name = "CompassRose", Icon = "CompassRose", UnlockLevel = 1, CompassWild = true },
             new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
+            new Machine { Id = 129, Name = "JadeFlight", Icon = "JadeFlight", UnlockLevel = 1, BigIcon = true },
+            new Machine { Id = 130, Name = "GemFlight", Icon = "GemFlight", UnlockLevel = 1, BigIcon = true, MultIconFly = true },
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
         };
 
@@ -556,6 +564,15 @@ namespace GameServer
         /// in BigRankWildChance (0 never); NextBigRankWild ("reel,reel", from 0) makes the next paid spin cover those.</summary>
         public int BigRankWildChance = 30;
         public string NextBigRankWild;
+        /// <summary>In a machine with big icons, a paid spin flies one onto a random block of the reels one time in
+        /// BigIconChance (0 never); NextBigIcon ("size-pos,pos,...", the cell it lands on first) makes the next paid spin
+        /// fly that one.</summary>
+        public int BigIconChance = 30;
+        public string NextBigIcon;
+        /// <summary>In a machine with multiplier labels, a paid spin raises one from two random cells (x2 to x5) one time
+        /// in MultIconFlyChance (0 never); NextMultIconFly ("reel-cell-mult,...") makes the next paid spin raise those.</summary>
+        public int MultIconFlyChance = 30;
+        public string NextMultIconFly;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -277,7 +277,9 @@ namespace GameServer
         /// jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a wild, 2 a
         /// moving wild; its lines do not count them); compass, a compass wild "cell_direction_pos,pos" (the cells it
         /// turns wild, Machine.CompassWild); bigrank, the cells of the reels a big-rank wild covers "pos,pos"
-        /// (Machine.BigRankWild; the lines count neither); a paid spin in a machine with a time bar adds root/timeBar
+        /// (Machine.BigRankWild; the lines count neither); bigicon, a big icon flying onto the reels "size-pos,pos"
+        /// (the cell it lands on first; the lines do not count it) with bigiconok "true" (it lands); a multiplier flight
+        /// "3:1__reel-cell-mult,..._coins" (Machine.MultIconFly, the labels' sum x the cost, in plg); a paid spin in a machine with a time bar adds root/timeBar
         /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
         /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
         /// draw. Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
@@ -479,6 +481,13 @@ namespace GameServer
             if (compass != null) p.NextCompassWild = null;
             string bigRank = freeSpin || respin || m.BigRankWild == 0 ? null : p.NextBigRankWild ?? (p.BigRankWildChance > 0 && p.Random.Next(p.BigRankWildChance) == 0 ? string.Join(",", Enumerable.Range(0, m.Reels).OrderBy(r => p.Random.Next()).Take(m.BigRankWild).OrderBy(r => r)) : null);
             if (bigRank != null) p.NextBigRankWild = null;
+            string bigIcon = freeSpin || respin || !m.BigIcon ? null : p.NextBigIcon ?? (p.BigIconChance > 0 && p.Random.Next(p.BigIconChance) == 0 ? DrawBigIcon(p, m) : null);
+            if (bigIcon != null) p.NextBigIcon = null;
+            // Multiplier labels, their sum x the spin's cost credited with the spin.
+            string multIconFly = freeSpin || respin || !m.MultIconFly ? null : p.NextMultIconFly ?? (p.MultIconFlyChance > 0 && p.Random.Next(p.MultIconFlyChance) == 0 ? DrawMultIconFly(p, m) : null);
+            if (multIconFly != null) p.NextMultIconFly = null;
+            long multIconWin = multIconFly == null ? 0 : multIconFly.Split(',').Sum(l => long.Parse(l.Split('-')[2])) * cost;
+            credit += multIconWin;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -536,6 +545,7 @@ namespace GameServer
             if (jumpWild != null) result.Add(A("jumpwild", jumpWild));
             if (compass != null) result.Add(A("compass", compass + "_" + string.Join(",", CompassCells(m, compass))));
             if (bigRank != null) result.Add(A("bigrank", string.Join(",", bigRank.Split(',').SelectMany(r => Enumerable.Range(0, m.Rows).Select(row => Cell(m, int.Parse(r), row))))));
+            if (bigIcon != null) result.Add(A("bigicon", bigIcon), A("bigiconok", "true"));
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
@@ -563,6 +573,7 @@ namespace GameServer
             if (vampireMoney > 0) plays.Add("16:" + vampireMoneyWin);
             if (once != null) plays.Add("22:" + once);
             if (collectIcon != null) plays.Add("21:" + collectIcon);
+            if (multIconFly != null) plays.Add("3:1__" + multIconFly + "_" + multIconWin);
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
@@ -852,6 +863,28 @@ namespace GameServer
         private static string DrawCells(Player p, Machine m, int count)
         {
             return string.Join(",", Enumerable.Range(0, m.Reels * m.Rows).OrderBy(c => p.Random.Next()).Take(count));
+        }
+
+        /// <summary>A big icon of a random size (columns*rows) on a random block of cells that fits the reels,
+        /// "size-pos,pos,...", its middle cell (a 2*2's top left) first, the cell it lands on.</summary>
+        private static string DrawBigIcon(Player p, Machine m)
+        {
+            string[] sizes = { "1*1", "1*3", "2*2", "3*3" };
+            string size = sizes[p.Random.Next(sizes.Length)];
+            int columns = int.Parse(size.Split('*')[0]), rows = Math.Min(m.Rows, int.Parse(size.Split('*')[1]));
+            int reel = p.Random.Next(m.Reels - columns + 1), row = p.Random.Next(m.Rows - rows + 1);
+            List<int> cells = new List<int> { Cell(m, reel + (columns - 1) / 2, row + (rows - 1) / 2) };
+            for (int c = 0; c < columns; c++)
+                for (int r = 0; r < rows; r++)
+                    if (!cells.Contains(Cell(m, reel + c, row + r))) cells.Add(Cell(m, reel + c, row + r));
+            return size + "-" + string.Join(",", cells);
+        }
+
+        /// <summary>Multiplier labels x2 to x5 on two random cells of different reels, "reel-cell-mult,...", by reel.</summary>
+        private static string DrawMultIconFly(Player p, Machine m)
+        {
+            return string.Join(",", Enumerable.Range(0, m.Reels).OrderBy(r => p.Random.Next()).Take(2).OrderBy(r => r)
+                .Select(r => r + "-" + Cell(m, r, p.Random.Next(m.Rows)) + "-" + (2 + p.Random.Next(4))));
         }
 
         /// <summary>A jump wild from a random cell over Machine.JumpWild other random cells, each stop leaving nothing (0),
