@@ -1568,7 +1568,7 @@ public class PhoneHelper : ViewBase {
 		if (m_ControlMgr.m_DBMgr.m_slotsDB.AlightIconPos.Count != 0 && GameObject.Find ("AlightBar")) {
 			m_ControlMgr.m_EventMgr.SendEvent (EM_GAMEEVENT.AlightFlyEnd, null, null);
 		}
-		if (m_ControlMgr.m_DBMgr.m_slotsDB.BigIconFlyPos.Count != 0 && GameObject.Find ("BigIconFlyBar")) {
+		if (m_ControlMgr.m_DBMgr.m_slotsDB.BigIconFlyPos.Count != 0 && (GameObject.Find ("BigIconFlyBar") || GameObject.Find ("BigIconFlyBar2"))) {
 			m_ControlMgr.m_EventMgr.SendEvent (EM_GAMEEVENT.BigIconFlyEnd, null, null);
 		}
 	}

@@ -990,6 +990,14 @@ public partial class SlotsMachineDB : DataBase
                     HasCollectIconJackPot = V_NowMission.CollectIconBonusPos >= 0;
                     continue;
                 }
+                // The multiplier flight (BigIconFly2_pre), the mission's DiamondMiniGameAll "1_rows_labels_coins": "1", the
+                // mini-game's rows (none here), the labels "reel-cell-mult" joined by ',' that each reel raises as it stops
+                // and the coins the win panel pays.
+                if (type == EM_NewPlayType.DiamondMiniGame)
+                {
+                    V_NowMission.DiamondMiniGameAll = play[1].Split('_');
+                    continue;
+                }
                 if (type != EM_NewPlayType.Respin)
                 {
                     continue;
@@ -1069,6 +1077,13 @@ public partial class SlotsMachineDB : DataBase
                 m_BigRankWildIndex.Clear();
                 m_BigRankWildIndex.AddRange(new List<string>(resultNode.Attributes["bigrank"].Value.Split(',')).ConvertAll(int.Parse));
                 m_IsNeedBigRankWild = true;
+            }
+            // Big icons flying onto the reels (BigIconFly_pre, BigIconFly2_pre): "bigicon" is each icon's size and the cells
+            // it covers, "size-pos,pos,...", joined by '|' (it lands on the first), and "bigiconok" "false" when they fly past.
+            if (resultNode.Attributes["bigicon"] != null)
+            {
+                BigIconFlyPos.Add(resultNode.Attributes["bigicon"].Value);
+                BigIconFlySuccess = resultNode.Attributes["bigiconok"] != null ? resultNode.Attributes["bigiconok"].Value : string.Empty;
             }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
