@@ -24,7 +24,7 @@ public class LobbyTests
     {
         InLobby();
         string[] regular = Tiles();
-        Assert.Equal(new[] { "LotusDreams", "LuckyParrot", "JungleWild", "PolarMagic", "ThunderRidge", "WaveRider", "GoldenCrown", "FairyGlen", "ClockTower", "TeddyTown", "BisonPlains", "TwinFeathers", "MistyTrail", "GemCavern", "MagicWand", "RoseGarden", "NightCastle", "TwinCrowns", "OnceUponGold", "IconVault", "SerpentIsle", "EchoSpins", "PhoenixPeak", "BirdsOfPrey", "Hopscotch", "CompassRose", "RankAndFile", "BellTower" }, regular);
+        Assert.Equal(new[] { "LotusDreams", "LuckyParrot", "JungleWild", "PolarMagic", "ThunderRidge", "WaveRider", "GoldenCrown", "FairyGlen", "ClockTower", "TeddyTown", "BisonPlains", "TwinFeathers", "MistyTrail", "GemCavern", "MagicWand", "RoseGarden", "NightCastle", "TwinCrowns", "OnceUponGold", "IconVault", "SerpentIsle", "EchoSpins", "PhoenixPeak", "BirdsOfPrey", "Hopscotch", "CompassRose", "RankAndFile", "BellTower", "JadeFlight", "GemFlight" }, regular);
         MissionBox_pre locked = Object.FindObjectsOfType<MissionBox_pre>().Single(b => b.m_missionInfo.name == "PolarMagic");
         Assert.True(locked.LockObj.activeInHierarchy);
         Assert.Equal("LV5", locked.UnLockInfo.text);
@@ -123,7 +123,7 @@ public class MachineListTests
         xml = xml.Insert(end, "<s sid=\"999\" n=\"Twin\" i=\"1\" it=\"1\" ic=\"Twin\" res=\"Twin.zip\" si=\"Twin.png\" f=\"0\" fn=\"0\" fb=\"0\" g=\"0\" rq=\"0\" a=\"1\" d=\"0\" io=\"1\" sv=\"0\" in=\"0\" itm=\"0\" />");
         MissionDB missions = ControlMgr.Instance.m_DBMgr.m_MissionDB;
         missions.SlotsInfo_CallBack(xml);
-        Assert.Equal(new[] { "LotusDreams", "LuckyParrot", "JungleWild", "PolarMagic", "ThunderRidge", "WaveRider", "GoldenCrown", "FairyGlen", "ClockTower", "TeddyTown", "BisonPlains", "TwinFeathers", "MistyTrail", "GemCavern", "MagicWand", "RoseGarden", "NightCastle", "TwinCrowns", "OnceUponGold", "IconVault", "SerpentIsle", "EchoSpins", "PhoenixPeak", "BirdsOfPrey", "Hopscotch", "CompassRose", "RankAndFile", "BellTower" }, missions.m_MissionDic0.Values.Select(m => m.name));
+        Assert.Equal(new[] { "LotusDreams", "LuckyParrot", "JungleWild", "PolarMagic", "ThunderRidge", "WaveRider", "GoldenCrown", "FairyGlen", "ClockTower", "TeddyTown", "BisonPlains", "TwinFeathers", "MistyTrail", "GemCavern", "MagicWand", "RoseGarden", "NightCastle", "TwinCrowns", "OnceUponGold", "IconVault", "SerpentIsle", "EchoSpins", "PhoenixPeak", "BirdsOfPrey", "Hopscotch", "CompassRose", "RankAndFile", "BellTower", "JadeFlight", "GemFlight" }, missions.m_MissionDic0.Values.Select(m => m.name));
         Assert.Equal(2, missions.m_MissionDic1.Count);
         Assert.Equal(2, missions.m_MissionDic2.Count);
         Assert.Equal(2, missions.m_MissionDic3.Count);
