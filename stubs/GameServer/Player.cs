@@ -198,6 +198,11 @@ namespace GameServer
         public bool CompassWild;
         /// <summary>How many reels a big-rank wild covers (BigRankWildMain_pre, the spin's bigrank); 0 for none.</summary>
         public int BigRankWild;
+        /// <summary>The unicorn game's data after its wheel's prize (UnicornMagicTurntable_pre, play entry 11,
+        /// EM_NewPlayType.UnicornMagicTurntable, read into the mission's UnicornMagicMiniGame): "groups_0_mult_mults", the
+        /// multiplier game's reveal groups ("v,v|v,v"), a part the client does not read, the multiplier it pays and the
+        /// multipliers it shows. Null for none.</summary>
+        public string UnicornMagic;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -386,6 +391,8 @@ namespace GameServer
             new Machine { Id = 127, Name = "CompassRose", Icon = "CompassRose", UnlockLevel = 1, CompassWild = true },
             new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
+            new Machine { Id = 148, Name = "StarMane", Icon = "StarMane", UnlockLevel = 1, UnicornMagic = "2,5,0,3,2|5,10,5_0_5_2,3,5,10" },
+            new Machine { Id = 149, Name = "BannerBay", Icon = "BannerBay", UnlockLevel = 1 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -556,6 +563,11 @@ namespace GameServer
         /// in BigRankWildChance (0 never); NextBigRankWild ("reel,reel", from 0) makes the next paid spin cover those.</summary>
         public int BigRankWildChance = 30;
         public string NextBigRankWild;
+        /// <summary>In a machine with the unicorn wheel, a paid spin that wins a line brings the unicorn game one time in
+        /// UnicornMagicChance (0 never), its wheel stopping on a random prize (0 wild, 1 girl, 2 man, 3 the multiplier
+        /// game); NextUnicornMagic (the prize) makes the next paid spin that wins a line bring it.</summary>
+        public int UnicornMagicChance = 30;
+        public string NextUnicornMagic;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

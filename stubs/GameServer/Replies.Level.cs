@@ -270,7 +270,9 @@ namespace GameServer
         /// "17:coins" or "16:coins" (in plg), a paid spin's once-jackpot row "22:count_pos,pos_coins" (coins in plg)
         /// and collect-icon jackpot bar "21:cells_counts_tier_now", a Medusa respin "13:true_cells_icon" as a series
         /// starts and with each respin ("13:false" with its last), a new respin "18:" + Machine.ReSpinNew +
-        /// "_left_all_cells_coins" as a series starts and with each respin (coins, in plg, with its last); hot, a hot
+        /// "_left_all_cells_coins" as a series starts and with each respin (coins, in plg, with its last), the unicorn
+        /// game "11:prize_" + Machine.UnicornMagic with a paid spin that wins a line (the client turns its wheel as the
+        /// win's display ends; prize 0 wild, 1 girl, 2 man, 3 the multiplier game; it pays nothing here); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count them);
         /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry); alight, the cells the
         /// phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither counted by the lines either);
@@ -473,6 +475,8 @@ namespace GameServer
             if (alight != null) p.NextAlight = null;
             string flyRank = freeSpin || respin || !m.TwoBirdWild ? null : p.NextTwoBirdWild ?? (p.TwoBirdWildChance > 0 && p.Random.Next(p.TwoBirdWildChance) == 0 ? string.Join(",", Enumerable.Range(0, m.Reels).OrderBy(r => p.Random.Next()).Take(2)) : null);
             if (flyRank != null) p.NextTwoBirdWild = null;
+            string unicorn = freeSpin || respin || win == 0 || m.UnicornMagic == null ? null : p.NextUnicornMagic ?? (p.UnicornMagicChance > 0 && p.Random.Next(p.UnicornMagicChance) == 0 ? p.Random.Next(4).ToString(CultureInfo.InvariantCulture) : null);
+            if (unicorn != null) p.NextUnicornMagic = null;
             string jumpWild = freeSpin || respin || m.JumpWild == 0 ? null : p.NextJumpWild ?? (p.JumpWildChance > 0 && p.Random.Next(p.JumpWildChance) == 0 ? DrawJump(p, m) : null);
             if (jumpWild != null) p.NextJumpWild = null;
             string compass = freeSpin || respin || !m.CompassWild ? null : p.NextCompassWild ?? (p.CompassWildChance > 0 && p.Random.Next(p.CompassWildChance) == 0 ? DrawCompass(p, m) : null);
@@ -563,6 +567,7 @@ namespace GameServer
             if (vampireMoney > 0) plays.Add("16:" + vampireMoneyWin);
             if (once != null) plays.Add("22:" + once);
             if (collectIcon != null) plays.Add("21:" + collectIcon);
+            if (unicorn != null) plays.Add("11:" + unicorn + "_" + m.UnicornMagic);
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
