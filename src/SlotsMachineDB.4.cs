@@ -990,6 +990,13 @@ public partial class SlotsMachineDB : DataBase
                     HasCollectIconJackPot = V_NowMission.CollectIconBonusPos >= 0;
                     continue;
                 }
+                // The unicorn game (UnicornMagicTurntable_pre, then its pop-ups), "prize_groups_0_mult_mults": the
+                // wheel's prize and the multiplier game's data; it stays until the game is played.
+                if (type == EM_NewPlayType.UnicornMagicTurntable)
+                {
+                    V_NowMission.UnicornMagicMiniGame = play[1].Split('_');
+                    continue;
+                }
                 if (type != EM_NewPlayType.Respin)
                 {
                     continue;
