@@ -998,6 +998,13 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.DiamondMiniGameAll = play[1].Split('_');
                     continue;
                 }
+                // The unicorn game (UnicornMagicTurntable_pre, then its pop-ups), "prize_groups_0_mult_mults": the
+                // wheel's prize and the multiplier game's data; it stays until the game is played.
+                if (type == EM_NewPlayType.UnicornMagicTurntable)
+                {
+                    V_NowMission.UnicornMagicMiniGame = play[1].Split('_');
+                    continue;
+                }
                 if (type != EM_NewPlayType.Respin)
                 {
                     continue;

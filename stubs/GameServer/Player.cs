@@ -204,6 +204,11 @@ namespace GameServer
         /// <summary>Multiplier labels rise from cells as the reels stop (BigIconFly2_pre; the spin's play entry 3), their
         /// sum x the spin's cost paid in a win panel.</summary>
         public bool MultIconFly;
+        /// <summary>The unicorn game's data after its wheel's prize (UnicornMagicTurntable_pre, play entry 11,
+        /// EM_NewPlayType.UnicornMagicTurntable, read into the mission's UnicornMagicMiniGame): "groups_0_mult_mults", the
+        /// multiplier game's reveal groups ("v,v|v,v"), a part the client does not read, the multiplier it pays and the
+        /// multipliers it shows. Null for none.</summary>
+        public string UnicornMagic;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -394,6 +399,8 @@ namespace GameServer
             new Machine { Id = 129, Name = "JadeFlight", Icon = "JadeFlight", UnlockLevel = 1, BigIcon = true },
             new Machine { Id = 130, Name = "GemFlight", Icon = "GemFlight", UnlockLevel = 1, BigIcon = true, MultIconFly = true },
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
+            new Machine { Id = 148, Name = "StarMane", Icon = "StarMane", UnlockLevel = 1, UnicornMagic = "2,5,0,3,2|5,10,5_0_5_2,3,5,10" },
+            new Machine { Id = 149, Name = "BannerBay", Icon = "BannerBay", UnlockLevel = 1 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -573,6 +580,11 @@ namespace GameServer
         /// in MultIconFlyChance (0 never); NextMultIconFly ("reel-cell-mult,...") makes the next paid spin raise those.</summary>
         public int MultIconFlyChance = 30;
         public string NextMultIconFly;
+        /// <summary>In a machine with the unicorn wheel, a paid spin that wins a line brings the unicorn game one time in
+        /// UnicornMagicChance (0 never), its wheel stopping on a random prize (0 wild, 1 girl, 2 man, 3 the multiplier
+        /// game); NextUnicornMagic (the prize) makes the next paid spin that wins a line bring it.</summary>
+        public int UnicornMagicChance = 30;
+        public string NextUnicornMagic;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;
