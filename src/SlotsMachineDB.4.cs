@@ -1070,6 +1070,11 @@ public partial class SlotsMachineDB : DataBase
                 m_BigRankWildIndex.AddRange(new List<string>(resultNode.Attributes["bigrank"].Value.Split(',')).ConvertAll(int.Parse));
                 m_IsNeedBigRankWild = true;
             }
+            // Stand wilds with this spin: "standwild" is their cells, "pos,pos,...".
+            if (resultNode.Attributes["standwild"] != null)
+            {
+                m_StandWildPos = resultNode.Attributes["standwild"].Value;
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();

@@ -117,4 +117,48 @@ public class FrameWildAnimTests
         Assert.Empty(Object.FindObjectsOfType<WildEffCylinder_pre>());
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void StandingStonesStandWildsStandOneAfterTheOtherAndLoopTheirFramesAfterTheFirst()
+    {
+        // The spin's stand wilds are cells 4 (second reel, middle) and 10 (fourth reel, middle).
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextStandWild = "4,10"; }, "StandingStones");
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        SlotsRewardMgr rewards = Object.FindObjectOfType<SlotsRewardMgr>();
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => !SpinTests.Idle(console), 5));
+        for (int i = 0; i < 1000 && Object.FindObjectOfType<StandWildAnim_pre>() == null; i++)
+        {
+            TestGame.Frames(1);
+        }
+        // In the base game the first cell's stands as the spin ends, on its reel at the reels' middle height; the other
+        // waits its turn.
+        StandWildAnim_pre stand = Object.FindObjectOfType<StandWildAnim_pre>();
+        Assert.NotNull(stand);
+        Assert.Equal("StandWild_4", stand.name);
+        Assert.Same(rewards.transform, stand.transform.parent);
+        Assert.Equal(new Vector3(ControlMgr.Instance.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(4).x, 57, -13), stand.transform.localPosition);
+        Assert.Equal("10", slots.V_StandWildPos);
+        Assert.False(SpinTests.Idle(console));
+        TestGame.Frames(1);
+        Assert.Equal("StandWildLoop", stand.AnimSprite.atlas.name);
+        Assert.False(stand.EffMutil2.activeSelf);
+
+        // Its loop: the first frame once, then from the second to its 22nd frame over and over, 11 a second.
+        List<string> shown = Shown(stand.AnimSprite, 250);
+        string[] round = Enumerable.Range(2, 21).Select(i => i.ToString("00")).ToArray();
+        Assert.Equal(new[] { "01" }.Concat(round).Concat(round).Concat(round.Take(12)), shown);
+        // Then the other's, one after the other, before the spin ends; they stand until the next spin takes them away.
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
+        Assert.Equal(new[] { "StandWild_10", "StandWild_4" }, Object.FindObjectsOfType<StandWildAnim_pre>().Select(w => w.name).OrderBy(n => n));
+        Assert.Equal(new Vector3(ControlMgr.Instance.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(10).x, 57, -13), rewards.transform.Find("StandWild_10").localPosition);
+        Assert.Equal("", slots.V_StandWildPos);
+        Spin(console, "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7");
+        TestGame.Frames(2);
+        Assert.Empty(Object.FindObjectsOfType<StandWildAnim_pre>());
+        Assert.Contains(TestGame.Server.Requests, r => r.Action == "spin" && r.Get("sid") == "132");
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
