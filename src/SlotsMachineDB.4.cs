@@ -1092,6 +1092,11 @@ public partial class SlotsMachineDB : DataBase
                 BigIconFlyPos.Add(resultNode.Attributes["bigicon"].Value);
                 BigIconFlySuccess = resultNode.Attributes["bigiconok"] != null ? resultNode.Attributes["bigiconok"].Value : string.Empty;
             }
+            // Stand wilds with this spin: "standwild" is their cells, "pos,pos,...".
+            if (resultNode.Attributes["standwild"] != null)
+            {
+                m_StandWildPos = resultNode.Attributes["standwild"].Value;
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();

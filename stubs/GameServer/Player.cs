@@ -209,6 +209,8 @@ namespace GameServer
         /// multiplier game's reveal groups ("v,v|v,v"), a part the client does not read, the multiplier it pays and the
         /// multipliers it shows. Null for none.</summary>
         public string UnicornMagic;
+        /// <summary>How many cells a spin's stand wilds take (StandWildAnim_pre, the spin's standwild); 0 for none.</summary>
+        public int StandWild;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -401,6 +403,7 @@ namespace GameServer
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
             new Machine { Id = 148, Name = "StarMane", Icon = "StarMane", UnlockLevel = 1, UnicornMagic = "2,5,0,3,2|5,10,5_0_5_2,3,5,10" },
             new Machine { Id = 149, Name = "BannerBay", Icon = "BannerBay", UnlockLevel = 1 },
+            new Machine { Id = 132, Name = "StandingStones", Icon = "StandingStones", UnlockLevel = 1, StandWild = 2 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -585,6 +588,10 @@ namespace GameServer
         /// game); NextUnicornMagic (the prize) makes the next paid spin that wins a line bring it.</summary>
         public int UnicornMagicChance = 30;
         public string NextUnicornMagic;
+        /// <summary>In a machine with stand wilds, a paid spin has Machine.StandWild random cells stand wild one time in
+        /// StandWildChance (0 never); NextStandWild ("pos,pos,...") makes the next paid spin stand those.</summary>
+        public int StandWildChance = 30;
+        public string NextStandWild;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -279,9 +279,11 @@ namespace GameServer
         /// jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a wild, 2 a
         /// moving wild; its lines do not count them); compass, a compass wild "cell_direction_pos,pos" (the cells it
         /// turns wild, Machine.CompassWild); bigrank, the cells of the reels a big-rank wild covers "pos,pos"
-        /// (Machine.BigRankWild; the lines count neither); bigicon, a big icon flying onto the reels "size-pos,pos"
+        /// (Machine.BigRankWild; the lines count neither); standwild, the cells of the spin's stand wilds "pos,pos"
+        /// (Machine.StandWild; the lines do not count them); bigicon, a big icon flying onto the reels "size-pos,pos"
         /// (the cell it lands on first; the lines do not count it) with bigiconok "true" (it lands); a multiplier flight
-        /// "3:1__reel-cell-mult,..._coins" (Machine.MultIconFly, the labels' sum x the cost, in plg); a paid spin in a machine with a time bar adds root/timeBar
+        /// "3:1__reel-cell-mult,..._coins" (Machine.MultIconFly, the labels' sum x the cost, in plg); a paid spin in a
+        /// machine with a time bar adds root/timeBar
         /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
         /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
         /// draw. Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
@@ -492,6 +494,8 @@ namespace GameServer
             if (multIconFly != null) p.NextMultIconFly = null;
             long multIconWin = multIconFly == null ? 0 : multIconFly.Split(',').Sum(l => long.Parse(l.Split('-')[2])) * cost;
             credit += multIconWin;
+            string standWild = freeSpin || respin || m.StandWild == 0 ? null : p.NextStandWild ?? (p.StandWildChance > 0 && p.Random.Next(p.StandWildChance) == 0 ? DrawCells(p, m, m.StandWild) : null);
+            if (standWild != null) p.NextStandWild = null;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -550,6 +554,7 @@ namespace GameServer
             if (compass != null) result.Add(A("compass", compass + "_" + string.Join(",", CompassCells(m, compass))));
             if (bigRank != null) result.Add(A("bigrank", string.Join(",", bigRank.Split(',').SelectMany(r => Enumerable.Range(0, m.Rows).Select(row => Cell(m, int.Parse(r), row))))));
             if (bigIcon != null) result.Add(A("bigicon", bigIcon), A("bigiconok", "true"));
+            if (standWild != null) result.Add(A("standwild", standWild));
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
