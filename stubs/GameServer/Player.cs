@@ -198,6 +198,10 @@ namespace GameServer
         public bool CompassWild;
         /// <summary>How many reels a big-rank wild covers (BigRankWildMain_pre, the spin's bigrank); 0 for none.</summary>
         public int BigRankWild;
+        /// <summary>The effect that shows as cells turn wild (the pack's ChangeWild ChangeWildEffNum, the spin's
+        /// changewild): 8 TNT on the cells showing 19 or 20 (tnt), 12 wolves (wolfwild), 13 the buffalo with the icons
+        /// the cells showed (buffalo); 0 for none.</summary>
+        public int ChangeWild;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -386,6 +390,9 @@ namespace GameServer
             new Machine { Id = 127, Name = "CompassRose", Icon = "CompassRose", UnlockLevel = 1, CompassWild = true },
             new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
+            new Machine { Id = 135, Name = "DynamiteGulch", Icon = "DynamiteGulch", UnlockLevel = 1, Icons = 20, ChangeWild = 8 },
+            new Machine { Id = 136, Name = "WolfHollow", Icon = "WolfHollow", UnlockLevel = 1, ChangeWild = 12 },
+            new Machine { Id = 137, Name = "StampedeRun", Icon = "StampedeRun", UnlockLevel = 1, ChangeWild = 13 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -556,6 +563,10 @@ namespace GameServer
         /// in BigRankWildChance (0 never); NextBigRankWild ("reel,reel", from 0) makes the next paid spin cover those.</summary>
         public int BigRankWildChance = 30;
         public string NextBigRankWild;
+        /// <summary>In a machine whose cells turn wild (Machine.ChangeWild), a paid spin turns three random cells wild one
+        /// time in ChangeWildChance (0 never); NextChangeWild ("pos,pos,...") makes the next paid spin turn those.</summary>
+        public int ChangeWildChance = 30;
+        public string NextChangeWild;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

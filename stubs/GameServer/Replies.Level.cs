@@ -271,7 +271,9 @@ namespace GameServer
         /// and collect-icon jackpot bar "21:cells_counts_tier_now", a Medusa respin "13:true_cells_icon" as a series
         /// starts and with each respin ("13:false" with its last), a new respin "18:" + Machine.ReSpinNew +
         /// "_left_all_cells_coins" as a series starts and with each respin (coins, in plg, with its last); hot, a hot
-        /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count them);
+        /// symbol's start (Machine.HotSymbol); changewild, the cells
+        /// turned wild with the effect's tnt, wolfwild or buffalo (Machine.ChangeWild; the lines do not count them);
+        /// usewild, the cells a wild prop turns wild (its lines do not count them);
         /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry); alight, the cells the
         /// phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither counted by the lines either);
         /// jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a wild, 2 a
@@ -479,6 +481,8 @@ namespace GameServer
             if (compass != null) p.NextCompassWild = null;
             string bigRank = freeSpin || respin || m.BigRankWild == 0 ? null : p.NextBigRankWild ?? (p.BigRankWildChance > 0 && p.Random.Next(p.BigRankWildChance) == 0 ? string.Join(",", Enumerable.Range(0, m.Reels).OrderBy(r => p.Random.Next()).Take(m.BigRankWild).OrderBy(r => r)) : null);
             if (bigRank != null) p.NextBigRankWild = null;
+            string changeWild = freeSpin || respin || m.ChangeWild == 0 ? null : p.NextChangeWild ?? (p.ChangeWildChance > 0 && p.Random.Next(p.ChangeWildChance) == 0 ? DrawCells(p, m, 3) : null);
+            if (changeWild != null) p.NextChangeWild = null;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -536,6 +540,7 @@ namespace GameServer
             if (jumpWild != null) result.Add(A("jumpwild", jumpWild));
             if (compass != null) result.Add(A("compass", compass + "_" + string.Join(",", CompassCells(m, compass))));
             if (bigRank != null) result.Add(A("bigrank", string.Join(",", bigRank.Split(',').SelectMany(r => Enumerable.Range(0, m.Rows).Select(row => Cell(m, int.Parse(r), row))))));
+            if (changeWild != null) AddChangeWild(result, m, icons, changeWild);
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
@@ -852,6 +857,20 @@ namespace GameServer
         private static string DrawCells(Player p, Machine m, int count)
         {
             return string.Join(",", Enumerable.Range(0, m.Reels * m.Rows).OrderBy(c => p.Random.Next()).Take(count));
+        }
+
+        /// <summary>Cells turned wild "pos,pos,..." (changewild) with the effect's data: TNT on the cells showing 19 or 20
+        /// "pos_icon,..." (tnt, none without such cells), a wolf for each of the first four cells "symbol-time,..." (symbols
+        /// 19 down to 16, 2, 4, 6 and 8 seconds; wolfwild), or the cells and the icons they showed "pos,.._icon,.."
+        /// (buffalo).</summary>
+        private static void AddChangeWild(XElement result, Machine m, int[] icons, string changeWild)
+        {
+            int[] cells = changeWild.Split(',').Select(int.Parse).ToArray();
+            result.Add(A("changewild", changeWild));
+            List<int> tnt = Enumerable.Range(0, icons.Length).Where(c => icons[c] == 19 || icons[c] == 20).ToList();
+            if (m.ChangeWild == 8 && tnt.Count > 0) result.Add(A("tnt", string.Join(",", tnt.Select(c => c + "_" + icons[c]))));
+            if (m.ChangeWild == 12) result.Add(A("wolfwild", string.Join(",", cells.Take(4).Select((c, i) => (19 - i) + "-" + 2 * (i + 1)))));
+            if (m.ChangeWild == 13) result.Add(A("buffalo", changeWild + "_" + string.Join(",", cells.Select(c => icons[c]).Distinct())));
         }
 
         /// <summary>A jump wild from a random cell over Machine.JumpWild other random cells, each stop leaving nothing (0),
