@@ -1005,6 +1005,25 @@ public partial class SlotsMachineDB : DataBase
                 }
                 m_IfRespin = true;
             }
+            // Cells turned wild with this spin (the ChangeWild section's effect): "changewild" is "pos,pos,...", with the
+            // effect's data: "tnt" the TNT cells "pos_icon,..." (MinersTNTPos), "wolfwild" the wolves "symbol-time,..."
+            // (WolfWild) and "buffalo" the cells and icons "pos,.._icon,.." (RagingBuffaloData).
+            m_ChangeWildIndex.Clear();
+            m_IsNeedChangeWild = resultNode.Attributes["changewild"] != null;
+            if (m_IsNeedChangeWild)
+            {
+                m_ChangeWildIndex.AddRange(new List<string>(resultNode.Attributes["changewild"].Value.Split(',')).ConvertAll(int.Parse));
+            }
+            V_NowMission.MinersTNTPos = resultNode.Attributes["tnt"] != null ? resultNode.Attributes["tnt"].Value.Split(',') : new string[0];
+            V_NowMission.WolfWild.Clear();
+            if (resultNode.Attributes["wolfwild"] != null)
+            {
+                V_NowMission.WolfWild.AddRange(resultNode.Attributes["wolfwild"].Value.Split(','));
+            }
+            if (resultNode.Attributes["buffalo"] != null)
+            {
+                V_NowMission.RagingBuffaloData = resultNode.Attributes["buffalo"].Value.Split('_');
+            }
             // A hot symbol starts with this spin: "hot" is "icon,per,seconds", its icon, what it pays per coin of
             // the bet and how long it lasts.
             if (resultNode.Attributes["hot"] != null)
@@ -2702,6 +2721,7 @@ public partial class SlotsMachineDB : DataBase
     public bool V_IsNeedChangeWild
     {
         get { return m_IsNeedChangeWild; }
+        set { m_IsNeedChangeWild = value; }
     }
 
     private bool m_IsNeedChangeWild2 = false;

@@ -507,7 +507,8 @@ namespace UnityEngine
                     // "Component.member=value": a value the scene gives that field or property (such as
                     // a behaviour's "enabled"); a GameObject takes the object of that path in the same
                     // list, a component that object's component of the field's type, a Vector3 "x,y,z",
-                    // an atlas's sprite list the names of its sprites "01,02".
+                    // an atlas's sprite list the names of its sprites "01,02", an array a number of empty
+                    // elements (a scene's array whose elements the code loads itself).
                     string[] parts = setting.Split('=', 2);
                     int dot = parts[0].LastIndexOf('.');
                     string member = parts[0].Substring(dot + 1);
@@ -519,6 +520,7 @@ namespace UnityEngine
                         : typeof(Component).IsAssignableFrom(type) ? made[parts[1]].GetComponent(type)
                         : type == typeof(Vector3) ? (object)ParseVector3(parts[1])
                         : type == typeof(List<UISpriteData>) ? parts[1].Split(',').Select(n => new UISpriteData { name = n }).ToList()
+                        : type.IsArray ? Array.CreateInstance(type.GetElementType(), int.Parse(parts[1]))
                         : Convert.ChangeType(parts[1], type, System.Globalization.CultureInfo.InvariantCulture);
                     if (field != null) field.SetValue(target, value);
                     else property.SetValue(target, value);
