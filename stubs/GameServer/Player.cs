@@ -211,6 +211,10 @@ namespace GameServer
         public string UnicornMagic;
         /// <summary>How many cells a spin's stand wilds take (StandWildAnim_pre, the spin's standwild); 0 for none.</summary>
         public int StandWild;
+        /// <summary>The effect that shows as cells turn wild (the pack's ChangeWild ChangeWildEffNum, the spin's
+        /// changewild): 8 TNT on the cells showing 19 or 20 (tnt), 12 wolves (wolfwild), 13 the buffalo with the icons
+        /// the cells showed (buffalo); 0 for none.</summary>
+        public int ChangeWild;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -404,6 +408,9 @@ namespace GameServer
             new Machine { Id = 148, Name = "StarMane", Icon = "StarMane", UnlockLevel = 1, UnicornMagic = "2,5,0,3,2|5,10,5_0_5_2,3,5,10" },
             new Machine { Id = 149, Name = "BannerBay", Icon = "BannerBay", UnlockLevel = 1 },
             new Machine { Id = 132, Name = "StandingStones", Icon = "StandingStones", UnlockLevel = 1, StandWild = 2 },
+            new Machine { Id = 135, Name = "DynamiteGulch", Icon = "DynamiteGulch", UnlockLevel = 1, Icons = 20, ChangeWild = 8 },
+            new Machine { Id = 136, Name = "WolfHollow", Icon = "WolfHollow", UnlockLevel = 1, ChangeWild = 12 },
+            new Machine { Id = 137, Name = "StampedeRun", Icon = "StampedeRun", UnlockLevel = 1, ChangeWild = 13 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -592,6 +599,10 @@ namespace GameServer
         /// StandWildChance (0 never); NextStandWild ("pos,pos,...") makes the next paid spin stand those.</summary>
         public int StandWildChance = 30;
         public string NextStandWild;
+        /// <summary>In a machine whose cells turn wild (Machine.ChangeWild), a paid spin turns three random cells wild one
+        /// time in ChangeWildChance (0 never); NextChangeWild ("pos,pos,...") makes the next paid spin turn those.</summary>
+        public int ChangeWildChance = 30;
+        public string NextChangeWild;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

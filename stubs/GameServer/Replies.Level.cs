@@ -273,7 +273,8 @@ namespace GameServer
         /// "_left_all_cells_coins" as a series starts and with each respin (coins, in plg, with its last), the unicorn
         /// game "11:prize_" + Machine.UnicornMagic with a paid spin that wins a line (the client turns its wheel as the
         /// win's display ends; prize 0 wild, 1 girl, 2 man, 3 the multiplier game; it pays nothing here); hot, a hot
-        /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count them);
+        /// symbol's start (Machine.HotSymbol); changewild, the cells turned wild with the effect's tnt, wolfwild or
+        /// buffalo (Machine.ChangeWild; the lines do not count them); usewild, the cells a wild prop turns wild (its lines do not count them);
         /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry); alight, the cells the
         /// phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither counted by the lines either);
         /// jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a wild, 2 a
@@ -496,6 +497,8 @@ namespace GameServer
             credit += multIconWin;
             string standWild = freeSpin || respin || m.StandWild == 0 ? null : p.NextStandWild ?? (p.StandWildChance > 0 && p.Random.Next(p.StandWildChance) == 0 ? DrawCells(p, m, m.StandWild) : null);
             if (standWild != null) p.NextStandWild = null;
+            string changeWild = freeSpin || respin || m.ChangeWild == 0 ? null : p.NextChangeWild ?? (p.ChangeWildChance > 0 && p.Random.Next(p.ChangeWildChance) == 0 ? DrawCells(p, m, 3) : null);
+            if (changeWild != null) p.NextChangeWild = null;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -555,6 +558,7 @@ namespace GameServer
             if (bigRank != null) result.Add(A("bigrank", string.Join(",", bigRank.Split(',').SelectMany(r => Enumerable.Range(0, m.Rows).Select(row => Cell(m, int.Parse(r), row))))));
             if (bigIcon != null) result.Add(A("bigicon", bigIcon), A("bigiconok", "true"));
             if (standWild != null) result.Add(A("standwild", standWild));
+            if (changeWild != null) AddChangeWild(result, m, icons, changeWild);
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
@@ -895,6 +899,20 @@ namespace GameServer
         {
             return string.Join(",", Enumerable.Range(0, m.Reels).OrderBy(r => p.Random.Next()).Take(2).OrderBy(r => r)
                 .Select(r => r + "-" + Cell(m, r, p.Random.Next(m.Rows)) + "-" + (2 + p.Random.Next(4))));
+        }
+
+        /// <summary>Cells turned wild "pos,pos,..." (changewild) with the effect's data: TNT on the cells showing 19 or 20
+        /// "pos_icon,..." (tnt, none without such cells), a wolf for each of the first four cells "symbol-time,..." (symbols
+        /// 19 down to 16, 2, 4, 6 and 8 seconds; wolfwild), or the cells and the icons they showed "pos,.._icon,.."
+        /// (buffalo).</summary>
+        private static void AddChangeWild(XElement result, Machine m, int[] icons, string changeWild)
+        {
+            int[] cells = changeWild.Split(',').Select(int.Parse).ToArray();
+            result.Add(A("changewild", changeWild));
+            List<int> tnt = Enumerable.Range(0, icons.Length).Where(c => icons[c] == 19 || icons[c] == 20).ToList();
+            if (m.ChangeWild == 8 && tnt.Count > 0) result.Add(A("tnt", string.Join(",", tnt.Select(c => c + "_" + icons[c]))));
+            if (m.ChangeWild == 12) result.Add(A("wolfwild", string.Join(",", cells.Take(4).Select((c, i) => (19 - i) + "-" + 2 * (i + 1)))));
+            if (m.ChangeWild == 13) result.Add(A("buffalo", changeWild + "_" + string.Join(",", cells.Select(c => icons[c]).Distinct())));
         }
 
         /// <summary>A jump wild from a random cell over Machine.JumpWild other random cells, each stop leaving nothing (0),
