@@ -198,6 +198,9 @@ namespace GameServer
         public bool CompassWild;
         /// <summary>How many reels a big-rank wild covers (BigRankWildMain_pre, the spin's bigrank); 0 for none.</summary>
         public int BigRankWild;
+        /// <summary>The icon a clone writes (Slots_Clone, the spin's clone): a cloned reel's clone slides onto the next reel
+        /// (the last reel's onto the one before) and turns its cells into this icon; 0 for none.</summary>
+        public int Clone;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -386,6 +389,7 @@ namespace GameServer
             new Machine { Id = 127, Name = "CompassRose", Icon = "CompassRose", UnlockLevel = 1, CompassWild = true },
             new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
+            new Machine { Id = 131, Name = "MirrorReels", Icon = "MirrorReels", UnlockLevel = 1, Clone = 9 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -556,6 +560,10 @@ namespace GameServer
         /// in BigRankWildChance (0 never); NextBigRankWild ("reel,reel", from 0) makes the next paid spin cover those.</summary>
         public int BigRankWildChance = 30;
         public string NextBigRankWild;
+        /// <summary>In a machine with clones, a paid spin clones a random reel one time in CloneChance (0 never);
+        /// NextClone ("reel,reel", from 0) makes the next paid spin clone those.</summary>
+        public int CloneChance = 30;
+        public string NextClone;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;
