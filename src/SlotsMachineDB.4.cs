@@ -1063,6 +1063,16 @@ public partial class SlotsMachineDB : DataBase
                 m_CompassWildEndPos.AddRange(new List<string>(compass[2].Split(',')).ConvertAll(int.Parse));
                 m_IfCompassWild = true;
             }
+            // Clones with this spin: "clone" is each cloned reel and the icon its clone writes, "reel-icon,reel-icon"
+            // (Slots_5_4Pre's V_ChangeIcon).
+            m_ChangeIcon.Clear();
+            if (resultNode.Attributes["clone"] != null)
+            {
+                foreach (string clone in resultNode.Attributes["clone"].Value.Split(','))
+                {
+                    m_ChangeIcon[int.Parse(clone.Split('-')[0])] = int.Parse(clone.Split('-')[1]);
+                }
+            }
             // Big-rank wilds with this spin: "bigrank" is the cells of the reels they cover, V_IconInRowCount a reel.
             if (resultNode.Attributes["bigrank"] != null)
             {

@@ -132,6 +132,9 @@ public class Slots_5_4Pre : ViewBase , EventHandler
         RegisterEventHandle(EM_GAMEEVENT.ChangeIconPicAlpha, this);        //图片透明隐藏
         RegisterEventHandle(EM_GAMEEVENT.PropWildAnim, this);              //道具判断显示
         RegisterEventHandle(EM_GAMEEVENT.SpinStop, this);                  //旋转停止
+        // Standing for each panel type, the panel counts the cells a reel of the machine shows
+        // (initClone and initScatterBonusCount read past a five-by-three result with four).
+        IconInRowCount = m_ControlMgr.m_DBMgr.m_slotsDB.V_IconEachRow[0];
         initAllRow();
         RowLists = new Transform[] { Row_1, Row_2, Row_3, Row_4, Row_5 };
         // Speed-up sounds are only set up when either the animation or the sound name is
@@ -255,13 +258,15 @@ public class Slots_5_4Pre : ViewBase , EventHandler
         {
             m_CloneChangeIconID = int.Parse(Parameter1);
             // Fifth-reel clone: the stop is counted, reel 4's icons are swapped for real, and the
-            // spin is closed here because Update skips SpinEnd while m_Clone5To4 is set.
+            // spin is closed here because Update skips SpinEnd while m_Clone5To4 is set; the reels
+            // landed are counted afresh, as RowInEnd does when it closes a spin.
             if (m_Clone5To4)
             {
 
                 RowStartEnd();
                 StopRow_4Run();
                 m_RecvCount = 0;
+                m_StopRowNum = 0;
                 m_Clone5To4 = false;
                 m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.SpinEnd);
             }
