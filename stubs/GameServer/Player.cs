@@ -215,6 +215,9 @@ namespace GameServer
         /// changewild): 8 TNT on the cells showing 19 or 20 (tnt), 12 wolves (wolfwild), 13 the buffalo with the icons
         /// the cells showed (buffalo); 0 for none.</summary>
         public int ChangeWild;
+        /// <summary>The icon a clone writes (Slots_Clone, the spin's clone): a cloned reel's clone slides onto the next reel
+        /// (the last reel's onto the one before) and turns its cells into this icon; 0 for none.</summary>
+        public int Clone;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -411,6 +414,7 @@ namespace GameServer
             new Machine { Id = 135, Name = "DynamiteGulch", Icon = "DynamiteGulch", UnlockLevel = 1, Icons = 20, ChangeWild = 8 },
             new Machine { Id = 136, Name = "WolfHollow", Icon = "WolfHollow", UnlockLevel = 1, ChangeWild = 12 },
             new Machine { Id = 137, Name = "StampedeRun", Icon = "StampedeRun", UnlockLevel = 1, ChangeWild = 13 },
+            new Machine { Id = 131, Name = "MirrorReels", Icon = "MirrorReels", UnlockLevel = 1, Clone = 9 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -603,6 +607,10 @@ namespace GameServer
         /// time in ChangeWildChance (0 never); NextChangeWild ("pos,pos,...") makes the next paid spin turn those.</summary>
         public int ChangeWildChance = 30;
         public string NextChangeWild;
+        /// <summary>In a machine with clones, a paid spin clones a random reel one time in CloneChance (0 never);
+        /// NextClone ("reel,reel", from 0) makes the next paid spin clone those.</summary>
+        public int CloneChance = 30;
+        public string NextClone;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -280,7 +280,8 @@ namespace GameServer
         /// jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a wild, 2 a
         /// moving wild; its lines do not count them); compass, a compass wild "cell_direction_pos,pos" (the cells it
         /// turns wild, Machine.CompassWild); bigrank, the cells of the reels a big-rank wild covers "pos,pos"
-        /// (Machine.BigRankWild; the lines count neither); standwild, the cells of the spin's stand wilds "pos,pos"
+        /// (Machine.BigRankWild; the lines count neither); clone, the reels cloned and the icon their clones write
+        /// "reel-icon,reel-icon" (Machine.Clone; the lines do not count it); standwild, the cells of the spin's stand wilds "pos,pos"
         /// (Machine.StandWild; the lines do not count them); bigicon, a big icon flying onto the reels "size-pos,pos"
         /// (the cell it lands on first; the lines do not count it) with bigiconok "true" (it lands); a multiplier flight
         /// "3:1__reel-cell-mult,..._coins" (Machine.MultIconFly, the labels' sum x the cost, in plg); a paid spin in a
@@ -499,6 +500,8 @@ namespace GameServer
             if (standWild != null) p.NextStandWild = null;
             string changeWild = freeSpin || respin || m.ChangeWild == 0 ? null : p.NextChangeWild ?? (p.ChangeWildChance > 0 && p.Random.Next(p.ChangeWildChance) == 0 ? DrawCells(p, m, 3) : null);
             if (changeWild != null) p.NextChangeWild = null;
+            string clone = freeSpin || respin || m.Clone == 0 ? null : p.NextClone ?? (p.CloneChance > 0 && p.Random.Next(p.CloneChance) == 0 ? p.Random.Next(m.Reels).ToString(CultureInfo.InvariantCulture) : null);
+            if (clone != null) p.NextClone = null;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -559,6 +562,7 @@ namespace GameServer
             if (bigIcon != null) result.Add(A("bigicon", bigIcon), A("bigiconok", "true"));
             if (standWild != null) result.Add(A("standwild", standWild));
             if (changeWild != null) AddChangeWild(result, m, icons, changeWild);
+            if (clone != null) result.Add(A("clone", string.Join(",", clone.Split(',').Select(r => r + "-" + m.Clone))));
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
