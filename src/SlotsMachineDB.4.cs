@@ -1070,6 +1070,13 @@ public partial class SlotsMachineDB : DataBase
                 m_BigRankWildIndex.AddRange(new List<string>(resultNode.Attributes["bigrank"].Value.Split(',')).ConvertAll(int.Parse));
                 m_IsNeedBigRankWild = true;
             }
+            // Icon wilds with this spin: "iconwild" is the cells IconWildMain_pre turns wild, "pos,pos,...".
+            m_ChangeWildIndex.Clear();
+            if (resultNode.Attributes["iconwild"] != null)
+            {
+                m_ChangeWildIndex.AddRange(new List<string>(resultNode.Attributes["iconwild"].Value.Split(',')).ConvertAll(int.Parse));
+                m_IsNeedChangeWild2 = true;
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();
@@ -2709,6 +2716,7 @@ public partial class SlotsMachineDB : DataBase
     public bool V_IsNeedChangeWild2
     {
         get { return m_IsNeedChangeWild2; }
+        set { m_IsNeedChangeWild2 = value; }
     }
 
     private bool m_IsNeedCircleWild = false;

@@ -2878,6 +2878,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
         if (m_ControlMgr.m_DBMgr.m_slotsDB.V_IsNeedChangeWild2) {
             m_IconToWildOnce2 = true;
             SlotsReward.F_CreateIconWildMain(gameObject, "PlayEndChangeAnim2");
+            m_ControlMgr.m_DBMgr.m_slotsDB.V_IsNeedChangeWild2 = false;
             return true;
         }
         return false;

@@ -198,6 +198,8 @@ namespace GameServer
         public bool CompassWild;
         /// <summary>How many reels a big-rank wild covers (BigRankWildMain_pre, the spin's bigrank); 0 for none.</summary>
         public int BigRankWild;
+        /// <summary>How many cells an icon wild turns wild (IconWildMain_pre, the spin's iconwild); 0 for none.</summary>
+        public int IconWild;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -386,6 +388,7 @@ namespace GameServer
             new Machine { Id = 127, Name = "CompassRose", Icon = "CompassRose", UnlockLevel = 1, CompassWild = true },
             new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
+            new Machine { Id = 138, Name = "PaintedMesa", Icon = "PaintedMesa", UnlockLevel = 1, IconWild = 3 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -556,6 +559,10 @@ namespace GameServer
         /// in BigRankWildChance (0 never); NextBigRankWild ("reel,reel", from 0) makes the next paid spin cover those.</summary>
         public int BigRankWildChance = 30;
         public string NextBigRankWild;
+        /// <summary>In a machine with icon wilds, a paid spin turns Machine.IconWild random cells wild one time in
+        /// IconWildChance (0 never); NextIconWild ("pos,pos,...") makes the next paid spin turn those.</summary>
+        public int IconWildChance = 30;
+        public string NextIconWild;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class WildEffectTests
+{
+    /// <summary>The reel icons showing this sprite on a reel ("rowImg_n"), of those in the reels' window.</summary>
+    static SlotsIcon_pre[] Showing(string sprite)
+    {
+        return Object.FindObjectsOfType<SlotsIcon_pre>().Where(i => i.IconSprite.spriteName == sprite).ToArray();
+    }
+
+    [Fact]
+    public void IconWildsPlayOnTheReplysCellsThenTurnThemWildAndTheSpinEndsAndTheNextSpinClearsThem()
+    {
+        // PaintedMesa (five reels of three): icon wilds on cells 1, 7 and 14, over reels that win nothing.
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextIconWild = "1,7,14"; }, "PaintedMesa");
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<IconWildMain_pre>() != null, 10));
+        IconWildMain_pre main = Object.FindObjectOfType<IconWildMain_pre>();
+        Assert.Equal(new List<int> { 1, 7, 14 }, slots.V_ChangeWildIndex);
+        Assert.Equal(0, slots.V_LastWin);
+        // A wild animation on each named cell; the cells keep their icons for a second.
+        RewardConfig cells = ControlMgr.Instance.m_DBMgr.m_RewardConfig;
+        Assert.Equal(new[] { 1, 7, 14 }.Select(c => cells.F_GetPosByIconIndex(c).x),
+            new[] { 1, 7, 14 }.Select(c => main.transform.Find("IconWild_" + c).localPosition.x));
+        Assert.Equal(new[] { 2, 8, 7 }, new[] { 1, 7, 14 }.Select(slots.F_GetIconIntByIndex));
+        Assert.Empty(Showing("11"));
+
+        // Then the cells turn wild (data and pictures, on their reels), and a second on the spin ends.
+        Assert.True(TestGame.WaitFor(() => slots.F_GetIconIntByIndex(1) == 11, 2));
+        Assert.Equal(new[] { 11, 11, 11 }, new[] { 1, 7, 14 }.Select(slots.F_GetIconIntByIndex));
+        Assert.Equal(new[] { 1, 1, 6 }, new[] { 0, 8, 13 }.Select(slots.F_GetIconIntByIndex));
+        Assert.Equal(new[] { "rowImg_0", "rowImg_2", "rowImg_4" }, Showing("11").Select(w => w.transform.parent.name).OrderBy(n => n));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 5));
+        Assert.False(slots.V_IsNeedChangeWild2);
+        Assert.NotNull(Object.FindObjectOfType<IconWildMain_pre>());
+
+        // The next spin clears them and has none of its own.
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<IconWildMain_pre>() == null, 1));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
+        Assert.Empty(slots.V_ChangeWildIndex);
+        Assert.Null(Object.FindObjectOfType<IconWildMain_pre>());
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+}
