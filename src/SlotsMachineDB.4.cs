@@ -1077,6 +1077,11 @@ public partial class SlotsMachineDB : DataBase
                 m_ChangeWildIndex.AddRange(new List<string>(resultNode.Attributes["iconwild"].Value.Split(',')).ConvertAll(int.Parse));
                 m_IsNeedChangeWild2 = true;
             }
+            // N-to-N wilds with this spin: "ntonwild" turns every reel showing the wild wild (NtoNWildMain_pre).
+            if (resultNode.Attributes["ntonwild"] != null)
+            {
+                m_IfNtoNWild = true;
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();

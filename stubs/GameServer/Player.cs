@@ -200,6 +200,9 @@ namespace GameServer
         public int BigRankWild;
         /// <summary>How many cells an icon wild turns wild (IconWildMain_pre, the spin's iconwild); 0 for none.</summary>
         public int IconWild;
+        /// <summary>N-to-N wilds (NtoNWildMain_pre, the spin's ntonwild): a paid spin may turn every reel showing the wild
+        /// (11) wild.</summary>
+        public bool NtoNWild;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -389,6 +392,7 @@ namespace GameServer
             new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
             new Machine { Id = 138, Name = "PaintedMesa", Icon = "PaintedMesa", UnlockLevel = 1, IconWild = 3 },
+            new Machine { Id = 139, Name = "CopperCreek", Icon = "CopperCreek", UnlockLevel = 1, Icons = 11, NtoNWild = true },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -563,6 +567,10 @@ namespace GameServer
         /// IconWildChance (0 never); NextIconWild ("pos,pos,...") makes the next paid spin turn those.</summary>
         public int IconWildChance = 30;
         public string NextIconWild;
+        /// <summary>In a machine with N-to-N wilds, a paid spin whose reels show the wild turns those reels wild one time in
+        /// NtoNWildChance (0 never); NextNtoNWild makes the next paid spin showing the wild turn them.</summary>
+        public int NtoNWildChance = 5;
+        public bool NextNtoNWild;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -49,4 +49,44 @@ public class WildEffectTests
         Assert.Null(Object.FindObjectOfType<IconWildMain_pre>());
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void NtoNWildsTurnEachReelShowingTheWildWildOneAfterTheOtherAndTheSpinEnds()
+    {
+        // CopperCreek (five reels of three, its reels' wild picture 12): the wild (11) on cells 4 and 11, reels 2 and 4,
+        // over reels that win nothing.
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextNtoNWild = true; }, "CopperCreek");
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,11,6,7,8,1,2,3,11,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<NtoNWildMain_pre>() != null, 10));
+        Assert.Equal(0, slots.V_LastWin);
+
+        // The first reel with the wild turns wild (data, and the pictures to the machine's), then the second.
+        Assert.True(TestGame.WaitFor(() => slots.F_GetIconIntByIndex(3) == 11, 1));
+        Assert.Equal(new[] { 11, 11, 11, 2, 3, 11 }, new[] { 3, 4, 5, 9, 10, 11 }.Select(slots.F_GetIconIntByIndex));
+        Assert.Equal(new[] { "rowImg_1", "rowImg_1", "rowImg_1" }, Showing("12").Select(w => w.transform.parent.name));
+        Assert.True(TestGame.WaitFor(() => slots.F_GetIconIntByIndex(9) == 11, 1));
+        Assert.Equal(new[] { 11, 11, 11 }, new[] { 9, 10, 11 }.Select(slots.F_GetIconIntByIndex));
+        Assert.Equal(new[] { 1, 2, 3, 7, 8, 1, 5, 6, 7 }, new[] { 0, 1, 2, 6, 7, 8, 12, 13, 14 }.Select(slots.F_GetIconIntByIndex));
+        Assert.Equal(new[] { "rowImg_1", "rowImg_3" }, Showing("12").Select(w => w.transform.parent.name).Distinct().OrderBy(n => n));
+        Assert.Equal(6, Showing("12").Length);
+
+        // A second on it goes and the spin ends.
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<NtoNWildMain_pre>() == null, 2));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 5));
+        Assert.False(slots.V_IfNtoNWild);
+
+        // The next spin, the same reels without ntonwild, keeps its icons.
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,11,6,7,8,1,2,3,11,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => !SpinTests.Idle(console), 3));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
+        Assert.Null(Object.FindObjectOfType<NtoNWildMain_pre>());
+        Assert.Equal(4, slots.F_GetIconIntByIndex(3));
+        Assert.Empty(Showing("12"));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
