@@ -1082,6 +1082,11 @@ public partial class SlotsMachineDB : DataBase
             {
                 m_IfNtoNWild = true;
             }
+            // A reveal with this spin: "reveal" opens every cell showing the machine's mystery icon (RevealMain_pre).
+            if (resultNode.Attributes["reveal"] != null)
+            {
+                m_IfReveal = true;
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();

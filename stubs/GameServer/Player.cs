@@ -203,6 +203,8 @@ namespace GameServer
         /// <summary>N-to-N wilds (NtoNWildMain_pre, the spin's ntonwild): a paid spin may turn every reel showing the wild
         /// (11) wild.</summary>
         public bool NtoNWild;
+        /// <summary>The mystery icon a reveal opens (RevealMain_pre, the spin's reveal; SlotsSet Reveal); 0 for none.</summary>
+        public int Reveal;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -393,6 +395,7 @@ namespace GameServer
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
             new Machine { Id = 138, Name = "PaintedMesa", Icon = "PaintedMesa", UnlockLevel = 1, IconWild = 3 },
             new Machine { Id = 139, Name = "CopperCreek", Icon = "CopperCreek", UnlockLevel = 1, Icons = 11, NtoNWild = true },
+            new Machine { Id = 140, Name = "VeiledIdol", Icon = "VeiledIdol", UnlockLevel = 1, Icons = 9, Reveal = 9 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -571,6 +574,10 @@ namespace GameServer
         /// NtoNWildChance (0 never); NextNtoNWild makes the next paid spin showing the wild turn them.</summary>
         public int NtoNWildChance = 5;
         public bool NextNtoNWild;
+        /// <summary>In a machine with a reveal, a paid spin whose reels show its mystery icon opens them one time in
+        /// RevealChance (0 never); NextReveal makes the next paid spin showing the icon open them.</summary>
+        public int RevealChance = 3;
+        public bool NextReveal;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

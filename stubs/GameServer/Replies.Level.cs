@@ -279,7 +279,8 @@ namespace GameServer
         /// turns wild, Machine.CompassWild); bigrank, the cells of the reels a big-rank wild covers "pos,pos"
         /// (Machine.BigRankWild; the lines count neither); iconwild, the cells an icon wild turns wild "pos,pos"
         /// (Machine.IconWild; the lines do not count them); ntonwild "1", the reels showing the wild turn wild
-        /// (Machine.NtoNWild; the lines do not count them); a paid spin in a machine with a time bar adds root/timeBar
+        /// (Machine.NtoNWild; the lines do not count them); reveal "1", the cells showing the mystery icon open
+        /// (Machine.Reveal); a paid spin in a machine with a time bar adds root/timeBar
         /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
         /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
         /// draw. Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
@@ -485,6 +486,8 @@ namespace GameServer
             if (iconWild != null) p.NextIconWild = null;
             bool ntonWild = !freeSpin && !respin && m.NtoNWild && icons.Contains(11) && (p.NextNtoNWild || p.NtoNWildChance > 0 && p.Random.Next(p.NtoNWildChance) == 0);
             if (ntonWild) p.NextNtoNWild = false;
+            bool reveal = !freeSpin && !respin && m.Reveal != 0 && icons.Contains(m.Reveal) && (p.NextReveal || p.RevealChance > 0 && p.Random.Next(p.RevealChance) == 0);
+            if (reveal) p.NextReveal = false;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -544,6 +547,7 @@ namespace GameServer
             if (bigRank != null) result.Add(A("bigrank", string.Join(",", bigRank.Split(',').SelectMany(r => Enumerable.Range(0, m.Rows).Select(row => Cell(m, int.Parse(r), row))))));
             if (iconWild != null) result.Add(A("iconwild", iconWild));
             if (ntonWild) result.Add(A("ntonwild", "1"));
+            if (reveal) result.Add(A("reveal", "1"));
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));

@@ -89,4 +89,41 @@ public class WildEffectTests
         Assert.Empty(Showing("12"));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void ARevealOpensEachCellShowingTheMysteryIconForTwoSecondsThenGoesAndTheSpinEnds()
+    {
+        // VeiledIdol (five reels of three, mystery icon 9): the icon on cells 2, 6 and 13, over reels that win nothing.
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextReveal = true; }, "VeiledIdol");
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,9,4,5,6,9,8,1,2,3,4,5,9,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<RevealMain_pre>() != null, 10));
+        float started = Time.time;
+        RevealMain_pre reveal = Object.FindObjectOfType<RevealMain_pre>();
+        Assert.Equal(0, slots.V_LastWin);
+        Assert.False(slots.V_IfReveal);
+
+        // An effect on each cell showing the icon, none elsewhere; the cells keep their icons.
+        RewardConfig cells = ControlMgr.Instance.m_DBMgr.m_RewardConfig;
+        Assert.Equal(new[] { "Reveal_13", "Reveal_2", "Reveal_6" }, reveal.GetComponentsInChildren<Transform>(true).Select(t => t.name).Where(n => n.StartsWith("Reveal_")).OrderBy(n => n));
+        Assert.All(new[] { 2, 6, 13 }, c => Assert.Equal(cells.F_GetPosByIconIndex(c).x, reveal.transform.Find("Reveal_" + c).localPosition.x));
+        Assert.Equal(new[] { 9, 9, 9 }, new[] { 2, 6, 13 }.Select(slots.F_GetIconIntByIndex));
+
+        // Two seconds on it goes and the spin ends.
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<RevealMain_pre>() == null, 3));
+        Assert.InRange(Time.time - started, 1.9f, 2.2f);
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 5));
+        Assert.Equal(new[] { 9, 9, 9 }, new[] { 2, 6, 13 }.Select(slots.F_GetIconIntByIndex));
+
+        // The next spin, the same reels without reveal, opens nothing.
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,9,4,5,6,9,8,1,2,3,4,5,9,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => !SpinTests.Idle(console), 3));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console) || Object.FindObjectOfType<RevealMain_pre>() != null, 15));
+        Assert.Null(Object.FindObjectOfType<RevealMain_pre>());
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
