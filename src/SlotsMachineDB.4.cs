@@ -1077,6 +1077,13 @@ public partial class SlotsMachineDB : DataBase
                 m_ChangeWildIndex.AddRange(new List<string>(resultNode.Attributes["iconwild"].Value.Split(',')).ConvertAll(int.Parse));
                 m_IsNeedChangeWild2 = true;
             }
+            // A wild on the reels shoots with this spin: "changewild" is the cells its shots turn wild, "pos,pos,..."
+            // (SlotsRewardMgr's change-wild animation as the machine's ChangeWild section says, ShootWild_pre for shoot).
+            if (resultNode.Attributes["changewild"] != null)
+            {
+                m_ChangeWildIndex.AddRange(new List<string>(resultNode.Attributes["changewild"].Value.Split(',')).ConvertAll(int.Parse));
+                m_IsNeedChangeWild = true;
+            }
             // N-to-N wilds with this spin: "ntonwild" turns every reel showing the wild wild (NtoNWildMain_pre).
             if (resultNode.Attributes["ntonwild"] != null)
             {
@@ -2719,6 +2726,7 @@ public partial class SlotsMachineDB : DataBase
     public bool V_IsNeedChangeWild
     {
         get { return m_IsNeedChangeWild; }
+        set { m_IsNeedChangeWild = value; }
     }
 
     private bool m_IsNeedChangeWild2 = false;

@@ -2813,6 +2813,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
         if (m_ControlMgr.m_DBMgr.m_slotsDB.V_IsNeedChangeWild) {
             IconToWildOnce = true;
             SlotsReward.F_StartChangeWildAnim(gameObject, "PlayEndChangeAnim");
+            m_ControlMgr.m_DBMgr.m_slotsDB.V_IsNeedChangeWild = false;
             return true;
         }
         return false;

@@ -205,6 +205,9 @@ namespace GameServer
         public bool NtoNWild;
         /// <summary>The mystery icon a reveal opens (RevealMain_pre, the spin's reveal; SlotsSet Reveal); 0 for none.</summary>
         public int Reveal;
+        /// <summary>How many cells a shooting wild turns wild (SlotsRewardMgr's shots, ShootWild_pre, the spin's changewild;
+        /// SlotsSet ChangeWild shoot); 0 for none.</summary>
+        public int ShootWild;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -396,6 +399,7 @@ namespace GameServer
             new Machine { Id = 138, Name = "PaintedMesa", Icon = "PaintedMesa", UnlockLevel = 1, IconWild = 3 },
             new Machine { Id = 139, Name = "CopperCreek", Icon = "CopperCreek", UnlockLevel = 1, Icons = 11, NtoNWild = true },
             new Machine { Id = 140, Name = "VeiledIdol", Icon = "VeiledIdol", UnlockLevel = 1, Icons = 9, Reveal = 9 },
+            new Machine { Id = 142, Name = "ArcherHill", Icon = "ArcherHill", UnlockLevel = 1, Icons = 11, ShootWild = 2 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -578,6 +582,11 @@ namespace GameServer
         /// RevealChance (0 never); NextReveal makes the next paid spin showing the icon open them.</summary>
         public int RevealChance = 3;
         public bool NextReveal;
+        /// <summary>In a machine with a shooting wild, a paid spin whose reels show the wild (11) has it shoot
+        /// Machine.ShootWild random other cells one time in ShootWildChance (0 never); NextShootWild ("pos,pos,...") makes
+        /// the next paid spin showing the wild shoot those.</summary>
+        public int ShootWildChance = 5;
+        public string NextShootWild;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

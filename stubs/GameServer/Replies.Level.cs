@@ -280,7 +280,8 @@ namespace GameServer
         /// (Machine.BigRankWild; the lines count neither); iconwild, the cells an icon wild turns wild "pos,pos"
         /// (Machine.IconWild; the lines do not count them); ntonwild "1", the reels showing the wild turn wild
         /// (Machine.NtoNWild; the lines do not count them); reveal "1", the cells showing the mystery icon open
-        /// (Machine.Reveal); a paid spin in a machine with a time bar adds root/timeBar
+        /// (Machine.Reveal); changewild, the cells a wild on the reels shoots wild "pos,pos" (Machine.ShootWild; the
+        /// lines do not count them); a paid spin in a machine with a time bar adds root/timeBar
         /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
         /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
         /// draw. Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
@@ -488,6 +489,8 @@ namespace GameServer
             if (ntonWild) p.NextNtoNWild = false;
             bool reveal = !freeSpin && !respin && m.Reveal != 0 && icons.Contains(m.Reveal) && (p.NextReveal || p.RevealChance > 0 && p.Random.Next(p.RevealChance) == 0);
             if (reveal) p.NextReveal = false;
+            string shootWild = freeSpin || respin || m.ShootWild == 0 || !icons.Contains(11) ? null : p.NextShootWild ?? (p.ShootWildChance > 0 && p.Random.Next(p.ShootWildChance) == 0 ? string.Join(",", Enumerable.Range(0, icons.Length).Where(c => icons[c] != 11).OrderBy(c => p.Random.Next()).Take(m.ShootWild)) : null);
+            if (shootWild != null) p.NextShootWild = null;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -548,6 +551,7 @@ namespace GameServer
             if (iconWild != null) result.Add(A("iconwild", iconWild));
             if (ntonWild) result.Add(A("ntonwild", "1"));
             if (reveal) result.Add(A("reveal", "1"));
+            if (shootWild != null) result.Add(A("changewild", shootWild));
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));

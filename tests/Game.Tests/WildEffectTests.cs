@@ -126,4 +126,47 @@ public class WildEffectTests
         Assert.Null(Object.FindObjectOfType<RevealMain_pre>());
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void TheWildOnTheReelsShootsAtTheReplysCellsAndLeavesAWildOnEachThenTheSpinEndsAndTheNextSpinClearsThem()
+    {
+        // ArcherHill (five reels of three, SlotsSet ChangeWild shoot): the wild (11) on cell 4 shoots cells 1 and 13,
+        // over reels that win nothing.
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextShootWild = "1,13"; }, "ArcherHill");
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        Transform reward = Object.FindObjectOfType<SlotsRewardMgr>().transform;
+        RewardConfig cells = ControlMgr.Instance.m_DBMgr.m_RewardConfig;
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,11,6,7,8,1,2,3,4,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        // The wild lights up, then shoots one shot at each cell from its own.
+        Assert.True(TestGame.WaitFor(() => reward.Find("wildAnim_4") != null, 10));
+        float started = Time.time;
+        Assert.Equal(new List<int> { 1, 13 }, slots.V_ChangeWildIndex);
+        Assert.Equal(0, slots.V_LastWin);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectsOfType<ShootWild_pre>().Length == 2, 2));
+        Assert.InRange(Time.time - started, 1.1f, 1.4f);
+        Assert.All(new[] { "wildAnimShoot_1", "wildAnimShoot_13" }, n => Assert.NotNull(reward.Find(n)));
+        Assert.InRange(reward.Find("wildAnimShoot_13").localPosition.x, cells.F_GetPosByIconIndex(4).x, cells.F_GetPosByIconIndex(13).x);
+        Assert.Null(reward.Find("wildAnim_13"));
+
+        // Half a second on they reach their cells, each leaves a wild there and the shots go; the cells' icons stay.
+        Assert.True(TestGame.WaitFor(() => reward.Find("wildAnim_13") != null, 1));
+        Assert.Equal(cells.F_GetPosByIconIndex(13), reward.Find("wildAnim_13").localPosition);
+        Assert.Equal(cells.F_GetPosByIconIndex(1), reward.Find("wildAnim_1").localPosition);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectsOfType<ShootWild_pre>().Length == 0, 1));
+        Assert.Equal(new[] { 2, 6 }, new[] { 1, 13 }.Select(slots.F_GetIconIntByIndex));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 5));
+        Assert.False(slots.V_IsNeedChangeWild);
+        Assert.NotNull(reward.Find("wildAnim_13"));
+
+        // The next spin clears the wilds and has no shots of its own.
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => reward.Find("wildAnim_13") == null, 1));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
+        Assert.Empty(slots.V_ChangeWildIndex);
+        Assert.Empty(Object.FindObjectsOfType<ShootWild_pre>());
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
