@@ -1084,6 +1084,13 @@ public partial class SlotsMachineDB : DataBase
                 m_ChangeWildIndex.AddRange(new List<string>(resultNode.Attributes["changewild"].Value.Split(',')).ConvertAll(int.Parse));
                 m_IsNeedChangeWild = true;
             }
+            // The middle big icon (MiddleBigIconMain_pre) with this spin: "middlebig" is "1" when its effect plays after the
+            // reels stop, "0" when it only lands.
+            if (resultNode.Attributes["middlebig"] != null)
+            {
+                m_IfMiddleBigIcon = true;
+                m_IfMiddleBigIconEvent = resultNode.Attributes["middlebig"].Value == "1";
+            }
             // N-to-N wilds with this spin: "ntonwild" turns every reel showing the wild wild (NtoNWildMain_pre).
             if (resultNode.Attributes["ntonwild"] != null)
             {

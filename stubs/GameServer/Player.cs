@@ -208,6 +208,9 @@ namespace GameServer
         /// <summary>How many cells a shooting wild turns wild (SlotsRewardMgr's shots, ShootWild_pre, the spin's changewild;
         /// SlotsSet ChangeWild shoot); 0 for none.</summary>
         public int ShootWild;
+        /// <summary>A middle big icon (MiddleBigIconMain_pre; SlotsSet MiddleBigIcon): every spin sends middlebig, "1" when
+        /// the big icon's effect plays after the reels stop, else "0".</summary>
+        public bool MiddleBigIcon;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -400,6 +403,7 @@ namespace GameServer
             new Machine { Id = 139, Name = "CopperCreek", Icon = "CopperCreek", UnlockLevel = 1, Icons = 11, NtoNWild = true },
             new Machine { Id = 140, Name = "VeiledIdol", Icon = "VeiledIdol", UnlockLevel = 1, Icons = 9, Reveal = 9 },
             new Machine { Id = 142, Name = "ArcherHill", Icon = "ArcherHill", UnlockLevel = 1, Icons = 11, ShootWild = 2 },
+            new Machine { Id = 141, Name = "GrandOrbit", Icon = "GrandOrbit", UnlockLevel = 1, MiddleBigIcon = true },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -587,6 +591,10 @@ namespace GameServer
         /// the next paid spin showing the wild shoot those.</summary>
         public int ShootWildChance = 5;
         public string NextShootWild;
+        /// <summary>In a machine with a middle big icon, a paid spin plays the big icon's effect one time in
+        /// MiddleBigIconChance (0 never); NextMiddleBigIcon makes the next paid spin play it.</summary>
+        public int MiddleBigIconChance = 10;
+        public bool NextMiddleBigIcon;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

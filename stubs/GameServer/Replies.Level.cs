@@ -281,7 +281,8 @@ namespace GameServer
         /// (Machine.IconWild; the lines do not count them); ntonwild "1", the reels showing the wild turn wild
         /// (Machine.NtoNWild; the lines do not count them); reveal "1", the cells showing the mystery icon open
         /// (Machine.Reveal); changewild, the cells a wild on the reels shoots wild "pos,pos" (Machine.ShootWild; the
-        /// lines do not count them); a paid spin in a machine with a time bar adds root/timeBar
+        /// lines do not count them); middlebig, with every spin of a machine with a middle big icon, "1" when its effect
+        /// plays, else "0" (Machine.MiddleBigIcon); a paid spin in a machine with a time bar adds root/timeBar
         /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
         /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
         /// draw. Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
@@ -491,6 +492,8 @@ namespace GameServer
             if (reveal) p.NextReveal = false;
             string shootWild = freeSpin || respin || m.ShootWild == 0 || !icons.Contains(11) ? null : p.NextShootWild ?? (p.ShootWildChance > 0 && p.Random.Next(p.ShootWildChance) == 0 ? string.Join(",", Enumerable.Range(0, icons.Length).Where(c => icons[c] != 11).OrderBy(c => p.Random.Next()).Take(m.ShootWild)) : null);
             if (shootWild != null) p.NextShootWild = null;
+            bool middleBigIconEffect = !freeSpin && !respin && m.MiddleBigIcon && (p.NextMiddleBigIcon || p.MiddleBigIconChance > 0 && p.Random.Next(p.MiddleBigIconChance) == 0);
+            if (middleBigIconEffect) p.NextMiddleBigIcon = false;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -552,6 +555,7 @@ namespace GameServer
             if (ntonWild) result.Add(A("ntonwild", "1"));
             if (reveal) result.Add(A("reveal", "1"));
             if (shootWild != null) result.Add(A("changewild", shootWild));
+            if (m.MiddleBigIcon) result.Add(A("middlebig", middleBigIconEffect ? "1" : "0"));
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));

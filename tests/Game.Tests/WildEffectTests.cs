@@ -169,4 +169,49 @@ public class WildEffectTests
         Assert.Empty(Object.FindObjectsOfType<ShootWild_pre>());
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void TheMiddleBigIconFlicksWhileTheReelsSpinLandsOnTheMiddleCellsIconAndPlaysItsEffectWhenTheReplySays()
+    {
+        // GrandOrbit (five reels of three, big icon pictures 1 to 8): the middle cell (7, reel 3) shows 8, over reels
+        // that win nothing; the first spin plays the big icon's effect.
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextMiddleBigIcon = true; }, "GrandOrbit");
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<MiddleBigIconMain_pre>() != null, 10));
+        float started = Time.time;
+        MiddleBigIconMain_pre big = Object.FindObjectOfType<MiddleBigIconMain_pre>();
+        Assert.True(slots.V_IfMiddleBigIconEvent);
+        // It flicks through its pictures while the reels go on spinning, then lands on 8 and they stop.
+        HashSet<string> shown = new HashSet<string>();
+        Assert.False(TestGame.WaitFor(() => { shown.Add(big.BigIconSpr.spriteName); return SpinTests.Idle(console); }, 1.2f));
+        Assert.True(shown.Count > 5);
+        Assert.True(TestGame.WaitFor(() => Time.time - started >= 1.5f && big.BigIconSpr.spriteName == "8", 1));
+        Assert.True(big.gameObject.activeSelf);
+        Assert.False(big.BigIconEff.activeSelf);
+
+        // As the spin ends its effect plays for two seconds, then it goes and the spin ends.
+        Assert.True(TestGame.WaitFor(() => big.BigIconEff.activeSelf, 5));
+        float effect = Time.time;
+        Assert.False(SpinTests.Idle(console));
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<MiddleBigIconMain_pre>() == null, 3));
+        Assert.InRange(Time.time - effect, 1.9f, 2.2f);
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 5));
+        Assert.False(slots.V_IfMiddleBigIcon);
+
+        // A spin without the effect: the big icon lands on the middle cell's icon (3), is hidden, and goes as the spin ends.
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,3,1,2,3,4,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<MiddleBigIconMain_pre>() != null, 10));
+        big = Object.FindObjectOfType<MiddleBigIconMain_pre>();
+        Assert.True(TestGame.WaitFor(() => !big.gameObject.activeSelf, 3));
+        Assert.Equal("3", big.BigIconSpr.spriteName);
+        Assert.False(slots.V_IfMiddleBigIconEvent);
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
+        Assert.True(big == null);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
