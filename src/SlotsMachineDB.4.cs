@@ -1126,6 +1126,29 @@ public partial class SlotsMachineDB : DataBase
             {
                 m_StandWildPos = resultNode.Attributes["standwild"].Value;
             }
+            // Icon wilds with this spin: "iconwild" is the cells IconWildMain_pre turns wild, "pos,pos,...".
+            if (resultNode.Attributes["iconwild"] != null)
+            {
+                m_ChangeWildIndex.AddRange(new List<string>(resultNode.Attributes["iconwild"].Value.Split(',')).ConvertAll(int.Parse));
+                m_IsNeedChangeWild2 = true;
+            }
+            // The middle big icon (MiddleBigIconMain_pre) with this spin: "middlebig" is "1" when its effect plays after the
+            // reels stop, "0" when it only lands.
+            if (resultNode.Attributes["middlebig"] != null)
+            {
+                m_IfMiddleBigIcon = true;
+                m_IfMiddleBigIconEvent = resultNode.Attributes["middlebig"].Value == "1";
+            }
+            // N-to-N wilds with this spin: "ntonwild" turns every reel showing the wild wild (NtoNWildMain_pre).
+            if (resultNode.Attributes["ntonwild"] != null)
+            {
+                m_IfNtoNWild = true;
+            }
+            // A reveal with this spin: "reveal" opens every cell showing the machine's mystery icon (RevealMain_pre).
+            if (resultNode.Attributes["reveal"] != null)
+            {
+                m_IfReveal = true;
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();
@@ -2766,6 +2789,7 @@ public partial class SlotsMachineDB : DataBase
     public bool V_IsNeedChangeWild2
     {
         get { return m_IsNeedChangeWild2; }
+        set { m_IsNeedChangeWild2 = value; }
     }
 
     private bool m_IsNeedCircleWild = false;

@@ -218,6 +218,19 @@ namespace GameServer
         /// <summary>The icon a clone writes (Slots_Clone, the spin's clone): a cloned reel's clone slides onto the next reel
         /// (the last reel's onto the one before) and turns its cells into this icon; 0 for none.</summary>
         public int Clone;
+        /// <summary>How many cells an icon wild turns wild (IconWildMain_pre, the spin's iconwild); 0 for none.</summary>
+        public int IconWild;
+        /// <summary>N-to-N wilds (NtoNWildMain_pre, the spin's ntonwild): a paid spin may turn every reel showing the wild
+        /// (11) wild.</summary>
+        public bool NtoNWild;
+        /// <summary>The mystery icon a reveal opens (RevealMain_pre, the spin's reveal; SlotsSet Reveal); 0 for none.</summary>
+        public int Reveal;
+        /// <summary>How many cells a shooting wild turns wild (SlotsRewardMgr's shots, ShootWild_pre, the spin's changewild;
+        /// SlotsSet ChangeWild shoot); 0 for none.</summary>
+        public int ShootWild;
+        /// <summary>A middle big icon (MiddleBigIconMain_pre; SlotsSet MiddleBigIcon): every spin sends middlebig, "1" when
+        /// the big icon's effect plays after the reels stop, else "0".</summary>
+        public bool MiddleBigIcon;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
         /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
@@ -415,6 +428,11 @@ namespace GameServer
             new Machine { Id = 136, Name = "WolfHollow", Icon = "WolfHollow", UnlockLevel = 1, ChangeWild = 12 },
             new Machine { Id = 137, Name = "StampedeRun", Icon = "StampedeRun", UnlockLevel = 1, ChangeWild = 13 },
             new Machine { Id = 131, Name = "MirrorReels", Icon = "MirrorReels", UnlockLevel = 1, Clone = 9 },
+            new Machine { Id = 138, Name = "PaintedMesa", Icon = "PaintedMesa", UnlockLevel = 1, IconWild = 3 },
+            new Machine { Id = 139, Name = "CopperCreek", Icon = "CopperCreek", UnlockLevel = 1, Icons = 11, NtoNWild = true },
+            new Machine { Id = 140, Name = "VeiledIdol", Icon = "VeiledIdol", UnlockLevel = 1, Icons = 9, Reveal = 9 },
+            new Machine { Id = 142, Name = "ArcherHill", Icon = "ArcherHill", UnlockLevel = 1, Icons = 11, ShootWild = 2 },
+            new Machine { Id = 141, Name = "GrandOrbit", Icon = "GrandOrbit", UnlockLevel = 1, MiddleBigIcon = true },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -611,6 +629,27 @@ namespace GameServer
         /// NextClone ("reel,reel", from 0) makes the next paid spin clone those.</summary>
         public int CloneChance = 30;
         public string NextClone;
+        /// <summary>In a machine with icon wilds, a paid spin turns Machine.IconWild random cells wild one time in
+        /// IconWildChance (0 never); NextIconWild ("pos,pos,...") makes the next paid spin turn those.</summary>
+        public int IconWildChance = 30;
+        public string NextIconWild;
+        /// <summary>In a machine with N-to-N wilds, a paid spin whose reels show the wild turns those reels wild one time in
+        /// NtoNWildChance (0 never); NextNtoNWild makes the next paid spin showing the wild turn them.</summary>
+        public int NtoNWildChance = 5;
+        public bool NextNtoNWild;
+        /// <summary>In a machine with a reveal, a paid spin whose reels show its mystery icon opens them one time in
+        /// RevealChance (0 never); NextReveal makes the next paid spin showing the icon open them.</summary>
+        public int RevealChance = 3;
+        public bool NextReveal;
+        /// <summary>In a machine with a shooting wild, a paid spin whose reels show the wild (11) has it shoot
+        /// Machine.ShootWild random other cells one time in ShootWildChance (0 never); NextShootWild ("pos,pos,...") makes
+        /// the next paid spin showing the wild shoot those.</summary>
+        public int ShootWildChance = 5;
+        public string NextShootWild;
+        /// <summary>In a machine with a middle big icon, a paid spin plays the big icon's effect one time in
+        /// MiddleBigIconChance (0 never); NextMiddleBigIcon makes the next paid spin play it.</summary>
+        public int MiddleBigIconChance = 10;
+        public bool NextMiddleBigIcon;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

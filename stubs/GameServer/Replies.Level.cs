@@ -284,7 +284,12 @@ namespace GameServer
         /// "reel-icon,reel-icon" (Machine.Clone; the lines do not count it); standwild, the cells of the spin's stand wilds "pos,pos"
         /// (Machine.StandWild; the lines do not count them); bigicon, a big icon flying onto the reels "size-pos,pos"
         /// (the cell it lands on first; the lines do not count it) with bigiconok "true" (it lands); a multiplier flight
-        /// "3:1__reel-cell-mult,..._coins" (Machine.MultIconFly, the labels' sum x the cost, in plg); a paid spin in a
+        /// "3:1__reel-cell-mult,..._coins" (Machine.MultIconFly, the labels' sum x the cost, in plg); iconwild, the cells an icon wild turns wild "pos,pos"
+        /// (Machine.IconWild; the lines do not count them); ntonwild "1", the reels showing the wild turn wild
+        /// (Machine.NtoNWild; the lines do not count them); reveal "1", the cells showing the mystery icon open
+        /// (Machine.Reveal); changewild, the cells a wild on the reels shoots wild "pos,pos" (Machine.ShootWild; the
+        /// lines do not count them); middlebig, with every spin of a machine with a middle big icon, "1" when its effect
+        /// plays, else "0" (Machine.MiddleBigIcon); a paid spin in a
         /// machine with a time bar adds root/timeBar
         /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
         /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
@@ -502,6 +507,16 @@ namespace GameServer
             if (changeWild != null) p.NextChangeWild = null;
             string clone = freeSpin || respin || m.Clone == 0 ? null : p.NextClone ?? (p.CloneChance > 0 && p.Random.Next(p.CloneChance) == 0 ? p.Random.Next(m.Reels).ToString(CultureInfo.InvariantCulture) : null);
             if (clone != null) p.NextClone = null;
+            string iconWild = freeSpin || respin || m.IconWild == 0 ? null : p.NextIconWild ?? (p.IconWildChance > 0 && p.Random.Next(p.IconWildChance) == 0 ? DrawCells(p, m, m.IconWild) : null);
+            if (iconWild != null) p.NextIconWild = null;
+            bool ntonWild = !freeSpin && !respin && m.NtoNWild && icons.Contains(11) && (p.NextNtoNWild || p.NtoNWildChance > 0 && p.Random.Next(p.NtoNWildChance) == 0);
+            if (ntonWild) p.NextNtoNWild = false;
+            bool reveal = !freeSpin && !respin && m.Reveal != 0 && icons.Contains(m.Reveal) && (p.NextReveal || p.RevealChance > 0 && p.Random.Next(p.RevealChance) == 0);
+            if (reveal) p.NextReveal = false;
+            string shootWild = freeSpin || respin || m.ShootWild == 0 || !icons.Contains(11) ? null : p.NextShootWild ?? (p.ShootWildChance > 0 && p.Random.Next(p.ShootWildChance) == 0 ? string.Join(",", Enumerable.Range(0, icons.Length).Where(c => icons[c] != 11).OrderBy(c => p.Random.Next()).Take(m.ShootWild)) : null);
+            if (shootWild != null) p.NextShootWild = null;
+            bool middleBigIconEffect = !freeSpin && !respin && m.MiddleBigIcon && (p.NextMiddleBigIcon || p.MiddleBigIconChance > 0 && p.Random.Next(p.MiddleBigIconChance) == 0);
+            if (middleBigIconEffect) p.NextMiddleBigIcon = false;
             if (freeSpin && m.Choosing != null)
             {
                 string[] choices = m.Choosing.Split(',');
@@ -563,6 +578,11 @@ namespace GameServer
             if (standWild != null) result.Add(A("standwild", standWild));
             if (changeWild != null) AddChangeWild(result, m, icons, changeWild);
             if (clone != null) result.Add(A("clone", string.Join(",", clone.Split(',').Select(r => r + "-" + m.Clone))));
+            if (iconWild != null) result.Add(A("iconwild", iconWild));
+            if (ntonWild) result.Add(A("ntonwild", "1"));
+            if (reveal) result.Add(A("reveal", "1"));
+            if (shootWild != null) result.Add(A("changewild", shootWild));
+            if (m.MiddleBigIcon) result.Add(A("middlebig", middleBigIconEffect ? "1" : "0"));
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
