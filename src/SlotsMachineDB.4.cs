@@ -1027,6 +1027,11 @@ public partial class SlotsMachineDB : DataBase
             {
                 V_NowMission.JackPot = resultNode.Attributes["i_j"].Value;
             }
+            // The jackpot bar pays with this spin: "jackpot" is its coins, part of the spin's win, which JackPotMain_pre shows.
+            if (resultNode.Attributes["jackpot"] != null)
+            {
+                m_JackPotValue = true;
+            }
             // The phoenix (Alight_pre) with this spin: "alight" is the cells it ignites, "pos,pos,...", each left a wild.
             if (resultNode.Attributes["alight"] != null)
             {

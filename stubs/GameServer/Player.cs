@@ -200,9 +200,12 @@ namespace GameServer
         public int BigRankWild;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
-        /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
+        /// index adds one to its count, up to its target, where it stays. Null for none.</summary>
         public string JackPot;
         public int JackPotIcon;
+        /// <summary>The jackpot a machine with a jackpot bar pays (JackPotMain_pre, the spin's jackpot), x the spin's
+        /// cost.</summary>
+        public int JackPotPrize;
 
         public bool IsOpenFor(Player p)
         {
@@ -385,7 +388,7 @@ namespace GameServer
             new Machine { Id = 126, Name = "Hopscotch", Icon = "Hopscotch", UnlockLevel = 1, Rows = 4, JumpWild = 2 },
             new Machine { Id = 127, Name = "CompassRose", Icon = "CompassRose", UnlockLevel = 1, CompassWild = true },
             new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
-            new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
+            new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6, JackPotPrize = 8 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -556,6 +559,10 @@ namespace GameServer
         /// in BigRankWildChance (0 never); NextBigRankWild ("reel,reel", from 0) makes the next paid spin cover those.</summary>
         public int BigRankWildChance = 30;
         public string NextBigRankWild;
+        /// <summary>In a machine with a jackpot bar, a paid spin wins its jackpot (Machine.JackPotPrize x the cost) one time
+        /// in JackPotChance (0 never); NextJackPot makes the next paid spin win it.</summary>
+        public int JackPotChance = 200;
+        public bool NextJackPot;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

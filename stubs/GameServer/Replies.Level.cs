@@ -272,7 +272,8 @@ namespace GameServer
         /// starts and with each respin ("13:false" with its last), a new respin "18:" + Machine.ReSpinNew +
         /// "_left_all_cells_coins" as a series starts and with each respin (coins, in plg, with its last); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count them);
-        /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry); alight, the cells the
+        /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry), and jackpot, the coins of
+        /// its jackpot (part of win); alight, the cells the
         /// phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither counted by the lines either);
         /// jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a wild, 2 a
         /// moving wild; its lines do not count them); compass, a compass wild "cell_direction_pos,pos" (the cells it
@@ -452,6 +453,10 @@ namespace GameServer
                 win += w;
                 wins.Add((l + 1) + "," + first + "," + count + "," + w.ToString(CultureInfo.InvariantCulture));
             }
+            // The jackpot of a jackpot bar, part of the spin's win.
+            long jackPotWin = freeSpin || respin || m.JackPot == null || !(p.NextJackPot || p.JackPotChance > 0 && p.Random.Next(p.JackPotChance) == 0) ? 0 : m.JackPotPrize * cost;
+            if (jackPotWin > 0) p.NextJackPot = false;
+            win += jackPotWin;
             // A jackpot of the machine's panel, a thunder jackpot and a wheel jackpot, each credited with the spin.
             long jackpotWin = 0, thunderWin = 0, cuddlyWin = 0;
             int jackpot = freeSpin || respin || m.OneJackPot == null ? 0 : DrawJackpot(p, ref p.NextOneJackPot, p.OneJackPotChance, m.OneJackPot, 2, cost, out jackpotWin);
@@ -537,6 +542,7 @@ namespace GameServer
             if (compass != null) result.Add(A("compass", compass + "_" + string.Join(",", CompassCells(m, compass))));
             if (bigRank != null) result.Add(A("bigrank", string.Join(",", bigRank.Split(',').SelectMany(r => Enumerable.Range(0, m.Rows).Select(row => Cell(m, int.Parse(r), row))))));
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
+            if (jackPotWin > 0) result.Add(A("jackpot", jackPotWin));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;

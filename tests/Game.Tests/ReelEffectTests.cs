@@ -1,0 +1,33 @@
+using UnityEngine;
+using Xunit;
+
+public class ReelEffectTests
+{
+    [Fact]
+    public void ABellTowerJackpotCountsItsWinUpOverTheReelsThenTheSpinEnds()
+    {
+        // BellTower's jackpot: 8 x the spin's cost, part of the spin's win.
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextJackPot = true; }, "BellTower");
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        long cost = slots.V_PlayCost;
+        long coins = TestGame.Server.Player.Coins;
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,4,7,8,9,1,2,3,4,5,1";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<JackPotMain_pre>() != null, 15));
+        JackPotMain_pre jackpot = Object.FindObjectOfType<JackPotMain_pre>();
+        Assert.Equal(8 * cost, slots.V_LastWin);
+        Assert.Equal(coins - cost + 8 * cost, TestGame.Server.Player.Coins);
+        Assert.True(jackpot.JackPotEff.activeSelf);
+        Host.Wait(1);
+        Assert.InRange(long.Parse(jackpot.WinLab.text.Replace(",", "")), 1, 8 * cost - 1);
+        Host.Wait(1.1f);
+        Assert.Equal((8 * cost).ToString("n0"), jackpot.WinLab.text);
+
+        // After its show it is gone and the spin ends.
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<JackPotMain_pre>() == null, 3));
+        Assert.False(slots.V_JackPotValue);
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+}
