@@ -1032,6 +1032,16 @@ public partial class SlotsMachineDB : DataBase
             {
                 m_JackPotValue = true;
             }
+            // A position bonus with this spin: "posbonus" is "coins_pos,pos,...", what each bonus cell pays (part of the spin's
+            // win) and the cells, which show 18.
+            m_PositionBonusPos.Clear();
+            if (resultNode.Attributes["posbonus"] != null)
+            {
+                string[] positionBonus = resultNode.Attributes["posbonus"].Value.Split('_');
+                m_PositionBonusBonusOne = float.Parse(positionBonus[0]);
+                m_PositionBonusPos.AddRange(new List<string>(positionBonus[1].Split(',')).ConvertAll(int.Parse));
+                m_IfPositionBonusOnce = true;
+            }
             // The phoenix (Alight_pre) with this spin: "alight" is the cells it ignites, "pos,pos,...", each left a wild.
             if (resultNode.Attributes["alight"] != null)
             {

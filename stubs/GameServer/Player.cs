@@ -206,6 +206,9 @@ namespace GameServer
         /// <summary>The jackpot a machine with a jackpot bar pays (JackPotMain_pre, the spin's jackpot), x the spin's
         /// cost.</summary>
         public int JackPotPrize;
+        /// <summary>How many cells a position bonus marks (PositionBonusMain_pre, the spin's posbonus): each shows
+        /// PositionBonusIcon and pays the spin's cost, part of its win; 0 for none.</summary>
+        public int PositionBonus;
 
         public bool IsOpenFor(Player p)
         {
@@ -389,6 +392,7 @@ namespace GameServer
             new Machine { Id = 127, Name = "CompassRose", Icon = "CompassRose", UnlockLevel = 1, CompassWild = true },
             new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6, JackPotPrize = 8 },
+            new Machine { Id = 143, Name = "CoinSquares", Icon = "CoinSquares", UnlockLevel = 1, PositionBonus = 3 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -563,6 +567,10 @@ namespace GameServer
         /// in JackPotChance (0 never); NextJackPot makes the next paid spin win it.</summary>
         public int JackPotChance = 200;
         public bool NextJackPot;
+        /// <summary>In a machine with a position bonus, a paid spin marks Machine.PositionBonus random cells one time in
+        /// PositionBonusChance (0 never); NextPositionBonus ("pos,pos,...") makes the next paid spin mark those cells.</summary>
+        public int PositionBonusChance = 30;
+        public string NextPositionBonus;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -273,7 +273,8 @@ namespace GameServer
         /// "_left_all_cells_coins" as a series starts and with each respin (coins, in plg, with its last); hot, a hot
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count them);
         /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry), and jackpot, the coins of
-        /// its jackpot (part of win); alight, the cells the
+        /// its jackpot (part of win); posbonus, a position bonus "coins_pos,pos" (the cells show PositionBonusIcon and each
+        /// pays coins, the spin's cost, part of win, Machine.PositionBonus); alight, the cells the
         /// phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither counted by the lines either);
         /// jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a wild, 2 a
         /// moving wild; its lines do not count them); compass, a compass wild "cell_direction_pos,pos" (the cells it
@@ -440,6 +441,13 @@ namespace GameServer
             }
             if (m.CollectWilds != null) CollectWildsAfter(m, icons, bet * lines);
             string walkers = freeSpin && m.FredsMis != null ? WalkFredsMis(m, icons) : "";
+            // A position bonus: its cells show PositionBonusIcon and each pays the spin's cost, part of its win.
+            string positionBonus = freeSpin || respin || m.PositionBonus == 0 ? null : p.NextPositionBonus ?? (p.PositionBonusChance > 0 && p.Random.Next(p.PositionBonusChance) == 0 ? DrawCells(p, m, m.PositionBonus) : null);
+            if (positionBonus != null)
+            {
+                p.NextPositionBonus = null;
+                foreach (string c in positionBonus.Split(',')) icons[int.Parse(c)] = PositionBonusIcon;
+            }
             long win = 0;
             List<string> wins = new List<string>();
             for (int l = 0; l < lines && l < LineRows.Length; l++)
@@ -453,6 +461,7 @@ namespace GameServer
                 win += w;
                 wins.Add((l + 1) + "," + first + "," + count + "," + w.ToString(CultureInfo.InvariantCulture));
             }
+            if (positionBonus != null) win += positionBonus.Split(',').Length * cost;
             // The jackpot of a jackpot bar, part of the spin's win.
             long jackPotWin = freeSpin || respin || m.JackPot == null || !(p.NextJackPot || p.JackPotChance > 0 && p.Random.Next(p.JackPotChance) == 0) ? 0 : m.JackPotPrize * cost;
             if (jackPotWin > 0) p.NextJackPot = false;
@@ -543,6 +552,7 @@ namespace GameServer
             if (bigRank != null) result.Add(A("bigrank", string.Join(",", bigRank.Split(',').SelectMany(r => Enumerable.Range(0, m.Rows).Select(row => Cell(m, int.Parse(r), row))))));
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             if (jackPotWin > 0) result.Add(A("jackpot", jackPotWin));
+            if (positionBonus != null) result.Add(A("posbonus", cost + "_" + positionBonus));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -579,6 +589,9 @@ namespace GameServer
 
         /// <summary>The respins of a new respin series and the money icon its held cells show.</summary>
         private const int ReSpinNews = 2, ReSpinNewIcon = 20;
+
+        /// <summary>The icon a position bonus's cells show: Slots_RowPre labels a bonus cell only where it shows 18.</summary>
+        private const int PositionBonusIcon = 18;
 
         /// <summary>A new respin series' state: Machine.ReSpinNew + "_left_all_cells", the held cells "cell-0-coins"
         /// joined by ',' (none when empty).</summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -27,6 +28,35 @@ public class ReelEffectTests
         // After its show it is gone and the spin ends.
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<JackPotMain_pre>() == null, 3));
         Assert.False(slots.V_JackPotValue);
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    [Fact]
+    public void ACoinSquaresPositionBonusLabelsItsCellsAndMarksThemOverTheReelsThenTheSpinEnds()
+    {
+        // The position bonus on cells 1, 5 and 12 (reel x 3 + row), which show 18 and each pay the spin's cost.
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextPositionBonus = "1,5,12"; }, "CoinSquares");
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        long cost = slots.V_PlayCost;
+        long coins = TestGame.Server.Player.Coins;
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<PositionBonusMain_pre>() != null, 15));
+        PositionBonusMain_pre bonus = Object.FindObjectOfType<PositionBonusMain_pre>();
+        Assert.Equal(new[] { 1, 5, 12 }, slots.V_PositionBonusPos);
+        Assert.Equal(new[] { "18", "18", "18" }, new[] { 1, 5, 12 }.Select(slots.F_GetIconByIndex));
+        Assert.Equal(3 * cost, slots.V_LastWin);
+        Assert.Equal(coins + 2 * cost, TestGame.Server.Player.Coins);
+        // The reels label each bonus cell with what it pays, and the bonus marks each cell with it.
+        Assert.Equal(3, Object.FindObjectsOfType<Slots_RowPre>().Sum(r => r.GetComponentsInChildren<UILabel>().Count(l => l.text == "$" + cost.ToString("n0"))));
+        Assert.Equal(new[] { "PositionBonus_1", "PositionBonus_5", "PositionBonus_12" }, bonus.GetComponentsInChildren<UILabel>().Select(l => l.name));
+        Assert.All(bonus.GetComponentsInChildren<UILabel>(), l => Assert.Equal(cost.ToString("n0"), l.text));
+
+        // After its show it is gone and the spin ends.
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<PositionBonusMain_pre>() == null, 4));
+        Assert.False(slots.V_IfPositionBonusOnce);
         Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
