@@ -1042,6 +1042,11 @@ public partial class SlotsMachineDB : DataBase
                 m_PositionBonusPos.AddRange(new List<string>(positionBonus[1].Split(',')).ConvertAll(int.Parse));
                 m_IfPositionBonusOnce = true;
             }
+            // Stand wilds with this spin: "standwild" is the cells they stand on, "pos,pos,...".
+            if (resultNode.Attributes["standwild"] != null)
+            {
+                m_StandWildPos = resultNode.Attributes["standwild"].Value;
+            }
             // The phoenix (Alight_pre) with this spin: "alight" is the cells it ignites, "pos,pos,...", each left a wild.
             if (resultNode.Attributes["alight"] != null)
             {

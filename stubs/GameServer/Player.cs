@@ -209,6 +209,9 @@ namespace GameServer
         /// <summary>How many cells a position bonus marks (PositionBonusMain_pre, the spin's posbonus): each shows
         /// PositionBonusIcon and pays the spin's cost, part of its win; 0 for none.</summary>
         public int PositionBonus;
+        /// <summary>How many cells stand wilds stand on (StandWildAnim_pre, the spin's standwild): each shows the wild 11;
+        /// 0 for none.</summary>
+        public int StandWild;
 
         public bool IsOpenFor(Player p)
         {
@@ -393,6 +396,7 @@ namespace GameServer
             new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6, JackPotPrize = 8 },
             new Machine { Id = 143, Name = "CoinSquares", Icon = "CoinSquares", UnlockLevel = 1, PositionBonus = 3 },
+            new Machine { Id = 144, Name = "StandingStones", Icon = "StandingStones", UnlockLevel = 1, Icons = 10, StandWild = 2 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -571,6 +575,10 @@ namespace GameServer
         /// PositionBonusChance (0 never); NextPositionBonus ("pos,pos,...") makes the next paid spin mark those cells.</summary>
         public int PositionBonusChance = 30;
         public string NextPositionBonus;
+        /// <summary>In a machine with stand wilds, a paid spin stands them on Machine.StandWild random cells one time in
+        /// StandWildChance (0 never); NextStandWild ("pos,pos,...") makes the next paid spin stand them on those cells.</summary>
+        public int StandWildChance = 30;
+        public string NextStandWild;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -274,7 +274,8 @@ namespace GameServer
         /// symbol's start (Machine.HotSymbol); usewild, the cells a wild prop turns wild (its lines do not count them);
         /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry), and jackpot, the coins of
         /// its jackpot (part of win); posbonus, a position bonus "coins_pos,pos" (the cells show PositionBonusIcon and each
-        /// pays coins, the spin's cost, part of win, Machine.PositionBonus); alight, the cells the
+        /// pays coins, the spin's cost, part of win, Machine.PositionBonus); standwild, the cells stand wilds stand on
+        /// "pos,pos" (they show StandWildIcon, Machine.StandWild); alight, the cells the
         /// phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither counted by the lines either);
         /// jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a wild, 2 a
         /// moving wild; its lines do not count them); compass, a compass wild "cell_direction_pos,pos" (the cells it
@@ -448,6 +449,13 @@ namespace GameServer
                 p.NextPositionBonus = null;
                 foreach (string c in positionBonus.Split(',')) icons[int.Parse(c)] = PositionBonusIcon;
             }
+            // Stand wilds: their cells show the wild.
+            string standWild = freeSpin || respin || m.StandWild == 0 ? null : p.NextStandWild ?? (p.StandWildChance > 0 && p.Random.Next(p.StandWildChance) == 0 ? DrawCells(p, m, m.StandWild) : null);
+            if (standWild != null)
+            {
+                p.NextStandWild = null;
+                foreach (string c in standWild.Split(',')) icons[int.Parse(c)] = StandWildIcon;
+            }
             long win = 0;
             List<string> wins = new List<string>();
             for (int l = 0; l < lines && l < LineRows.Length; l++)
@@ -553,6 +561,7 @@ namespace GameServer
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
             if (jackPotWin > 0) result.Add(A("jackpot", jackPotWin));
             if (positionBonus != null) result.Add(A("posbonus", cost + "_" + positionBonus));
+            if (standWild != null) result.Add(A("standwild", standWild));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -592,6 +601,9 @@ namespace GameServer
 
         /// <summary>The icon a position bonus's cells show: Slots_RowPre labels a bonus cell only where it shows 18.</summary>
         private const int PositionBonusIcon = 18;
+
+        /// <summary>The icon a stand wild's cells show, the wild.</summary>
+        private const int StandWildIcon = 11;
 
         /// <summary>A new respin series' state: Machine.ReSpinNew + "_left_all_cells", the held cells "cell-0-coins"
         /// joined by ',' (none when empty).</summary>

@@ -60,4 +60,36 @@ public class ReelEffectTests
         Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void StandingStonesStandWildsStandOnTheirCellsWithTheStandingIconsUntilTheNextSpin()
+    {
+        // Stand wilds on cells 4 and 10 (reel x 3 + row), which show the wild 11; the pack's LongIcon stands an icon
+        // animation on each cell showing 5 (cell 12 here).
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextStandWild = "4,10"; }, "StandingStones");
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectsOfType<StandWildAnim_pre>().Length == 2, 15));
+        Assert.Equal(new[] { "StandWild_10", "StandWild_4" }, Object.FindObjectsOfType<StandWildAnim_pre>().Select(w => w.name).OrderBy(n => n));
+        Assert.Equal(new[] { "11", "11" }, new[] { 4, 10 }.Select(slots.F_GetIconByIndex));
+        Assert.Equal("StandWild", Object.FindObjectOfType<StandWildAnim_pre>().AnimSprite.atlas.name);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<RewardAnim256_pre>() != null, 2));
+        Assert.All(Object.FindObjectsOfType<RewardAnim256_pre>(), a =>
+        {
+            Assert.Equal("StandIcon_12", a.name);
+            Assert.Equal("IconStandWild", a.AnimSpr.atlas.name);
+        });
+        Assert.Equal(string.Empty, slots.V_StandWildPos);
+
+        // The spin ends with them standing; the next spin clears them.
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
+        Assert.Equal(2, Object.FindObjectsOfType<StandWildAnim_pre>().Length);
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<StandWildAnim_pre>() == null && Object.FindObjectOfType<RewardAnim256_pre>() == null, 5));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
