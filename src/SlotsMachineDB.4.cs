@@ -46,6 +46,10 @@ public enum EM_LockWildType
 public enum EM_IconBlockType
 {
     None,
+    // As numbered by the server: a block of two by two or three by three cells showing one icon; the pack holds its
+    // frames under the type's name (CombBlockAnim_pre).
+    Same2x2 = 1,
+    Same3x3 = 2,
 }
 
 /// <summary>
@@ -1041,6 +1045,14 @@ public partial class SlotsMachineDB : DataBase
                 m_PositionBonusBonusOne = float.Parse(positionBonus[0]);
                 m_PositionBonusPos.AddRange(new List<string>(positionBonus[1].Split(',')).ConvertAll(int.Parse));
                 m_IfPositionBonusOnce = true;
+            }
+            // A combined block with this spin: "block" is "type_cell", its EM_IconBlockType and its top left cell.
+            m_IconBlock = EM_IconBlockType.None;
+            if (resultNode.Attributes["block"] != null)
+            {
+                string[] block = resultNode.Attributes["block"].Value.Split('_');
+                m_IconBlock = (EM_IconBlockType)int.Parse(block[0]);
+                m_BlockStartIconIndex = int.Parse(block[1]);
             }
             // Stand wilds with this spin: "standwild" is the cells they stand on, "pos,pos,...".
             if (resultNode.Attributes["standwild"] != null)

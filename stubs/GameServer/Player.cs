@@ -212,6 +212,9 @@ namespace GameServer
         /// <summary>How many cells stand wilds stand on (StandWildAnim_pre, the spin's standwild): each shows the wild 11;
         /// 0 for none.</summary>
         public int StandWild;
+        /// <summary>The size of a combined block (CombBlockAnim_pre, the spin's block): 2 or 3, a square of that many
+        /// reels and rows whose cells show its top left cell's icon; 0 for none.</summary>
+        public int CombBlock;
 
         public bool IsOpenFor(Player p)
         {
@@ -397,6 +400,7 @@ namespace GameServer
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6, JackPotPrize = 8 },
             new Machine { Id = 143, Name = "CoinSquares", Icon = "CoinSquares", UnlockLevel = 1, PositionBonus = 3 },
             new Machine { Id = 144, Name = "StandingStones", Icon = "StandingStones", UnlockLevel = 1, Icons = 10, StandWild = 2 },
+            new Machine { Id = 145, Name = "TileHall", Icon = "TileHall", UnlockLevel = 1, CombBlock = 3 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -579,6 +583,10 @@ namespace GameServer
         /// StandWildChance (0 never); NextStandWild ("pos,pos,...") makes the next paid spin stand them on those cells.</summary>
         public int StandWildChance = 30;
         public string NextStandWild;
+        /// <summary>In a machine with combined blocks, a paid spin shows one at a random place one time in CombBlockChance
+        /// (0 never); NextCombBlock (its top left cell) makes the next paid spin show one there.</summary>
+        public int CombBlockChance = 30;
+        public string NextCombBlock;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

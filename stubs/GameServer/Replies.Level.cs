@@ -275,7 +275,8 @@ namespace GameServer
         /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry), and jackpot, the coins of
         /// its jackpot (part of win); posbonus, a position bonus "coins_pos,pos" (the cells show PositionBonusIcon and each
         /// pays coins, the spin's cost, part of win, Machine.PositionBonus); standwild, the cells stand wilds stand on
-        /// "pos,pos" (they show StandWildIcon, Machine.StandWild); alight, the cells the
+        /// "pos,pos" (they show StandWildIcon, Machine.StandWild); block, a combined block "type_cell" (type 1 two by two,
+        /// 2 three by three, Machine.CombBlock; its cells show the top left cell's icon); alight, the cells the
         /// phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither counted by the lines either);
         /// jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a wild, 2 a
         /// moving wild; its lines do not count them); compass, a compass wild "cell_direction_pos,pos" (the cells it
@@ -449,6 +450,15 @@ namespace GameServer
                 p.NextPositionBonus = null;
                 foreach (string c in positionBonus.Split(',')) icons[int.Parse(c)] = PositionBonusIcon;
             }
+            // A combined block: its cells show its top left cell's icon.
+            string combBlock = freeSpin || respin || m.CombBlock == 0 ? null : p.NextCombBlock ?? (p.CombBlockChance > 0 && p.Random.Next(p.CombBlockChance) == 0 ? Cell(m, p.Random.Next(m.Reels - m.CombBlock + 1), p.Random.Next(m.Rows - m.CombBlock + 1)).ToString(CultureInfo.InvariantCulture) : null);
+            if (combBlock != null)
+            {
+                p.NextCombBlock = null;
+                int start = int.Parse(combBlock);
+                for (int r = 0; r < m.CombBlock; r++)
+                    for (int row = 0; row < m.CombBlock; row++) icons[start + r * m.Rows + row] = icons[start];
+            }
             // Stand wilds: their cells show the wild.
             string standWild = freeSpin || respin || m.StandWild == 0 ? null : p.NextStandWild ?? (p.StandWildChance > 0 && p.Random.Next(p.StandWildChance) == 0 ? DrawCells(p, m, m.StandWild) : null);
             if (standWild != null)
@@ -562,6 +572,7 @@ namespace GameServer
             if (jackPotWin > 0) result.Add(A("jackpot", jackPotWin));
             if (positionBonus != null) result.Add(A("posbonus", cost + "_" + positionBonus));
             if (standWild != null) result.Add(A("standwild", standWild));
+            if (combBlock != null) result.Add(A("block", (m.CombBlock - 1) + "_" + combBlock));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;

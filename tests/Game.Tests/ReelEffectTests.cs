@@ -92,4 +92,34 @@ public class ReelEffectTests
         Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void ATileHallBlockShowsOneIconOnItsCellsAndItsAnimationOverThemUntilTheNextSpin()
+    {
+        // A three by three block from cell 3 (reel 1, row 0): reels 2 to 4 show cell 3's icon, 4.
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextCombBlock = "3"; }, "TileHall");
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<CombBlockAnim_pre>() != null, 15));
+        CombBlockAnim_pre block = Object.FindObjectOfType<CombBlockAnim_pre>();
+        Assert.Equal(EM_IconBlockType.Same3x3, slots.V_IconBlock);
+        Assert.Equal("1,2,3,4,4,4,4,4,4,4,4,4,5,6,7", string.Join(",", Enumerable.Range(0, 15).Select(slots.F_GetIconByIndex)));
+        // It lies over the block, from its top left cell's corner, playing the pack's frames of its type.
+        Vector3 cell = ControlMgr.Instance.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(3);
+        Assert.Equal(new Vector3(cell.x - 92, cell.y + 92, -21), block.transform.localPosition);
+        Assert.Equal("Same3x3", block.AnimSprite.atlas.name);
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
+        Assert.NotNull(Object.FindObjectOfType<CombBlockAnim_pre>());
+
+        // The next spin, without a block, clears it.
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<CombBlockAnim_pre>() == null, 5));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
+        Assert.Null(Object.FindObjectOfType<CombBlockAnim_pre>());
+        Assert.Equal(EM_IconBlockType.None, slots.V_IconBlock);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
