@@ -58,6 +58,9 @@ public enum EM_IconBlockType
 public enum EM_BigAdminType
 {
     None,
+    // As numbered by the server: a big animation over three by three cells showing one icon; the pack holds its frames
+    // and sound under the type's name (BigIconAnim_pre).
+    BigAdmin3x3 = 1,
 }
 
 /// <summary>
@@ -1053,6 +1056,17 @@ public partial class SlotsMachineDB : DataBase
                 string[] block = resultNode.Attributes["block"].Value.Split('_');
                 m_IconBlock = (EM_IconBlockType)int.Parse(block[0]);
                 m_BlockStartIconIndex = int.Parse(block[1]);
+            }
+            // A big animation with this spin: "bigicon" is "type_cell", its EM_BigAdminType and the top left cell it lies
+            // from; it plays as the spin ends (V_BigIconVideo 1).
+            m_BigIconAdminType = EM_BigAdminType.None;
+            m_BigIconVideo = 0;
+            if (resultNode.Attributes["bigicon"] != null)
+            {
+                string[] bigIcon = resultNode.Attributes["bigicon"].Value.Split('_');
+                m_BigIconAdminType = (EM_BigAdminType)int.Parse(bigIcon[0]);
+                m_BigIconAdminIndex = int.Parse(bigIcon[1]);
+                m_BigIconVideo = 1;
             }
             // Stand wilds with this spin: "standwild" is the cells they stand on, "pos,pos,...".
             if (resultNode.Attributes["standwild"] != null)
@@ -2662,6 +2676,7 @@ public partial class SlotsMachineDB : DataBase
     public EM_BigAdminType V_BigIconAdminType
     {
         get { return m_BigIconAdminType; }
+        set { m_BigIconAdminType = value; }
     }
 
     private int m_BigIconVideo = 0;

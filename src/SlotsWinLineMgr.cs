@@ -3156,6 +3156,7 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
 
         if (style != EM_BigAdminType.None) {
             m_BigIconAdminOnce = true;
+            m_ControlMgr.m_DBMgr.m_slotsDB.V_BigIconAdminType = EM_BigAdminType.None;
             SlotsReward.F_StartBigIconAnim(style, gameObject, "MoviePlayEnd");
             return true;
         }

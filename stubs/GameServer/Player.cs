@@ -215,6 +215,9 @@ namespace GameServer
         /// <summary>The size of a combined block (CombBlockAnim_pre, the spin's block): 2 or 3, a square of that many
         /// reels and rows whose cells show its top left cell's icon; 0 for none.</summary>
         public int CombBlock;
+        /// <summary>A big animation (BigIconAnim_pre, the spin's bigicon) over three by three cells showing their top left
+        /// cell's icon.</summary>
+        public bool BigIcon;
 
         public bool IsOpenFor(Player p)
         {
@@ -401,6 +404,7 @@ namespace GameServer
             new Machine { Id = 143, Name = "CoinSquares", Icon = "CoinSquares", UnlockLevel = 1, PositionBonus = 3 },
             new Machine { Id = 144, Name = "StandingStones", Icon = "StandingStones", UnlockLevel = 1, Icons = 10, StandWild = 2 },
             new Machine { Id = 145, Name = "TileHall", Icon = "TileHall", UnlockLevel = 1, CombBlock = 3 },
+            new Machine { Id = 146, Name = "GrandFaces", Icon = "GrandFaces", UnlockLevel = 1, BigIcon = true },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -587,6 +591,10 @@ namespace GameServer
         /// (0 never); NextCombBlock (its top left cell) makes the next paid spin show one there.</summary>
         public int CombBlockChance = 30;
         public string NextCombBlock;
+        /// <summary>In a machine with a big animation, a paid spin plays one at a random place one time in BigIconChance (0
+        /// never); NextBigIcon (its top left cell) makes the next paid spin play one there.</summary>
+        public int BigIconChance = 30;
+        public string NextBigIcon;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -276,7 +276,8 @@ namespace GameServer
         /// its jackpot (part of win); posbonus, a position bonus "coins_pos,pos" (the cells show PositionBonusIcon and each
         /// pays coins, the spin's cost, part of win, Machine.PositionBonus); standwild, the cells stand wilds stand on
         /// "pos,pos" (they show StandWildIcon, Machine.StandWild); block, a combined block "type_cell" (type 1 two by two,
-        /// 2 three by three, Machine.CombBlock; its cells show the top left cell's icon); alight, the cells the
+        /// 2 three by three, Machine.CombBlock; its cells show the top left cell's icon); bigicon, a big animation "1_cell"
+        /// (Machine.BigIcon; its three by three cells show the top left cell's icon); alight, the cells the
         /// phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither counted by the lines either);
         /// jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a wild, 2 a
         /// moving wild; its lines do not count them); compass, a compass wild "cell_direction_pos,pos" (the cells it
@@ -459,6 +460,15 @@ namespace GameServer
                 for (int r = 0; r < m.CombBlock; r++)
                     for (int row = 0; row < m.CombBlock; row++) icons[start + r * m.Rows + row] = icons[start];
             }
+            // A big animation: its three by three cells show its top left cell's icon.
+            string bigIcon = freeSpin || respin || !m.BigIcon ? null : p.NextBigIcon ?? (p.BigIconChance > 0 && p.Random.Next(p.BigIconChance) == 0 ? Cell(m, p.Random.Next(m.Reels - 2), p.Random.Next(m.Rows - 2)).ToString(CultureInfo.InvariantCulture) : null);
+            if (bigIcon != null)
+            {
+                p.NextBigIcon = null;
+                int start = int.Parse(bigIcon);
+                for (int r = 0; r < 3; r++)
+                    for (int row = 0; row < 3; row++) icons[start + r * m.Rows + row] = icons[start];
+            }
             // Stand wilds: their cells show the wild.
             string standWild = freeSpin || respin || m.StandWild == 0 ? null : p.NextStandWild ?? (p.StandWildChance > 0 && p.Random.Next(p.StandWildChance) == 0 ? DrawCells(p, m, m.StandWild) : null);
             if (standWild != null)
@@ -573,6 +583,7 @@ namespace GameServer
             if (positionBonus != null) result.Add(A("posbonus", cost + "_" + positionBonus));
             if (standWild != null) result.Add(A("standwild", standWild));
             if (combBlock != null) result.Add(A("block", (m.CombBlock - 1) + "_" + combBlock));
+            if (bigIcon != null) result.Add(A("bigicon", "1_" + bigIcon));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;

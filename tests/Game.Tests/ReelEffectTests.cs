@@ -122,4 +122,29 @@ public class ReelEffectTests
         Assert.Equal(EM_IconBlockType.None, slots.V_IconBlock);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void AGrandFacesBigAnimationPlaysOnceOverItsCellsThenTheSpinEnds()
+    {
+        // A big animation from cell 3 (reel 1, row 0): reels 2 to 4 show cell 3's icon, 4.
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextBigIcon = "3"; }, "GrandFaces");
+        SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<BigIconAnim_pre>() != null, 15));
+        BigIconAnim_pre big = Object.FindObjectOfType<BigIconAnim_pre>();
+        Assert.Equal("1,2,3,4,4,4,4,4,4,4,4,4,5,6,7", string.Join(",", Enumerable.Range(0, 15).Select(slots.F_GetIconByIndex)));
+        // It lies from the top left cell's corner, playing the pack's frames of its type.
+        Vector3 cell = ControlMgr.Instance.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(3);
+        Assert.Equal(new Vector3(cell.x - slots.V_RowPexL / 2, cell.y + slots.V_RowPexW / 2, -10), big.transform.localPosition);
+        Assert.Equal("BigAdmin3x3", big.AnimSprite.atlas.name);
+        Assert.Equal(EM_BigAdminType.None, slots.V_BigIconAdminType);
+
+        // Its frames played, it is gone, and the spin ends without playing it again.
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<BigIconAnim_pre>() == null, 3));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
+        Assert.Null(Object.FindObjectOfType<BigIconAnim_pre>());
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
