@@ -46,6 +46,10 @@ public enum EM_LockWildType
 public enum EM_IconBlockType
 {
     None,
+    // As numbered by the server: a block of two by two or three by three cells showing one icon; the pack holds its
+    // frames under the type's name (CombBlockAnim_pre).
+    Same2x2 = 1,
+    Same3x3 = 2,
 }
 
 /// <summary>
@@ -54,6 +58,9 @@ public enum EM_IconBlockType
 public enum EM_BigAdminType
 {
     None,
+    // As numbered by the server: a big animation over three by three cells showing one icon; the pack holds its frames
+    // and sound under the type's name (BigIconAnim_pre).
+    BigAdmin3x3 = 1,
 }
 
 /// <summary>
@@ -1060,6 +1067,40 @@ public partial class SlotsMachineDB : DataBase
             if (resultNode.Attributes["i_j"] != null)
             {
                 V_NowMission.JackPot = resultNode.Attributes["i_j"].Value;
+            }
+            // The jackpot bar pays with this spin: "jackpot" is its coins, part of the spin's win, which JackPotMain_pre shows.
+            if (resultNode.Attributes["jackpot"] != null)
+            {
+                m_JackPotValue = true;
+            }
+            // A position bonus with this spin: "posbonus" is "coins_pos,pos,...", what each bonus cell pays (part of the spin's
+            // win) and the cells, which show 18.
+            m_PositionBonusPos.Clear();
+            if (resultNode.Attributes["posbonus"] != null)
+            {
+                string[] positionBonus = resultNode.Attributes["posbonus"].Value.Split('_');
+                m_PositionBonusBonusOne = float.Parse(positionBonus[0]);
+                m_PositionBonusPos.AddRange(new List<string>(positionBonus[1].Split(',')).ConvertAll(int.Parse));
+                m_IfPositionBonusOnce = true;
+            }
+            // A combined block with this spin: "block" is "type_cell", its EM_IconBlockType and its top left cell.
+            m_IconBlock = EM_IconBlockType.None;
+            if (resultNode.Attributes["block"] != null)
+            {
+                string[] block = resultNode.Attributes["block"].Value.Split('_');
+                m_IconBlock = (EM_IconBlockType)int.Parse(block[0]);
+                m_BlockStartIconIndex = int.Parse(block[1]);
+            }
+            // A big animation with this spin: "bigadmin" is "type_cell", its EM_BigAdminType and the top left cell it lies
+            // from; it plays as the spin ends (V_BigIconVideo 1).
+            m_BigIconAdminType = EM_BigAdminType.None;
+            m_BigIconVideo = 0;
+            if (resultNode.Attributes["bigadmin"] != null)
+            {
+                string[] bigIcon = resultNode.Attributes["bigadmin"].Value.Split('_');
+                m_BigIconAdminType = (EM_BigAdminType)int.Parse(bigIcon[0]);
+                m_BigIconAdminIndex = int.Parse(bigIcon[1]);
+                m_BigIconVideo = 1;
             }
             // The phoenix (Alight_pre) with this spin: "alight" is the cells it ignites, "pos,pos,...", each left a wild.
             if (resultNode.Attributes["alight"] != null)
@@ -2709,6 +2750,7 @@ public partial class SlotsMachineDB : DataBase
     public EM_BigAdminType V_BigIconAdminType
     {
         get { return m_BigIconAdminType; }
+        set { m_BigIconAdminType = value; }
     }
 
     private int m_BigIconVideo = 0;

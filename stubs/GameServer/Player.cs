@@ -233,9 +233,21 @@ namespace GameServer
         public bool MiddleBigIcon;
         /// <summary>The jackpot bar (JackPotBar_pre; the lobby's and the spin's i_j): "count_target" joined by ',', one
         /// entry a jackpot symbol (mega, grand, major, minor, bell); each cell that shows JackPotIcon + the entry's
-        /// index adds one to its count, up to its target, where it stays. It pays no prize. Null for none.</summary>
+        /// index adds one to its count, up to its target, where it stays. Null for none.</summary>
         public string JackPot;
         public int JackPotIcon;
+        /// <summary>The jackpot a machine with a jackpot bar pays (JackPotMain_pre, the spin's jackpot), x the spin's
+        /// cost.</summary>
+        public int JackPotPrize;
+        /// <summary>How many cells a position bonus marks (PositionBonusMain_pre, the spin's posbonus): each shows
+        /// PositionBonusIcon and pays the spin's cost, part of its win; 0 for none.</summary>
+        public int PositionBonus;
+        /// <summary>The size of a combined block (CombBlockAnim_pre, the spin's block): 2 or 3, a square of that many
+        /// reels and rows whose cells show its top left cell's icon; 0 for none.</summary>
+        public int CombBlock;
+        /// <summary>A big animation (BigIconAnim_pre, the spin's bigadmin) over three by three cells showing their top
+        /// left cell's icon.</summary>
+        public bool BigIconAdmin;
 
         public bool IsOpenFor(Player p)
         {
@@ -420,7 +432,7 @@ namespace GameServer
             new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
             new Machine { Id = 129, Name = "JadeFlight", Icon = "JadeFlight", UnlockLevel = 1, BigIcon = true },
             new Machine { Id = 130, Name = "GemFlight", Icon = "GemFlight", UnlockLevel = 1, BigIcon = true, MultIconFly = true },
-            new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6 },
+            new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6, JackPotPrize = 8 },
             new Machine { Id = 148, Name = "StarMane", Icon = "StarMane", UnlockLevel = 1, UnicornMagic = "2,5,0,3,2|5,10,5_0_5_2,3,5,10" },
             new Machine { Id = 149, Name = "BannerBay", Icon = "BannerBay", UnlockLevel = 1 },
             new Machine { Id = 132, Name = "StandingStones", Icon = "StandingStones", UnlockLevel = 1, StandWild = 2 },
@@ -433,6 +445,10 @@ namespace GameServer
             new Machine { Id = 140, Name = "VeiledIdol", Icon = "VeiledIdol", UnlockLevel = 1, Icons = 9, Reveal = 9 },
             new Machine { Id = 142, Name = "ArcherHill", Icon = "ArcherHill", UnlockLevel = 1, Icons = 11, ShootWild = 2 },
             new Machine { Id = 141, Name = "GrandOrbit", Icon = "GrandOrbit", UnlockLevel = 1, MiddleBigIcon = true },
+            new Machine { Id = 143, Name = "CoinSquares", Icon = "CoinSquares", UnlockLevel = 1, PositionBonus = 3 },
+            new Machine { Id = 144, Name = "StandingIdols", Icon = "StandingIdols", UnlockLevel = 1, Icons = 10, StandWild = 2 },
+            new Machine { Id = 145, Name = "TileHall", Icon = "TileHall", UnlockLevel = 1, CombBlock = 3 },
+            new Machine { Id = 146, Name = "GrandFaces", Icon = "GrandFaces", UnlockLevel = 1, BigIconAdmin = true },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -650,6 +666,22 @@ namespace GameServer
         /// MiddleBigIconChance (0 never); NextMiddleBigIcon makes the next paid spin play it.</summary>
         public int MiddleBigIconChance = 10;
         public bool NextMiddleBigIcon;
+        /// <summary>In a machine with a jackpot bar, a paid spin wins its jackpot (Machine.JackPotPrize x the cost) one time
+        /// in JackPotChance (0 never); NextJackPot makes the next paid spin win it.</summary>
+        public int JackPotChance = 200;
+        public bool NextJackPot;
+        /// <summary>In a machine with a position bonus, a paid spin marks Machine.PositionBonus random cells one time in
+        /// PositionBonusChance (0 never); NextPositionBonus ("pos,pos,...") makes the next paid spin mark those cells.</summary>
+        public int PositionBonusChance = 30;
+        public string NextPositionBonus;
+        /// <summary>In a machine with combined blocks, a paid spin shows one at a random place one time in CombBlockChance
+        /// (0 never); NextCombBlock (its top left cell) makes the next paid spin show one there.</summary>
+        public int CombBlockChance = 30;
+        public string NextCombBlock;
+        /// <summary>In a machine with a big animation, a paid spin plays one at a random place one time in BigIconAdminChance
+        /// (0 never); NextBigIconAdmin (its top left cell) makes the next paid spin play one there.</summary>
+        public int BigIconAdminChance = 30;
+        public string NextBigIconAdmin;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -275,7 +275,11 @@ namespace GameServer
         /// win's display ends; prize 0 wild, 1 girl, 2 man, 3 the multiplier game; it pays nothing here); hot, a hot
         /// symbol's start (Machine.HotSymbol); changewild, the cells turned wild with the effect's tnt, wolfwild or
         /// buffalo (Machine.ChangeWild; the lines do not count them); usewild, the cells a wild prop turns wild (its lines do not count them);
-        /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry); alight, the cells the
+        /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry), and jackpot, the coins of its jackpot (part of win); posbonus, a position bonus "coins_pos,pos" (the cells show
+        /// PositionBonusIcon and each pays coins, the spin's cost, part of win, Machine.PositionBonus); block, a combined
+        /// block "type_cell" (type 1 two by two, 2 three by three, Machine.CombBlock; its cells show the top left cell's
+        /// icon); bigadmin, a big animation "1_cell" (Machine.BigIconAdmin; its three by three cells show the top left
+        /// cell's icon); alight, the cells the
         /// phoenix ignites, and flyrank, the reels the two wild birds turn wild (neither counted by the lines either);
         /// jumpwild, a jump wild's start cell and stops "start-pos_change,pos_change" (change 0 nothing, 1 a wild, 2 a
         /// moving wild; its lines do not count them); compass, a compass wild "cell_direction_pos,pos" (the cells it
@@ -452,6 +456,38 @@ namespace GameServer
             }
             if (m.CollectWilds != null) CollectWildsAfter(m, icons, bet * lines);
             string walkers = freeSpin && m.FredsMis != null ? WalkFredsMis(m, icons) : "";
+            // A position bonus: its cells show PositionBonusIcon and each pays the spin's cost, part of its win.
+            string positionBonus = freeSpin || respin || m.PositionBonus == 0 ? null : p.NextPositionBonus ?? (p.PositionBonusChance > 0 && p.Random.Next(p.PositionBonusChance) == 0 ? DrawCells(p, m, m.PositionBonus) : null);
+            if (positionBonus != null)
+            {
+                p.NextPositionBonus = null;
+                foreach (string c in positionBonus.Split(',')) icons[int.Parse(c)] = PositionBonusIcon;
+            }
+            // A combined block: its cells show its top left cell's icon.
+            string combBlock = freeSpin || respin || m.CombBlock == 0 ? null : p.NextCombBlock ?? (p.CombBlockChance > 0 && p.Random.Next(p.CombBlockChance) == 0 ? Cell(m, p.Random.Next(m.Reels - m.CombBlock + 1), p.Random.Next(m.Rows - m.CombBlock + 1)).ToString(CultureInfo.InvariantCulture) : null);
+            if (combBlock != null)
+            {
+                p.NextCombBlock = null;
+                int start = int.Parse(combBlock);
+                for (int r = 0; r < m.CombBlock; r++)
+                    for (int row = 0; row < m.CombBlock; row++) icons[start + r * m.Rows + row] = icons[start];
+            }
+            // A big animation: its three by three cells show its top left cell's icon.
+            string bigAdmin = freeSpin || respin || !m.BigIconAdmin ? null : p.NextBigIconAdmin ?? (p.BigIconAdminChance > 0 && p.Random.Next(p.BigIconAdminChance) == 0 ? Cell(m, p.Random.Next(m.Reels - 2), p.Random.Next(m.Rows - 2)).ToString(CultureInfo.InvariantCulture) : null);
+            if (bigAdmin != null)
+            {
+                p.NextBigIconAdmin = null;
+                int start = int.Parse(bigAdmin);
+                for (int r = 0; r < 3; r++)
+                    for (int row = 0; row < 3; row++) icons[start + r * m.Rows + row] = icons[start];
+            }
+            // Stand wilds: their cells show the wild.
+            string standWild = freeSpin || respin || m.StandWild == 0 ? null : p.NextStandWild ?? (p.StandWildChance > 0 && p.Random.Next(p.StandWildChance) == 0 ? DrawCells(p, m, m.StandWild) : null);
+            if (standWild != null)
+            {
+                p.NextStandWild = null;
+                foreach (string c in standWild.Split(',')) icons[int.Parse(c)] = StandWildIcon;
+            }
             long win = 0;
             List<string> wins = new List<string>();
             for (int l = 0; l < lines && l < LineRows.Length; l++)
@@ -465,6 +501,11 @@ namespace GameServer
                 win += w;
                 wins.Add((l + 1) + "," + first + "," + count + "," + w.ToString(CultureInfo.InvariantCulture));
             }
+            if (positionBonus != null) win += positionBonus.Split(',').Length * cost;
+            // The jackpot of a jackpot bar, part of the spin's win.
+            long jackPotWin = freeSpin || respin || m.JackPot == null || !(p.NextJackPot || p.JackPotChance > 0 && p.Random.Next(p.JackPotChance) == 0) ? 0 : m.JackPotPrize * cost;
+            if (jackPotWin > 0) p.NextJackPot = false;
+            win += jackPotWin;
             // A jackpot of the machine's panel, a thunder jackpot and a wheel jackpot, each credited with the spin.
             long jackpotWin = 0, thunderWin = 0, cuddlyWin = 0;
             int jackpot = freeSpin || respin || m.OneJackPot == null ? 0 : DrawJackpot(p, ref p.NextOneJackPot, p.OneJackPotChance, m.OneJackPot, 2, cost, out jackpotWin);
@@ -501,8 +542,6 @@ namespace GameServer
             if (multIconFly != null) p.NextMultIconFly = null;
             long multIconWin = multIconFly == null ? 0 : multIconFly.Split(',').Sum(l => long.Parse(l.Split('-')[2])) * cost;
             credit += multIconWin;
-            string standWild = freeSpin || respin || m.StandWild == 0 ? null : p.NextStandWild ?? (p.StandWildChance > 0 && p.Random.Next(p.StandWildChance) == 0 ? DrawCells(p, m, m.StandWild) : null);
-            if (standWild != null) p.NextStandWild = null;
             string changeWild = freeSpin || respin || m.ChangeWild == 0 ? null : p.NextChangeWild ?? (p.ChangeWildChance > 0 && p.Random.Next(p.ChangeWildChance) == 0 ? DrawCells(p, m, 3) : null);
             if (changeWild != null) p.NextChangeWild = null;
             string clone = freeSpin || respin || m.Clone == 0 ? null : p.NextClone ?? (p.CloneChance > 0 && p.Random.Next(p.CloneChance) == 0 ? p.Random.Next(m.Reels).ToString(CultureInfo.InvariantCulture) : null);
@@ -575,7 +614,6 @@ namespace GameServer
             if (compass != null) result.Add(A("compass", compass + "_" + string.Join(",", CompassCells(m, compass))));
             if (bigRank != null) result.Add(A("bigrank", string.Join(",", bigRank.Split(',').SelectMany(r => Enumerable.Range(0, m.Rows).Select(row => Cell(m, int.Parse(r), row))))));
             if (bigIcon != null) result.Add(A("bigicon", bigIcon), A("bigiconok", "true"));
-            if (standWild != null) result.Add(A("standwild", standWild));
             if (changeWild != null) AddChangeWild(result, m, icons, changeWild);
             if (clone != null) result.Add(A("clone", string.Join(",", clone.Split(',').Select(r => r + "-" + m.Clone))));
             if (iconWild != null) result.Add(A("iconwild", iconWild));
@@ -584,6 +622,11 @@ namespace GameServer
             if (shootWild != null) result.Add(A("changewild", shootWild));
             if (m.MiddleBigIcon) result.Add(A("middlebig", middleBigIconEffect ? "1" : "0"));
             if (m.JackPot != null) result.Add(A("i_j", CollectJackPot(m, icons)));
+            if (jackPotWin > 0) result.Add(A("jackpot", jackPotWin));
+            if (positionBonus != null) result.Add(A("posbonus", cost + "_" + positionBonus));
+            if (standWild != null) result.Add(A("standwild", standWild));
+            if (combBlock != null) result.Add(A("block", (m.CombBlock - 1) + "_" + combBlock));
+            if (bigAdmin != null) result.Add(A("bigadmin", "1_" + bigAdmin));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -622,6 +665,12 @@ namespace GameServer
 
         /// <summary>The respins of a new respin series and the money icon its held cells show.</summary>
         private const int ReSpinNews = 2, ReSpinNewIcon = 20;
+
+        /// <summary>The icon a position bonus's cells show: Slots_RowPre labels a bonus cell only where it shows 18.</summary>
+        private const int PositionBonusIcon = 18;
+
+        /// <summary>The icon a stand wild's cells show, the wild.</summary>
+        private const int StandWildIcon = 11;
 
         /// <summary>A new respin series' state: Machine.ReSpinNew + "_left_all_cells", the held cells "cell-0-coins"
         /// joined by ',' (none when empty).</summary>
