@@ -54,6 +54,7 @@ public class ScenceView : ViewBase
         m_ControlMgr.m_DBMgr.m_SettingDB.FirstBuy_CallBack(xml);
         m_ControlMgr.m_DBMgr.m_MissionDB.JackPot_CallBack2(xml);
         m_ControlMgr.m_DBMgr.m_LvDB.DayBonus_CallBack(xml);
+        m_ControlMgr.m_DBMgr.m_LvDB.UserCollect_CallBack(xml);
     }
 
     void GetNotices()

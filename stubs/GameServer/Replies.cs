@@ -51,7 +51,7 @@ namespace GameServer
             // MissionDB, SlotsMachineDB, RedoubleDB
             { "getTourNotice", TourNotice },       // MissionDB.Race_CallBack
             { "getJackpot", Jackpot },             // MissionDB.JackPot_CallBack
-            { "getLobbyInfo", LobbyInfo },         // ScenceView.LobbyInfo_CallBack: MissionDB.SlotsInfo_CallBack, SettingDB.PreferentialInfo_CallBack2, ActivityPurchases_CallBack, Interstitials_CallBack, FirstBuy_CallBack, LevelDB.QuestInfoAll_CallBack, ExitInfo_CallBack (and MissionDB.JackPot_CallBack2, LevelDB.DayBonus_CallBack)
+            { "getLobbyInfo", LobbyInfo },         // ScenceView.LobbyInfo_CallBack: MissionDB.SlotsInfo_CallBack, LevelDB.UserCollect_CallBack, SettingDB.PreferentialInfo_CallBack2, ActivityPurchases_CallBack, Interstitials_CallBack, FirstBuy_CallBack, LevelDB.QuestInfoAll_CallBack, ExitInfo_CallBack (and MissionDB.JackPot_CallBack2, LevelDB.DayBonus_CallBack)
             { "spin", Spin },                      // SlotsMachineDB.RandResult_CallBack (missing; shape of the tutorial result in SlotsMachineDB.F_RandFromServer)
             { "timeBar", TimeBar },                // SlotsMachineDB.TimeBar_CallBack
             { "speacial", MiniGame },              // RedoubleDB.MiniInfo_CallBack, AlightBonus_pre.MiniInfo_CallBack
