@@ -507,6 +507,13 @@ namespace GameServer
         public int ClaimIntervalSeconds = 3600;
         public DateTime LastClaim = DateTime.Now.AddHours(-1);
 
+        /// <summary>The hourly cocktail in the game screen: CocktailBonus once CocktailSeconds have passed since
+        /// the last one. Due at the start.</summary>
+        public long CocktailBonus = 2000;
+        public int CocktailSeconds = 3600;
+        public DateTime LastCocktail = DateTime.Now.AddHours(-1);
+        public int CocktailSecondsLeft { get { return Math.Max(0, CocktailSeconds - (int)(DateTime.Now - LastCocktail).TotalSeconds); } }
+
         /// <summary>The daily wheel's prizes; one spin a day.</summary>
         public List<long> WheelPrizes = new List<long> { 5000, 10000, 20000, 8000, 50000, 15000, 30000, 100000 };
         public DateTime LastWheelDay = DateTime.MinValue;
@@ -830,6 +837,16 @@ namespace GameServer
             Coins += ClaimCoins;
             TrackCoins("Hourly Bonus", ClaimCoins);
             return ClaimCoins;
+        }
+
+        /// <summary>Pays the cocktail if it is due; returns false if not yet.</summary>
+        public bool Cocktail()
+        {
+            if (CocktailSecondsLeft > 0) return false;
+            LastCocktail = DateTime.Now;
+            Coins += CocktailBonus;
+            TrackCoins("Hourly Cocktail", CocktailBonus);
+            return true;
         }
 
         // ---- daily tasks ----

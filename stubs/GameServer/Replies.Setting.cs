@@ -85,14 +85,24 @@ namespace GameServer
             return Xml(E("result", A("isopen", p.Tournament.Open ? 1 : 0)));
         }
 
-        /// <summary>RaceDB.SpinR_CallBack hands the reply to LevelDB.JWJ_CallBack (no cocktail),
+        /// <summary>RaceDB.SpinR_CallBack hands the reply to LevelDB.JWJ_CallBack (root/cocktail),
         /// RaceInfo_CallBack3 (root/tournament), SettingDB.SpinMission (no target) and LevelDB.UserCollect_CallBack
         /// (root/box, root/playerclaim).</summary>
         private static string SpinR(Server s, ReceivedRequest req, Player p)
         {
             // The tournament runs in the tournament machines (category "1") only.
             Machine m = p.FindMachine(Int(req, "sid", 0));
-            return Root(m != null && m.Category == "1" ? TournamentNode(p) : E("tournament", A("tid", "0")), Box(), PlayerClaim(p, 0, 0), TargetNode(m));
+            return Root(m != null && m.Category == "1" ? TournamentNode(p) : E("tournament", A("tid", "0")), Box(), PlayerClaim(p, 0, 0), TargetNode(m), CocktailNode(p));
+        }
+
+        /// <summary>LevelDB.JWJ_CallBack: root/cocktail@left (seconds until it is due), @bonus.</summary>
+        private static XElement CocktailNode(Player p) { return E("cocktail", A("left", p.CocktailSecondsLeft), A("bonus", p.CocktailBonus)); }
+
+        /// <summary>getCocktailBonus: pays a due cocktail and sends the next one; one not due yet gets an empty
+        /// root, which the client leaves as it is.</summary>
+        private static string Cocktail(Server s, ReceivedRequest req, Player p)
+        {
+            return p.Cocktail() ? Root(CocktailNode(p)) : Root();
         }
 
         /// <summary>root/tournament@tid ("0" = none); with a race also times (length), time (seconds left),

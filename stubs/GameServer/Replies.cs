@@ -35,7 +35,7 @@ namespace GameServer
             { "box", Empty },                      // LevelDB.GetCollectMission_CallBack: no target boxes (event "1")
             { "dailyMegaSpin", DailyWheel },       // LevelDB.GetDailyTruetable_CallBackFirst
             { "getPlayerFBLike", FbLike },         // LevelDB.FBLikeBonus_CallBack
-            { "getCocktailBonus", Empty },         // LevelDB.JWJ_CallBack: no cocktail event
+            { "getCocktailBonus", Cocktail },      // LevelDB.JWJ_CallBack
             { "chooseVsTeam", Empty },             // LevelDB.QuestInfo_Battle_CallBack: no battle
             { "getFund", Fund },                   // LevelDB.FundInfo_CallBackFalse / FundInfo_CallBackFirst
             { "coinsTracker", CoinsTracker },      // LevelDB.CoinsTrack_CallBackFirst
