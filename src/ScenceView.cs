@@ -55,6 +55,7 @@ public class ScenceView : ViewBase
         m_ControlMgr.m_DBMgr.m_MissionDB.JackPot_CallBack2(xml);
         m_ControlMgr.m_DBMgr.m_LvDB.DayBonus_CallBack(xml);
         m_ControlMgr.m_DBMgr.m_LvDB.UserCollect_CallBack(xml);
+        m_ControlMgr.m_DBMgr.m_SettingDB.DailyTasks_CallBack(xml);
     }
 
     void GetNotices()

@@ -1206,6 +1206,8 @@ public partial class SlotsMachineDB : DataBase
             }
             // The spin mission's progress comes with the spin (root/target, as with spinr).
             m_ControlMgr.m_DBMgr.m_SettingDB.SpinMission(xml);
+            // So do the daily tasks (root/dailyTasks, as with taskList): a task it finished pops up as the spin ends.
+            m_ControlMgr.m_DBMgr.m_SettingDB.DailyTasks_CallBack(xml);
             m_ControlMgr.m_PhoneHelper.StopSpinLate();
         }
         catch

@@ -327,6 +327,8 @@ namespace GameServer
         public long Finish;
         public long Bonus;
         public bool Collected;
+        /// <summary>Set by the spin that finished it, which sends it with pop "true".</summary>
+        public bool Pop;
         public bool Finished { get { return Finish >= Target; } }
     }
 
@@ -861,7 +863,9 @@ namespace GameServer
             foreach (DailyTask t in Tasks)
             {
                 long add = t.Type == "1" ? 1 : t.Type == "2" ? win : bet;
+                bool was = t.Finished;
                 t.Finish = Math.Min(t.Target, t.Finish + add);
+                t.Pop = !was && t.Finished;
             }
         }
 

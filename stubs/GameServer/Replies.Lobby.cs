@@ -20,7 +20,7 @@ namespace GameServer
         /// root/signMega@megagold: LevelDB.DayBonus_CallBack (the daily wheel's prizes).</summary>
         private static string LobbyInfo(Server s, ReceivedRequest req, Player p)
         {
-            XElement root = E("root", BaseNode(s), MaxBetNode(p), Slots(p), Box(), PlayerClaim(p, 0, 0));
+            XElement root = E("root", BaseNode(s), MaxBetNode(p), Slots(p), Box(), PlayerClaim(p, 0, 0), DailyTasksNode(p));
             root.Add(E("activities"), CtrlsNode(p), Propagandas(s, p));
             root.Add(ActivityPurchases());
             root.Add(QuestNodes(s, p));
