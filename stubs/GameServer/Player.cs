@@ -186,6 +186,8 @@ namespace GameServer
         public List<string> ReSpinNewCells = new List<string>();
         /// <summary>How many cells the phoenix ignites (Alight_pre, the spin's alight), each left a wild; 0 for none.</summary>
         public int Alight;
+        /// <summary>A mini game (the spin's g): three bonus icons (12) on the middle row win it, played through speacial.</summary>
+        public bool MiniGame;
         /// <summary>Two wild birds (TwoBirdWild_pre, the spin's flyrank) each turn a reel wild.</summary>
         public bool TwoBirdWild;
         /// <summary>How many stops a jump wild makes after its start cell (JumpWild_pre, the spin's jumpwild); 0 for
@@ -425,7 +427,7 @@ namespace GameServer
             new Machine { Id = 118, Name = "IconVault", Icon = "IconVault", UnlockLevel = 1, CollectIcon = "0,0,0,0", CollectIconIcon = 8 },
             new Machine { Id = 119, Name = "SerpentIsle", Icon = "SerpentIsle", UnlockLevel = 1, MedusaRespin = 10 },
             new Machine { Id = 121, Name = "EchoSpins", Icon = "EchoSpins", UnlockLevel = 1, ReSpinNew = "50000,200000,1000000" },
-            new Machine { Id = 124, Name = "PhoenixPeak", Icon = "PhoenixPeak", UnlockLevel = 1, Alight = 3 },
+            new Machine { Id = 124, Name = "PhoenixPeak", Icon = "PhoenixPeak", UnlockLevel = 1, Alight = 3, MiniGame = true },
             new Machine { Id = 125, Name = "BirdsOfPrey", Icon = "BirdsOfPrey", UnlockLevel = 1, TwoBirdWild = true },
             new Machine { Id = 126, Name = "Hopscotch", Icon = "Hopscotch", UnlockLevel = 1, Rows = 4, JumpWild = 2 },
             new Machine { Id = 127, Name = "CompassRose", Icon = "CompassRose", UnlockLevel = 1, CompassWild = true },
@@ -602,6 +604,10 @@ namespace GameServer
         /// (0 never); NextAlight ("pos,pos,...") makes the next paid spin ignite those cells.</summary>
         public int AlightChance = 20;
         public string NextAlight;
+        /// <summary>In a machine with a mini game, a paid spin starts it one time in MiniGameChance (0 never); NextMiniGame
+        /// makes the next paid spin start it.</summary>
+        public int MiniGameChance = 30;
+        public bool NextMiniGame;
         /// <summary>In a machine with the two wild birds, they turn two random reels wild in a paid spin one time in
         /// TwoBirdWildChance (0 never); NextTwoBirdWild ("reel,reel", 0 the first) makes the next paid spin turn those.</summary>
         public int TwoBirdWildChance = 20;

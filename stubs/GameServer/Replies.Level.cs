@@ -293,7 +293,8 @@ namespace GameServer
         /// (Machine.NtoNWild; the lines do not count them); reveal "1", the cells showing the mystery icon open
         /// (Machine.Reveal); changewild, the cells a wild on the reels shoots wild "pos,pos" (Machine.ShootWild; the
         /// lines do not count them); middlebig, with every spin of a machine with a middle big icon, "1" when its effect
-        /// plays, else "0" (Machine.MiddleBigIcon); a paid spin in a
+        /// plays, else "0" (Machine.MiddleBigIcon); g "1", a mini game won (Machine.MiniGame: the special line of three
+        /// bonus icons 12 on the middle row; it is played through speacial); a paid spin in a
         /// machine with a time bar adds root/timeBar
         /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
         /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
@@ -350,6 +351,15 @@ namespace GameServer
                 int[] scatters = { Cell(m, 0, 1), Cell(m, 2, 1), Cell(m, 4, 1) };
                 foreach (int c in scatters) icons[c] = 13;
                 special = (LineRows.Length + 1) + ",13," + string.Join("_", scatters);
+            }
+            // Three bonus icons (12) on reels 1, 3 and 5 start the machine's mini game (g), played through speacial.
+            bool miniGame = !freeSpin && !respin && pick == null && won == 0 && m.MiniGame && (p.NextMiniGame || p.MiniGameChance > 0 && p.Random.Next(p.MiniGameChance) == 0);
+            if (miniGame)
+            {
+                p.NextMiniGame = false;
+                int[] bonuses = { Cell(m, 0, 1), Cell(m, 2, 1), Cell(m, 4, 1) };
+                foreach (int c in bonuses) icons[c] = 12;
+                special = (LineRows.Length + 1) + ",12," + string.Join("_", bonuses);
             }
             // A respin series holds three equal icons on the middle row while the other cells spin.
             if (!freeSpin && !respin && pick == null && won == 0 && m.Respins > 0 && (p.NextRespin || p.RespinChance > 0 && p.Random.Next(p.RespinChance) == 0))
@@ -605,6 +615,7 @@ namespace GameServer
             XElement result = E("result", A("icons", string.Join(",", cells)), A("win", win), A("line", string.Join("|", wins)),
                 A("special", special), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level));
             if (pick != null) result.Add(A("pick", pick));
+            if (miniGame) result.Add(A("g", 1));
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (hot) result.Add(A("hot", m.HotSymbol));
             if (useWild != null) result.Add(A("usewild", useWild));
@@ -1060,17 +1071,21 @@ namespace GameServer
 
         /// <summary>speacial: a top-level result@num (the picks' values in reveal order), endFlag (index of the last
         /// scoring pick, RedoubleDB), numFlag (picks, AlightBonus_pre), win (the total, paid) and gold (coins
-        /// after).</summary>
+        /// after). The phoenix's picks (a machine with Machine.Alight) hold "P_n", n more picks, and "M_n", the coins
+        /// picked times n.</summary>
         private static string MiniGame(Server s, ReceivedRequest req, Player p)
         {
             Machine m = p.FindMachine(Int(req, "sid", 0));
             long bet = m != null && m.LastBet > 0 ? m.LastBet : p.Bets[0];
             long[] picks = { bet * 2, bet * 5, bet * 3, bet * 1, bet * 4 };
             long win = picks[0] + picks[1] + picks[2];
+            // The phoenix's eggs: three picks, the second adding two more and the fourth doubling the coins picked.
+            string num = m != null && m.Alight > 0 ? picks[0] + ",P_2," + picks[1] + ",M_2," + picks[2] : Join(picks);
+            if (m != null && m.Alight > 0) win *= 2;
             p.Coins += win;
             p.MiniGamesPlayed++;
             p.TrackCoins("Bonus Game", win);
-            return Xml(E("result", A("num", Join(picks)), A("endFlag", 2), A("numFlag", 3), A("win", win), A("gold", p.Coins)));
+            return Xml(E("result", A("num", num), A("endFlag", 2), A("numFlag", 3), A("win", win), A("gold", p.Coins)));
         }
     }
 }
