@@ -260,6 +260,8 @@ namespace GameServer
     {
         public int Id;
         public List<long> Values = new List<long>();
+        /// <summary>What each tier starts again from once won; null keeps the value.</summary>
+        public List<long> Seeds;
         /// <summary>Each tier grows by this share of every bet on its machines, times the tier's number (1..n).</summary>
         public double SharePerTier = 0.01;
     }
@@ -449,12 +451,13 @@ namespace GameServer
             new Machine { Id = 144, Name = "StandingIdols", Icon = "StandingIdols", UnlockLevel = 1, Icons = 10, StandWild = 2 },
             new Machine { Id = 145, Name = "TileHall", Icon = "TileHall", UnlockLevel = 1, CombBlock = 3 },
             new Machine { Id = 146, Name = "GrandFaces", Icon = "GrandFaces", UnlockLevel = 1, BigIconAdmin = true },
+            new Machine { Id = 151, Name = "PoolGems", Icon = "PoolGems", UnlockLevel = 1, JackpotPoolId = 1 },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
         {
-            new JackpotPool { Id = 1, Values = new List<long> { 50000, 200000, 1000000, 5000000 } },
-            new JackpotPool { Id = 2, Values = new List<long> { 80000, 400000, 2000000, 10000000 } },
+            new JackpotPool { Id = 1, Values = new List<long> { 50000, 200000, 1000000, 5000000 }, Seeds = new List<long> { 50000, 200000, 1000000, 5000000 } },
+            new JackpotPool { Id = 2, Values = new List<long> { 80000, 400000, 2000000, 10000000 }, Seeds = new List<long> { 80000, 400000, 2000000, 10000000 } },
         };
 
         /// <summary>The next id AddJackpotNotice / AddTournamentNotice give.</summary>
@@ -682,6 +685,9 @@ namespace GameServer
         /// (0 never); NextBigIconAdmin (its top left cell) makes the next paid spin play one there.</summary>
         public int BigIconAdminChance = 30;
         public string NextBigIconAdmin;
+        /// <summary>In a machine with a jackpot pool, a paid spin wins one of its tiers (1 the lowest) one time in
+        /// AllJackPotChance (0 never); NextAllJackPot above 0 makes the next paid spin win that one.</summary>
+        public int AllJackPotChance = 200, NextAllJackPot;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

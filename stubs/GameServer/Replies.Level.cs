@@ -293,7 +293,8 @@ namespace GameServer
         /// (Machine.NtoNWild; the lines do not count them); reveal "1", the cells showing the mystery icon open
         /// (Machine.Reveal); changewild, the cells a wild on the reels shoots wild "pos,pos" (Machine.ShootWild; the
         /// lines do not count them); middlebig, with every spin of a machine with a middle big icon, "1" when its effect
-        /// plays, else "0" (Machine.MiddleBigIcon); a paid spin in a
+        /// plays, else "0" (Machine.MiddleBigIcon); alljackpot, a pool jackpot of a machine with a pool
+        /// "tier_coins_gems_values" (coins in plg, DrawAllJackPot); a paid spin in a
         /// machine with a time bar adds root/timeBar
         /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
         /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
@@ -589,6 +590,10 @@ namespace GameServer
             long onceWin = 0;
             string once = freeSpin || respin || m.OnceJackPot == null ? null : CollectOnce(p, m, icons, cost, out onceWin);
             credit += onceWin;
+            // A pool jackpot of a machine with a pool, credited with the spin.
+            long allJackPotWin = 0;
+            string allJackPot = freeSpin || respin || p.FindPool(m.JackpotPoolId) == null ? null : DrawAllJackPot(p, p.FindPool(m.JackpotPoolId), out allJackPotWin);
+            credit += allJackPotWin;
             string collectIcon = freeSpin || respin || m.CollectIcon == null ? null : CollectIcons(p, m, icons);
             p.Coins += credit - cost;
             p.CountSpin(m, cost, win);
@@ -627,6 +632,7 @@ namespace GameServer
             if (standWild != null) result.Add(A("standwild", standWild));
             if (combBlock != null) result.Add(A("block", (m.CombBlock - 1) + "_" + combBlock));
             if (bigAdmin != null) result.Add(A("bigadmin", "1_" + bigAdmin));
+            if (allJackPot != null) result.Add(A("alljackpot", allJackPot));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -715,6 +721,27 @@ namespace GameServer
             next = 0;
             coins = long.Parse(parts[at].Split(',')[tier - 1]) + long.Parse(parts[at + 1].Split(',')[tier - 1]) * cost;
             return tier;
+        }
+
+        /// <summary>A pool jackpot won one paid spin in AllJackPotChance, or the tier NextAllJackPot forces (then cleared):
+        /// "tier_coins_gems_values", the tier (1 the lowest), its coins (the tier's value, which starts again from its
+        /// seed), the sixteen gems of the pick (tiers, in the order the picks reveal them: the third of the won tier comes
+        /// before a third of any other) and the pool's values it was won from, lowest first.</summary>
+        private static string DrawAllJackPot(Player p, JackpotPool pool, out long coins)
+        {
+            coins = 0;
+            if (p.NextAllJackPot <= 0 && (p.AllJackPotChance <= 0 || p.Random.Next(p.AllJackPotChance) != 0)) return null;
+            int tiers = pool.Values.Count;
+            int tier = p.NextAllJackPot > 0 ? p.NextAllJackPot : p.Random.Next(1, tiers + 1);
+            p.NextAllJackPot = 0;
+            string values = Join(pool.Values);
+            coins = pool.Values[tier - 1];
+            if (pool.Seeds != null) pool.Values[tier - 1] = pool.Seeds[tier - 1];
+            // Two of the won tier and up to two of each other in a random order, its third, then any tiers.
+            List<int> gems = Enumerable.Range(1, tiers).SelectMany(t => Enumerable.Repeat(t, t == tier ? 2 : p.Random.Next(3))).OrderBy(g => p.Random.Next()).ToList();
+            gems.Add(tier);
+            while (gems.Count < 16) gems.Add(p.Random.Next(1, tiers + 1));
+            return tier + "_" + coins + "_" + string.Join(",", gems) + "_" + values;
         }
 
         /// <summary>SettingDB.SpinMission: root/target with the machine's spin mission; none without one.</summary>
