@@ -89,6 +89,9 @@ public static class Host
         MonoBehaviour[] found = ActiveComponents().Where(c => c.GetType().Name == type).ToArray();
         MonoBehaviour component = nth > 0 ? found.ElementAtOrDefault(nth - 1) : found.LastOrDefault();
         if (component == null) return "no active " + type + "\n";
+        // NGUI sends no message to an object whose collider is off.
+        Collider box = component.GetComponent<Collider>();
+        if (box != null && !box.enabled) return type + "'s collider is off\n";
         MethodInfo m = null;
         for (Type t = component.GetType(); t != null && m == null; t = t.BaseType)
             m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)

@@ -1073,6 +1073,17 @@ public partial class SlotsMachineDB : DataBase
             {
                 m_JackPotValue = true;
             }
+            // A pool jackpot with this spin: "alljackpot" is "tier_coins_gems_values", the tier won (1 the lowest), its
+            // coins (in plg), the gems of its pick (tiers, in the order the picks reveal them) and the pool's values it
+            // was won from, lowest first, so SlotsWinLineMgr's CheckSpecEvent opens AllJackPotReward_pre.
+            if (resultNode.Attributes["alljackpot"] != null)
+            {
+                string[] allJackPot = resultNode.Attributes["alljackpot"].Value.Split('_');
+                V_NowMission.AllJackPotType = int.Parse(allJackPot[0]);
+                V_NowMission.AllJackPotBonus = long.Parse(allJackPot[1]);
+                V_NowMission.AllJackPotDia = new List<string>(allJackPot[2].Split(',')).ConvertAll(int.Parse);
+                m_JackPotOld = new List<string>(allJackPot[3].Split(',')).ConvertAll(float.Parse);
+            }
             // A position bonus with this spin: "posbonus" is "coins_pos,pos,...", what each bonus cell pays (part of the spin's
             // win) and the cells, which show 18.
             m_PositionBonusPos.Clear();

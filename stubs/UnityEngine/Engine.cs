@@ -399,8 +399,12 @@ namespace UnityEngine
             {
                 if (IsStandIn(f.DeclaringType) || !Serialized(f)) continue;
                 object value = f.GetValue(c);
-                if (value is Object o ? o : value != null) continue;
                 Type ft = f.FieldType;
+                // An array a setting gave a length, with a child entry: each element that child.
+                if (value is Array given && Lists().ContainsKey("child " + c.GetType().Name + "." + f.Name))
+                    for (int i = 0; i < given.Length; i++)
+                        if (given.GetValue(i) == null) given.SetValue(Blank(ft.GetElementType(), f.Name + i, c, f.Name), i);
+                if (value is Object o ? o : value != null) continue;
                 if (ft == typeof(string)) f.SetValue(c, "");
                 else if (ft.IsArray && ft.GetArrayRank() == 1)
                 {
