@@ -186,6 +186,13 @@ namespace GameServer
         public List<string> ReSpinNewCells = new List<string>();
         /// <summary>How many cells the phoenix ignites (Alight_pre, the spin's alight), each left a wild; 0 for none.</summary>
         public int Alight;
+        /// <summary>A mini game: three bonus icons (12) on the middle row win it, played through speacial.</summary>
+        public bool MiniGame;
+        /// <summary>The mini games won and not played yet (the lobby entry's and the spin's g).</summary>
+        public int MiniGamesLeft;
+        /// <summary>The mini game is played in the MiniGame scene (the lobby entry's sh "0,0,0,0,1", MissionDB's
+        /// IsUseMiniGame), as its pack's GameSet describes it.</summary>
+        public bool MiniGameScene;
         /// <summary>Two wild birds (TwoBirdWild_pre, the spin's flyrank) each turn a reel wild.</summary>
         public bool TwoBirdWild;
         /// <summary>How many stops a jump wild makes after its start cell (JumpWild_pre, the spin's jumpwild); 0 for
@@ -449,6 +456,7 @@ namespace GameServer
             new Machine { Id = 144, Name = "StandingIdols", Icon = "StandingIdols", UnlockLevel = 1, Icons = 10, StandWild = 2 },
             new Machine { Id = 145, Name = "TileHall", Icon = "TileHall", UnlockLevel = 1, CombBlock = 3 },
             new Machine { Id = 146, Name = "GrandFaces", Icon = "GrandFaces", UnlockLevel = 1, BigIconAdmin = true },
+            new Machine { Id = 159, Name = "DoubleDeck", Icon = "DoubleDeck", UnlockLevel = 1, MiniGame = true, MiniGameScene = true },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -602,6 +610,12 @@ namespace GameServer
         /// (0 never); NextAlight ("pos,pos,...") makes the next paid spin ignite those cells.</summary>
         public int AlightChance = 20;
         public string NextAlight;
+        /// <summary>In a machine with a mini game, a paid spin starts it one time in MiniGameChance (0 never); NextMiniGame
+        /// makes the next paid spin start it.</summary>
+        public int MiniGameChance = 30;
+        public bool NextMiniGame;
+        /// <summary>The next mini game's picks (speacial's num: coins, "M_n", "P_n", joined by ','); null draws them.</summary>
+        public string NextMiniGamePicks;
         /// <summary>In a machine with the two wild birds, they turn two random reels wild in a paid spin one time in
         /// TwoBirdWildChance (0 never); NextTwoBirdWild ("reel,reel", 0 the first) makes the next paid spin turn those.</summary>
         public int TwoBirdWildChance = 20;

@@ -132,10 +132,11 @@ namespace GameServer
                 e.Add(A("is_c", 1), A("ci", icon));
                 return e;
             }
-            e.Add(A("res", m.Name + ".zip"), A("si", icon + ".png"), A("f", 0), A("fn", 0), A("fb", 0), A("g", 0),
+            e.Add(A("res", m.Name + ".zip"), A("si", icon + ".png"), A("f", 0), A("fn", 0), A("fb", 0), A("g", m.MiniGamesLeft),
                 A("rq", m.UnlockVip > 0 ? 2 : 0), A("a", m.UnlockVip > 0 ? m.UnlockVip : m.UnlockLevel), A("d", m.LastBet),
                 A("io", m.IsOpenFor(p) ? 1 : 0), A("sv", m.NeedVersion), A("in", 0), A("r", m.Lines));
             if (m.BetTiers != null) e.Add(A("btc", m.BetTiers));
+            if (m.MiniGameScene) e.Add(A("sh", "0,0,0,0,1"));
             Tournament t = p.Tournament;
             bool race = m.Category == "1" && t.Open && t.SecondsLeft > 0;
             e.Add(A("itm", race ? 1 : 0));
@@ -293,7 +294,8 @@ namespace GameServer
         /// (Machine.NtoNWild; the lines do not count them); reveal "1", the cells showing the mystery icon open
         /// (Machine.Reveal); changewild, the cells a wild on the reels shoots wild "pos,pos" (Machine.ShootWild; the
         /// lines do not count them); middlebig, with every spin of a machine with a middle big icon, "1" when its effect
-        /// plays, else "0" (Machine.MiddleBigIcon); a paid spin in a
+        /// plays, else "0" (Machine.MiddleBigIcon); g, the mini games won and not played (Machine.MiniGamesLeft; a
+        /// mini game is won with the special line of three bonus icons 12 on the middle row and played through speacial); a paid spin in a
         /// machine with a time bar adds root/timeBar
         /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
         /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
@@ -350,6 +352,16 @@ namespace GameServer
                 int[] scatters = { Cell(m, 0, 1), Cell(m, 2, 1), Cell(m, 4, 1) };
                 foreach (int c in scatters) icons[c] = 13;
                 special = (LineRows.Length + 1) + ",13," + string.Join("_", scatters);
+            }
+            // Three bonus icons (12) on reels 1, 3 and 5 start the machine's mini game (g), played through speacial.
+            bool miniGame = !freeSpin && !respin && pick == null && won == 0 && m.MiniGame && (p.NextMiniGame || p.MiniGameChance > 0 && p.Random.Next(p.MiniGameChance) == 0);
+            if (miniGame)
+            {
+                p.NextMiniGame = false;
+                m.MiniGamesLeft++;
+                int[] bonuses = { Cell(m, 0, 1), Cell(m, 2, 1), Cell(m, 4, 1) };
+                foreach (int c in bonuses) icons[c] = 12;
+                special = (LineRows.Length + 1) + ",12," + string.Join("_", bonuses);
             }
             // A respin series holds three equal icons on the middle row while the other cells spin.
             if (!freeSpin && !respin && pick == null && won == 0 && m.Respins > 0 && (p.NextRespin || p.RespinChance > 0 && p.Random.Next(p.RespinChance) == 0))
@@ -605,6 +617,7 @@ namespace GameServer
             XElement result = E("result", A("icons", string.Join(",", cells)), A("win", win), A("line", string.Join("|", wins)),
                 A("special", special), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level));
             if (pick != null) result.Add(A("pick", pick));
+            if (m.MiniGamesLeft > 0) result.Add(A("g", m.MiniGamesLeft));
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (hot) result.Add(A("hot", m.HotSymbol));
             if (useWild != null) result.Add(A("usewild", useWild));
@@ -1058,19 +1071,47 @@ namespace GameServer
 
         // ---- RedoubleDB / AlightBonus_pre: the pick mini game ----
 
-        /// <summary>speacial: a top-level result@num (the picks' values in reveal order), endFlag (index of the last
-        /// scoring pick, RedoubleDB), numFlag (picks, AlightBonus_pre), win (the total, paid) and gold (coins
-        /// after).</summary>
+        /// <summary>speacial: a top-level result@num (the picks' values in reveal order: coins, "M_n" the coins picked
+        /// times n, "P_n" picks on to index n), endFlag (index of the last scoring pick, RedoubleDB), numFlag (picks,
+        /// AlightBonus_pre), win (the total as RedoubleDB plays them, paid) and gold (coins after); it plays one of the
+        /// machine's MiniGamesLeft. The picks are Player.NextMiniGamePicks, else drawn (DrawPicks).</summary>
         private static string MiniGame(Server s, ReceivedRequest req, Player p)
         {
             Machine m = p.FindMachine(Int(req, "sid", 0));
             long bet = m != null && m.LastBet > 0 ? m.LastBet : p.Bets[0];
-            long[] picks = { bet * 2, bet * 5, bet * 3, bet * 1, bet * 4 };
-            long win = picks[0] + picks[1] + picks[2];
+            string[] picks = p.NextMiniGamePicks != null ? p.NextMiniGamePicks.Split(',') : DrawPicks(p, bet);
+            p.NextMiniGamePicks = null;
+            int endFlag = picks.Length - 1;
+            long win = PicksWin(picks, endFlag);
+            if (m != null && m.MiniGamesLeft > 0) m.MiniGamesLeft--;
             p.Coins += win;
             p.MiniGamesPlayed++;
             p.TrackCoins("Bonus Game", win);
-            return Xml(E("result", A("num", Join(picks)), A("endFlag", 2), A("numFlag", 3), A("win", win), A("gold", p.Coins)));
+            return Xml(E("result", A("num", string.Join(",", picks)), A("endFlag", endFlag), A("numFlag", picks.Length), A("win", win), A("gold", p.Coins)));
+        }
+
+        /// <summary>Five picks of one to five bets, one of them a multiplier x2 or x3.</summary>
+        private static string[] DrawPicks(Player p, long bet)
+        {
+            string[] picks = new string[5];
+            for (int i = 0; i < picks.Length; i++) picks[i] = (bet * p.Random.Next(1, 6)).ToString(CultureInfo.InvariantCulture);
+            picks[p.Random.Next(picks.Length)] = "M_" + p.Random.Next(2, 4);
+            return picks;
+        }
+
+        /// <summary>What the picks pay as RedoubleDB.F_GetGameSelNum plays them: the coins of the picks up to endFlag (a
+        /// "P_n" moves it to n), times the last multiplier among them.</summary>
+        private static long PicksWin(string[] picks, int endFlag)
+        {
+            long coins = 0, times = 1;
+            for (int i = 0; i <= endFlag && i < picks.Length; i++)
+            {
+                string[] pick = picks[i].Split('_');
+                if (pick[0] == "M") times = long.Parse(pick[1]);
+                else if (pick[0] == "P") endFlag = int.Parse(pick[1]);
+                else coins += long.Parse(pick[0]);
+            }
+            return coins * times;
         }
     }
 }
