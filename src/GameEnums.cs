@@ -53,6 +53,8 @@ public enum EM_MiniGameType
 {
     Selectlimit = 1,
     SelectSame = 2,
+    // Its picks come in rounds (RedoubleDB's ScenceSplitInfo, F_GetGameNumInfoByScence).
+    SelectScence = 3,
     SelectMutli = 4,
 }
 

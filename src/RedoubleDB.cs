@@ -105,9 +105,10 @@ public class RedoubleDB : DataBase
                     m_NewGameData.GameData.Add(xmlNode.Attributes[i].Name, xmlNode.Attributes[i].Value);
                 }
             }
-            else
+            // The picks, of either layout: the newer one's views read its score from them too (InfoGetScore_pre reads
+            // V_SelectReward), so they are read by its game's type as the older one's by the mission's.
             {//小游戏更新以前的
-                EM_MiniGameType type = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.GameType;
+                EM_MiniGameType type = m_NewGameData != null ? m_NewGameData.GameType : m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.GameType;
                 if (type == EM_MiniGameType.Selectlimit || type == EM_MiniGameType.SelectSame)
                 {
                     // "num" is the ordered list of pick values, for example "50,0,120". Pick n
@@ -149,6 +150,11 @@ public class RedoubleDB : DataBase
             {
                 long gold = long.Parse(xmlNode.Attributes["gold"].Value);
                 m_ControlMgr.m_DBMgr.m_LvDB.F_SetPlayerPoint(gold);
+            }
+            // The server has played one of the mission's mini-games left (its "g"), so the machine does not open it again.
+            if (m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.MiniGame > 0)
+            {
+                m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.MiniGame--;
             }
             // "1" tells listeners the data is ready. "-1" is sent when the reply has no "result"
             // node.
@@ -513,6 +519,14 @@ public class RedoubleDB : DataBase
         {
             m_IsPlayMiniGame = value;
         }
+    }
+
+    /// <summary>
+    /// The server's pick results in reveal order (the reply's num): the face of the double-up card of each pick (pai_pre).
+    /// </summary>
+    public List<string> V_PointSort
+    {
+        get { return m_PointSort; }
     }
 
     public int V_StopGameStepNum

@@ -786,6 +786,8 @@ public partial class SlotsMachineDB : DataBase
                 m_FreeSpinBonusAll = long.Parse(resultNode.Attributes["freeWin"].Value);
             }
             ReadSellectFreeSpin(resultNode);
+            // "g": the mini-games won and not played (the lobby's "g"), opened as the win's display ends.
+            V_NowMission.MiniGame = resultNode.Attributes["g"] != null ? int.Parse(resultNode.Attributes["g"].Value) : 0;
             // "play": the machine's plays, "type:data" joined by ';'. A respin is "left_all_icon-pos,pos|...":
             // the respins left, the series' count with its trigger, and the held cells of each icon.
             string[] plays = resultNode.Attributes["play"] != null ? resultNode.Attributes["play"].Value.Split(';') : new string[0];
@@ -2895,13 +2897,6 @@ public partial class SlotsMachineDB : DataBase
         set { m_IfDoubleGame = value; }
     }
 
-    private int m_DoubleGameResult2 = 0;
-
-    public int V_DoubleGameResult2
-    {
-        get { return m_DoubleGameResult2; }
-    }
-
     private long m_DoubleGameValue = 0;
 
     public long V_DoubleGameValue
@@ -3192,11 +3187,10 @@ public partial class SlotsMachineDB : DataBase
         get { return m_TurntableScattarResult; }
     }
 
-    private bool m_IsLeftMiniGame = false;
-
+    /// <summary>A mini-game won and not played yet, the mission's "g" from the lobby or the last spin.</summary>
     public bool V_IsLeftMiniGame
     {
-        get { return m_IsLeftMiniGame; }
+        get { return m_NowMission.MiniGame > 0; }
     }
 
     private bool m_IsMaxIconShow = false;

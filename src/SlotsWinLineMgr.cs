@@ -426,8 +426,10 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
             case EM_GAMEEVENT.SpinEnd:
                 // Parameter1 "1" keeps the current reward widgets. Any other value throws away the
                 // whole reward tree and its line map, so CheckNeedCreateReward rebuilds them on
-                // the next evaluation.
+                // the next evaluation, which restarts the display that showed them (the scene's
+                // first SpinEnd comes as the display of a spin shown again starts).
                 if (Parameter1 != "1" && m_RewardFather != null) {
+                    m_IsStartShowReward = false;
                     Destroy(m_RewardFather);
                     if (m_showListNew.Count > 0) {
                         m_showListNew.Clear();
@@ -2609,9 +2611,11 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
 
     private bool CheckIsFinshLastMiniGame() {
         // A positive V_PlayMiniGameGetSpc means the player has come back from a mini-game that
-        // paid specials. It is consumed here.
+        // paid specials. It is consumed here; the spin's special display runs again, so the first
+        // SpinEnd of the scene, which drops its widgets, must not skip building them anew.
         if (m_ControlMgr.m_DBMgr.m_RedoubleDB.V_PlayMiniGameGetSpc > 0) {
             m_ControlMgr.m_DBMgr.m_RedoubleDB.V_PlayMiniGameGetSpc = 0;
+            m_NoSpecShow = false;
             return true;
         } else {
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_IsLeftMiniGame) {

@@ -21,8 +21,8 @@ public class pai_pre : ViewBase
             PaiScl.enabled = true;
         }
 
-        // The face always comes from V_DoubleGameResult2; DoubleIndex is not used.
-        PaiName = m_ControlMgr.m_DBMgr.m_slotsDB.V_DoubleGameResult2.ToString();
+        // The face is the server's result for this card's pick.
+        PaiName = m_ControlMgr.m_DBMgr.m_RedoubleDB.V_PointSort[DoubleIndex];
         PaiSprite.spriteName = PaiName;
     }
 

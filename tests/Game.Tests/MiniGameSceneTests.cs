@@ -1,0 +1,67 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MiniGameSceneTests
+{
+    static int Count(string action)
+    {
+        return TestGame.Server.Requests.Count(r => r.Action == action);
+    }
+
+    [Fact]
+    public void ADoubleDeckSpinOpensTheMiniGameWhosePicksMoveTheLabelsAndCardsAndItsEndPaysAndGoesBackToTheMachine()
+    {
+        // The next paid spin wins the mini game (three bonus icons), whose picks are 200, x3, 500 and 100 (bets of 100).
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextMiniGame = true; p.NextMiniGamePicks = "200,M_3,500,100"; }, "DoubleDeck");
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        // As the win's display ends, the MiniGameStart pop-up plays and the mini game's scene opens.
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<MiniGameStart_pre>() != null || Application.loadedLevelName == "MiniGame", 20));
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "MiniGame", 5));
+        Host.Wait(0.5f);
+        RedoubleDB redouble = ControlMgr.Instance.m_DBMgr.m_RedoubleDB;
+        Assert.Equal(EM_MiniGameType.SelectMutli, redouble.V_NewMiniGameInfo.GameType);
+        long coins = TestGame.Server.Player.Coins;
+
+        // The start button asks the server once, however often it is tapped.
+        Host.Command("click GameBaseStart_pre.OnClickStart", System.IO.TextWriter.Null);
+        Host.Command("click GameBaseStart_pre.OnClickStart", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<GameBaseStart_pre>() == null, 5));
+        Host.Wait(0.5f);
+        Assert.Equal(1, Count("speacial"));
+        Assert.Equal(coins + 2400, TestGame.Server.Player.Coins);
+        Assert.Equal(coins + 2400, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+
+        // Each pick turns a card showing the server's result for it, and the score and multiplier labels follow.
+        InfoGetScore_pre score = Object.FindObjectOfType<InfoGetScore_pre>();
+        InfoAddMulit_pre mulit = Object.FindObjectOfType<InfoAddMulit_pre>();
+        string[] scores = { "200", "200", "700", "800" }, mulits = { "x1", "x3", "x3", "x3" };
+        for (int i = 0; i < 4; i++)
+        {
+            Host.Command("click MiniPlayMgr.OnClickPick", System.IO.TextWriter.Null);
+            Assert.Equal(scores[i], score.AllScoreLab.text);
+            Assert.Equal(mulits[i], mulit.AddMulit.text);
+        }
+        pai_pre[] cards = Object.FindObjectsOfType<pai_pre>();
+        Assert.Equal(new[] { "200", "M_3", "500", "100" }, cards.Select(c => c.PaiSprite.spriteName).ToArray());
+        Assert.Equal(-370f, cards[3].paiPos.to.x);
+        // No more picks: the multiplier flies onto the score, which shows the total, and the end panel opens.
+        Host.Command("click MiniPlayMgr.OnClickPick", System.IO.TextWriter.Null);
+        Assert.Equal(4, Object.FindObjectsOfType<pai_pre>().Length);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<EndWin_pre>() != null, 3));
+        Assert.Equal("2,400", score.AllScoreLab.text);
+        Assert.Equal("2,400", Object.FindObjectOfType<EndWin_pre>().LabAllScore.text);
+
+        // Its button goes back to the machine, which shows the win and can spin again; the game is not opened again.
+        Host.Command("click MiniPlayMgr.OnClickEnd", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Game", 5));
+        console = Object.FindObjectOfType<GameConsole_pre>();
+        Assert.True(TestGame.WaitFor(() => console.WinNum.text == "$2,400", 2));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
+        Assert.False(ControlMgr.Instance.m_DBMgr.m_slotsDB.V_IsLeftMiniGame);
+        Assert.Equal(coins + 2400, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(1, Count("speacial"));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+}
