@@ -50,6 +50,7 @@ public class MiniGameSceneTests
         Host.Command("click MiniPlayMgr.OnClickPick", System.IO.TextWriter.Null);
         Assert.Equal(4, Object.FindObjectsOfType<pai_pre>().Length);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<EndWin_pre>() != null, 3));
+        Host.Wait(0.1f);
         Assert.Equal("2,400", score.AllScoreLab.text);
         Assert.Equal("2,400", Object.FindObjectOfType<EndWin_pre>().LabAllScore.text);
 
@@ -61,6 +62,63 @@ public class MiniGameSceneTests
         Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
         Assert.False(ControlMgr.Instance.m_DBMgr.m_slotsDB.V_IsLeftMiniGame);
         Assert.Equal(coins + 2400, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(1, Count("speacial"));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    /// <summary>Enters DoubleDeck with a mini game left unplayed, whose picks are given: it opens at once (GameSysErr
+    /// 20002), and its start panel's request is answered.</summary>
+    static void LeftMiniGame(string picks)
+    {
+        SpinTests.InGame(p => { p.Quests.Clear(); p.Machines.Single(m => m.Name == "DoubleDeck").MiniGamesLeft = 1; p.NextMiniGamePicks = picks; }, "DoubleDeck");
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<GameSysErr_pre>() != null, 5));
+        Host.Command("click GameSysErr_pre.OnClickClose", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "MiniGame", 5));
+        Host.Wait(0.5f);
+        Host.Command("click GameBaseStart_pre.OnClickStart", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<GameBaseStart_pre>() == null, 5));
+    }
+
+    [Fact]
+    public void APickOfMorePicksMovesTheEndAMissedCardStaysAndTheMultiplierTimesTheScoreIsTheServersWin()
+    {
+        // A pick of "P_3" makes pick 3 the last; the 0 is a miss; "M_2" doubles the coins picked.
+        LeftMiniGame("300,P_3,0,M_2,200");
+        InfoGetScore_pre score = Object.FindObjectOfType<InfoGetScore_pre>();
+        InfoAddMulit_pre mulit = Object.FindObjectOfType<InfoAddMulit_pre>();
+        for (int i = 0; i < 5; i++)
+        {
+            Host.Command("click MiniPlayMgr.OnClickPick", System.IO.TextWriter.Null);
+            Assert.Equal(i < 3 ? "x1" : "x2", mulit.AddMulit.text);
+        }
+        pai_pre[] cards = Object.FindObjectsOfType<pai_pre>();
+        Assert.Equal(new[] { "300", "P_3", "0", "M_2" }, cards.Select(c => c.PaiSprite.spriteName).ToArray());
+        Assert.False(cards[2].paiPos.enabled);
+        Assert.Equal(-340f, cards[3].paiPos.to.x);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<EndWin_pre>() != null, 3));
+        Assert.Equal("600", score.AllScoreLab.text);
+        Assert.Equal(600, ControlMgr.Instance.m_DBMgr.m_RedoubleDB.V_GetAllReward);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    [Fact]
+    public void AMiniGameLeftUnplayedOpensAsTheMachineIsEnteredAndOnceItIsPlayedItIsNotOpenedAgain()
+    {
+        // It pays nothing, so nothing but its being played keeps the machine from opening it again.
+        LeftMiniGame("0,0");
+        long coins = TestGame.Server.Player.Coins;
+        Host.Command("click MiniPlayMgr.OnClickPick", System.IO.TextWriter.Null);
+        Host.Command("click MiniPlayMgr.OnClickPick", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<EndWin_pre>() != null, 3));
+        Host.Wait(0.1f);
+        Assert.Equal("0", Object.FindObjectOfType<EndWin_pre>().LabAllScore.text);
+        Host.Command("click MiniPlayMgr.OnClickEnd", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Game", 5));
+        GameConsole_pre console = Object.FindObjectOfType<GameConsole_pre>();
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
+        Assert.Null(Object.FindObjectOfType<GameSysErr_pre>());
+        Assert.Equal(0, TestGame.Server.Player.Machines.Single(m => m.Name == "DoubleDeck").MiniGamesLeft);
+        Assert.Equal(coins, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
         Assert.Equal(1, Count("speacial"));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
