@@ -2910,13 +2910,6 @@ public partial class SlotsMachineDB : DataBase
         set { m_IfDoubleGame = value; }
     }
 
-    private int m_DoubleGameResult2 = 0;
-
-    public int V_DoubleGameResult2
-    {
-        get { return m_DoubleGameResult2; }
-    }
-
     private long m_DoubleGameValue = 0;
 
     public long V_DoubleGameValue
