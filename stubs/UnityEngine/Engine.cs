@@ -399,8 +399,11 @@ namespace UnityEngine
             {
                 if (IsStandIn(f.DeclaringType) || !Serialized(f)) continue;
                 object value = f.GetValue(c);
-                if (value is Object o ? o : value != null) continue;
                 Type ft = f.FieldType;
+                // A scene's array of a given length ("field=N") whose elements are its child entry.
+                if (value is Array given && given.Length > 0 && given.GetValue(0) == null && Lists().ContainsKey("child " + c.GetType().Name + "." + f.Name))
+                    for (int i = 0; i < given.Length; i++) given.SetValue(Blank(ft.GetElementType(), f.Name + i, c, f.Name), i);
+                if (value is Object o ? o : value != null) continue;
                 if (ft == typeof(string)) f.SetValue(c, "");
                 else if (ft.IsArray && ft.GetArrayRank() == 1)
                 {
