@@ -248,6 +248,17 @@ namespace GameServer
         /// <summary>A big animation (BigIconAnim_pre, the spin's bigadmin) over three by three cells showing their top
         /// left cell's icon.</summary>
         public bool BigIconAdmin;
+        /// <summary>Poseidon's tiles (PoseidonMiniGame_pre, the spin's poseidon): "levels_prizes_picks", the levels
+        /// "threshold-mult-picks" joined by ',' (three, rising), the twelve tiles' prizes and the picks it starts with.
+        /// Null for none.</summary>
+        public string Poseidon;
+        /// <summary>The miners' cart and wheel (MinersGoldTurntable_pre, pl and play entry 12,
+        /// EM_NewPlayType.MinersGoldTurntable): MinersGold the jackpots "minor,major,grand_bases" (null for none),
+        /// MinersWheel the wheel's segments "type-value" (0 the stage's jackpot, 1 a multiplier, 2 coins), and the
+        /// stage's broken covers (cells) and the stage (0 to 2).</summary>
+        public string MinersGold, MinersWheel;
+        public List<int> MinersBroken = new List<int>();
+        public int MinersStage;
 
         public bool IsOpenFor(Player p)
         {
@@ -449,6 +460,8 @@ namespace GameServer
             new Machine { Id = 144, Name = "StandingIdols", Icon = "StandingIdols", UnlockLevel = 1, Icons = 10, StandWild = 2 },
             new Machine { Id = 145, Name = "TileHall", Icon = "TileHall", UnlockLevel = 1, CombBlock = 3 },
             new Machine { Id = 146, Name = "GrandFaces", Icon = "GrandFaces", UnlockLevel = 1, BigIconAdmin = true },
+            new Machine { Id = 156, Name = "TridentDeep", Icon = "TridentDeep", UnlockLevel = 1, Poseidon = "3000-2-2,8000-3-2,15000-5-0_500,800,1000,1200,1500,2000,2500,3000,4000,5000,6000,8000_3" },
+            new Machine { Id = 157, Name = "MinersRidge", Icon = "MinersRidge", UnlockLevel = 1, Rows = 4, MinersGold = "50000,200000,1000000_10,20,50", MinersWheel = "0-0,2-5000,1-2,2-10000,1-3,2-20000,2-50000,1-5" },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -682,6 +695,16 @@ namespace GameServer
         /// (0 never); NextBigIconAdmin (its top left cell) makes the next paid spin play one there.</summary>
         public int BigIconAdminChance = 30;
         public string NextBigIconAdmin;
+        /// <summary>In a machine with Poseidon's tiles, a paid spin that wins a line brings them one time in PoseidonChance
+        /// (0 never); NextPoseidon (the first tiles' prize indexes in the order they open, "" for a random order) makes the
+        /// next paid spin that wins a line bring them.</summary>
+        public int PoseidonChance = 30;
+        public string NextPoseidon;
+        /// <summary>In a machine with the miners' cart, a paid spin that wins breaks every cover left one time in
+        /// MinersGoldChance (0 never), filling the cart; NextMinersGold (the wheel's stops, segment indexes joined by ',',
+        /// a multiplier's before the last; "" for random ones) makes the next paid spin that wins fill it.</summary>
+        public int MinersGoldChance = 30;
+        public string NextMinersGold;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

@@ -103,7 +103,9 @@ namespace GameServer
         /// (EM_NewPlayType.OnceJackPot), one with a collect-icon jackpot bar "21:_" + Machine.CollectIcon
         /// (EM_NewPlayType.CollectIconJackPot), one with Medusa respins "13:" + the series under way
         /// (EM_NewPlayType.MedusaRespin, "true_cells_icon" or "false"), one with new respins "18:" + Machine.ReSpinNew
-        /// + "_left_all_cells" (the series under way, EM_NewPlayType.ReSpinNew), joined by ';'; jt
+        /// + "_left_all_cells" (the series under way, EM_NewPlayType.ReSpinNew), one with the miners' cart "12:" +
+        /// Machine.MinersGold + "_broken_count_stage" (the stage's broken covers, EM_NewPlayType.MinersGoldTurntable),
+        /// joined by ';'; jt
         /// (Machine.UnionJackpot) shows the four jackpots on the lobby tile; bj (Machine.JackpotBets) lists the
         /// machine's jackpot bets. A machine with a diamond bar carries its count i_n, full count i_ns and bonus ic_b
         /// (Machine.Diamond), one with a jackpot bar its counts i_j (Machine.JackPot). VIP machines carry mb (the least
@@ -163,6 +165,7 @@ namespace GameServer
             if (m.CollectIcon != null) plays.Add("21:_" + m.CollectIcon);
             if (m.MedusaRespin > 0) plays.Add("13:" + MedusaCells(m));
             if (m.ReSpinNew != null) plays.Add("18:" + ReSpinNewCells(m));
+            if (m.MinersGold != null) plays.Add("12:" + m.MinersGold + "_" + string.Join(",", m.MinersBroken) + "_" + m.MinersBroken.Count + "_" + m.MinersStage);
             if (plays.Count > 0) e.Add(A("pl", string.Join(";", plays)));
             if (m.UnionJackpot != null) e.Add(A("jt", m.UnionJackpot));
             if (m.JackpotBets != null) e.Add(A("bj", m.JackpotBets));
@@ -272,7 +275,10 @@ namespace GameServer
         /// starts and with each respin ("13:false" with its last), a new respin "18:" + Machine.ReSpinNew +
         /// "_left_all_cells_coins" as a series starts and with each respin (coins, in plg, with its last), the unicorn
         /// game "11:prize_" + Machine.UnicornMagic with a paid spin that wins a line (the client turns its wheel as the
-        /// win's display ends; prize 0 wild, 1 girl, 2 man, 3 the multiplier game; it pays nothing here); hot, a hot
+        /// win's display ends; prize 0 wild, 1 girl, 2 man, 3 the multiplier game; it pays nothing here), the miners'
+        /// cart "12:" + Machine.MinersGold + "_broken_count_stage" with every spin there (the covers a win broke) and
+        /// "_" + Machine.MinersWheel + "_stops_coins" when it fills (coins in plg); poseidon, Poseidon's tiles with a
+        /// paid spin that wins a line, Machine.Poseidon + "_order_picks_mult_coins" (coins in plg); hot, a hot
         /// symbol's start (Machine.HotSymbol); changewild, the cells turned wild with the effect's tnt, wolfwild or
         /// buffalo (Machine.ChangeWild; the lines do not count them); usewild, the cells a wild prop turns wild (its lines do not count them);
         /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry), and jackpot, the coins of its jackpot (part of win); posbonus, a position bonus "coins_pos,pos" (the cells show
@@ -590,6 +596,17 @@ namespace GameServer
             string once = freeSpin || respin || m.OnceJackPot == null ? null : CollectOnce(p, m, icons, cost, out onceWin);
             credit += onceWin;
             string collectIcon = freeSpin || respin || m.CollectIcon == null ? null : CollectIcons(p, m, icons);
+            // Poseidon's tiles after a paid spin that wins a line, and the miners' cart (its wheel when full), each paid
+            // with the spin.
+            long poseidonWin = 0, minersWin = 0;
+            string poseidon = freeSpin || respin || win == 0 || m.Poseidon == null ? null : p.NextPoseidon ?? (p.PoseidonChance > 0 && p.Random.Next(p.PoseidonChance) == 0 ? "" : null);
+            if (poseidon != null)
+            {
+                p.NextPoseidon = null;
+                poseidon = PlayPoseidon(p, m, poseidon, out poseidonWin);
+            }
+            string miners = m.MinersGold == null ? null : BreakMiners(p, m, wins, freeSpin || respin ? 0 : win, cost, out minersWin);
+            credit += poseidonWin + minersWin;
             p.Coins += credit - cost;
             p.CountSpin(m, cost, win);
             m.CountTarget(win);
@@ -627,6 +644,7 @@ namespace GameServer
             if (standWild != null) result.Add(A("standwild", standWild));
             if (combBlock != null) result.Add(A("block", (m.CombBlock - 1) + "_" + combBlock));
             if (bigAdmin != null) result.Add(A("bigadmin", "1_" + bigAdmin));
+            if (poseidon != null) result.Add(A("poseidon", poseidon));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -655,6 +673,7 @@ namespace GameServer
             if (collectIcon != null) plays.Add("21:" + collectIcon);
             if (multIconFly != null) plays.Add("3:1__" + multIconFly + "_" + multIconWin);
             if (unicorn != null) plays.Add("11:" + unicorn + "_" + m.UnicornMagic);
+            if (miners != null) plays.Add("12:" + miners);
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
@@ -671,6 +690,69 @@ namespace GameServer
 
         /// <summary>The icon a stand wild's cells show, the wild.</summary>
         private const int StandWildIcon = 11;
+
+        /// <summary>Poseidon's tiles as the client plays them: they open in the prize order first gives (prize indexes,
+        /// the rest at random), each adding its prize; a pick reaching the next level (one a pick, as SetLevelUp) adds its
+        /// picks and takes its multiplier, and the game ends when no pick is left. It pays the prizes x the last
+        /// multiplier: Machine.Poseidon + "_order_picks_mult_coins".</summary>
+        private static string PlayPoseidon(Player p, Machine m, string first, out long coins)
+        {
+            string[] parts = m.Poseidon.Split('_');
+            string[] levels = parts[0].Split(',');
+            long[] prizes = parts[1].Split(',').Select(long.Parse).ToArray();
+            List<int> order = first == "" ? new List<int>() : first.Split(',').Select(int.Parse).ToList();
+            order.AddRange(Enumerable.Range(0, prizes.Length).Where(i => !order.Contains(i)).OrderBy(i => p.Random.Next()).ToList());
+            int picks = int.Parse(parts[2]), used = 0, level = 0, mult = 1;
+            long won = 0;
+            while (picks > 0 && used < prizes.Length)
+            {
+                picks--;
+                won += prizes[order[used++]];
+                if (level < levels.Length && won >= long.Parse(levels[level].Split('-')[0]))
+                {
+                    picks += int.Parse(levels[level].Split('-')[2]);
+                    mult = int.Parse(levels[level++].Split('-')[1]);
+                }
+            }
+            coins = won * mult;
+            return m.Poseidon + "_" + string.Join(",", order.Take(used)) + "_" + used + "_" + mult + "_" + coins;
+        }
+
+        /// <summary>The miners' cart after a spin that won win at cost: a paid one that wins breaks the covers left on its
+        /// winning lines' cells (one in MinersGoldChance, or NextMinersGold, every cover left), each adding one to the
+        /// cart, Machine.MinersGold + "_broken_count_stage". A full cart (a cover a cell) turns the stage's wheel on to
+        /// NextMinersGold's stops or random ones (multipliers until a coins or jackpot segment), paying that segment's
+        /// coins (the jackpot: the stage's tier, fixed part + base x cost) x the multipliers' sum, credited with the
+        /// spin, "_" + Machine.MinersWheel + "_stops_coins"; the next stage starts.</summary>
+        private static string BreakMiners(Player p, Machine m, List<string> wins, long win, long cost, out long coins)
+        {
+            coins = 0;
+            bool full = win > 0 && cost > 0 && (p.NextMinersGold != null || p.MinersGoldChance > 0 && p.Random.Next(p.MinersGoldChance) == 0);
+            List<int> broken = full ? Enumerable.Range(0, m.Reels * m.Rows).ToList() : new List<int>();
+            if (win > 0 && cost > 0)
+                foreach (string[] line in wins.Select(w => w.Split(',')))
+                    for (int r = 0; r < int.Parse(line[2]); r++)
+                        broken.Add(Cell(m, r, LineRows[int.Parse(line[0]) - 1][r]));
+            broken = broken.Distinct().Where(c => !m.MinersBroken.Contains(c)).ToList();
+            m.MinersBroken.AddRange(broken);
+            string cart = m.MinersGold + "_" + string.Join(",", broken) + "_" + m.MinersBroken.Count + "_" + m.MinersStage;
+            if (m.MinersBroken.Count < m.Reels * m.Rows) return cart;
+            string[] segments = m.MinersWheel.Split(',');
+            List<int> stops = p.NextMinersGold == null || p.NextMinersGold == "" ? new List<int>() : p.NextMinersGold.Split(',').Select(int.Parse).ToList();
+            p.NextMinersGold = null;
+            while (stops.Count == 0 || segments[stops[stops.Count - 1]].StartsWith("1-")) stops.Add(p.Random.Next(segments.Length));
+            string[] jackpots = m.MinersGold.Split('_');
+            long mult = 0, value = 0;
+            foreach (string[] segment in stops.Select(i => segments[i].Split('-')))
+            {
+                if (segment[0] == "1") mult += long.Parse(segment[1]);
+                else value = segment[0] == "2" ? long.Parse(segment[1]) : long.Parse(jackpots[0].Split(',')[m.MinersStage]) + long.Parse(jackpots[1].Split(',')[m.MinersStage]) * cost;
+            }
+            coins = value * Math.Max(mult, 1);
+            m.MinersBroken.Clear();
+            m.MinersStage = (m.MinersStage + 1) % 3;
+            return cart + "_" + m.MinersWheel + "_" + string.Join(",", stops) + "_" + coins;
+        }
 
         /// <summary>A new respin series' state: Machine.ReSpinNew + "_left_all_cells", the held cells "cell-0-coins"
         /// joined by ',' (none when empty).</summary>
