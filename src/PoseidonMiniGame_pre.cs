@@ -471,9 +471,8 @@ public class PoseidonMiniGame_pre : ViewBase, EventHandler, AlertHandler
         else
         {
             // Moves to the next prize in the reveal order. The end path does not move it, so index
-            // counts picks used minus one.
+            // counts picks used minus one. SetTextLate unlocks the taps, after a level-up's effect.
             index += 1;
-            LockButton = false;
         }
 
     }
@@ -624,7 +623,9 @@ public class PoseidonMiniGame_pre : ViewBase, EventHandler, AlertHandler
         // Pays the server-provided total, not the locally computed WinNow * MultNow.
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, PoseidonMiniGameWinAll, "true");
 
-        // Spinning is allowed again only when no top-collect reward is pending.
+        // Spinning is allowed again only when no top-collect reward is pending. The spin's win was
+        // counted as the spin ended; CanSpin counts the last win, so it is zeroed first.
+        m_ControlMgr.m_DBMgr.m_slotsDB.V_LastWin = 0;
         if (m_ControlMgr.m_DBMgr.m_slotsDB.StartRewardTopCollectNum == 0)
         {
             m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CanSpin,null,null);

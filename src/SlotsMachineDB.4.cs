@@ -1190,6 +1190,13 @@ public partial class SlotsMachineDB : DataBase
             {
                 m_IfReveal = true;
             }
+            // Poseidon's tiles (PoseidonMiniGame_pre), "levels_prizes_picks_order_picks_mult_coins": the levels
+            // "threshold-mult-picks" joined by ',', the tiles' prizes, the picks it starts with, the prizes' indexes in the
+            // order the tiles open, and the picks, multiplier and coins it ends with; it stays until the game is played.
+            if (resultNode.Attributes["poseidon"] != null)
+            {
+                V_NowMission.AllPoseidonMiniGame = resultNode.Attributes["poseidon"].Value.Split('_');
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();
