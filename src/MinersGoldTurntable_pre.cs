@@ -396,7 +396,9 @@ public class MinersGoldTurntable_pre : ViewBase, EventHandler
 
     private void ResetLate()
     {
-        // Re-enables reel spins before the wheel UI is cleared and hidden.
+        // Re-enables reel spins before the wheel UI is cleared and hidden; the wheel held them
+        // (StartRewardTopCollectNum) until now, and CanSpin counts the spin's win.
+        m_ControlMgr.m_DBMgr.m_slotsDB.StartRewardTopCollectNum = 0;
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CanSpin);
         BonusWin.text = string.Empty;
         BonusWinAll.text = string.Empty;
@@ -648,15 +650,15 @@ public class MinersGoldTurntable_pre : ViewBase, EventHandler
         {
             MinersCar[i].SetActive(false);
         }
-        // Label for the next stage after collect. Stage index 2 is the last and wraps to "STAGE
-        // 0". Otherwise the shown number is index + 2.
+        // Label for the next stage after collect, numbered from 1 as InfoMinersCar shows it. Stage
+        // index 2 is the last and wraps to "MINE 1". Otherwise the shown number is index + 2.
         if (int.Parse(m_myMission.MinersTurntableNum) == 2)
         {
-            MiniTurntableValue1.text = "STAGE 0";
+            MiniTurntableValue1.text = "MINE 1";
         }
         else
         {
-            MiniTurntableValue1.text = "STAGE " + (int.Parse(m_myMission.MinersTurntableNum) + 2);
+            MiniTurntableValue1.text = "MINE " + (int.Parse(m_myMission.MinersTurntableNum) + 2);
         }
         MiniTurntableValue2.text = "0/20";
 

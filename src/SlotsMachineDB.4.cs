@@ -1012,6 +1012,26 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.UnicornMagicMiniGame = play[1].Split('_');
                     continue;
                 }
+                // The miners' wheel (MinersGoldTurntable_pre), the lobby entry's "jackpots_bases_broken_count_stage" with
+                // "_segments_stops_coins" once the cart is full: the covers this spin broke (MinersGoldBrokening), the cart's
+                // count and its stage, the wheel's segments "type-value", those it stops on in turn and the coins it pays;
+                // a wheel holds the spin button (StartRewardTopCollectNum) until it is played.
+                if (type == EM_NewPlayType.MinersGoldTurntable)
+                {
+                    string[] miners = play[1].Split('_');
+                    V_NowMission.MinersBrokenPos = miners[2].Split(',');
+                    V_NowMission.MinersBrokenNum = miners[3];
+                    V_NowMission.MinersTurntableNum = miners[4];
+                    MinersGoldBrokening = miners[2] != string.Empty;
+                    V_NowMission.MinersTurntableArr = miners.Length > 5 ? miners[5].Split(',') : null;
+                    if (V_NowMission.MinersTurntableArr != null)
+                    {
+                        V_NowMission.MinersTurntablePos = new List<string>(miners[6].Split(','));
+                        V_NowMission.MinersTurntableAllWin = miners[7];
+                        StartRewardTopCollectNum = 1;
+                    }
+                    continue;
+                }
                 if (type != EM_NewPlayType.Respin)
                 {
                     continue;
