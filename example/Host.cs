@@ -94,7 +94,9 @@ public static class Host
             m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (parts.Length > 1 ? 1 : 0));
         if (m == null) return "no " + method + " on " + type + "\n";
-        object[] args = parts.Length > 1 ? new object[] { Convert.ChangeType(parts[1], m.GetParameters()[0].ParameterType) } : null;
+        // A GameObject argument names the object under the component that was tapped (a button message's sender).
+        Type arg = parts.Length > 1 ? m.GetParameters()[0].ParameterType : null;
+        object[] args = arg == null ? null : new object[] { arg == typeof(GameObject) ? component.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).FirstOrDefault(g => g.name == parts[1]) : Convert.ChangeType(parts[1], arg) };
         try { m.Invoke(component, args); }
         catch (TargetInvocationException e) { return "error: " + e.InnerException + "\n"; }
         return "";

@@ -399,8 +399,12 @@ namespace UnityEngine
             {
                 if (IsStandIn(f.DeclaringType) || !Serialized(f)) continue;
                 object value = f.GetValue(c);
-                if (value is Object o ? o : value != null) continue;
                 Type ft = f.FieldType;
+                // An array a setting gave a length, with a child entry: each element that child.
+                if (value is Array given && Lists().ContainsKey("child " + c.GetType().Name + "." + f.Name))
+                    for (int i = 0; i < given.Length; i++)
+                        if (given.GetValue(i) == null) given.SetValue(Blank(ft.GetElementType(), f.Name + i, c, f.Name), i);
+                if (value is Object o ? o : value != null) continue;
                 if (ft == typeof(string)) f.SetValue(c, "");
                 else if (ft.IsArray && ft.GetArrayRank() == 1)
                 {
@@ -507,8 +511,9 @@ namespace UnityEngine
                     // "Component.member=value": a value the scene gives that field or property (such as
                     // a behaviour's "enabled"); a GameObject takes the object of that path in the same
                     // list, a component that object's component of the field's type, a Vector3 "x,y,z",
-                    // an atlas's sprite list the names of its sprites "01,02", an array a number of empty
-                    // elements (a scene's array whose elements the code loads itself).
+                    // an atlas's sprite list the names of its sprites "01,02", an array a number of elements
+                    // (each its child entry, filled by Wire, else empty: a scene's array whose elements the code
+                    // loads itself).
                     string[] parts = setting.Split('=', 2);
                     int dot = parts[0].LastIndexOf('.');
                     string member = parts[0].Substring(dot + 1);
