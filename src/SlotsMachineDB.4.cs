@@ -1190,6 +1190,15 @@ public partial class SlotsMachineDB : DataBase
             {
                 m_IfReveal = true;
             }
+            // The Medusa pick (MedusaRespinGameBonus_pre, opened as the win's display ends): "medusa" is the mission's
+            // "all_bonus_clicks", the prizes of symbols 1 to 4, the prize won and the symbols the tiles reveal in pick order.
+            if (resultNode.Attributes["medusa"] != null)
+            {
+                string[] medusaGame = resultNode.Attributes["medusa"].Value.Split('_');
+                V_NowMission.MedusaGameAllBouns = medusaGame[0].Split(',');
+                V_NowMission.MedusaGameBouns = medusaGame[1];
+                V_NowMission.MedusaGameClick = medusaGame[2].Split(',');
+            }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.
             ScatterSelectIcon.Clear();

@@ -174,6 +174,9 @@ namespace GameServer
         /// <summary>The Medusa respin's icon (MedusaRespinGame_pre, pl and play entry 13, EM_NewPlayType.MedusaRespin): a
         /// won series holds cells showing it through its respins. 0 for none.</summary>
         public int MedusaRespin;
+        /// <summary>The Medusa pick's prizes for symbols 1 to 4 as multiples of the spin's cost, "m,m,m,m"
+        /// (MedusaRespinGameBonus_pre, the spin's medusa). Null for none.</summary>
+        public string MedusaGame;
         /// <summary>The Medusa respin series under way: the respins left and the held cells.</summary>
         public int MedusaLeft;
         public List<int> MedusaCells = new List<int>();
@@ -423,7 +426,7 @@ namespace GameServer
             new Machine { Id = 116, Name = "TwinCrowns", Icon = "TwinCrowns", UnlockLevel = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50", JackpotBets = "300,4000" },
             new Machine { Id = 117, Name = "OnceUponGold", Icon = "OnceUponGold", UnlockLevel = 1, OnceJackPot = "20000,100000,500000_0,0,0", OnceCollectIcon = 8 },
             new Machine { Id = 118, Name = "IconVault", Icon = "IconVault", UnlockLevel = 1, CollectIcon = "0,0,0,0", CollectIconIcon = 8 },
-            new Machine { Id = 119, Name = "SerpentIsle", Icon = "SerpentIsle", UnlockLevel = 1, MedusaRespin = 10 },
+            new Machine { Id = 119, Name = "SerpentIsle", Icon = "SerpentIsle", UnlockLevel = 1, MedusaRespin = 10, MedusaGame = "5,10,20,50" },
             new Machine { Id = 121, Name = "EchoSpins", Icon = "EchoSpins", UnlockLevel = 1, ReSpinNew = "50000,200000,1000000" },
             new Machine { Id = 124, Name = "PhoenixPeak", Icon = "PhoenixPeak", UnlockLevel = 1, Alight = 3 },
             new Machine { Id = 125, Name = "BirdsOfPrey", Icon = "BirdsOfPrey", UnlockLevel = 1, TwoBirdWild = true },
@@ -594,6 +597,11 @@ namespace GameServer
         /// NextMedusaRespin makes the next paid spin win one.</summary>
         public int MedusaRespinChance = 100;
         public bool NextMedusaRespin;
+        /// <summary>In a machine with a Medusa pick, a paid spin that wins a line brings it one time in MedusaGameChance (0
+        /// never), its twelve tiles revealing each symbol three times in a random order; NextMedusaGame (the symbols in
+        /// pick order, "s,s,...") makes the next paid spin that wins a line bring it.</summary>
+        public int MedusaGameChance = 30;
+        public string NextMedusaGame;
         /// <summary>In a machine with new respins, a paid spin wins a series one time in ReSpinNewChance (0 never);
         /// NextReSpinNew makes the next paid spin win one.</summary>
         public int ReSpinNewChance = 100;

@@ -293,7 +293,9 @@ namespace GameServer
         /// (Machine.NtoNWild; the lines do not count them); reveal "1", the cells showing the mystery icon open
         /// (Machine.Reveal); changewild, the cells a wild on the reels shoots wild "pos,pos" (Machine.ShootWild; the
         /// lines do not count them); middlebig, with every spin of a machine with a middle big icon, "1" when its effect
-        /// plays, else "0" (Machine.MiddleBigIcon); a paid spin in a
+        /// plays, else "0" (Machine.MiddleBigIcon); medusa, a Medusa pick "prizes_coins_picks" with a paid spin that wins a
+        /// line (the prizes of symbols 1 to 4, the coins of the first revealed three times, in plg, and the symbols in pick
+        /// order, Machine.MedusaGame); a paid spin in a
         /// machine with a time bar adds root/timeBar
         /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
         /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
@@ -529,6 +531,17 @@ namespace GameServer
             if (flyRank != null) p.NextTwoBirdWild = null;
             string unicorn = freeSpin || respin || win == 0 || m.UnicornMagic == null ? null : p.NextUnicornMagic ?? (p.UnicornMagicChance > 0 && p.Random.Next(p.UnicornMagicChance) == 0 ? p.Random.Next(4).ToString(CultureInfo.InvariantCulture) : null);
             if (unicorn != null) p.NextUnicornMagic = null;
+            // The Medusa pick: the prize of the first symbol its tiles reveal three times, credited with the spin.
+            string medusaGame = freeSpin || respin || medusa != null || win == 0 || m.MedusaGame == null ? null : p.NextMedusaGame ?? (p.MedusaGameChance > 0 && p.Random.Next(p.MedusaGameChance) == 0 ? string.Join(",", "111222333444".Select(c => c.ToString()).OrderBy(c => p.Random.Next())) : null);
+            long medusaGameWin = 0;
+            if (medusaGame != null)
+            {
+                p.NextMedusaGame = null;
+                string[] picks = medusaGame.Split(',');
+                string third = picks.Where((c, i) => picks.Take(i + 1).Count(x => x == c) == 3).First();
+                medusaGameWin = long.Parse(m.MedusaGame.Split(',')[int.Parse(third) - 1]) * cost;
+                credit += medusaGameWin;
+            }
             string jumpWild = freeSpin || respin || m.JumpWild == 0 ? null : p.NextJumpWild ?? (p.JumpWildChance > 0 && p.Random.Next(p.JumpWildChance) == 0 ? DrawJump(p, m) : null);
             if (jumpWild != null) p.NextJumpWild = null;
             string compass = freeSpin || respin || !m.CompassWild ? null : p.NextCompassWild ?? (p.CompassWildChance > 0 && p.Random.Next(p.CompassWildChance) == 0 ? DrawCompass(p, m) : null);
@@ -627,6 +640,7 @@ namespace GameServer
             if (standWild != null) result.Add(A("standwild", standWild));
             if (combBlock != null) result.Add(A("block", (m.CombBlock - 1) + "_" + combBlock));
             if (bigAdmin != null) result.Add(A("bigadmin", "1_" + bigAdmin));
+            if (medusaGame != null) result.Add(A("medusa", string.Join(",", m.MedusaGame.Split(',').Select(x => long.Parse(x) * cost)) + "_" + medusaGameWin + "_" + medusaGame));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
