@@ -127,12 +127,12 @@ public class MoveBarMniGame_pre : ViewBase, AlertHandler, EventHandler
                     GameEnd();
                 break;
         }
-        // Incremented after GameEnd may have run, so the final tap still advances Num.
         Num ++;
     }
     /// <summary>
-    /// Reveals every unopened tile with its own list entry and disables its collider, then shrinks
-    /// the panel and destroys it after 2.2 s so the reveal stays visible.
+    /// Reveals every unopened tile with the next list entries after the picks', in tile order, and
+    /// disables its collider, then shrinks the panel and destroys it after 2.2 s so the reveal stays
+    /// visible.
     /// </summary>
     private void GameEnd()
     {
@@ -142,7 +142,7 @@ public class MoveBarMniGame_pre : ViewBase, AlertHandler, EventHandler
         {
             if(!HasOpen.Contains(i))
             {
-                EffectName = "x" + m_ControlMgr.m_DBMgr.m_slotsDB.TopCollectMinigame[i];
+                EffectName = "x" + m_ControlMgr.m_DBMgr.m_slotsDB.TopCollectMinigame[++Num];
                 Texture2D imgtex = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(srcName, EffectName);
                 m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(Multiple[i].GetComponent<UISprite>(), EffectName, imgtex, "AllPngWH", string.Empty);
                 Multiple[i].GetComponent<UISprite>().MakePixelPerfect();

@@ -819,7 +819,9 @@ public partial class SlotsMachineDB : DataBase
                     continue;
                 }
                 // The top collect bar (MoveBar) after this spin, in the mission's own shape "all_now_reward";
-                // a spin that collected moves it (HasTopCollect).
+                // a spin that collected moves it (HasTopCollect). A bar that filled pays its reward
+                // (StartRewardTopCollectNum, 1 the pick) with "_base_coins_mults": the pick's base prize, the
+                // coins it pays and the multipliers its tiles reveal in pick order.
                 if (type == EM_NewPlayType.TopCollectMove)
                 {
                     string[] top = play[1].Split('_');
@@ -827,6 +829,13 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.AllTopCollectNum = float.Parse(top[0]);
                     V_NowMission.NowTopCollectNum = float.Parse(top[1]);
                     V_NowMission.RewardTopCollectNum = int.Parse(top[2]);
+                    if (top.Length > 3)
+                    {
+                        StartRewardTopCollectNum = V_NowMission.RewardTopCollectNum;
+                        OnlyRewardCoins = long.Parse(top[3]);
+                        RewardCoins = long.Parse(top[4]);
+                        TopCollectMinigame = top[5].Split(',');
+                    }
                     continue;
                 }
                 // A thunder hit (RhinoThunderPlay_pre), the whole entry "2:kind:icon[:coins]": kind 1 a jackpot (icon 0

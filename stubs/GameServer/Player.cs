@@ -75,9 +75,13 @@ namespace GameServer
         /// shows its icon adds one, up to all. Null for none.</summary>
         public string Dragons;
         /// <summary>The top collect bar (MoveBar, pl and play entry 23, EM_NewPlayType.TopCollectMove):
-        /// "all_now_reward"; each cell that shows TopCollectIcon adds one to now, up to all. Null for none.</summary>
+        /// "all_now_reward"; each cell that shows TopCollectIcon adds one to now, up to all, and a full bar pays its reward
+        /// (0 nothing, 1 the pick, MoveBarMniGame_pre) and starts again. Null for none.</summary>
         public string TopCollect;
         public int TopCollectIcon;
+        /// <summary>The pick's base prize as a multiple of the spin's cost, which the multiplier picked three times
+        /// multiplies.</summary>
+        public int MoveBarGame = 10;
         /// <summary>The collect bar of free spins (SpriteBar, pl entry 30, EM_NewPlayType.CollectSprite): the count
         /// collected this round; in a free spin each cell that shows CollectSpriteIcon adds one, up to 9, and the
         /// round's last spin starts it again from 0. Null for none.</summary>
@@ -402,14 +406,14 @@ namespace GameServer
             new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
                 SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
             new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10", OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
-            new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
+            new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
             new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
             new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
                 SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
             new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
-            new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
+            new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
-            new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
+            new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
             new Machine { Id = 107, Name = "WaveRider", Icon = "WaveRider", UnlockLevel = 1, SurfCash = "10000,50000,200000,1000000,5000000_5,10,20,50,100" },
             new Machine { Id = 113, Name = "GoldenCrown", Icon = "GoldenCrown", UnlockLevel = 1, GloriousPlay = "20000,100000,500000,2000000_5,10,25,100", UnionJackpot = "1" },
@@ -641,6 +645,11 @@ namespace GameServer
         /// game); NextUnicornMagic (the prize) makes the next paid spin that wins a line bring it.</summary>
         public int UnicornMagicChance = 30;
         public string NextUnicornMagic;
+        /// <summary>In a machine whose top collect bar pays the pick, a paid spin fills the bar one time in MoveBarGameChance
+        /// (0 never); its nine tiles reveal the multipliers 2, 3 and 5 three times each in a random order. NextMoveBarGame
+        /// (the multipliers in pick order, "m,m,...") makes the next paid spin fill it.</summary>
+        public int MoveBarGameChance = 30;
+        public string NextMoveBarGame;
         /// <summary>In a machine with stand wilds, a paid spin has Machine.StandWild random cells stand wild one time in
         /// StandWildChance (0 never); NextStandWild ("pos,pos,...") makes the next paid spin stand those.</summary>
         public int StandWildChance = 30;

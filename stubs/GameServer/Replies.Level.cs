@@ -258,7 +258,7 @@ namespace GameServer
         /// cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp (total
         /// and in-level experience), plus lv, and the machine's plays as play entries joined by ';': a respin, a
         /// jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons, top collect
-        /// bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar "30:count_pos,pos" after the
+        /// bar "23:" + Machine.TopCollect (with the pick of a full bar, its coins in plg), saved respin bets "14:bet,bet" and collect bar "30:count_pos,pos" after the
         /// spin, a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand, coins in plg), a win-lock respin
         /// "4:lv_cells_jackpot_coins" (jackpot -1 none, 0 minor .. 2 grand, coins in plg), a wheel jackpot "6:" +
         /// Machine.CuddlyPlay + "_1_" + CuddlyWheels + "_2_tier_coins" (the wheel of level 0 turns, level 1 after it;
@@ -603,6 +603,10 @@ namespace GameServer
             string once = freeSpin || respin || m.OnceJackPot == null ? null : CollectOnce(p, m, icons, cost, out onceWin);
             credit += onceWin;
             string collectIcon = freeSpin || respin || m.CollectIcon == null ? null : CollectIcons(p, m, icons);
+            // The top collect bar; the pick of a bar that fills is credited with the spin.
+            long topCollectWin = 0;
+            string topCollect = m.TopCollect == null ? null : CollectTop(p, m, icons, cost, bet * lines, out topCollectWin);
+            credit += topCollectWin;
             p.Coins += credit - cost;
             p.CountSpin(m, cost, win);
             m.CountTarget(win);
@@ -652,7 +656,7 @@ namespace GameServer
             if (cuddly > 0) plays.Add("6:" + m.CuddlyPlay + "_1_" + CuddlyWheels + "_2_" + (cuddly - 1) + "_" + cuddlyWin);
             if (buffalo != null) plays.Add("32:" + buffalo);
             if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
-            if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
+            if (topCollect != null) plays.Add("23:" + topCollect);
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + CollectSprites(m, icons, freeSpin));
             if (m.CollectWilds != null) plays.AddRange(CollectWildPlays(m));
@@ -822,13 +826,27 @@ namespace GameServer
             return m.Dragons = string.Join(",", counters);
         }
 
-        /// <summary>The top collect bar after a spin: each cell that shows TopCollectIcon adds one, up to all.</summary>
-        private static string CollectTop(Machine m, int[] icons)
+        /// <summary>The top collect bar after a spin: each cell that shows TopCollectIcon adds one, up to all (a paid spin in
+        /// MoveBarGameChance, or NextMoveBarGame, fills a bar that pays the pick). A full bar with the pick is sent as
+        /// "all_all_1_base_coins_mults": the base prize (MoveBarGame x the bet's cost), the coins of the first multiplier
+        /// picked three times and the multipliers in pick order; the bar starts again.</summary>
+        private static string CollectTop(Player p, Machine m, int[] icons, long cost, long betCost, out long coins)
         {
+            coins = 0;
             string[] top = m.TopCollect.Split('_');
             int all = int.Parse(top[0]);
             top[1] = Math.Min(all, int.Parse(top[1]) + icons.Count(i => i == m.TopCollectIcon)).ToString(CultureInfo.InvariantCulture);
-            return m.TopCollect = string.Join("_", top);
+            if (top[2] == "1" && cost > 0 && (p.NextMoveBarGame != null || p.MoveBarGameChance > 0 && p.Random.Next(p.MoveBarGameChance) == 0)) top[1] = top[0];
+            m.TopCollect = string.Join("_", top);
+            if (top[2] != "1" || top[1] != top[0]) return m.TopCollect;
+            string mults = p.NextMoveBarGame ?? string.Join(",", "222333555".Select(c => c.ToString()).OrderBy(c => p.Random.Next()));
+            p.NextMoveBarGame = null;
+            string[] picks = mults.Split(',');
+            long prize = m.MoveBarGame * betCost;
+            coins = prize * long.Parse(picks.Where((c, i) => picks.Take(i + 1).Count(x => x == c) == 3).First());
+            top[1] = "0";
+            m.TopCollect = string.Join("_", top);
+            return all + "_" + all + "_1_" + prize + "_" + coins + "_" + mults;
         }
 
         /// <summary>The collect bar after a spin, "count_pos,pos": in a free spin each cell that shows
