@@ -97,6 +97,9 @@ public static class Host
         // A GameObject argument names the object under the component that was tapped (a button message's sender).
         Type arg = parts.Length > 1 ? m.GetParameters()[0].ParameterType : null;
         object[] args = arg == null ? null : new object[] { arg == typeof(GameObject) ? component.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).FirstOrDefault(g => g.name == parts[1]) : Convert.ChangeType(parts[1], arg) };
+        // A tile whose collider is off takes no tap, as NGUI sends none.
+        if (args != null && args[0] is GameObject tapped && tapped.GetComponent<BoxCollider>() != null && !tapped.GetComponent<BoxCollider>().enabled)
+            return tapped.name + " takes no tap\n";
         try { m.Invoke(component, args); }
         catch (TargetInvocationException e) { return "error: " + e.InnerException + "\n"; }
         return "";

@@ -506,6 +506,11 @@ namespace UnityEngine
                 made[path] = go;
                 foreach (string comp in entry.Skip(1).Where(t => !t.Contains('=') && t != "inactive")) created.Add(AddComponent(go, FindType(comp), false));
                 if (entry.Contains("inactive")) { go.m_ActiveSelf = false; go.m_StartInactive = true; }
+            }
+            // The values, once the list's objects are all made.
+            foreach (string[] entry in entries)
+            {
+                GameObject go = made[entry[0]];
                 foreach (string setting in entry.Skip(1).Where(t => t.Contains('=')))
                 {
                     // "Component.member=value": a value the scene gives that field or property (such as
@@ -513,7 +518,7 @@ namespace UnityEngine
                     // list, a component that object's component of the field's type, a Vector3 "x,y,z",
                     // an atlas's sprite list the names of its sprites "01,02", an array a number of elements
                     // (each its child entry, filled by Wire, else empty: a scene's array whose elements the code
-                    // loads itself).
+                    // loads itself) or the paths of its objects in the same list "a/b,a/c".
                     string[] parts = setting.Split('=', 2);
                     int dot = parts[0].LastIndexOf('.');
                     string member = parts[0].Substring(dot + 1);
@@ -525,6 +530,7 @@ namespace UnityEngine
                         : typeof(Component).IsAssignableFrom(type) ? made[parts[1]].GetComponent(type)
                         : type == typeof(Vector3) ? (object)ParseVector3(parts[1])
                         : type == typeof(List<UISpriteData>) ? parts[1].Split(',').Select(n => new UISpriteData { name = n }).ToList()
+                        : type == typeof(GameObject[]) && !char.IsDigit(parts[1][0]) ? parts[1].Split(',').Select(p => made[p]).ToArray()
                         : type.IsArray ? Array.CreateInstance(type.GetElementType(), int.Parse(parts[1]))
                         : Convert.ChangeType(parts[1], type, System.Globalization.CultureInfo.InvariantCulture);
                     if (field != null) field.SetValue(target, value);

@@ -49,6 +49,8 @@ public class MoveBarGameTests
         // closes into its win step, which shows the coins of x5.
         Click("MoveBarMniGame_pre.OnClickGoto Icon5");
         Assert.Equal(new[] { "2", "3", "2", "5", "5", "3", "2", "3", "5" }.Select(m => "x" + m), Shown(pick));
+        Assert.All(pick.Main, tile => Assert.False(tile.GetComponent<BoxCollider>().enabled));
+        Assert.Equal("Icon6 takes no tap\n", Host.Click("MoveBarMniGame_pre.OnClickGoto Icon6"));
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<MoveBarWinStep_Pre>() != null, 5));
         Assert.Null(Object.FindObjectOfType<MoveBarMniGame_pre>());
         MoveBarWinStep_Pre step = Object.FindObjectOfType<MoveBarWinStep_Pre>();
