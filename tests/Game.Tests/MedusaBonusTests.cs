@@ -45,7 +45,10 @@ public class MedusaBonusTests
         Assert.Equal(prize.ToString(), slots.V_NowMission.MedusaGameBouns);
         Assert.Equal("$" + (coins - prize).ToString("n0"), console.GoldNum.text);
 
-        // Tiles open in any order and show the server's symbols in the order they are picked; symbol 3 lights its dots.
+        // While its start plays (two seconds) a pick does nothing; then tiles open in any order and show the server's
+        // symbols in the order they are picked; symbol 3 lights its dots.
+        Click("ClickMiniGameButton5");
+        Assert.DoesNotContain(pick.MiniGameIcon, i => i.activeSelf);
         Host.Wait(2);
         foreach (int tile in new[] { 7, 0, 11, 4 }) Click("ClickMiniGameButton" + tile);
         Assert.Equal(new[] { "1", "-", "-", "-", "2", "-", "-", "3", "-", "-", "-", "3" }, Shown(pick));
