@@ -1199,8 +1199,9 @@ public partial class SlotsMachineDB : DataBase
             {
                 m_IfReveal = true;
             }
-            // The Medusa pick (MedusaRespinGameBonus_pre, opened as the win's display ends): "medusa" is the mission's
-            // "all_bonus_clicks", the prizes of symbols 1 to 4, the prize won and the symbols the tiles reveal in pick order.
+            // The Medusa pick (MedusaRespinGameBonus_pre, opened as the win's display ends): "medusa" is "all_bonus_clicks"
+            // for the mission's MedusaGameAllBouns, MedusaGameBouns and MedusaGameClick (no lobby entry carries them): the
+            // prizes of symbols 1 to 4, the prize won and the symbols the tiles reveal in pick order.
             if (resultNode.Attributes["medusa"] != null)
             {
                 string[] medusaGame = resultNode.Attributes["medusa"].Value.Split('_');
