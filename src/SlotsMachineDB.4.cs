@@ -821,7 +821,9 @@ public partial class SlotsMachineDB : DataBase
                     continue;
                 }
                 // The top collect bar (MoveBar) after this spin, in the mission's own shape "all_now_reward";
-                // a spin that collected moves it (HasTopCollect).
+                // a spin that collected moves it (HasTopCollect). A bar that filled pays its reward
+                // (StartRewardTopCollectNum, 1 the pick) with "_base_coins_mults": the pick's base prize, the
+                // coins it pays and the multipliers its tiles reveal in pick order.
                 if (type == EM_NewPlayType.TopCollectMove)
                 {
                     string[] top = play[1].Split('_');
@@ -829,6 +831,13 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.AllTopCollectNum = float.Parse(top[0]);
                     V_NowMission.NowTopCollectNum = float.Parse(top[1]);
                     V_NowMission.RewardTopCollectNum = int.Parse(top[2]);
+                    if (top.Length > 3)
+                    {
+                        StartRewardTopCollectNum = V_NowMission.RewardTopCollectNum;
+                        OnlyRewardCoins = long.Parse(top[3]);
+                        RewardCoins = long.Parse(top[4]);
+                        TopCollectMinigame = top[5].Split(',');
+                    }
                     continue;
                 }
                 // A thunder hit (RhinoThunderPlay_pre), the whole entry "2:kind:icon[:coins]": kind 1 a jackpot (icon 0
@@ -1229,6 +1238,16 @@ public partial class SlotsMachineDB : DataBase
             if (resultNode.Attributes["poseidon"] != null)
             {
                 V_NowMission.AllPoseidonMiniGame = resultNode.Attributes["poseidon"].Value.Split('_');
+            }
+            // The Medusa pick (MedusaRespinGameBonus_pre, opened as the win's display ends): "medusa" is "all_bonus_clicks"
+            // for the mission's MedusaGameAllBouns, MedusaGameBouns and MedusaGameClick (no lobby entry carries them): the
+            // prizes of symbols 1 to 4, the prize won and the symbols the tiles reveal in pick order.
+            if (resultNode.Attributes["medusa"] != null)
+            {
+                string[] medusaGame = resultNode.Attributes["medusa"].Value.Split('_');
+                V_NowMission.MedusaGameAllBouns = medusaGame[0].Split(',');
+                V_NowMission.MedusaGameBouns = medusaGame[1];
+                V_NowMission.MedusaGameClick = medusaGame[2].Split(',');
             }
             // Two scatters: "pick" is what the three boxes of the scatter pick hold, the picked
             // box's icon first and then the others' in the order they open.

@@ -75,9 +75,13 @@ namespace GameServer
         /// shows its icon adds one, up to all. Null for none.</summary>
         public string Dragons;
         /// <summary>The top collect bar (MoveBar, pl and play entry 23, EM_NewPlayType.TopCollectMove):
-        /// "all_now_reward"; each cell that shows TopCollectIcon adds one to now, up to all. Null for none.</summary>
+        /// "all_now_reward"; each cell that shows TopCollectIcon adds one to now, up to all, and a full bar pays its reward
+        /// (0 nothing, 1 the pick, MoveBarMniGame_pre) and starts again. Null for none.</summary>
         public string TopCollect;
         public int TopCollectIcon;
+        /// <summary>The pick's base prize as a multiple of the spin's cost, which the multiplier picked three times
+        /// multiplies.</summary>
+        public int MoveBarGame = 10;
         /// <summary>The collect bar of free spins (SpriteBar, pl entry 30, EM_NewPlayType.CollectSprite): the count
         /// collected this round; in a free spin each cell that shows CollectSpriteIcon adds one, up to 9, and the
         /// round's last spin starts it again from 0. Null for none.</summary>
@@ -174,6 +178,9 @@ namespace GameServer
         /// <summary>The Medusa respin's icon (MedusaRespinGame_pre, pl and play entry 13, EM_NewPlayType.MedusaRespin): a
         /// won series holds cells showing it through its respins. 0 for none.</summary>
         public int MedusaRespin;
+        /// <summary>The Medusa pick's prizes for symbols 1 to 4 as multiples of the spin's cost, "m,m,m,m"
+        /// (MedusaRespinGameBonus_pre, the spin's medusa). Null for none.</summary>
+        public string MedusaGame;
         /// <summary>The Medusa respin series under way: the respins left and the held cells.</summary>
         public int MedusaLeft;
         public List<int> MedusaCells = new List<int>();
@@ -421,14 +428,14 @@ namespace GameServer
             new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
                 SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
             new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10", OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
-            new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
+            new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
             new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
             new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
                 SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
             new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
-            new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
+            new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
-            new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_0", TopCollectIcon = 7 },
+            new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
             new Machine { Id = 107, Name = "WaveRider", Icon = "WaveRider", UnlockLevel = 1, SurfCash = "10000,50000,200000,1000000,5000000_5,10,20,50,100" },
             new Machine { Id = 113, Name = "GoldenCrown", Icon = "GoldenCrown", UnlockLevel = 1, GloriousPlay = "20000,100000,500000,2000000_5,10,25,100", UnionJackpot = "1" },
@@ -445,7 +452,7 @@ namespace GameServer
             new Machine { Id = 116, Name = "TwinCrowns", Icon = "TwinCrowns", UnlockLevel = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50", JackpotBets = "300,4000" },
             new Machine { Id = 117, Name = "OnceUponGold", Icon = "OnceUponGold", UnlockLevel = 1, OnceJackPot = "20000,100000,500000_0,0,0", OnceCollectIcon = 8 },
             new Machine { Id = 118, Name = "IconVault", Icon = "IconVault", UnlockLevel = 1, CollectIcon = "0,0,0,0", CollectIconIcon = 8 },
-            new Machine { Id = 119, Name = "SerpentIsle", Icon = "SerpentIsle", UnlockLevel = 1, MedusaRespin = 10 },
+            new Machine { Id = 119, Name = "SerpentIsle", Icon = "SerpentIsle", UnlockLevel = 1, MedusaRespin = 10, MedusaGame = "5,10,20,50" },
             new Machine { Id = 121, Name = "EchoSpins", Icon = "EchoSpins", UnlockLevel = 1, ReSpinNew = "50000,200000,1000000" },
             new Machine { Id = 124, Name = "PhoenixPeak", Icon = "PhoenixPeak", UnlockLevel = 1, Alight = 3, MiniGame = true },
             new Machine { Id = 125, Name = "BirdsOfPrey", Icon = "BirdsOfPrey", UnlockLevel = 1, TwoBirdWild = true },
@@ -627,6 +634,11 @@ namespace GameServer
         /// NextMedusaRespin makes the next paid spin win one.</summary>
         public int MedusaRespinChance = 100;
         public bool NextMedusaRespin;
+        /// <summary>In a machine with a Medusa pick, a paid spin that wins a line brings it one time in MedusaGameChance (0
+        /// never), its twelve tiles revealing each symbol three times in a random order; NextMedusaGame (the symbols in
+        /// pick order, "s,s,...") makes the next paid spin that wins a line bring it.</summary>
+        public int MedusaGameChance = 30;
+        public string NextMedusaGame;
         /// <summary>In a machine with new respins, a paid spin wins a series one time in ReSpinNewChance (0 never);
         /// NextReSpinNew makes the next paid spin win one.</summary>
         public int ReSpinNewChance = 100;
@@ -672,6 +684,11 @@ namespace GameServer
         /// game); NextUnicornMagic (the prize) makes the next paid spin that wins a line bring it.</summary>
         public int UnicornMagicChance = 30;
         public string NextUnicornMagic;
+        /// <summary>In a machine whose top collect bar pays the pick, a paid spin fills the bar one time in MoveBarGameChance
+        /// (0 never); its nine tiles reveal the multipliers 2, 3 and 5 three times each in a random order. NextMoveBarGame
+        /// (the multipliers in pick order, "m,m,...") makes the next paid spin fill it.</summary>
+        public int MoveBarGameChance = 30;
+        public string NextMoveBarGame;
         /// <summary>In a machine with stand wilds, a paid spin has Machine.StandWild random cells stand wild one time in
         /// StandWildChance (0 never); NextStandWild ("pos,pos,...") makes the next paid spin stand those.</summary>
         public int StandWildChance = 30;

@@ -262,7 +262,7 @@ namespace GameServer
         /// cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp (total
         /// and in-level experience), plus lv, and the machine's plays as play entries joined by ';': a respin, a
         /// jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons, top collect
-        /// bar "23:" + Machine.TopCollect, saved respin bets "14:bet,bet" and collect bar "30:count_pos,pos" after the
+        /// bar "23:" + Machine.TopCollect (with the pick of a full bar, its coins in plg), saved respin bets "14:bet,bet" and collect bar "30:count_pos,pos" after the
         /// spin, a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand, coins in plg), a win-lock respin
         /// "4:lv_cells_jackpot_coins" (jackpot -1 none, 0 minor .. 2 grand, coins in plg), a wheel jackpot "6:" +
         /// Machine.CuddlyPlay + "_1_" + CuddlyWheels + "_2_tier_coins" (the wheel of level 0 turns, level 1 after it;
@@ -302,8 +302,9 @@ namespace GameServer
         /// lines do not count them); middlebig, with every spin of a machine with a middle big icon, "1" when its effect
         /// plays, else "0" (Machine.MiddleBigIcon); g, the mini games won and not played (Machine.MiniGamesLeft; a
         /// mini game is won with the special line of three bonus icons 12 on the middle row and played through speacial);
-        /// alljackpot, a pool jackpot of a machine with a pool "tier_coins_gems_values" (coins in plg, DrawAllJackPot); a
-        /// paid spin in a
+        /// alljackpot, a pool jackpot of a machine with a pool "tier_coins_gems_values" (coins in plg, DrawAllJackPot);
+        /// medusa, a Medusa pick "prizes_coins_picks" with a paid spin that wins a line (the prizes of symbols 1 to 4, the
+        /// coins of the first revealed three times, in plg, and the symbols in pick order, Machine.MedusaGame); a paid spin in a
         /// machine with a time bar adds root/timeBar
         /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
         /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
@@ -549,6 +550,17 @@ namespace GameServer
             if (flyRank != null) p.NextTwoBirdWild = null;
             string unicorn = freeSpin || respin || win == 0 || m.UnicornMagic == null ? null : p.NextUnicornMagic ?? (p.UnicornMagicChance > 0 && p.Random.Next(p.UnicornMagicChance) == 0 ? p.Random.Next(4).ToString(CultureInfo.InvariantCulture) : null);
             if (unicorn != null) p.NextUnicornMagic = null;
+            // The Medusa pick: the prize of the first symbol its tiles reveal three times, credited with the spin.
+            string medusaGame = freeSpin || respin || medusa != null || win == 0 || m.MedusaGame == null ? null : p.NextMedusaGame ?? (p.MedusaGameChance > 0 && p.Random.Next(p.MedusaGameChance) == 0 ? string.Join(",", "111222333444".Select(c => c.ToString()).OrderBy(c => p.Random.Next())) : null);
+            long medusaGameWin = 0;
+            if (medusaGame != null)
+            {
+                p.NextMedusaGame = null;
+                string[] picks = medusaGame.Split(',');
+                string third = picks.Where((c, i) => picks.Take(i + 1).Count(x => x == c) == 3).First();
+                medusaGameWin = long.Parse(m.MedusaGame.Split(',')[int.Parse(third) - 1]) * cost;
+                credit += medusaGameWin;
+            }
             string jumpWild = freeSpin || respin || m.JumpWild == 0 ? null : p.NextJumpWild ?? (p.JumpWildChance > 0 && p.Random.Next(p.JumpWildChance) == 0 ? DrawJump(p, m) : null);
             if (jumpWild != null) p.NextJumpWild = null;
             string compass = freeSpin || respin || !m.CompassWild ? null : p.NextCompassWild ?? (p.CompassWildChance > 0 && p.Random.Next(p.CompassWildChance) == 0 ? DrawCompass(p, m) : null);
@@ -625,6 +637,10 @@ namespace GameServer
             }
             string miners = m.MinersGold == null ? null : BreakMiners(p, m, wins, freeSpin || respin ? 0 : win, cost, out minersWin);
             credit += poseidonWin + minersWin;
+            // The top collect bar; the pick of a bar that fills is credited with the spin.
+            long topCollectWin = 0;
+            string topCollect = m.TopCollect == null ? null : CollectTop(p, m, icons, cost, bet * lines, out topCollectWin);
+            credit += topCollectWin;
             p.Coins += credit - cost;
             p.CountSpin(m, cost, win);
             m.CountTarget(win);
@@ -665,6 +681,7 @@ namespace GameServer
             if (bigAdmin != null) result.Add(A("bigadmin", "1_" + bigAdmin));
             if (allJackPot != null) result.Add(A("alljackpot", allJackPot));
             if (poseidon != null) result.Add(A("poseidon", poseidon));
+            if (medusaGame != null) result.Add(A("medusa", string.Join(",", m.MedusaGame.Split(',').Select(x => long.Parse(x) * cost)) + "_" + medusaGameWin + "_" + medusaGame));
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
@@ -676,7 +693,7 @@ namespace GameServer
             if (cuddly > 0) plays.Add("6:" + m.CuddlyPlay + "_1_" + CuddlyWheels + "_2_" + (cuddly - 1) + "_" + cuddlyWin);
             if (buffalo != null) plays.Add("32:" + buffalo);
             if (m.Dragons != null) plays.Add("27:" + CollectDragons(m, icons));
-            if (m.TopCollect != null) plays.Add("23:" + CollectTop(m, icons));
+            if (topCollect != null) plays.Add("23:" + topCollect);
             if (m.SavedRespins != null) plays.Add("14:" + Join(m.SavedRespins));
             if (m.CollectSprite != null) plays.Add("30:" + CollectSprites(m, icons, freeSpin));
             if (m.CollectWilds != null) plays.AddRange(CollectWildPlays(m));
@@ -931,13 +948,27 @@ namespace GameServer
             return m.Dragons = string.Join(",", counters);
         }
 
-        /// <summary>The top collect bar after a spin: each cell that shows TopCollectIcon adds one, up to all.</summary>
-        private static string CollectTop(Machine m, int[] icons)
+        /// <summary>The top collect bar after a spin: each cell that shows TopCollectIcon adds one, up to all (a paid spin in
+        /// MoveBarGameChance, or NextMoveBarGame, fills a bar that pays the pick). A full bar with the pick is sent as
+        /// "all_all_1_base_coins_mults": the base prize (MoveBarGame x the bet's cost), the coins of the first multiplier
+        /// picked three times and the multipliers in pick order; the bar starts again.</summary>
+        private static string CollectTop(Player p, Machine m, int[] icons, long cost, long betCost, out long coins)
         {
+            coins = 0;
             string[] top = m.TopCollect.Split('_');
             int all = int.Parse(top[0]);
             top[1] = Math.Min(all, int.Parse(top[1]) + icons.Count(i => i == m.TopCollectIcon)).ToString(CultureInfo.InvariantCulture);
-            return m.TopCollect = string.Join("_", top);
+            if (top[2] == "1" && cost > 0 && (p.NextMoveBarGame != null || p.MoveBarGameChance > 0 && p.Random.Next(p.MoveBarGameChance) == 0)) top[1] = top[0];
+            m.TopCollect = string.Join("_", top);
+            if (top[2] != "1" || top[1] != top[0]) return m.TopCollect;
+            string mults = p.NextMoveBarGame ?? string.Join(",", "222333555".Select(c => c.ToString()).OrderBy(c => p.Random.Next()));
+            p.NextMoveBarGame = null;
+            string[] picks = mults.Split(',');
+            long prize = m.MoveBarGame * betCost;
+            coins = prize * long.Parse(picks.Where((c, i) => picks.Take(i + 1).Count(x => x == c) == 3).First());
+            top[1] = "0";
+            m.TopCollect = string.Join("_", top);
+            return all + "_" + all + "_1_" + prize + "_" + coins + "_" + mults;
         }
 
         /// <summary>The collect bar after a spin, "count_pos,pos": in a free spin each cell that shows
