@@ -537,7 +537,8 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
                         if (m_ControlMgr.m_DBMgr.m_slotsDB.V_IsStartFreeSpin) {
                             m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.GoldChangeSpec);
                             m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.FreeSpinShowSpin, "true");
-                        } else if (!m_WaitFreeSpinBox) {
+                        } else if (!m_WaitFreeSpinBox && m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.UnicornMagicMiniGame == null) {
+                            // The unicorn game holds the spin: its pop-ups send CanSpin, which counts the win.
                             Debug.Log("EM_GAMEEVENT.CanSpin4");
                             if (m_ControlMgr.m_DBMgr.m_slotsDB.StartRewardTopCollectNum == 0) {
                                 m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CanSpin);

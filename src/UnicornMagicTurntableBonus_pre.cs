@@ -49,11 +49,10 @@ public class UnicornMagicTurntableBonus_pre : ViewBase, AlertHandler
     public void OnClickClose()
     {
         // When the mini game result is showing, the mini game pop-up is opened before this screen
-        // returns its result.
+        // returns its result; the mini game hands the spin back when it pays.
         if (xiaoyouxi.activeSelf)
         {
             m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.UnicornMagicMiniGame, string.Empty, null, string.Empty);
-            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CanSpin, null, null);
         }
         else
         {

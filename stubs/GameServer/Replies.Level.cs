@@ -272,7 +272,8 @@ namespace GameServer
         /// starts and with each respin ("13:false" with its last), a new respin "18:" + Machine.ReSpinNew +
         /// "_left_all_cells_coins" as a series starts and with each respin (coins, in plg, with its last), the unicorn
         /// game "11:prize_" + Machine.UnicornMagic with a paid spin that wins a line (the client turns its wheel as the
-        /// win's display ends; prize 0 wild, 1 girl, 2 man, 3 the multiplier game; it pays nothing here); hot, a hot
+        /// win's display ends; prize 0 wild, 1 girl, 2 man, 3 the multiplier game, whose multiplier x the cost is in
+        /// plg; the others pay nothing here); hot, a hot
         /// symbol's start (Machine.HotSymbol); changewild, the cells turned wild with the effect's tnt, wolfwild or
         /// buffalo (Machine.ChangeWild; the lines do not count them); usewild, the cells a wild prop turns wild (its lines do not count them);
         /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry), and jackpot, the coins of its jackpot (part of win); posbonus, a position bonus "coins_pos,pos" (the cells show
@@ -529,6 +530,8 @@ namespace GameServer
             if (flyRank != null) p.NextTwoBirdWild = null;
             string unicorn = freeSpin || respin || win == 0 || m.UnicornMagic == null ? null : p.NextUnicornMagic ?? (p.UnicornMagicChance > 0 && p.Random.Next(p.UnicornMagicChance) == 0 ? p.Random.Next(4).ToString(CultureInfo.InvariantCulture) : null);
             if (unicorn != null) p.NextUnicornMagic = null;
+            // The multiplier game (prize 3) pays its multiplier x the spin's cost, credited with the spin.
+            credit += unicorn == "3" ? long.Parse(m.UnicornMagic.Split('_')[2]) * cost : 0;
             string jumpWild = freeSpin || respin || m.JumpWild == 0 ? null : p.NextJumpWild ?? (p.JumpWildChance > 0 && p.Random.Next(p.JumpWildChance) == 0 ? DrawJump(p, m) : null);
             if (jumpWild != null) p.NextJumpWild = null;
             string compass = freeSpin || respin || !m.CompassWild ? null : p.NextCompassWild ?? (p.CompassWildChance > 0 && p.Random.Next(p.CompassWildChance) == 0 ? DrawCompass(p, m) : null);
