@@ -1005,6 +1005,14 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.DiamondMiniGameAll = play[1].Split('_');
                     continue;
                 }
+                // The surf-cash wheel (SurfCashTurntable, opened as the spin ends), "1_cells_tier_slots_stops_coins": its
+                // icons' cells (a pointer each), the jackpot tier, the ten slots (-1 a jackpot), the slot it stops on first
+                // among the slots that pay, and the coins it pays; it stays until the wheel pays.
+                if (type == EM_NewPlayType.SurfCashTurntable)
+                {
+                    V_NowMission.SurfCashTurntableAll = play[1].Split('_');
+                    continue;
+                }
                 // The unicorn game (UnicornMagicTurntable_pre, then its pop-ups), "prize_groups_0_mult_mults": the
                 // wheel's prize and the multiplier game's data; it stays until the game is played.
                 if (type == EM_NewPlayType.UnicornMagicTurntable)

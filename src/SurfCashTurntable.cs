@@ -235,7 +235,13 @@ public class SurfCashTurntable : ViewBase, EventHandler, AlertHandler
 
     void OnClickTurntable()
     {
-        // This runs only once, since it overwrites m_fRotateAngle. With the defaults it gives
+        // A tap turns it before the wait ends; it turns once, since this overwrites m_fRotateAngle.
+        if (m_fCurveScale != 0)
+        {
+            return;
+        }
+        CancelInvoke("OnClickTurntable");
+        // With the defaults it gives
         // 180*10 = 1800° of spin plus 360 - 18*StopPos, which lands slot StopPos under the
         // pointer; for example StopPos 3 gives 1800 + 306 = 2106°.
         m_fRotateAngle = m_fRotateAngle * m_fwRotateTime + (360 - (m_fRotateOffsetNow) * StopPos);

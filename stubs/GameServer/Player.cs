@@ -633,6 +633,11 @@ namespace GameServer
         /// game); NextUnicornMagic (the prize) makes the next paid spin that wins a line bring it.</summary>
         public int UnicornMagicChance = 30;
         public string NextUnicornMagic;
+        /// <summary>In a machine with surf-cash jackpots, a paid spin brings the surf-cash wheel one time in SurfCashChance
+        /// (0 never), with 1 to 3 icons (a pointer each), a random jackpot tier and stop; NextSurfCash "icons_tier_stop"
+        /// (tier 0 mini .. 4 mega, stop 0 to 9) makes the next paid spin bring that one.</summary>
+        public int SurfCashChance = 30;
+        public string NextSurfCash;
         /// <summary>In a machine with stand wilds, a paid spin has Machine.StandWild random cells stand wild one time in
         /// StandWildChance (0 never); NextStandWild ("pos,pos,...") makes the next paid spin stand those.</summary>
         public int StandWildChance = 30;

@@ -273,7 +273,8 @@ namespace GameServer
         /// "_left_all_cells_coins" as a series starts and with each respin (coins, in plg, with its last), the unicorn
         /// game "11:prize_" + Machine.UnicornMagic with a paid spin that wins a line (the client turns its wheel as the
         /// win's display ends; prize 0 wild, 1 girl, 2 man, 3 the multiplier game, whose multiplier x the cost is in
-        /// plg; the others pay nothing here); hot, a hot
+        /// plg; the others pay nothing here), the surf-cash wheel "1:1_cells_tier_slots_stops_coins" (DrawSurfCash, coins
+        /// in plg; its cells show 19, not counted by the lines); hot, a hot
         /// symbol's start (Machine.HotSymbol); changewild, the cells turned wild with the effect's tnt, wolfwild or
         /// buffalo (Machine.ChangeWild; the lines do not count them); usewild, the cells a wild prop turns wild (its lines do not count them);
         /// i_j, the jackpot bar's counts after the spin (Machine.JackPot, as in the lobby entry), and jackpot, the coins of its jackpot (part of win); posbonus, a position bonus "coins_pos,pos" (the cells show
@@ -532,6 +533,14 @@ namespace GameServer
             if (unicorn != null) p.NextUnicornMagic = null;
             // The multiplier game (prize 3) pays its multiplier x the spin's cost, credited with the spin.
             credit += unicorn == "3" ? long.Parse(m.UnicornMagic.Split('_')[2]) * cost : 0;
+            // The surf-cash wheel ("icons_tier_stop"), what it pays credited with the spin.
+            string surfCash = freeSpin || respin || m.SurfCash == null ? null : p.NextSurfCash ?? (p.SurfCashChance > 0 && p.Random.Next(p.SurfCashChance) == 0 ? (1 + p.Random.Next(3)) + "_" + p.Random.Next(5) + "_" + p.Random.Next(10) : null);
+            if (surfCash != null)
+            {
+                p.NextSurfCash = null;
+                surfCash = DrawSurfCash(p, m, icons, surfCash, cost);
+                credit += long.Parse(surfCash.Substring(surfCash.LastIndexOf('_') + 1));
+            }
             string jumpWild = freeSpin || respin || m.JumpWild == 0 ? null : p.NextJumpWild ?? (p.JumpWildChance > 0 && p.Random.Next(p.JumpWildChance) == 0 ? DrawJump(p, m) : null);
             if (jumpWild != null) p.NextJumpWild = null;
             string compass = freeSpin || respin || !m.CompassWild ? null : p.NextCompassWild ?? (p.CompassWildChance > 0 && p.Random.Next(p.CompassWildChance) == 0 ? DrawCompass(p, m) : null);
@@ -658,12 +667,32 @@ namespace GameServer
             if (collectIcon != null) plays.Add("21:" + collectIcon);
             if (multIconFly != null) plays.Add("3:1__" + multIconFly + "_" + multIconWin);
             if (unicorn != null) plays.Add("11:" + unicorn + "_" + m.UnicornMagic);
+            if (surfCash != null) plays.Add("1:" + surfCash);
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
             }
             return Root(result, TargetNode(m), m.TimeBarAll > 0 && cost > 0 ? TimeBarNode(m, timeBarLeft, timeBarC, timeBarT) : null);
+        }
+
+        /// <summary>The ten slots of the surf-cash wheel (SurfCashTurntable), -1 a jackpot.</summary>
+        private const string SurfCashWheel = "2,3,-1,5,8,10,-1,15,20,50";
+
+        /// <summary>The surf-cash wheel of "icons_tier_stop" (icons 1 to 3, tier 0 mini .. 4 mega, stop 0 to 9):
+        /// "1_cells_tier_slots_stops_coins", its icons on random cells (they show 19), the wheel's slots, the slots under
+        /// its pointers from the stop on, and what they pay: their multipliers x the cost and, for a jackpot slot among
+        /// them, the tier's jackpot, fixed part + base x the cost (Machine.SurfCash).</summary>
+        private static string DrawSurfCash(Player p, Machine m, int[] icons, string draw, long cost)
+        {
+            string[] d = draw.Split('_'), slots = SurfCashWheel.Split(','), jackpots = m.SurfCash.Split('_');
+            int count = int.Parse(d[0]), tier = int.Parse(d[1]);
+            string cells = DrawCells(p, m, count);
+            foreach (string c in cells.Split(',')) icons[int.Parse(c)] = 19;
+            int[] stops = Enumerable.Range(int.Parse(d[2]), count).Select(s => s % slots.Length).ToArray();
+            long coins = stops.Where(s => slots[s] != "-1").Sum(s => long.Parse(slots[s])) * cost;
+            if (stops.Any(s => slots[s] == "-1")) coins += long.Parse(jackpots[0].Split(',')[tier]) + long.Parse(jackpots[1].Split(',')[tier]) * cost;
+            return "1_" + cells + "_" + tier + "_" + SurfCashWheel + "_" + string.Join(",", stops) + "_" + coins;
         }
 
         /// <summary>The respins of a new respin series and the money icon its held cells show.</summary>
