@@ -485,9 +485,8 @@ public class BigIconFly2MiniGame_pre : ViewBase, EventHandler, AlertHandler
 
 	private void GameEnd()
 	{
-		// The loop is stopped only when the effects setting is not 0 and the source is still
-		// playing.
-		if (this.m_Source != null && ViewBase.m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0 && this.m_Source.isPlaying)
+		// The loop plays whatever the effects setting, so it is stopped whatever it is too.
+		if (this.m_Source != null && this.m_Source.isPlaying)
 		{
 			this.m_Source.Stop();
 		}

@@ -997,9 +997,10 @@ public partial class SlotsMachineDB : DataBase
                     HasCollectIconJackPot = V_NowMission.CollectIconBonusPos >= 0;
                     continue;
                 }
-                // The multiplier flight (BigIconFly2_pre), the mission's DiamondMiniGameAll "1_rows_labels_coins": "1", the
-                // mini-game's rows (none here), the labels "reel-cell-mult" joined by ',' that each reel raises as it stops
-                // and the coins the win panel pays.
+                // The multiplier flight (BigIconFly2_pre) or the gem game, the mission's DiamondMiniGameAll
+                // "type_rows_labels_coins": "1" the flight, with the labels "reel-cell-mult" joined by ',' that each reel
+                // raises as it stops and the coins the win panel pays; "0" the gem game (BigIconFly2MiniGame_pre, opened
+                // as the free spins start), with its five rows "row-v,v,v-picked" joined by '|'.
                 if (type == EM_NewPlayType.DiamondMiniGame)
                 {
                     V_NowMission.DiamondMiniGameAll = play[1].Split('_');

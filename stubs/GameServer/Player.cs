@@ -204,6 +204,9 @@ namespace GameServer
         /// <summary>Multiplier labels rise from cells as the reels stop (BigIconFly2_pre; the spin's play entry 3), their
         /// sum x the spin's cost paid in a win panel.</summary>
         public bool MultIconFly;
+        /// <summary>The five-row gem game (BigIconFly2MiniGame_pre; the spin's play entry 3 "0_rows__coins") opens as a paid
+        /// spin starts free spins, its picks' coins starting the round's win.</summary>
+        public bool GemGame;
         /// <summary>The unicorn game's data after its wheel's prize (UnicornMagicTurntable_pre, play entry 11,
         /// EM_NewPlayType.UnicornMagicTurntable, read into the mission's UnicornMagicMiniGame): "groups_0_mult_mults", the
         /// multiplier game's reveal groups ("v,v|v,v"), a part the client does not read, the multiplier it pays and the
@@ -431,7 +434,7 @@ namespace GameServer
             new Machine { Id = 127, Name = "CompassRose", Icon = "CompassRose", UnlockLevel = 1, CompassWild = true },
             new Machine { Id = 128, Name = "RankAndFile", Icon = "RankAndFile", UnlockLevel = 1, BigRankWild = 2 },
             new Machine { Id = 129, Name = "JadeFlight", Icon = "JadeFlight", UnlockLevel = 1, BigIcon = true },
-            new Machine { Id = 130, Name = "GemFlight", Icon = "GemFlight", UnlockLevel = 1, BigIcon = true, MultIconFly = true },
+            new Machine { Id = 130, Name = "GemFlight", Icon = "GemFlight", UnlockLevel = 1, BigIcon = true, MultIconFly = true, GemGame = true },
             new Machine { Id = 115, Name = "BellTower", Icon = "BellTower", UnlockLevel = 1, Icons = 10, JackPot = "0_50,0_40,0_30,0_20,0_10", JackPotIcon = 6, JackPotPrize = 8 },
             new Machine { Id = 148, Name = "StarMane", Icon = "StarMane", UnlockLevel = 1, UnicornMagic = "2,5,0,3,2|5,10,5_0_5_2,3,5,10" },
             new Machine { Id = 149, Name = "BannerBay", Icon = "BannerBay", UnlockLevel = 1 },
@@ -628,6 +631,10 @@ namespace GameServer
         /// in MultIconFlyChance (0 never); NextMultIconFly ("reel-cell-mult,...") makes the next paid spin raise those.</summary>
         public int MultIconFlyChance = 30;
         public string NextMultIconFly;
+        /// <summary>In a machine with the gem game, a paid spin starts free spins with it one time in GemGameChance (0 never);
+        /// NextGemGame (its five rows "row-v,v,v-picked" joined by '|') makes the next paid spin start them with those rows.</summary>
+        public int GemGameChance = 30;
+        public string NextGemGame;
         /// <summary>In a machine with the unicorn wheel, a paid spin that wins a line brings the unicorn game one time in
         /// UnicornMagicChance (0 never), its wheel stopping on a random prize (0 wild, 1 girl, 2 man, 3 the multiplier
         /// game); NextUnicornMagic (the prize) makes the next paid spin that wins a line bring it.</summary>

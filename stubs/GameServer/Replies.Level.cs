@@ -288,7 +288,9 @@ namespace GameServer
         /// "reel-icon,reel-icon" (Machine.Clone; the lines do not count it); standwild, the cells of the spin's stand wilds "pos,pos"
         /// (Machine.StandWild; the lines do not count them); bigicon, a big icon flying onto the reels "size-pos,pos"
         /// (the cell it lands on first; the lines do not count it) with bigiconok "true" (it lands); a multiplier flight
-        /// "3:1__reel-cell-mult,..._coins" (Machine.MultIconFly, the labels' sum x the cost, in plg); iconwild, the cells an icon wild turns wild "pos,pos"
+        /// "3:1__reel-cell-mult,..._coins" (Machine.MultIconFly, the labels' sum x the cost, in plg); the gem game
+        /// "3:0_rows__coins" with a paid spin that starts free spins (Machine.GemGame; its picks' coins, their values x
+        /// the cost, start the round's freeWin); iconwild, the cells an icon wild turns wild "pos,pos"
         /// (Machine.IconWild; the lines do not count them); ntonwild "1", the reels showing the wild turn wild
         /// (Machine.NtoNWild; the lines do not count them); reveal "1", the cells showing the mystery icon open
         /// (Machine.Reveal); changewild, the cells a wild on the reels shoots wild "pos,pos" (Machine.ShootWild; the
@@ -338,7 +340,11 @@ namespace GameServer
             // Three scatters on reels 1, 3 and 5 start a round of free spins; its wins are kept and
             // credited with the last one.
             bool pickFindsScatter = pick != null && pick.StartsWith("13,");
-            if (!freeSpin && (p.NextFreeSpins > 0 || pickFindsScatter || pick == null && p.FreeSpinChance > 0 && p.Random.Next(p.FreeSpinChance) == 0))
+            // The gem game comes with free spins, its picks' coins starting the round's win.
+            string gemGame = freeSpin || respin || !m.GemGame ? null : p.NextGemGame ?? (p.GemGameChance > 0 && p.Random.Next(p.GemGameChance) == 0 ? DrawGemGame(p) : null);
+            long gemWin = gemGame == null ? 0 : gemGame.Split('|').Sum(r => long.Parse(r.Split('-')[2])) * cost;
+            if (gemGame != null) p.NextGemGame = null;
+            if (!freeSpin && (gemGame != null || p.NextFreeSpins > 0 || pickFindsScatter || pick == null && p.FreeSpinChance > 0 && p.Random.Next(p.FreeSpinChance) == 0))
             {
                 won = p.NextFreeSpins > 0 ? p.NextFreeSpins : p.FreeSpins;
                 p.NextFreeSpins = 0;
@@ -346,7 +352,7 @@ namespace GameServer
                 m.Choosing = m.FreeSpinChoices;
                 if (m.Choosing != null) won = 1;
                 m.FreeLeft = m.FreeAll = won;
-                m.FreeWin = 0;
+                m.FreeWin = gemWin;
                 int[] scatters = { Cell(m, 0, 1), Cell(m, 2, 1), Cell(m, 4, 1) };
                 foreach (int c in scatters) icons[c] = 13;
                 special = (LineRows.Length + 1) + ",13," + string.Join("_", scatters);
@@ -538,7 +544,7 @@ namespace GameServer
             string bigIcon = freeSpin || respin || !m.BigIcon ? null : p.NextBigIcon ?? (p.BigIconChance > 0 && p.Random.Next(p.BigIconChance) == 0 ? DrawBigIcon(p, m) : null);
             if (bigIcon != null) p.NextBigIcon = null;
             // Multiplier labels, their sum x the spin's cost credited with the spin.
-            string multIconFly = freeSpin || respin || !m.MultIconFly ? null : p.NextMultIconFly ?? (p.MultIconFlyChance > 0 && p.Random.Next(p.MultIconFlyChance) == 0 ? DrawMultIconFly(p, m) : null);
+            string multIconFly = freeSpin || respin || !m.MultIconFly || gemGame != null ? null : p.NextMultIconFly ?? (p.MultIconFlyChance > 0 && p.Random.Next(p.MultIconFlyChance) == 0 ? DrawMultIconFly(p, m) : null);
             if (multIconFly != null) p.NextMultIconFly = null;
             long multIconWin = multIconFly == null ? 0 : multIconFly.Split(',').Sum(l => long.Parse(l.Split('-')[2])) * cost;
             credit += multIconWin;
@@ -654,6 +660,7 @@ namespace GameServer
             if (once != null) plays.Add("22:" + once);
             if (collectIcon != null) plays.Add("21:" + collectIcon);
             if (multIconFly != null) plays.Add("3:1__" + multIconFly + "_" + multIconWin);
+            if (gemGame != null) plays.Add("3:0_" + gemGame + "__" + gemWin);
             if (unicorn != null) plays.Add("11:" + unicorn + "_" + m.UnicornMagic);
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
@@ -965,6 +972,13 @@ namespace GameServer
                 for (int r = 0; r < rows; r++)
                     if (!cells.Contains(Cell(m, reel + c, row + r))) cells.Add(Cell(m, reel + c, row + r));
             return size + "-" + string.Join(",", cells);
+        }
+
+        /// <summary>The gem game's five rows "row-v,v,v-picked" joined by '|', three values a row (x the spin's cost) and the
+        /// one its pick reveals.</summary>
+        private static string DrawGemGame(Player p)
+        {
+            return string.Join("|", Enumerable.Range(1, 5).Select(r => (r - 1) + "-" + r + "," + 2 * r + "," + 5 * r + "-" + new[] { r, 2 * r, 5 * r }[p.Random.Next(3)]));
         }
 
         /// <summary>Multiplier labels x2 to x5 on two random cells of different reels, "reel-cell-mult,...", by reel.</summary>
