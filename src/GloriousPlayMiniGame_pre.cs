@@ -550,6 +550,8 @@ public class GloriousPlayMiniGame_pre : ViewBase, EventHandler, AlertHandler
 		// Pays entry 9 whatever tiles were opened. The count-up on screen is display only.
 		m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, m_myMission.GloriousPlayMiniGameAll[9], "true");
 
+        // CanSpin counts the last win into the coins shown, which the spin's own CanSpin did already.
+        m_ControlMgr.m_DBMgr.m_slotsDB.V_LastWin = 0;
         // The counter is set to zero just before it is checked, so the CanSpin branch always runs.
         m_ControlMgr.m_DBMgr.m_slotsDB.StartRewardTopCollectNum = 0;
         if (m_ControlMgr.m_DBMgr.m_slotsDB.StartRewardTopCollectNum == 0)

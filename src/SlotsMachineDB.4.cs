@@ -1006,6 +1006,15 @@ public partial class SlotsMachineDB : DataBase
                     V_NowMission.DiamondMiniGameAll = play[1].Split('_');
                     continue;
                 }
+                // The bonus game of the four jackpots (GloriousPlayMiniGame_pre), the lobby entry's "adds_bases" with
+                // "_collect_ladders_tiers_picks_offered_coins_jackpot_win": the collect bar's count (GloriousPlay_pre) and
+                // the game SlotsWinLineMgr opens as the win's display ends.
+                if (type == EM_NewPlayType.GloriousPlay)
+                {
+                    V_NowMission.GloriousPlayMiniGameAll = play[1].Split('_');
+                    V_NowMission.GloriousPlayCollectNum = float.Parse(V_NowMission.GloriousPlayMiniGameAll[2]);
+                    continue;
+                }
                 // The unicorn game (UnicornMagicTurntable_pre, then its pop-ups), "prize_groups_0_mult_mults": the
                 // wheel's prize and the multiplier game's data; it stays until the game is played.
                 if (type == EM_NewPlayType.UnicornMagicTurntable)

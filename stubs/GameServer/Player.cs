@@ -635,6 +635,11 @@ namespace GameServer
         /// NextGemGame (its five rows "row-v,v,v-picked" joined by '|') makes the next paid spin start them with those rows.</summary>
         public int GemGameChance = 30;
         public string NextGemGame;
+        /// <summary>In a machine with four jackpots (Machine.GloriousPlay), a paid spin that wins a line wins the bonus game
+        /// one time in GloriousPlayChance (0 never); NextGloriousPlay (the tiers its tiles reveal in pick order, 0 mini
+        /// .. 3 grand, "t,t,t") makes the next paid spin that wins a line win it with those.</summary>
+        public int GloriousPlayChance = 30;
+        public string NextGloriousPlay;
         /// <summary>In a machine with the unicorn wheel, a paid spin that wins a line brings the unicorn game one time in
         /// UnicornMagicChance (0 never), its wheel stopping on a random prize (0 wild, 1 girl, 2 man, 3 the multiplier
         /// game); NextUnicornMagic (the prize) makes the next paid spin that wins a line bring it.</summary>

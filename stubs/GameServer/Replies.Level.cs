@@ -290,7 +290,8 @@ namespace GameServer
         /// (the cell it lands on first; the lines do not count it) with bigiconok "true" (it lands); a multiplier flight
         /// "3:1__reel-cell-mult,..._coins" (Machine.MultIconFly, the labels' sum x the cost, in plg); the gem game
         /// "3:0_rows__coins" with a paid spin that starts free spins (Machine.GemGame; its picks' coins, their values x
-        /// the cost, start the round's freeWin); iconwild, the cells an icon wild turns wild "pos,pos"
+        /// the cost, start the round's freeWin); the bonus game of the four jackpots "7:" + Machine.GloriousPlay +
+        /// "_100_ladders_tiers_picks_3,4,5_coins_jackpot_win" with a paid spin that wins a line (its win in plg); iconwild, the cells an icon wild turns wild "pos,pos"
         /// (Machine.IconWild; the lines do not count them); ntonwild "1", the reels showing the wild turn wild
         /// (Machine.NtoNWild; the lines do not count them); reveal "1", the cells showing the mystery icon open
         /// (Machine.Reveal); changewild, the cells a wild on the reels shoots wild "pos,pos" (Machine.ShootWild; the
@@ -548,6 +549,12 @@ namespace GameServer
             if (multIconFly != null) p.NextMultIconFly = null;
             long multIconWin = multIconFly == null ? 0 : multIconFly.Split(',').Sum(l => long.Parse(l.Split('-')[2])) * cost;
             credit += multIconWin;
+            // The bonus game of the four jackpots, what it pays credited with the spin.
+            string glorious = freeSpin || respin || win == 0 || m.GloriousPlay == null ? null : p.NextGloriousPlay ?? (p.GloriousPlayChance > 0 && p.Random.Next(p.GloriousPlayChance) == 0 ? string.Join(",", Enumerable.Range(0, 3 + p.Random.Next(3)).Select(i => p.Random.Next(4))) : null);
+            if (glorious != null) p.NextGloriousPlay = null;
+            long gloriousWin = 0;
+            if (glorious != null) glorious = GloriousPlayGame(m, glorious, cost, out gloriousWin);
+            credit += gloriousWin;
             string changeWild = freeSpin || respin || m.ChangeWild == 0 ? null : p.NextChangeWild ?? (p.ChangeWildChance > 0 && p.Random.Next(p.ChangeWildChance) == 0 ? DrawCells(p, m, 3) : null);
             if (changeWild != null) p.NextChangeWild = null;
             string clone = freeSpin || respin || m.Clone == 0 ? null : p.NextClone ?? (p.CloneChance > 0 && p.Random.Next(p.CloneChance) == 0 ? p.Random.Next(m.Reels).ToString(CultureInfo.InvariantCulture) : null);
@@ -661,6 +668,7 @@ namespace GameServer
             if (collectIcon != null) plays.Add("21:" + collectIcon);
             if (multIconFly != null) plays.Add("3:1__" + multIconFly + "_" + multIconWin);
             if (gemGame != null) plays.Add("3:0_" + gemGame + "__" + gemWin);
+            if (glorious != null) plays.Add("7:" + m.GloriousPlay + "_" + glorious);
             if (unicorn != null) plays.Add("11:" + unicorn + "_" + m.UnicornMagic);
             if (plays.Count > 0) result.Add(A("play", string.Join(";", plays)));
             if (freeSpin || won > 0)
@@ -979,6 +987,29 @@ namespace GameServer
         private static string DrawGemGame(Player p)
         {
             return string.Join("|", Enumerable.Range(1, 5).Select(r => (r - 1) + "-" + r + "," + 2 * r + "," + 5 * r + "-" + new[] { r, 2 * r, 5 * r }[p.Random.Next(3)]));
+        }
+
+        /// <summary>The bonus game of the four jackpots after Machine.GloriousPlay, "100_ladders_tiers_picks_3,4,5_coins_jackpot_win":
+        /// the collect bar full, each tier's ladder "at-bk-coins" joined by ',' and the ladders by '|' (1, 2 and 3 of its
+        /// tiles pay tier + 1 times that many x the cost, 4 or more its jackpot, fixed part + base x the cost), the tiers
+        /// its tiles reveal in pick order, the picks, the pick counts its cards offer, and the coins, jackpots and
+        /// their sum it pays.</summary>
+        private static string GloriousPlayGame(Machine m, string tiers, long cost, out long win)
+        {
+            string[] parts = m.GloriousPlay.Split('_');
+            int[] picked = tiers.Split(',').Select(int.Parse).ToArray();
+            long coins = 0, jackpot = 0;
+            List<string> ladders = new List<string>();
+            for (int t = 0; t < 4; t++)
+            {
+                long[] ladder = { (t + 1) * cost, 2 * (t + 1) * cost, 3 * (t + 1) * cost, long.Parse(parts[0].Split(',')[t]) + long.Parse(parts[1].Split(',')[t]) * cost };
+                ladders.Add(string.Join(",", ladder.Select((v, k) => "a" + t + "-b" + k + "-" + v)));
+                int hits = Math.Min(picked.Count(x => x == t), 4);
+                if (hits == 4) jackpot += ladder[3];
+                else if (hits > 0) coins += ladder[hits - 1];
+            }
+            win = coins + jackpot;
+            return "100_" + string.Join("|", ladders) + "_" + tiers + "_" + picked.Length + "_3,4,5_" + coins + "_" + jackpot + "_" + win;
         }
 
         /// <summary>Multiplier labels x2 to x5 on two random cells of different reels, "reel-cell-mult,...", by reel.</summary>

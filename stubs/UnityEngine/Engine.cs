@@ -507,8 +507,9 @@ namespace UnityEngine
                     // "Component.member=value": a value the scene gives that field or property (such as
                     // a behaviour's "enabled"); a GameObject takes the object of that path in the same
                     // list, a component that object's component of the field's type, a Vector3 "x,y,z",
-                    // an atlas's sprite list the names of its sprites "01,02", an array a number of empty
-                    // elements (a scene's array whose elements the code loads itself).
+                    // an atlas's sprite list the names of its sprites "01,02", an array or list a number of
+                    // elements, each a copy of the field's child entry when there is one, else empty (a
+                    // scene's array whose elements the code loads itself).
                     string[] parts = setting.Split('=', 2);
                     int dot = parts[0].LastIndexOf('.');
                     string member = parts[0].Substring(dot + 1);
@@ -520,13 +521,26 @@ namespace UnityEngine
                         : typeof(Component).IsAssignableFrom(type) ? made[parts[1]].GetComponent(type)
                         : type == typeof(Vector3) ? (object)ParseVector3(parts[1])
                         : type == typeof(List<UISpriteData>) ? parts[1].Split(',').Select(n => new UISpriteData { name = n }).ToList()
-                        : type.IsArray ? Array.CreateInstance(type.GetElementType(), int.Parse(parts[1]))
+                        : type.IsArray || typeof(IList).IsAssignableFrom(type) ? Elements(type, int.Parse(parts[1]), target, member)
                         : Convert.ChangeType(parts[1], type, System.Globalization.CultureInfo.InvariantCulture);
                     if (field != null) field.SetValue(target, value);
                     else property.SetValue(target, value);
                 }
             }
             return roots;
+        }
+        static IList Elements(Type type, int count, Component owner, string field)
+        {
+            Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+            IList list = type.IsArray ? Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(type);
+            bool child = Lists().ContainsKey("child " + owner.GetType().Name + "." + field);
+            for (int i = 0; i < count; i++)
+            {
+                object value = child ? Blank(element, field + i, owner, field) : null;
+                if (type.IsArray) list[i] = value;
+                else list.Add(value);
+            }
+            return list;
         }
         static Vector3 ParseVector3(string text)
         {
