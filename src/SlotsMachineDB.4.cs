@@ -1008,9 +1008,10 @@ public partial class SlotsMachineDB : DataBase
                     HasCollectIconJackPot = V_NowMission.CollectIconBonusPos >= 0;
                     continue;
                 }
-                // The multiplier flight (BigIconFly2_pre), the mission's DiamondMiniGameAll "1_rows_labels_coins": "1", the
-                // mini-game's rows (none here), the labels "reel-cell-mult" joined by ',' that each reel raises as it stops
-                // and the coins the win panel pays.
+                // The multiplier flight (BigIconFly2_pre) or the gem game, the mission's DiamondMiniGameAll
+                // "type_rows_labels_coins": "1" the flight, with the labels "reel-cell-mult" joined by ',' that each reel
+                // raises as it stops and the coins the win panel pays; "0" the gem game (BigIconFly2MiniGame_pre, opened
+                // as the free spins start), with its five rows "row-v,v,v-picked" joined by '|'.
                 if (type == EM_NewPlayType.DiamondMiniGame)
                 {
                     V_NowMission.DiamondMiniGameAll = play[1].Split('_');
@@ -1022,6 +1023,15 @@ public partial class SlotsMachineDB : DataBase
                 if (type == EM_NewPlayType.SurfCashTurntable)
                 {
                     V_NowMission.SurfCashTurntableAll = play[1].Split('_');
+                    continue;
+                }
+                // The bonus game of the four jackpots (GloriousPlayMiniGame_pre), the lobby entry's "adds_bases" with
+                // "_collect_ladders_tiers_picks_offered_coins_jackpot_win": the collect bar's count (GloriousPlay_pre) and
+                // the game SlotsWinLineMgr opens as the win's display ends.
+                if (type == EM_NewPlayType.GloriousPlay)
+                {
+                    V_NowMission.GloriousPlayMiniGameAll = play[1].Split('_');
+                    V_NowMission.GloriousPlayCollectNum = float.Parse(V_NowMission.GloriousPlayMiniGameAll[2]);
                     continue;
                 }
                 // The unicorn game (UnicornMagicTurntable_pre, then its pop-ups), "prize_groups_0_mult_mults": the
