@@ -248,6 +248,9 @@ namespace GameServer
         /// <summary>A big animation (BigIconAnim_pre, the spin's bigadmin) over three by three cells showing their top
         /// left cell's icon.</summary>
         public bool BigIconAdmin;
+        /// <summary>The win-multiplier wheel (SpinTurntable_pre, the spin's root/multiplier) and the lucky wheel
+        /// (SpinTurntable2_pre, root/lucky), offered after a paid spin that wins.</summary>
+        public bool WinMultiply, LuckySpin;
 
         public bool IsOpenFor(Player p)
         {
@@ -449,6 +452,7 @@ namespace GameServer
             new Machine { Id = 144, Name = "StandingIdols", Icon = "StandingIdols", UnlockLevel = 1, Icons = 10, StandWild = 2 },
             new Machine { Id = 145, Name = "TileHall", Icon = "TileHall", UnlockLevel = 1, CombBlock = 3 },
             new Machine { Id = 146, Name = "GrandFaces", Icon = "GrandFaces", UnlockLevel = 1, BigIconAdmin = true },
+            new Machine { Id = 158, Name = "LuckyWheels", Icon = "LuckyWheels", UnlockLevel = 1, WinMultiply = true, LuckySpin = true },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -682,6 +686,21 @@ namespace GameServer
         /// (0 never); NextBigIconAdmin (its top left cell) makes the next paid spin play one there.</summary>
         public int BigIconAdminChance = 30;
         public string NextBigIconAdmin;
+        /// <summary>In a machine with the win-multiplier wheel, a paid spin that wins offers it one time in
+        /// WinMultiplyChance (0 never), its base the spin's win and one free turn; NextWinMultiply (the segment, 0 to 15,
+        /// its turn stops on) makes the next paid spin that wins offer it.</summary>
+        public int WinMultiplyChance = 5;
+        public string NextWinMultiply;
+        /// <summary>The win-multiplier wheel offered: its base (0 for none), the multiplier its turn won ("1" before),
+        /// the turns given and played and the segment the next stops on (null for a random one).</summary>
+        public long WinMultiplyBase;
+        public string WinMultiplyM = "1", WinMultiplyStop;
+        public int WinMultiplyTurns, WinMultiplySpun;
+        /// <summary>In a machine with the lucky wheel, a paid spin that wins (and offers no win-multiplier wheel) offers it
+        /// one time in LuckySpinChance (0 never); NextLuckySpin makes the next paid spin that wins offer it. Its turn is
+        /// bought, and purchases are never paid here.</summary>
+        public int LuckySpinChance = 5;
+        public bool NextLuckySpin;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;

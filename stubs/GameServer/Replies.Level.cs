@@ -295,7 +295,9 @@ namespace GameServer
         /// lines do not count them); middlebig, with every spin of a machine with a middle big icon, "1" when its effect
         /// plays, else "0" (Machine.MiddleBigIcon); a paid spin in a
         /// machine with a time bar adds root/timeBar
-        /// (its bonus in plg). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
+        /// (its bonus in plg), and one that wins in a machine with the wheels may add the win-multiplier wheel's offer
+        /// root/multiplier (MultiplierNode) or the lucky wheel's root/lucky@type,pop,price,pid,value,wheel,vippo
+        /// (SettingDB.SpinTurntable2; value the spin's win). A posted selJackpot (the double jackpot chosen) is kept as Machine.SelectedJackpot. The
         /// bet is per line: the spin costs bet * line. A posted "icons" (the admin test value) is used instead of a
         /// draw. Short of coins: error 20003 with the coins, as WebHelper.checkErrXml and
         /// SettingDB.NotEnoughCoinsInfo_CallBack read it.</summary>
@@ -660,7 +662,62 @@ namespace GameServer
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
             }
-            return Root(result, TargetNode(m), m.TimeBarAll > 0 && cost > 0 ? TimeBarNode(m, timeBarLeft, timeBarC, timeBarT) : null);
+            XElement wheel = null;
+            if (cost > 0 && win > 0 && m.WinMultiply && (p.NextWinMultiply != null || p.WinMultiplyChance > 0 && p.Random.Next(p.WinMultiplyChance) == 0))
+            {
+                p.WinMultiplyBase = win;
+                p.WinMultiplyM = "1";
+                p.WinMultiplyTurns = 1;
+                p.WinMultiplySpun = 0;
+                p.WinMultiplyStop = p.NextWinMultiply;
+                p.NextWinMultiply = null;
+                wheel = MultiplierNode(p);
+            }
+            else if (cost > 0 && win > 0 && m.LuckySpin && (p.NextLuckySpin || p.LuckySpinChance > 0 && p.Random.Next(p.LuckySpinChance) == 0))
+            {
+                p.NextLuckySpin = false;
+                wheel = E("lucky", A("type", "win"), A("pop", 1), A("price", "4.99"), A("pid", "lucky_spin"), A("value", win),
+                    A("wheel", "2,3,4,5,6,7,8,9,10"), A("vippo", 5));
+            }
+            return Root(result, TargetNode(m), m.TimeBarAll > 0 && cost > 0 ? TimeBarNode(m, timeBarLeft, timeBarC, timeBarT) : null, wheel);
+        }
+
+        /// <summary>The win-multiplier wheel's segments, one a wheel label (SpinTurntable_pre shows sixteen).</summary>
+        private const string WinMultiplyValues = "2,3,2,5,2,3,2,10,2,3,2,5,2,3,2,4";
+
+        /// <summary>SettingDB.SpinTurntable: root/multiplier with the offered wheel, base (the spin's win), value, pid and
+        /// price of a bought turn, m (the multiplier won), collect "turns played_3" (its gold wheel's progress, never
+        /// full here), maxCount, buyCount (the turns given), spinCount (played), goldValue and goldSpinCount.</summary>
+        private static XElement MultiplierNode(Player p)
+        {
+            return E("multiplier", A("base", p.WinMultiplyBase), A("value", WinMultiplyValues), A("pid", "win_multiply"), A("price", "1.99"),
+                A("m", p.WinMultiplyM), A("collect", p.WinMultiplySpun + "_3"), A("maxCount", 10), A("buyCount", p.WinMultiplyTurns),
+                A("spinCount", p.WinMultiplySpun), A("goldValue", WinMultiplyValues), A("goldSpinCount", 0));
+        }
+
+        /// <summary>winMultiplySpin (SpinTurntable_pre.OnClickSpinCallBack): a turn given and not played stops on
+        /// WinMultiplyStop or a random segment, whose value is the multiplier won, sent as root/multiplier and
+        /// root/result@type,index; without one, an error (the client gets "&lt;root&gt;&lt;/root&gt;" and leaves the wheel).</summary>
+        private static string WinMultiplySpin(Server s, ReceivedRequest req, Player p)
+        {
+            if (p.WinMultiplyBase == 0 || p.WinMultiplySpun >= p.WinMultiplyTurns) return Error(10001, "no turn of the win-multiplier wheel");
+            string[] values = WinMultiplyValues.Split(',');
+            int index = p.WinMultiplyStop != null ? int.Parse(p.WinMultiplyStop) : p.Random.Next(values.Length);
+            p.WinMultiplyStop = null;
+            p.WinMultiplySpun++;
+            p.WinMultiplyM = values[index];
+            return Root(MultiplierNode(p), E("result", A("type", 0), A("index", index)));
+        }
+
+        /// <summary>getWinMultiplyBonus (no callback): credits the wheel's base x the multiplier won, once, and ends the offer.</summary>
+        private static string WinMultiplyBonus(Server s, ReceivedRequest req, Player p)
+        {
+            long coins = p.WinMultiplyBase * long.Parse(p.WinMultiplyM);
+            if (coins == 0) return Root();
+            p.WinMultiplyBase = 0;
+            p.Coins += coins;
+            p.TrackCoins("Win multiplier wheel", coins);
+            return Root(E("result", A("coins", coins), A("plg", p.Coins)));
         }
 
         /// <summary>The respins of a new respin series and the money icon its held cells show.</summary>

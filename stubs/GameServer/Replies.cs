@@ -68,8 +68,8 @@ namespace GameServer
             { "getRateBonus", Empty },             // SettingDB.RateBonus_CallBack (event "0")
             { "getReviewBonus", Empty },           // SettingDB.RateBag_CallBack (empty)
             { "getTargetBonus", TargetBonus },     // SpinMission_pre -> SettingDB.SpinMission
-            { "winMultiplySpin", Empty },          // SpinTurntable_pre.OnClickSpinCallBack -> SettingDB.SpinTurntable: off
-            { "getWinMultiplyBonus", Empty },      // no callback
+            { "winMultiplySpin", WinMultiplySpin }, // SpinTurntable_pre.OnClickSpinCallBack -> SettingDB.SpinTurntable
+            { "getWinMultiplyBonus", WinMultiplyBonus }, // no callback
             { "updateAvatar", UpdateAvatar },      // no callback
             // RaceDB
             { "istournament", IsTournament },      // RaceDB.RaceOpen_CallBack
