@@ -3,8 +3,10 @@
 // Every call is recorded in AndroidJavaObject.Calls and answered from one table keyed by the Java
 // method's name: getUUID gives a device id kept in a file under Application.persistentDataPath,
 // getGcmOpenStatus/setGcmOpenStatus keep the notification switch there too, exit quits the program;
-// every other method answers the plain default of the asked type (0, "", false). Billing and ads are
-// only recorded here. Nothing replies to the game through UnitySendMessage.
+// every other method answers the plain default of the asked type (0, "", false). Ads are only recorded
+// here. The billing object's purchase is answered as the store answers one not paid: on the next frame
+// the object it was made for (its second argument) gets BuyItemInfo_CallBack with ret "false", as
+// UnitySendMessage would bring it; nothing else replies to the game that way.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -59,8 +61,10 @@ namespace UnityEngine
 
         public AndroidJavaObject(string className, params object[] args) : this(className)
         {
+            m_ReplyTo = args != null && args.Length > 1 ? args[1] as string : null;
             Dispatch("<init>", args, false);
         }
+        readonly string m_ReplyTo;
         internal AndroidJavaObject(string className) { m_ClassName = className ?? ""; }
 
         public void Call(string methodName, params object[] args) { Dispatch(methodName, args, false); }
@@ -77,6 +81,7 @@ namespace UnityEngine
             Calls.Add(call);
             if (s_JavaSide.TryGetValue(call.Method, out Func<AndroidJavaCall, object> answer)) call.Result = answer(call);
             Debug.Log("Java " + call);
+            if (call.Method == "purchase" && m_ReplyTo != null) AnswerUnpaid(m_ReplyTo);
             return call.Result;
         }
 
@@ -104,6 +109,15 @@ namespace UnityEngine
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(DataFile(name), text);
         }
+        /// <summary>A purchase not paid, sent to receiver's BuyItemInfo_CallBack on the next frame.</summary>
+        static void AnswerUnpaid(string receiver)
+        {
+            GameObject go = GameObject.Find(receiver);
+            MonoBehaviour mb = go == null ? null : go.GetComponent<MonoBehaviour>();
+            if (mb != null) Engine.StartCoroutine(mb, NextFrame(() => go.SendMessage("BuyItemInfo_CallBack", "{\"ret\":\"false\",\"desc\":\"\",\"sign\":\"\",\"msg\":\"not paid\"}")), "purchase");
+        }
+        static System.Collections.IEnumerator NextFrame(Action then) { yield return null; then(); }
+
         /// <summary>The device id: made once, then read from its file on every call and every start.</summary>
         static string DeviceId()
         {
