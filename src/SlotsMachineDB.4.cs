@@ -1206,6 +1206,9 @@ public partial class SlotsMachineDB : DataBase
             }
             // The spin mission's progress comes with the spin (root/target, as with spinr).
             m_ControlMgr.m_DBMgr.m_SettingDB.SpinMission(xml);
+            // The wheels offered with the spin (root/multiplier, root/lucky), which SlotsWinLineMgr opens as it ends.
+            m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable(xml);
+            m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable2(xml);
             m_ControlMgr.m_PhoneHelper.StopSpinLate();
         }
         catch

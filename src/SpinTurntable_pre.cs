@@ -197,8 +197,8 @@ public class SpinTurntable_pre : ViewBase,EventHandler,AlertHandler {
         }
         collect.text = m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable_collect.Split(new char[] { '_' })[0] + "/" + m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable_collect.Split(new char[] { '_' })[1];
         // Win is base times multiplier, both server strings. Example: base "50000" and m "3" give
-        // 150000. Parsing as float can round large bases.
-        allWin = (long)(float.Parse(m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable_base) * float.Parse(m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable_m));
+        // 150000.
+        allWin = (long)(double.Parse(m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable_base) * double.Parse(m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable_m));
         TotalWin.text = allWin.ToString("n0");
         CollectButtonObj.SetActive(true);
     }
@@ -357,14 +357,6 @@ public class SpinTurntable_pre : ViewBase,EventHandler,AlertHandler {
     private void OnClickCloseLate()
     {
         CancelInvoke("OnClickCloseLate");
-        if (m_ControlMgr.m_DBMgr.m_slotsDB.StartRewardTopCollectNum == 0)
-        {
-            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CanSpin, null, null);
-        }
-        else
-        {
-            Debug.LogError("无法Spin：" + m_ControlMgr.m_DBMgr.m_slotsDB.StartRewardTopCollectNum);
-        }
         // Resets every offer field to its empty state. The "0_0" and "1" values are the ones the
         // checks above treat as no offer.
         m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable_base = "0";
@@ -378,6 +370,8 @@ public class SpinTurntable_pre : ViewBase,EventHandler,AlertHandler {
         m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable_goldValue = null;
         m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable_goldSpinCount = "0";
         m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable_m = "1";
+        // The wheel opens from the spin's CanSpin; the opener's callback hands back (another
+        // CanSpin counted the spin's win onto the coins again).
         UnregisterObjEvent(this);
         m_ControlMgr.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo, string.Empty);
     }
