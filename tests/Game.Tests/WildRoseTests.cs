@@ -41,6 +41,12 @@ public class WildRoseTests
     /// issue 10 pop-up) with the coins it pays on close.</summary>
     public static void AJackpotSpinOpensThePopUp(GameConsole_pre console, GameObject[] jackPotEff, System.Action win, long jackpot)
     {
+        AJackpotSpinOpensThePopUpFor(console, jackPotEff, win, jackpot, 1);
+    }
+
+    /// <summary>As AJackpotSpinOpensThePopUp, for the tier lit (0 minor .. 2 grand).</summary>
+    public static void AJackpotSpinOpensThePopUpFor(GameConsole_pre console, GameObject[] jackPotEff, System.Action win, long jackpot, int tier)
+    {
         long cost = ControlMgr.Instance.m_DBMgr.m_slotsDB.V_PlayCost;
         long coins = TestGame.Server.Player.Coins;
         win();
@@ -50,7 +56,6 @@ public class WildRoseTests
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<WildRoseJackPotBonus_pre>() != null, 15));
         Assert.Equal(coins - cost + jackpot, TestGame.Server.Player.Coins);
         Assert.Equal(jackpot, ControlMgr.Instance.m_DBMgr.m_slotsDB.V_NowMission.OnceRewardNum);
-        Assert.True(jackPotEff[1].activeSelf);
-        Assert.False(jackPotEff[0].activeSelf || jackPotEff[2].activeSelf);
+        for (int i = 0; i < 3; i++) Assert.Equal(i == tier, jackPotEff[i].activeSelf);
     }
 }
