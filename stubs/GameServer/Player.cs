@@ -689,7 +689,7 @@ namespace GameServer
         /// <summary>In a machine with the win-multiplier wheel, a paid spin that wins offers it one time in
         /// WinMultiplyChance (0 never), its base the spin's win and one free turn; NextWinMultiply (the segment, 0 to 15,
         /// its turn stops on) makes the next paid spin that wins offer it.</summary>
-        public int WinMultiplyChance = 5;
+        public int WinMultiplyChance = 2;
         public string NextWinMultiply;
         /// <summary>The win-multiplier wheel offered: its base (0 for none), the multiplier its turn won ("1" before),
         /// the turns given and played and the segment the next stops on (null for a random one).</summary>
@@ -699,7 +699,7 @@ namespace GameServer
         /// <summary>In a machine with the lucky wheel, a paid spin that wins (and offers no win-multiplier wheel) offers it
         /// one time in LuckySpinChance (0 never); NextLuckySpin makes the next paid spin that wins offer it. Its turn is
         /// bought, and purchases are never paid here.</summary>
-        public int LuckySpinChance = 5;
+        public int LuckySpinChance = 2;
         public bool NextLuckySpin;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
