@@ -1285,6 +1285,9 @@ public partial class SlotsMachineDB : DataBase
             m_ControlMgr.m_DBMgr.m_SettingDB.SpinMission(xml);
             // So do the daily tasks (root/dailyTasks, as with taskList): a task it finished pops up as the spin ends.
             m_ControlMgr.m_DBMgr.m_SettingDB.DailyTasks_CallBack(xml);
+            // The wheels offered with the spin (root/multiplier, root/lucky), which SlotsWinLineMgr opens as it ends.
+            m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable(xml);
+            m_ControlMgr.m_DBMgr.m_SettingDB.SpinTurntable2(xml);
             m_ControlMgr.m_PhoneHelper.StopSpinLate();
         }
         catch

@@ -276,6 +276,9 @@ namespace GameServer
         public string MinersGold, MinersWheel;
         public List<int> MinersBroken = new List<int>();
         public int MinersStage;
+        /// <summary>The win-multiplier wheel (SpinTurntable_pre, the spin's root/multiplier) and the lucky wheel
+        /// (SpinTurntable2_pre, root/lucky), offered after a paid spin that wins.</summary>
+        public bool WinMultiply, LuckySpin;
 
         public bool IsOpenFor(Player p)
         {
@@ -485,6 +488,7 @@ namespace GameServer
             new Machine { Id = 159, Name = "DoubleDeck", Icon = "DoubleDeck", UnlockLevel = 1, MiniGame = true, MiniGameScene = true },
             new Machine { Id = 156, Name = "TridentDeep", Icon = "TridentDeep", UnlockLevel = 1, Poseidon = "3000-2-2,8000-3-2,15000-5-0_500,800,1000,1200,1500,2000,2500,3000,4000,5000,6000,8000_3" },
             new Machine { Id = 157, Name = "MinersRidge", Icon = "MinersRidge", UnlockLevel = 1, Rows = 4, MinersGold = "50000,200000,1000000_10,20,50", MinersWheel = "0-0,2-5000,1-2,2-10000,1-3,2-20000,2-50000,1-5" },
+            new Machine { Id = 158, Name = "LuckyWheels", Icon = "LuckyWheels", UnlockLevel = 1, WinMultiply = true, LuckySpin = true },
         };
 
         public List<JackpotPool> JackpotPools = new List<JackpotPool>
@@ -768,6 +772,21 @@ namespace GameServer
         /// a multiplier's before the last; "" for random ones) makes the next paid spin that wins fill it.</summary>
         public int MinersGoldChance = 30;
         public string NextMinersGold;
+        /// <summary>In a machine with the win-multiplier wheel, a paid spin that wins offers it one time in
+        /// WinMultiplyChance (0 never), its base the spin's win and one free turn; NextWinMultiply (the segment, 0 to 15,
+        /// its turn stops on) makes the next paid spin that wins offer it.</summary>
+        public int WinMultiplyChance = 2;
+        public string NextWinMultiply;
+        /// <summary>The win-multiplier wheel offered: its base (0 for none), the multiplier its turn won ("1" before),
+        /// the turns given and played and the segment the next stops on (null for a random one).</summary>
+        public long WinMultiplyBase;
+        public string WinMultiplyM = "1", WinMultiplyStop;
+        public int WinMultiplyTurns, WinMultiplySpun;
+        /// <summary>In a machine with the lucky wheel, a paid spin that wins (and offers no win-multiplier wheel) offers it
+        /// one time in LuckySpinChance (0 never); NextLuckySpin makes the next paid spin that wins offer it. Its turn is
+        /// bought, and purchases are never paid here.</summary>
+        public int LuckySpinChance = 2;
+        public bool NextLuckySpin;
         /// <summary>In a machine that saves respins, a free spin saves a respin at its bet one time in
         /// SaveRespinChance (0 never); NextSaveRespin makes the next free spin save one.</summary>
         public int SaveRespinChance = 40;
