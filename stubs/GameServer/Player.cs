@@ -863,6 +863,90 @@ namespace GameServer
             return true;
         }
 
+        // ---- props, badges, the coin gift, rating ----
+
+        /// <summary>The props held, by id (1001 wild, 1002 double), sent with loading2 (root/props).</summary>
+        public Dictionary<int, int> Props = new Dictionary<int, int>();
+        /// <summary>NextAddProp "id_count" makes the next spin grant that prop.</summary>
+        public string NextAddProp;
+
+        /// <summary>Grants NextAddProp (then cleared); returns it, or null.</summary>
+        public string GrantProp()
+        {
+            string grant = NextAddProp;
+            NextAddProp = null;
+            if (grant == null) return null;
+            string[] parts = grant.Split('_');
+            int id = int.Parse(parts[0]), had;
+            Props[id] = (Props.TryGetValue(id, out had) ? had : 0) + int.Parse(parts[1]);
+            return grant;
+        }
+
+        /// <summary>The badges (medals): 1 level up, 2 tournaments, 3 free spins, 4 five of a kind, 5 big wins, each
+        /// with its level, today's points and the points to the next; NextBadge (a type) makes the next spin earn
+        /// that one's next level, which pays Bonus x the level and BadgeVip VIP points.</summary>
+        public List<Medal> Medals = new List<Medal> { new Medal { Type = 1 }, new Medal { Type = 2 }, new Medal { Type = 3 }, new Medal { Type = 4 }, new Medal { Type = 5 } };
+        public int NextBadge, BadgeVip = 10;
+
+        public class Medal
+        {
+            public int Type, Level, Point, NextPoint = 10;
+            public long Bonus = 20000;
+        }
+
+        /// <summary>Earns NextBadge's next level (then cleared) and pays it; returns the medal, or null.</summary>
+        public Medal EarnBadge()
+        {
+            Medal medal = Medals.Find(x => x.Type == NextBadge);
+            NextBadge = 0;
+            if (medal == null) return null;
+            medal.Level++;
+            medal.Point = 0;
+            Coins += medal.Bonus * medal.Level;
+            TrackCoins("Badge Bonus", medal.Bonus * medal.Level);
+            return medal;
+        }
+
+        /// <summary>A paid spin that leaves fewer coins than SendCoinBelow offers SendCoinValue free coins, up to
+        /// SendCoinTimes a day; sendCoin pays the offer once.</summary>
+        public long SendCoinBelow = 5000, SendCoinValue = 20000;
+        public int SendCoinTimes = 3, SendCoinsToday;
+        public bool SendCoinOffered;
+
+        /// <summary>The offer "value,now,all" after a paid spin, or null.</summary>
+        public string OfferSendCoin()
+        {
+            if (Coins >= SendCoinBelow || SendCoinOffered || SendCoinsToday >= SendCoinTimes) return null;
+            SendCoinOffered = true;
+            return SendCoinValue + "," + (SendCoinsToday + 1) + "," + SendCoinTimes;
+        }
+
+        /// <summary>Pays an offered coin gift; returns false if none is offered.</summary>
+        public bool SendCoin()
+        {
+            if (!SendCoinOffered) return false;
+            SendCoinOffered = false;
+            SendCoinsToday++;
+            Coins += SendCoinValue;
+            TrackCoins("Free Coins", SendCoinValue);
+            return true;
+        }
+
+        /// <summary>Rating us pays RateBonus once (the rate task's rateBonus); it finishes the rate task (type 13).</summary>
+        public long RateBonus = 10000;
+        public bool Rated;
+
+        public bool Rate()
+        {
+            if (Rated) return false;
+            Rated = true;
+            Coins += RateBonus;
+            TrackCoins("Rate Us", RateBonus);
+            foreach (DailyTask t in Tasks)
+                if (t.Type == "13") { t.Finish = t.Target; t.Collected = true; }
+            return true;
+        }
+
         // ---- daily tasks ----
 
         public int TasksLeft
@@ -874,7 +958,7 @@ namespace GameServer
         {
             foreach (DailyTask t in Tasks)
             {
-                long add = t.Type == "1" ? 1 : t.Type == "2" ? win : bet;
+                long add = t.Type == "1" ? 1 : t.Type == "2" ? win : t.Type == "13" ? 0 : bet;
                 bool was = t.Finished;
                 t.Finish = Math.Min(t.Target, t.Finish + add);
                 t.Pop = !was && t.Finished;

@@ -31,10 +31,11 @@ namespace GameServer
                 DailyTasksNode(p));
         }
 
-        /// <summary>LevelDB.SendCoin_CallBack: root/result@plg, the coins.</summary>
+        /// <summary>LevelDB.SendCoin_CallBack: root/result@plg, the coins, with the offered gift paid; none offered
+        /// (or paid already) is refused (30004).</summary>
         private static string SendCoin(Server s, ReceivedRequest req, Player p)
         {
-            return Root(E("result", A("plg", p.Coins)));
+            return p.SendCoin() ? Root(E("result", A("plg", p.Coins))) : Error(30004, "no coin gift offered");
         }
 
         /// <summary>getSlotClaim (stu=1 collects, stu=0 asks): root/box@canCollect and root/playerclaim as
@@ -605,7 +606,11 @@ namespace GameServer
             string allJackPot = freeSpin || respin || p.FindPool(m.JackpotPoolId) == null ? null : DrawAllJackPot(p, p.FindPool(m.JackpotPoolId), out allJackPotWin);
             credit += allJackPotWin;
             string collectIcon = freeSpin || respin || m.CollectIcon == null ? null : CollectIcons(p, m, icons);
+            // A granted prop (addprop "id_count") and an earned badge, its bonus credited with the spin.
+            string addProp = p.GrantProp();
+            Player.Medal badge = p.EarnBadge();
             p.Coins += credit - cost;
+            string sendCoin = cost > 0 ? p.OfferSendCoin() : null;
             p.CountSpin(m, cost, win);
             m.CountTarget(win);
             m.LastBet = bet;
@@ -620,6 +625,8 @@ namespace GameServer
             XElement result = E("result", A("icons", string.Join(",", cells)), A("win", win), A("line", string.Join("|", wins)),
                 A("special", special), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level));
             if (pick != null) result.Add(A("pick", pick));
+            if (addProp != null) result.Add(A("addprop", addProp));
+            if (sendCoin != null) result.Add(A("sendcoin", sendCoin));
             if (miniGame) result.Add(A("g", 1));
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (hot) result.Add(A("hot", m.HotSymbol));
@@ -677,7 +684,15 @@ namespace GameServer
             {
                 result.Add(A("free", m.FreeLeft + "," + m.FreeAll + "," + won), A("freeWin", freeWin));
             }
-            return Root(result, TargetNode(m), m.TimeBarAll > 0 && cost > 0 ? TimeBarNode(m, timeBarLeft, timeBarC, timeBarT) : null, DailyTasksNode(p));
+            return Root(result, TargetNode(m), m.TimeBarAll > 0 && cost > 0 ? TimeBarNode(m, timeBarLeft, timeBarC, timeBarT) : null, DailyTasksNode(p),
+                badge == null ? null : E("medalBonus", E("mb", A("lvl", badge.Level), A("type", badge.Type), A("bonus", badge.Bonus * badge.Level), A("vp", p.BadgeVip))),
+                MedalsNode(p));
+        }
+
+        /// <summary>LevelDB.GetBadge_CallBack: root/medals/medal@type, lvl, point, nextPoint, bonus (the next level's).</summary>
+        private static XElement MedalsNode(Player p)
+        {
+            return E("medals", p.Medals.Select(x => E("medal", A("type", x.Type), A("lvl", x.Level), A("point", x.Point), A("nextPoint", x.NextPoint), A("bonus", x.Bonus * (x.Level + 1)))));
         }
 
         /// <summary>The respins of a new respin series and the money icon its held cells show.</summary>

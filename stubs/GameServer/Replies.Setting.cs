@@ -38,7 +38,7 @@ namespace GameServer
             foreach (DailyTask t in p.Tasks)
                 e.Add(E("task", A("index", t.Index), A("icon", t.Type), A("content", t.Content), A("target", t.Target),
                     A("finish", t.Finish), A("bonus", t.Bonus), A("isFinish", TF(t.Finished)), A("isCollect", TF(t.Collected)),
-                    A("pop", TF(t.Pop)), A("type", t.Type)));
+                    A("pop", TF(t.Pop)), A("type", t.Type), t.Type == "13" ? A("rateBonus", p.RateBonus) : null));
             return e;
         }
 

@@ -65,8 +65,8 @@ namespace GameServer
             { "collectTaskBonus", CollectTask },   // SettingDB.DailyTasks_CallBack
             { "resetTaskList", ResetTasks },       // DailyTasks_pre.GetResh_CallBackEff
             { "getPlayerWins", PlayerWins },       // SettingDB.SelfLog_CallBack
-            { "getRateBonus", Empty },             // SettingDB.RateBonus_CallBack (event "0")
-            { "getReviewBonus", Empty },           // SettingDB.RateBag_CallBack (empty)
+            { "getRateBonus", RateBonus },         // SettingDB.RateBonus_CallBack
+            { "getReviewBonus", ReviewBonus },     // SettingDB.RateBag_CallBack (empty)
             { "getTargetBonus", TargetBonus },     // SpinMission_pre -> SettingDB.SpinMission
             { "winMultiplySpin", Empty },          // SpinTurntable_pre.OnClickSpinCallBack -> SettingDB.SpinTurntable: off
             { "getWinMultiplyBonus", Empty },      // no callback
@@ -166,7 +166,7 @@ namespace GameServer
         /// <summary>PhoneHelper.NewVersion_CallBack: root/game (no id, so no maintenance; version = the "v" the
         /// client sent, so no forced update; server = this stand-in), then VIPDB.VipInfo_CallBack (root/vipLvls),
         /// LevelDB.UserInfo_CallBack (root/player), ShopDB.DiamInfo_CallBack (root/diams),
-        /// LevelDB.FundInfo_CallBackFalse (root/fund), LevelDB.CardInfo_CallBack (root/cards),
+        /// LevelDB.FundInfo_CallBackFalse (root/fund), LevelDB.CardInfo_CallBack (root/cards), LevelDB.PropsInfo_CallBack (root/props),
         /// LevelDB.Ctrls_CallBack (root/ctrls) and SettingDB.newInfo_CallBack (root/news). root/win, root/gift,
         /// root/firstPurchase, root/account, root/redirct, root/debug and root/advertiser are left out (off).
         /// root/task is left out too: its parser (SlotsMachineDB.DailyBarFirst) is not in src, and without the node
@@ -180,11 +180,33 @@ namespace GameServer
             if (!string.IsNullOrEmpty(uuid)) p.Uuid = uuid;
             XElement game = E("game", A("version", p.NewestVersion ?? p.GameVersion), A("server", s.Host), A("fbapp", ""), A("fbfans", ""), A("rate", ""));
             if (p.GuideOff) game.Add(A("guide", 1));
-            string xml = Root(game, VipLevels(p), PlayerNode(p), Diams(), E("fund"), E("cards"),
+            string xml = Root(game, VipLevels(p), PlayerNode(p), Diams(), E("fund"), E("cards"), PropsNode(p),
                 CtrlsNode(p),
                 NewsNodes(p));
             p.IsNew = false;
             return xml;
+        }
+
+        /// <summary>LevelDB.PropsInfo_CallBack: props/prop@id, num.</summary>
+        private static XElement PropsNode(Player p)
+        {
+            XElement e = E("props");
+            foreach (KeyValuePair<int, int> prop in p.Props) e.Add(E("prop", A("id", prop.Key), A("num", prop.Value)));
+            return e;
+        }
+
+        /// <summary>SettingDB.RateBonus_CallBack: root/ad@bonus, the rating's bonus, paid once; a second gets an empty
+        /// root (the client's "not rated").</summary>
+        private static string RateBonus(Server s, ReceivedRequest req, Player p)
+        {
+            return p.Rate() ? Root(E("ad", A("bonus", p.RateBonus))) : Root();
+        }
+
+        /// <summary>getReviewBonus (a rating the app was closed on): pays it if not paid yet; the client reads nothing.</summary>
+        private static string ReviewBonus(Server s, ReceivedRequest req, Player p)
+        {
+            p.Rate();
+            return Root();
         }
 
         /// <summary>LevelDB.Ctrls_CallBack: ctrls@detail, "id:on_level" joined by ','. Sent by loading2 and again by
