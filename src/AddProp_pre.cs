@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// Granted-item animation. Prop 1001 uses the Wild visuals and 1002 the Double visuals. The value
-/// label appears after 3 s; AlphaEnd* then stores the prop and, during the novice guide, closes 3 s
+/// label appears after 3 s; AlphaEnd* then adds the prop to the count and, during the novice guide, closes 3 s
 /// later.
 /// </summary>
 public class AddProp_pre : ViewBase, AlertHandler, EventHandler
@@ -108,8 +108,8 @@ public class AddProp_pre : ViewBase, AlertHandler, EventHandler
     {
         WildAddLab.gameObject.SetActive(false);
 
-        // The prop count is written only when the label's fade ends, not when the alert opens.
-        m_ControlMgr.m_DBMgr.m_LvDB.F_SetmPropNum(1001, m_ControlMgr.m_DBMgr.m_slotsDB.V_AddPropValue);
+        // The prop granted is added to the count when the label's fade ends, not when the alert opens.
+        m_ControlMgr.m_DBMgr.m_LvDB.F_SetmPropNum(1001, m_ControlMgr.m_DBMgr.m_LvDB.F_GetmPropNum(1001) + m_ControlMgr.m_DBMgr.m_slotsDB.V_AddPropValue);
 
         if (m_IfStartNovice)
         {
@@ -134,7 +134,7 @@ public class AddProp_pre : ViewBase, AlertHandler, EventHandler
     {
         DoubleAddLab.gameObject.SetActive(false);
 
-        m_ControlMgr.m_DBMgr.m_LvDB.F_SetmPropNum(1002, m_ControlMgr.m_DBMgr.m_slotsDB.V_AddPropValue);
+        m_ControlMgr.m_DBMgr.m_LvDB.F_SetmPropNum(1002, m_ControlMgr.m_DBMgr.m_LvDB.F_GetmPropNum(1002) + m_ControlMgr.m_DBMgr.m_slotsDB.V_AddPropValue);
 
         if (m_IfStartNovice)
         {

@@ -1159,6 +1159,11 @@ public class PhoneHelper : ViewBase {
 					if (xmlNode != null) {
 						m_ControlMgr.m_DBMgr.m_LvDB.CardInfo_CallBack (xmlNode.OuterXml);
 					}		
+					// The props held (props/prop id, num).
+					xmlNode = doc.SelectSingleNode ("root/props");
+					if (xmlNode != null) {
+						m_ControlMgr.m_DBMgr.m_LvDB.PropsInfo_CallBack (xmlNode.OuterXml);
+					}
 
 					//新手保护（礼包）
 					xmlNode = doc.SelectSingleNode ("root/gift");

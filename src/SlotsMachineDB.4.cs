@@ -1211,6 +1211,14 @@ public partial class SlotsMachineDB : DataBase
                 ScatterSelectIcon.AddRange(resultNode.Attributes["pick"].Value.Split(','));
             }
 
+            // A prop the spin granted, "id_count" (AddProp_pre shows and stores it as the spin ends).
+            m_IfStartAddProp = resultNode.Attributes["addprop"] != null;
+            if (m_IfStartAddProp)
+            {
+                string[] addProp = resultNode.Attributes["addprop"].Value.Split('_');
+                m_AddPropType = int.Parse(addProp[0]);
+                m_AddPropValue = int.Parse(addProp[1]);
+            }
             // A paid spin's time bar comes with it (root/timeBar, as with timeBar); TimeBar_pre takes it as the spin ends.
             XmlNode timeBar = m_xmlDoc.SelectSingleNode("root/timeBar");
             if (timeBar != null)
