@@ -44,12 +44,10 @@ public class BadgeGet_pre : ViewBase, AlertHandler, EventHandler
 
     public void OnClickClose()
     {
-        // Credits the first badge's bonus, then removes it so the next badge is shown first. The
-        // read runs before the Count check, so an empty list fails here.
-        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, m_ControlMgr.m_DBMgr.m_LvDB.BadgesBonusList[0].bonus.ToString(), "true");
-
+        // Credits the first badge's bonus, then removes it so the next badge is shown first.
         if (m_ControlMgr.m_DBMgr.m_LvDB.BadgesBonusList.Count > 0)
         {
+            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, m_ControlMgr.m_DBMgr.m_LvDB.BadgesBonusList[0].bonus.ToString(), "true");
             m_ControlMgr.m_DBMgr.m_LvDB.BadgesBonusList.RemoveAt(0);
         }
 

@@ -1219,6 +1219,9 @@ public partial class SlotsMachineDB : DataBase
                 m_AddPropType = int.Parse(addProp[0]);
                 m_AddPropValue = int.Parse(addProp[1]);
             }
+            // The badges: one earned with the spin (root/medalBonus, BadgeGet_pre pays it) and their progress (root/medals).
+            m_ControlMgr.m_DBMgr.m_LvDB.BadgeBonus_CallBack(xml);
+            m_ControlMgr.m_DBMgr.m_LvDB.GetBadge_CallBack(xml);
             // A paid spin's time bar comes with it (root/timeBar, as with timeBar); TimeBar_pre takes it as the spin ends.
             XmlNode timeBar = m_xmlDoc.SelectSingleNode("root/timeBar");
             if (timeBar != null)
