@@ -23,6 +23,9 @@ public class GoToRate_pre : ViewBase, AlertHandler, EventHandler
     float m_DelayBonusEndGo = 0;
     float m_DelayBonusEndTime = 3f;
 
+    // The coins the labels show and the collect pays: the rate task's (parameter "2") or V_RateCoins.
+    long m_RateCoins;
+
     void Update()
     {
         if (m_DeLayBonus)
@@ -97,9 +100,9 @@ public class GoToRate_pre : ViewBase, AlertHandler, EventHandler
     void OnClickCollect()
     {
         BonusObj.SetActive(false);
-        // The coin change uses V_RateBonus, not V_RateCoins, the value shown on the labels.
-        m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly(m_ControlMgr.m_DBMgr.m_SettingDB.V_RateBonus);
-		m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, m_ControlMgr.m_DBMgr.m_SettingDB.V_RateBonus.ToString(), "true");
+        // Pays the value shown on the labels.
+        m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly(m_RateCoins);
+		m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, m_RateCoins.ToString(), "true");
 
         int m_MissionId = 0;
         if (m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission != null)
@@ -107,7 +110,7 @@ public class GoToRate_pre : ViewBase, AlertHandler, EventHandler
             m_MissionId = m_ControlMgr.m_DBMgr.m_slotsDB.m_NowMission.Id;
         }
         m_ControlMgr.m_PhoneHelper.CallHolaAnalysislog("T0G", "U:" + m_ControlMgr.m_DBMgr.m_LvDB.V_UserId + "|M:" + 0 + "|G:" + m_MissionId + "|E:" + 6 + "|I:" + 0
-            + "|C:" + m_ControlMgr.m_DBMgr.m_SettingDB.V_RateBonus + "|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|O:" + 0);
+            + "|C:" + m_RateCoins + "|A:" + m_ControlMgr.m_DBMgr.m_LvDB.V_GetNowPoint + "|O:" + 0);
         m_EndDeLayBonus = true;
 
         // Zeroing the coins here and in OnClickClose stops a second payout if the back key closes
@@ -137,17 +140,17 @@ public class GoToRate_pre : ViewBase, AlertHandler, EventHandler
             OnClickOk();
         }
 
-        MoneyLab.text = m_ControlMgr.m_DBMgr.m_SettingDB.V_RateCoins.ToString("n0");
-        EndLab.text = m_ControlMgr.m_DBMgr.m_SettingDB.V_RateCoins.ToString("n0");
+        m_RateCoins = m_ControlMgr.m_DBMgr.m_SettingDB.V_RateCoins;
         if (Parameter == "2")
         {
-            MoneyLab.text = m_ControlMgr.m_DBMgr.m_SettingDB.V_RateCoinsMission.ToString("n0");
-            EndLab.text = m_ControlMgr.m_DBMgr.m_SettingDB.V_RateCoinsMission.ToString("n0");
+            m_RateCoins = m_ControlMgr.m_DBMgr.m_SettingDB.V_RateCoinsMission;
             OnClickOk();
         }
+        MoneyLab.text = m_RateCoins.ToString("n0");
+        EndLab.text = m_RateCoins.ToString("n0");
 
-        // Closes straight away when there are no rate coins, even after OnClickOk has run above.
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_RateCoins == 0)
+        // Closes straight away when there are no rate coins to show, even after OnClickOk has run above.
+        if (m_RateCoins == 0)
         {
             OnClickClose();
         }

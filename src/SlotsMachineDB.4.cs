@@ -1219,6 +1219,12 @@ public partial class SlotsMachineDB : DataBase
                 m_AddPropType = int.Parse(addProp[0]);
                 m_AddPropValue = int.Parse(addProp[1]);
             }
+            // A coin gift offered to a player short of coins, "value,now,all" (SendCoins_pre, which collects it with sendCoin).
+            if (resultNode.Attributes["sendcoin"] != null)
+            {
+                m_ControlMgr.m_WebHelper.V_SendCoinStr = resultNode.Attributes["sendcoin"].Value;
+                m_SendCoinWithoutBuy = true;
+            }
             // The badges: one earned with the spin (root/medalBonus, BadgeGet_pre pays it) and their progress (root/medals).
             m_ControlMgr.m_DBMgr.m_LvDB.BadgeBonus_CallBack(xml);
             m_ControlMgr.m_DBMgr.m_LvDB.GetBadge_CallBack(xml);
