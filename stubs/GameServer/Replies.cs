@@ -169,8 +169,9 @@ namespace GameServer
         /// LevelDB.FundInfo_CallBackFalse (root/fund), LevelDB.CardInfo_CallBack (root/cards), LevelDB.PropsInfo_CallBack (root/props),
         /// LevelDB.Ctrls_CallBack (root/ctrls) and SettingDB.newInfo_CallBack (root/news). root/win, root/gift,
         /// root/firstPurchase, root/account, root/redirct, root/debug and root/advertiser are left out (off).
-        /// root/task is left out too: its parser (SlotsMachineDB.DailyBarFirst) is not in src, and without the node
-        /// the client calls DailyBar_CallBack(string.Empty).</summary>
+        /// root/task is left out too: SlotsMachineDB.DailyBarFirst would read its bonus into V_DailyBarBonusAll, but
+        /// nothing in the client opens DailyBarBonus_pre to pay it; without the node the client calls
+        /// DailyBar_CallBack(string.Empty).</summary>
         private static string Loading2(Server s, ReceivedRequest req, Player p)
         {
             string v = req.Get("v");
