@@ -56,6 +56,7 @@ public class ScenceView : ViewBase
         m_ControlMgr.m_DBMgr.m_LvDB.DayBonus_CallBack(xml);
         m_ControlMgr.m_DBMgr.m_LvDB.UserCollect_CallBack(xml);
         m_ControlMgr.m_DBMgr.m_SettingDB.DailyTasks_CallBack(xml);
+        m_ControlMgr.m_DBMgr.m_LvDB.GetBadge_CallBack(xml);
     }
 
     void GetNotices()

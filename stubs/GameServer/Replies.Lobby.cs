@@ -17,7 +17,8 @@ namespace GameServer
         /// off); root/exit: LevelDB.ExitInfo_CallBack (all 0); root/interstitials (no interstitial):
         /// SettingDB.Interstitials_CallBack; no root/first: SettingDB.FirstBuy_CallBack (no first-buy offer);
         /// root/pools/pool and root/pools/notice: MissionDB.JackPot_CallBack2 (the same as getJackpot);
-        /// root/signMega@megagold: LevelDB.DayBonus_CallBack (the daily wheel's prizes).</summary>
+        /// root/signMega@megagold: LevelDB.DayBonus_CallBack (the daily wheel's prizes); root/medals: LevelDB.GetBadge_CallBack
+        /// (the badges, as with each spin).</summary>
         private static string LobbyInfo(Server s, ReceivedRequest req, Player p)
         {
             XElement root = E("root", BaseNode(s), MaxBetNode(p), Slots(p), Box(), PlayerClaim(p, 0, 0), DailyTasksNode(p));
@@ -28,6 +29,7 @@ namespace GameServer
             root.Add(E("interstitials"));
             root.Add(E("pools", PoolNodes(p), NoticeNodes(p.JackpotNotices)));
             root.Add(E("signMega", A("megagold", Join(p.WheelPrizes))));
+            root.Add(MedalsNode(p));
             return Xml(root);
         }
 

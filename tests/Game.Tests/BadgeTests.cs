@@ -10,6 +10,9 @@ public class BadgeTests
         GameConsole_pre console = SpinTests.InGame();
         LevelDB lv = ControlMgr.Instance.m_DBMgr.m_LvDB;
         long cost = ControlMgr.Instance.m_DBMgr.m_slotsDB.V_PlayCost, coins = TestGame.Server.Player.Coins;
+        // The lobby brought the badges, none earned yet.
+        Assert.Equal(5, lv.BadgesInfoList.Count);
+        Assert.Equal(0, lv.BadgesInfoList.Single(m => m.type == 4).lvl);
         // The five-of-a-kind badge's first level.
         TestGame.Server.Player.NextBadge = 4;
         ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
@@ -25,7 +28,6 @@ public class BadgeTests
         LevelDB.BadgesInfo medal = lv.BadgesInfoList.Single(m => m.type == 4);
         Assert.Equal(1, medal.lvl);
         Assert.Equal(40000, medal.bonus);
-        Assert.Equal(5, lv.BadgesInfoList.Count);
 
         Host.Command("click BadgeGet_pre.OnClickClose", System.IO.TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => console.GoldNum.text == "$" + TestGame.Server.Player.Coins.ToString("n0"), 5));
