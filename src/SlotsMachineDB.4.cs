@@ -1275,6 +1275,23 @@ public partial class SlotsMachineDB : DataBase
                 ScatterSelectIcon.AddRange(resultNode.Attributes["pick"].Value.Split(','));
             }
 
+            // A prop the spin granted, "id_count" (AddProp_pre shows and stores it as the spin ends).
+            m_IfStartAddProp = resultNode.Attributes["addprop"] != null;
+            if (m_IfStartAddProp)
+            {
+                string[] addProp = resultNode.Attributes["addprop"].Value.Split('_');
+                m_AddPropType = int.Parse(addProp[0]);
+                m_AddPropValue = int.Parse(addProp[1]);
+            }
+            // A coin gift offered to a player short of coins, "value,now,all" (SendCoins_pre, which collects it with sendCoin).
+            if (resultNode.Attributes["sendcoin"] != null)
+            {
+                m_ControlMgr.m_WebHelper.V_SendCoinStr = resultNode.Attributes["sendcoin"].Value;
+                m_SendCoinWithoutBuy = true;
+            }
+            // The badges: one earned with the spin (root/medalBonus, BadgeGet_pre pays it) and their progress (root/medals).
+            m_ControlMgr.m_DBMgr.m_LvDB.BadgeBonus_CallBack(xml);
+            m_ControlMgr.m_DBMgr.m_LvDB.GetBadge_CallBack(xml);
             // A paid spin's time bar comes with it (root/timeBar, as with timeBar); TimeBar_pre takes it as the spin ends.
             XmlNode timeBar = m_xmlDoc.SelectSingleNode("root/timeBar");
             if (timeBar != null)

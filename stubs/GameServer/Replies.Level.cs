@@ -31,10 +31,11 @@ namespace GameServer
                 DailyTasksNode(p));
         }
 
-        /// <summary>LevelDB.SendCoin_CallBack: root/result@plg, the coins.</summary>
+        /// <summary>LevelDB.SendCoin_CallBack: root/result@plg, the coins, with the offered gift paid; none offered
+        /// (or paid already) is refused (30004).</summary>
         private static string SendCoin(Server s, ReceivedRequest req, Player p)
         {
-            return Root(E("result", A("plg", p.Coins)));
+            return p.SendCoin() ? Root(E("result", A("plg", p.Coins))) : Error(30004, "no coin gift offered");
         }
 
         /// <summary>getSlotClaim (stu=1 collects, stu=0 asks): root/box@canCollect and root/playerclaim as
@@ -668,7 +669,11 @@ namespace GameServer
             long topCollectWin = 0;
             string topCollect = m.TopCollect == null ? null : CollectTop(p, m, icons, cost, bet * lines, out topCollectWin);
             credit += topCollectWin;
+            // A granted prop (addprop "id_count") and an earned badge, its bonus credited with the spin.
+            string addProp = p.GrantProp();
+            Player.Medal badge = p.EarnBadge();
             p.Coins += credit - cost;
+            string sendCoin = cost > 0 ? p.OfferSendCoin() : null;
             p.CountSpin(m, cost, win);
             m.CountTarget(win);
             m.LastBet = bet;
@@ -684,6 +689,8 @@ namespace GameServer
                 A("special", special), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level));
             if (pick != null) result.Add(A("pick", pick));
             if (m.MiniGamesLeft > 0) result.Add(A("g", m.MiniGamesLeft));
+            if (addProp != null) result.Add(A("addprop", addProp));
+            if (sendCoin != null) result.Add(A("sendcoin", sendCoin));
             if (m.Choosing != null) result.Add(A("selfree", m.Choosing));
             if (hot) result.Add(A("hot", m.HotSymbol));
             if (useWild != null) result.Add(A("usewild", useWild));
@@ -763,7 +770,9 @@ namespace GameServer
                 wheel = E("lucky", A("type", "win"), A("pop", 1), A("price", "4.99"), A("pid", "lucky_spin"), A("value", win),
                     A("wheel", "2,3,4,5,6,7,8,9,10"), A("vippo", 5));
             }
-            return Root(result, TargetNode(m), m.TimeBarAll > 0 && cost > 0 ? TimeBarNode(m, timeBarLeft, timeBarC, timeBarT) : null, DailyTasksNode(p), wheel);
+            return Root(result, TargetNode(m), m.TimeBarAll > 0 && cost > 0 ? TimeBarNode(m, timeBarLeft, timeBarC, timeBarT) : null, DailyTasksNode(p), wheel,
+                badge == null ? null : E("medalBonus", E("mb", A("lvl", badge.Level), A("type", badge.Type), A("bonus", badge.Bonus * badge.Level), A("vp", p.BadgeVip))),
+                MedalsNode(p));
         }
 
         /// <summary>The win-multiplier wheel's segments, one a wheel label (SpinTurntable_pre shows sixteen).</summary>
@@ -821,6 +830,12 @@ namespace GameServer
             long coins = stops.Where(s => slots[s] != "-1").Sum(s => long.Parse(slots[s])) * cost;
             if (stops.Any(s => slots[s] == "-1")) coins += long.Parse(jackpots[0].Split(',')[tier]) + long.Parse(jackpots[1].Split(',')[tier]) * cost;
             return "1_" + cells + "_" + tier + "_" + SurfCashWheel + "_" + string.Join(",", stops) + "_" + coins;
+        }
+
+        /// <summary>LevelDB.GetBadge_CallBack: root/medals/medal@type, lvl, point, nextPoint, bonus (the next level's).</summary>
+        private static XElement MedalsNode(Player p)
+        {
+            return E("medals", p.Medals.Select(x => E("medal", A("type", x.Type), A("lvl", x.Level), A("point", x.Point), A("nextPoint", x.NextPoint), A("bonus", x.Bonus * (x.Level + 1)))));
         }
 
         /// <summary>The respins of a new respin series and the money icon its held cells show.</summary>
