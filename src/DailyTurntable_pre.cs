@@ -239,6 +239,7 @@ public class DailyTurntable_pre : ViewBase, AlertHandler, EventHandler {
 
 	void OnClickCollect()
 	{
+		m_ControlMgr.m_DBMgr.m_LvDB.F_ChangePlayerPointOnly (AddAllWin);
 		m_ControlMgr.m_EventMgr.SendEvent (EM_GAMEEVENT.OnlyAddCoinAdmin, AddAllWin.ToString(),"true");
 		Main.SetActive (false);
 		// Closing waits 3 seconds after the coins are credited and the main panel hides.

@@ -1661,6 +1661,12 @@ public class LevelDB : DataBase
                 m_PlayerPayInfo.IfAd = false;
             }
 
+            //五日奖励已领天数
+            if (xmlNode.Attributes["day"] != null)
+            {
+                m_PlayerDayBonus.day = int.Parse(xmlNode.Attributes["day"].Value);
+            }
+
             if (xmlNode.Attributes["megagold"] != null)
             {
                 m_PlayerDayBonus.dayBonus.Clear();
@@ -1866,6 +1872,12 @@ public class LevelDB : DataBase
             else
             {
                 m_PlayerPayInfo.IfAd = false;
+            }
+
+            //五日奖励已领天数
+            if (xmlNode.Attributes["day"] != null)
+            {
+                m_PlayerDayBonus.day = int.Parse(xmlNode.Attributes["day"].Value);
             }
 
             if (xmlNode.Attributes["megagold"] != null)

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The lobby's view, on its "Camera" object: asks the server for the lobby's data when the lobby
-/// opens and hands the reply to the data classes, then asks for the jackpot and tournament notices
+/// opens and hands the reply to the data classes (and welcomes a returning player back with the login's coins), then asks for the jackpot and tournament notices
 /// again each minute the lobby stays open.
 /// </summary>
 public class ScenceView : ViewBase
@@ -38,6 +38,10 @@ public class ScenceView : ViewBase
     {
         safeUseDB();
         m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getLobbyInfo", null, LobbyInfo_CallBack, true);
+        if (m_ControlMgr.m_DBMgr.m_LvDB.V_WelcomeBonueAllMoney > 0)
+        {
+            m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.WelcomeBonus);
+        }
         GetNotices();
         InvokeRepeating("CountPassTime", 1f, 1f);
     }

@@ -52,12 +52,13 @@ public class WelcomeBonus_pre : ViewBase, AlertHandler, EventHandler
     }
 
     /// <summary>
-    /// A close that happens both by timer and by Esc would send the coin event and the log twice,
-    /// since nothing here guards against a second call. The player is marked not new after the
-    /// coins are sent.
+    /// Closes once, by timer or by Esc (the other is then cancelled). The player is marked not new after the
+    /// coins are sent, and the welcome-back coins as shown.
     /// </summary>
     void OnClickClose()
     {
+        CancelInvoke("OnClickClose");
+        UnregisterObjEvent(this);
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, NewCoins.ToString(), "true");
 
 		int missionId = 0;
@@ -69,8 +70,8 @@ public class WelcomeBonus_pre : ViewBase, AlertHandler, EventHandler
 			"U:"+m_ControlMgr.m_DBMgr.m_LvDB.V_UserId+"|M:"+ 0 +"|G:"+missionId+"|E:5|I:"+ 0 +"|C:"+ NewCoins +"|A:"+ NewCoins +"|O:"+0);
 		
         m_ControlMgr.m_DBMgr.m_LvDB.V_isNew = false;
+        m_ControlMgr.m_DBMgr.m_LvDB.V_WelcomeBonueAllMoney = 0;
 
-        UnregisterObjEvent(this);
         m_ControlMgr.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo, string.Empty);
     }
 }

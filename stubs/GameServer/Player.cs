@@ -521,8 +521,21 @@ namespace GameServer
         public DateTime LastCocktail = DateTime.Now.AddHours(-1);
         public int CocktailSecondsLeft { get { return Math.Max(0, CocktailSeconds - (int)(DateTime.Now - LastCocktail).TotalSeconds); } }
 
-        /// <summary>The daily wheel's prizes; one spin a day.</summary>
-        public List<long> WheelPrizes = new List<long> { 5000, 10000, 20000, 8000, 50000, 15000, 30000, 100000 };
+        /// <summary>The five-day bonus: DayBonusDays days collected in a row (reply attribute day), the next due when not
+        /// collected today; the claim that collects it pays DayBonus of the run's day (day 5 from then on).</summary>
+        public int DayBonusDays = 2;
+        public DateTime LastDayBonus = DateTime.Today.AddDays(-1);
+        public List<long> DayBonus = new List<long> { 2000, 4000, 6000, 8000, 10000 };
+        /// <summary>The extra spin's product "pid_price_rate" (extraprice), sold through the billing stand-in.</summary>
+        public string ExtraSpin = "megaspin_4.99_3";
+        public bool DayBonusDue { get { return LastDayBonus.Date != DateTime.Today; } }
+
+        /// <summary>A returning player's welcome-back coins for WelcomeBackDays away, paid with the next login.</summary>
+        public long WelcomeBackCoins = 30000;
+        public int WelcomeBackDays = 3;
+
+        /// <summary>The daily wheel's prizes (ten slots of DailyTurntable_pre); one spin a day.</summary>
+        public List<long> WheelPrizes = new List<long> { 5000, 10000, 20000, 8000, 50000, 15000, 30000, 100000, 12000, 25000 };
         public DateTime LastWheelDay = DateTime.MinValue;
 
         public long FbLikeBonus = 5000;
@@ -843,11 +856,21 @@ namespace GameServer
         public int ClaimSecondsPassed { get { return Math.Max(0, (int)(DateTime.Now - LastClaim).TotalSeconds); } }
         public int ClaimSecondsLeft { get { return Math.Max(0, ClaimIntervalSeconds - ClaimSecondsPassed); } }
 
-        /// <summary>Pays the claim if its interval has passed; returns the coins paid (0 if not yet).</summary>
+        /// <summary>Pays the claim if its interval has passed, the five-day bonus's day if that is due; returns the coins
+        /// paid (0 if not yet).</summary>
         public long Claim()
         {
             if (ClaimSecondsLeft > 0) return 0;
             LastClaim = DateTime.Now;
+            if (DayBonusDue)
+            {
+                DayBonusDays = LastDayBonus.Date == DateTime.Today.AddDays(-1) ? DayBonusDays + 1 : 1;
+                LastDayBonus = DateTime.Today;
+                long day = DayBonus[Math.Min(DayBonusDays, 5) - 1];
+                Coins += day;
+                TrackCoins("Daily Bonus", day);
+                return day;
+            }
             Coins += ClaimCoins;
             TrackCoins("Hourly Bonus", ClaimCoins);
             return ClaimCoins;

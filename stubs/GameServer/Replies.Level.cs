@@ -50,13 +50,17 @@ namespace GameServer
         private static XElement Box() { return E("box", A("canCollect", 0)); }
 
         /// <summary>claimtime = seconds until the claim, lasttime = seconds since the last one (capped at the
-        /// interval, so CollectBox_pre's lasttime / onetime is 1 when it is due), onetime = the interval.</summary>
+        /// interval, so CollectBox_pre's lasttime / onetime is 1 when it is due), onetime = the interval; progress 0.8
+        /// when the due claim is the day's five-day bonus (CollectBox_pre offers SPIN), day = the days of the run
+        /// collected, extraprice the extra spin's product.</summary>
         private static XElement PlayerClaim(Player p, int stu, long paid)
         {
             return E("playerclaim", A("claimtime", p.ClaimSecondsLeft),
                 A("lasttime", Math.Min(p.ClaimSecondsPassed, p.ClaimIntervalSeconds)), A("onetime", p.ClaimIntervalSeconds),
                 A("claimgold", p.ClaimCoins), A("onegold", p.ClaimCoins), A("bonus", paid), A("stu", stu), A("gold", p.Coins),
-                A("megagold", Join(p.WheelPrizes)), A("vipBonus", 1), A("progress", 0), A("isAd", 0));
+                A("megagold", Join(p.WheelPrizes)), A("vipBonus", 1),
+                A("progress", p.ClaimSecondsLeft == 0 && p.DayBonusDue ? "0.8" : "0"), A("day", p.DayBonusDays),
+                A("extraprice", p.ExtraSpin), A("isAd", 0));
         }
 
         /// <summary>getSlotDynamicInfo: the claim state for LevelDB.UserCollect_CallBack, plus the machine list in
@@ -195,18 +199,23 @@ namespace GameServer
         }
 
         /// <summary>LevelDB.GetDailyTruetable_CallBackFirst: once a day root/signMega@bonus,megagold (the prize is
-        /// paid), with signVip, signFriends and signDays; after that no signMega (event "0").</summary>
+        /// paid), with signVip, signFriends and signDays (rules "count_mul", seven, six and six as DailyTurntable_pre
+        /// shows them; the days of the five-day run add their part of the prize, paid too); after that no signMega
+        /// (event "0").</summary>
         private static string DailyWheel(Server s, ReceivedRequest req, Player p)
         {
             if (p.LastWheelDay.Date == DateTime.Today) return Root();
             p.LastWheelDay = DateTime.Today;
             long bonus = p.WheelPrizes[p.Random.Next(p.WheelPrizes.Count)];
-            p.Coins += bonus;
-            p.TrackCoins("Daily Wheel", bonus);
+            double[] dayMuls = { 1, 1.1, 1.2, 1.3, 1.5, 2 };
+            double mul = dayMuls[Math.Max(0, Math.Min(p.DayBonusDays, 6) - 1)];
+            long days = (long)Math.Round(bonus * (mul - 1));
+            p.Coins += bonus + days;
+            p.TrackCoins("Daily Wheel", bonus + days);
             return Root(E("signMega", A("bonus", bonus), A("megagold", Join(p.WheelPrizes))),
-                E("signVip", A("rule", "1,1.1,1.2,1.3,1.5,2,3"), A("mul", 1), A("vip", p.VipLevel), A("bonus", 0)),
-                E("signFriends", A("rule", "1,1.1,1.2,1.5"), A("mul", 1), A("friends", 0), A("bonus", 0)),
-                E("signDays", A("rule", "1,1.1,1.2,1.3,1.4,1.5,2"), A("mul", 1), A("days", 1), A("bonus", 0)));
+                E("signVip", A("rule", "0_1,1_1.1,2_1.2,3_1.3,4_1.5,5_2,6_3"), A("mul", 1), A("vip", p.VipLevel), A("bonus", 0)),
+                E("signFriends", A("rule", "0_1,5_1.1,10_1.2,20_1.3,50_1.5,100_2"), A("mul", 1), A("friends", 0), A("bonus", 0)),
+                E("signDays", A("rule", "1_1,2_1.1,3_1.2,4_1.3,5_1.5,6_2"), A("mul", mul), A("days", p.DayBonusDays), A("bonus", days)));
         }
 
         /// <summary>LevelDB.FBLikeBonus_CallBack reads a top-level player@bonus,gold; the first like pays.</summary>

@@ -195,10 +195,15 @@ namespace GameServer
         }
 
         /// <summary>LevelDB.UserInfo_CallBack reads player@id, gold, isRate, lv, cutexp, exp, expup, cutexpup, isfb,
-        /// isfblike and bet without a null check.</summary>
+        /// isfblike and bet without a null check; wb and wbd, a returning player's welcome-back coins (paid here, once)
+        /// and days away.</summary>
         private static XElement PlayerNode(Player p)
         {
-            return E("player", A("id", p.UserId), A("gold", p.Coins), A("isRate", 0), A("lv", p.Level),
+            long wb = p.WelcomeBackCoins;
+            p.WelcomeBackCoins = 0;
+            p.Coins += wb;
+            if (wb > 0) p.TrackCoins("Welcome Back", wb);
+            return E("player", A("wb", wb), A("wbd", p.WelcomeBackDays), A("id", p.UserId), A("gold", p.Coins), A("isRate", 0), A("lv", p.Level),
                 A("cutexp", p.CutExp), A("exp", p.Exp), A("expup", p.ExpUp), A("cutexpup", p.CutExpUp),
                 A("isnew", p.IsNew ? 1 : 0), A("isfb", 0), A("isfblike", p.FbLiked ? 1 : 0), A("fbBonus", 0),
                 A("fblogincoin", 0), A("firstCharge", 0), A("bet", Join(p.Bets)));

@@ -512,7 +512,8 @@ namespace UnityEngine
                     // a behaviour's "enabled"); a GameObject takes the object of that path in the same
                     // list, a component that object's component of the field's type, a Vector3 "x,y,z",
                     // an atlas's sprite list the names of its sprites "01,02", an array a number of empty
-                    // elements (a scene's array whose elements the code loads itself).
+                    // elements (a scene's array whose elements the code loads itself), another list that
+                    // number of blank placeholders.
                     string[] parts = setting.Split('=', 2);
                     int dot = parts[0].LastIndexOf('.');
                     string member = parts[0].Substring(dot + 1);
@@ -525,12 +526,20 @@ namespace UnityEngine
                         : type == typeof(Vector3) ? (object)ParseVector3(parts[1])
                         : type == typeof(List<UISpriteData>) ? parts[1].Split(',').Select(n => new UISpriteData { name = n }).ToList()
                         : type.IsArray ? Array.CreateInstance(type.GetElementType(), int.Parse(parts[1]))
+                        : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? BlankList(type, int.Parse(parts[1]), target, member)
                         : Convert.ChangeType(parts[1], type, System.Globalization.CultureInfo.InvariantCulture);
                     if (field != null) field.SetValue(target, value);
                     else property.SetValue(target, value);
                 }
             }
             return roots;
+        }
+        /// <summary>A list a setting gave a length: that many blank placeholders.</summary>
+        static IList BlankList(Type type, int count, Component owner, string field)
+        {
+            IList list = (IList)Activator.CreateInstance(type);
+            for (int i = 0; i < count; i++) list.Add(Blank(type.GetGenericArguments()[0], field + i, owner, field));
+            return list;
         }
         static Vector3 ParseVector3(string text)
         {
