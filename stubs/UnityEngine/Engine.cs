@@ -518,8 +518,8 @@ namespace UnityEngine
                     // list, a component that object's component of the field's type, a Vector3 "x,y,z",
                     // an atlas's sprite list the names of its sprites "01,02", an array or list a number of
                     // elements, each a copy of the field's child entry when there is one, else empty (a
-                    // scene's array whose elements the code loads itself), or the paths of its objects in the
-                    // same list "a/b,a/c".
+                    // scene's array whose elements the code loads itself; a list's blank placeholders), or the
+                    // paths of its objects in the same list "a/b,a/c".
                     string[] parts = setting.Split('=', 2);
                     int dot = parts[0].LastIndexOf('.');
                     string member = parts[0].Substring(dot + 1);
@@ -547,7 +547,7 @@ namespace UnityEngine
             bool child = Lists().ContainsKey("child " + owner.GetType().Name + "." + field);
             for (int i = 0; i < count; i++)
             {
-                object value = child ? Blank(element, field + i, owner, field) : null;
+                object value = child || !type.IsArray ? Blank(element, field + i, owner, field) : null;
                 if (type.IsArray) list[i] = value;
                 else list.Add(value);
             }
