@@ -9,6 +9,8 @@ public class EngineTests
     public class Timed : MonoBehaviour
     {
         public List<string> Log = new List<string>();
+        // The game's own scene change (its start goes on by itself) must not take the test's object with it.
+        void Awake() { DontDestroyOnLoad(gameObject); }
         void Start() { Log.Add("Start@" + Time.frameCount); }
         void Tick() { Log.Add("Tick@" + Time.time.ToString("0.00")); }
         public IEnumerator Waits()
