@@ -3523,9 +3523,12 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
     }
 
     private bool CheckDailyBarBonus() {
-        // The full daily-task pop-up has priority. Otherwise every task marked for pop-up gets a
+        // The daily bar's bonus, then the full daily-task pop-up. Otherwise every task marked for pop-up gets a
         // small notice, and the flow continues without waiting.
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.pop == "true") {
+        if (m_ControlMgr.m_DBMgr.m_slotsDB.V_DailyBarBonusAll > 0) {
+            m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.DailyBarBonus, "", gameObject, "SpinEndShowWinRule", false);
+            return true;
+        } else if (m_ControlMgr.m_DBMgr.m_SettingDB.pop == "true") {
             m_ControlMgr.m_DBMgr.m_SettingDB.pop = "false";
             m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.DailyTasks, "", gameObject, "SpinEndShowWinRule", false);
             return true;

@@ -567,6 +567,12 @@ namespace GameServer
         public long WelcomeBackCoins = 30000;
         public int WelcomeBackDays = 3;
 
+        /// <summary>The daily bar bonus: the day's first login announces it (root/task@bonus, DailyBarDue until paid),
+        /// DailyBarBonus_pre shows it on entering a machine and the next spin credits it.</summary>
+        public long DailyBarBonus = 10000;
+        public DateTime LastDailyBar = DateTime.Today.AddDays(-1);
+        public long DailyBarDue;
+
         /// <summary>The daily wheel's prizes (ten slots of DailyTurntable_pre); one spin a day.</summary>
         public List<long> WheelPrizes = new List<long> { 5000, 10000, 20000, 8000, 50000, 15000, 30000, 100000, 12000, 25000 };
         public DateTime LastWheelDay = DateTime.MinValue;

@@ -681,6 +681,9 @@ namespace GameServer
             // A granted prop (addprop "id_count") and an earned badge, its bonus credited with the spin.
             string addProp = p.GrantProp();
             Player.Medal badge = p.EarnBadge();
+            // The daily bar bonus the login announced.
+            credit += p.DailyBarDue;
+            p.DailyBarDue = 0;
             p.Coins += credit - cost;
             string sendCoin = cost > 0 ? p.OfferSendCoin() : null;
             p.CountSpin(m, cost, win);

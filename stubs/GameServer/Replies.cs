@@ -169,9 +169,8 @@ namespace GameServer
         /// LevelDB.FundInfo_CallBackFalse (root/fund), LevelDB.CardInfo_CallBack (root/cards), LevelDB.PropsInfo_CallBack (root/props),
         /// LevelDB.Ctrls_CallBack (root/ctrls) and SettingDB.newInfo_CallBack (root/news). root/win, root/gift,
         /// root/firstPurchase, root/account, root/redirct, root/debug and root/advertiser are left out (off).
-        /// root/task is left out too: SlotsMachineDB.DailyBarFirst would read its bonus into V_DailyBarBonusAll, but
-        /// nothing in the client opens DailyBarBonus_pre to pay it; without the node the client calls
-        /// DailyBar_CallBack(string.Empty).</summary>
+        /// root/task@bonus (SlotsMachineDB.DailyBarFirst) is the day's daily bar bonus, which the next spin pays; without the
+        /// node the client calls DailyBar_CallBack(string.Empty).</summary>
         private static string Loading2(Server s, ReceivedRequest req, Player p)
         {
             string v = req.Get("v");
@@ -181,7 +180,13 @@ namespace GameServer
             if (!string.IsNullOrEmpty(uuid)) p.Uuid = uuid;
             XElement game = E("game", A("version", p.NewestVersion ?? p.GameVersion), A("server", s.Host), A("fbapp", ""), A("fbfans", ""), A("rate", ""));
             if (p.GuideOff) game.Add(A("guide", 1));
-            string xml = Root(game, VipLevels(p), PlayerNode(p), Diams(), E("fund"), E("cards"), PropsNode(p),
+            if (p.LastDailyBar.Date != DateTime.Today)
+            {
+                p.LastDailyBar = DateTime.Today;
+                p.DailyBarDue = p.DailyBarBonus;
+            }
+            XElement task = p.DailyBarDue > 0 ? E("task", A("bonus", p.DailyBarDue)) : null;
+            string xml = Root(game, VipLevels(p), PlayerNode(p), Diams(), E("fund"), E("cards"), PropsNode(p), task,
                 CtrlsNode(p),
                 NewsNodes(p));
             p.IsNew = false;

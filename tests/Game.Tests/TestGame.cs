@@ -20,9 +20,10 @@ public static class TestGame
         Server = GameServer.Server.Start(0);
         // Free spins, scatter picks, respins and jackpots start only when a test asks for them.
         Server.Player.FreeSpinChance = Server.Player.ScatterPickChance = Server.Player.RespinChance = Server.Player.OneJackPotChance = Server.Player.SaveRespinChance = Server.Player.RhinoThunderChance = Server.Player.HotSymbolChance = Server.Player.WinLockRespinChance = Server.Player.CuddlyPlayChance = Server.Player.RagingBuffaloChance = Server.Player.FredsMisChance = Server.Player.WildPropChance = Server.Player.WildRoseChance = Server.Player.VampireMoneyChance = Server.Player.OnceJackPotChance = Server.Player.MedusaRespinChance = Server.Player.ReSpinNewChance = Server.Player.AlightChance = Server.Player.TwoBirdWildChance = Server.Player.JumpWildChance = Server.Player.CompassWildChance = Server.Player.BigRankWildChance = Server.Player.BigIconChance = Server.Player.MultIconFlyChance = Server.Player.UnicornMagicChance = Server.Player.StandWildChance = Server.Player.ChangeWildChance = Server.Player.CloneChance = Server.Player.IconWildChance = Server.Player.NtoNWildChance = Server.Player.RevealChance = Server.Player.ShootWildChance = Server.Player.MiddleBigIconChance = Server.Player.JackPotChance = Server.Player.PositionBonusChance = Server.Player.CombBlockChance = Server.Player.BigIconAdminChance = Server.Player.MiniGameChance = Server.Player.AllJackPotChance = Server.Player.PoseidonChance = Server.Player.MinersGoldChance = Server.Player.MedusaGameChance = Server.Player.MoveBarGameChance = Server.Player.SurfCashChance = Server.Player.GemGameChance = Server.Player.GloriousPlayChance = Server.Player.WinMultiplyChance = Server.Player.LuckySpinChance = 0;
-        // No welcome-back coins, the day's five-day bonus collected: the hourly claim offers COLLECT.
+        // No welcome-back coins, the day's five-day and daily bar bonuses collected: the hourly claim offers COLLECT.
         Server.Player.WelcomeBackCoins = 0;
         Server.Player.LastDayBonus = System.DateTime.Today;
+        Server.Player.LastDailyBar = System.DateTime.Today;
         // Seeded reels: a random five of a kind (whose pop-up waits for a tap) cannot stop a test's spins.
         Server.Player.Random = new System.Random(3);
         if (setup != null) setup(Server.Player);
