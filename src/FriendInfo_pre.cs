@@ -3,7 +3,7 @@ using Facebook.Unity;
 
 /// <summary>
 /// One received gift in the gift panel, filled from BagDB by index; its button claims the gift
-/// through the father GiftSystem_pre.
+/// through the father GiftSystem_pre, its second button (btn2) every gift at once.
 /// </summary>
 public class FriendInfo_pre : ViewBase
 {
@@ -13,6 +13,7 @@ public class FriendInfo_pre : ViewBase
     public UILabel BonusNum;
     public UILabel TimeLab;
     public UILabel BtnLab;
+    public UILabel BtnLab2;
     public BoxCollider BtnBox;
 
     private GiftSystem_pre m_parentScr;
@@ -41,6 +42,7 @@ public class FriendInfo_pre : ViewBase
         }
         TimeLab.text = m_BagInfo.Time;
         BtnLab.text = m_BagInfo.Btn;
+        BtnLab2.text = m_BagInfo.Btn2;
     }
 
     /// <summary>
@@ -88,5 +90,17 @@ public class FriendInfo_pre : ViewBase
             return;
         }
         m_parentScr.GetBouns(m_BagInfo.Id, 0);
+    }
+
+    /// <summary>
+    /// Claims every gift in the bag (op 1).
+    /// </summary>
+    private void OnClickButton2()
+    {
+        if (m_BagInfo == null)
+        {
+            return;
+        }
+        m_parentScr.GetBouns(m_BagInfo.Id, 1);
     }
 }

@@ -589,18 +589,17 @@ public class GiftSystem_pre : ViewBase, AlertHandler, EventHandler
 		{
 			GiftsSelectAll.enabled = true;
 			m_FBIDRealGiftsList.Clear();
-			// The loop moves forward only through m_nowSendNumGo. OnClickAdd is expected to call
-			// back into OnAddGifts, which increments it and adds the id.
+			// OnClickAdd calls back into OnAddGifts, which increments m_nowSendNumGo and adds the id;
+			// friends already gifted today are passed over.
 			int len = (m_nowSendNum < m_FBIDGiftsList.Count) ? m_nowSendNum : m_FBIDGiftsList.Count;
 			m_nowSendNumGo = 0;
-			while (m_nowSendNumGo < len)
+			for (int i = 0; i < m_GiftsInfoScr.Count && m_nowSendNumGo < len; i++)
 			{
-				if (m_GiftsInfoScr[m_nowSendNumGo].m_isSend == "true")
+				if (m_GiftsInfoScr[i].m_isSend == "true")
 				{
-					len--;
 					continue;
 				}
-				m_GiftsInfoScr[m_nowSendNumGo].OnClickAdd();
+				m_GiftsInfoScr[i].OnClickAdd();
 			}
 		}
 	}
@@ -852,21 +851,18 @@ public class GiftSystem_pre : ViewBase, AlertHandler, EventHandler
 			CanNotSendMsg.gameObject.SetActive(false);
 			CanSendMsg.SetActive(true);
 		}
-		// Pre-selection covers at most the first min(remaining, friend count) entries.
+		// Pre-selection picks at most min(remaining, friend count) friends not yet gifted today.
 		// m_GiftsInfoScr and m_FBIDGiftsList are read at the same index, so they stay aligned only
 		// while every created item had a GiftsInfo_pre component.
 		int len = (m_nowSendNum < m_FBIDGiftsList.Count) ? m_nowSendNum : m_FBIDGiftsList.Count;
 		m_nowSendNumGo = 0;
-		while (m_nowSendNumGo < len)
+		for (int i = 0; i < m_FBIDGiftsList.Count && m_nowSendNumGo < len; i++)
 		{
-			// Friends already gifted today ("true") are skipped, but they still count toward len.
-			// With 7 remaining and 2 of the first 7 already sent, only 5 friends end up
-			// pre-selected.
-			if (m_GiftsInfoScr[m_nowSendNumGo].m_isSend == "false")
+			if (m_GiftsInfoScr[i].m_isSend == "false")
 			{
-				m_FBIDRealGiftsList.Add(m_FBIDGiftsList[m_nowSendNumGo]);
+				m_FBIDRealGiftsList.Add(m_FBIDGiftsList[i]);
+				m_nowSendNumGo++;
 			}
-			m_nowSendNumGo++;
 		}
 
 		GiftsDragPanel.verticalScrollBar.scrollValue = 0;

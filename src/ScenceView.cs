@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The lobby's view, on its "Camera" object: asks the server for the lobby's data when the lobby
 /// opens and hands the reply to the data classes (and welcomes a returning player back with the login's coins), then asks for the jackpot and tournament notices
-/// again each minute the lobby stays open.
+/// again each minute the lobby stays open; its gift button opens the gift panel.
 /// </summary>
 public class ScenceView : ViewBase
 {
@@ -82,6 +82,14 @@ public class ScenceView : ViewBase
     public void CoinsIconOpen(bool IsOpen)
     {
         CoinsIcon.SetActive(IsOpen);
+    }
+
+    /// <summary>
+    /// The lobby's gift button: the gift panel (GiftSystem_pre) on its collect tab.
+    /// </summary>
+    void OnClickGift()
+    {
+        m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.GiftSystem, "0");
     }
 
     /// <summary>

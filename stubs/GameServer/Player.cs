@@ -379,6 +379,20 @@ namespace GameServer
         public int Index;
         public string Title;
         public string Msg;
+        /// <summary>A link the message's button opens (href), with the button's text (hreft); none when null.</summary>
+        public string Url;
+        public string BtnName;
+        public DateTime Time = DateTime.Now;
+    }
+
+    /// <summary>A friend the player may send a gift to, once a day.</summary>
+    public class Friend
+    {
+        public string Id;
+        public string FBId;
+        public string Name;
+        public int Level = 1;
+        public bool Sent;
     }
 
     public class Tournament
@@ -590,8 +604,15 @@ namespace GameServer
         public long TasksTotalBonus = 10000;
         public bool TasksTotalCollected;
 
-        public List<Gift> Gifts = new List<Gift> { new Gift { Id = 1, Msg = "Welcome gift", Coins = 1000 } };
-        public List<NewsItem> News = new List<NewsItem> { new NewsItem { Index = 1, Title = "Welcome", Msg = "Welcome to the slots!" } };
+        public List<Gift> Gifts = new List<Gift> { new Gift { Id = 1, Msg = "Welcome gift", Coins = 1000 },
+            new Gift { Id = 2, From = "Anna", Msg = "Anna sent you coins", Coins = 500 } };
+        public List<Friend> Friends = new List<Friend> { new Friend { Id = "200001", FBId = "10001", Name = "Anna", Level = 12 },
+            new Friend { Id = "200002", FBId = "10002", Name = "Ben", Level = 8 }, new Friend { Id = "200003", FBId = "10003", Name = "Cleo", Level = 3 } };
+        /// <summary>Gifts the player may send a day (friends@all); each is GiftToSend coins.</summary>
+        public int GiftSendsPerDay = 10;
+        public long GiftToSend = 1000;
+        public List<NewsItem> News = new List<NewsItem> { new NewsItem { Index = 1, Title = "Welcome", Msg = "Welcome to the slots!" },
+            new NewsItem { Index = 2, Title = "Join us", Msg = "Meet other players on our page.", Url = "http://slots.example/fans", BtnName = "VISIT" } };
         public Tournament Tournament = new Tournament();
 
         /// <summary>Draws the reels; set a seeded one for repeatable spins.</summary>

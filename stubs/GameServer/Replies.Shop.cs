@@ -1,5 +1,6 @@
 // The game's server stand-in: replies for ShopDB and the shop views (the catalogue; every purchase is answered
 // as not paid), BagDB and FriendGiftDB (gifts and friends) and FBHelper.
+using System.Collections.Generic;
 using System.Xml.Linq;
 
 namespace GameServer
@@ -41,45 +42,69 @@ namespace GameServer
         // ---- BagDB, FriendGiftDB ----
 
         /// <summary>BagDB.BagInfo_CallBack: one root/bag per gift (i, bid, type, from, aid, btype, msg, dt, btn
-        /// required; coins, bonus optional). No rate, slot or pay offer.</summary>
+        /// required; coins, bonus, btn2 optional). No rate, slot or pay offer.</summary>
         private static string GiftList(Server s, ReceivedRequest req, Player p)
         {
             XElement root = E("root");
             foreach (Gift g in p.Gifts)
                 root.Add(E("bag", A("i", g.Id), A("bid", g.Id), A("type", 1), A("from", g.From), A("aid", "0"), A("btype", 1),
                     A("msg", g.Msg), A("coins", g.Coins), A("dt", g.Time.ToString("yyyy-MM-dd HH:mm")), A("btn", "Collect"),
-                    A("bonus", g.Coins)));
+                    A("btn2", "Collect All"), A("bonus", g.Coins)));
             return Xml(root);
         }
 
-        /// <summary>BagDB.F_GetGiftById posts bid and op; BagDB.RecvGift_CallBack pays on root/result@suc="0"
-        /// (bonus, plg, diam). FriendGiftDB.F_CollectGift posts gid; its Collect_CallBack reads a top-level
-        /// result@suc,plg (plg set as the coins).</summary>
+        /// <summary>BagDB.F_GetGiftById posts bid and op (0 that gift, 1 every gift); BagDB.RecvGift_CallBack pays on
+        /// root/result@suc="0" (bonus, plg, diam). FriendGiftDB.F_CollectGift posts gid; its Collect_CallBack reads a
+        /// top-level result@suc,plg (plg set as the coins).</summary>
         private static string CollectGift(Server s, ReceivedRequest req, Player p)
         {
             if (req.Get("bid") == null) return Xml(E("result", A("suc", 1), A("plg", p.Coins)));
             int id = Int(req, "bid", -1);
-            Gift gift = p.Gifts.Find(g => g.Id == id);
-            if (gift == null) return Root(E("result", A("suc", 1)));
-            p.Gifts.Remove(gift);
-            p.Coins += gift.Coins;
-            p.TrackCoins("Gift from " + gift.From, gift.Coins);
-            return Root(E("result", A("suc", 0), A("bonus", gift.Coins), A("plg", p.Coins), A("diam", p.Diamonds)));
+            List<Gift> gifts = Int(req, "op", 0) == 1 ? new List<Gift>(p.Gifts) : p.Gifts.FindAll(g => g.Id == id);
+            if (gifts.Count == 0) return Root(E("result", A("suc", 1)));
+            long bonus = 0;
+            foreach (Gift gift in gifts)
+            {
+                p.Gifts.Remove(gift);
+                p.Coins += gift.Coins;
+                p.TrackCoins("Gift from " + gift.From, gift.Coins);
+                bonus += gift.Coins;
+            }
+            return Root(E("result", A("suc", 0), A("bonus", bonus), A("plg", p.Coins), A("diam", p.Diamonds)));
         }
 
-        /// <summary>BagDB.F_SendGiftsFriend posts friend and gid and reads root/result@suc; FriendGiftDB posts
-        /// fid and reads a top-level result@suc. There are no friends, so nothing is sent.</summary>
+        /// <summary>BagDB.F_SendGiftsFriend posts friend (player ids, comma-joined) and gid and reads root/result@suc,
+        /// 1 = sent: each friend not yet sent to today, within the day's GiftSendsPerDay, is marked sent. FriendGiftDB
+        /// posts fid and reads a top-level result@suc.</summary>
         private static string SendGift(Server s, ReceivedRequest req, Player p)
         {
             if (req.Get("fid") != null) return Xml(E("result", A("suc", 1)));
-            return Root(E("result", A("suc", 0)));
+            int sent = 0;
+            foreach (string id in (req.Get("friend") ?? "").Split(','))
+            {
+                Friend f = p.Friends.Find(x => x.Id == id);
+                if (f == null || f.Sent || p.Friends.FindAll(x => x.Sent).Count >= p.GiftSendsPerDay) continue;
+                f.Sent = true;
+                sent++;
+            }
+            return Root(E("result", A("suc", sent > 0 ? 1 : 0)));
         }
 
-        /// <summary>BagDB.SendGifts_CallBack: root/friends@all,has,inviteBonus (no players, no gifts to send);
+        /// <summary>BagDB.SendGifts_CallBack: root/friends@all,has,inviteBonus with a player (id, aid, acc, lvl,
+        /// vipid, sort, isSend) per friend, and root/gift@i,gid,gtype,gvalue, the gift sent;
         /// FriendGiftDB.IsSend_CallBack: root/gif@num.</summary>
         private static string Friends(Server s, ReceivedRequest req, Player p)
         {
-            return Root(E("friends", A("all", 10), A("has", 0), A("inviteBonus", 0)), E("gif", A("num", 0)));
+            int has = p.Friends.FindAll(f => f.Sent).Count;
+            XElement friends = E("friends", A("all", p.GiftSendsPerDay), A("has", has), A("inviteBonus", 0));
+            for (int i = 0; i < p.Friends.Count; i++)
+            {
+                Friend f = p.Friends[i];
+                friends.Add(E("player", A("id", f.Id), A("aid", f.FBId), A("acc", f.Name), A("lvl", f.Level), A("vipid", 0),
+                    A("sort", i + 1), A("isSend", f.Sent ? "true" : "false")));
+            }
+            return Root(friends, E("gift", A("i", 1), A("gid", 1), A("gtype", 1), A("gvalue", p.GiftToSend)),
+                E("gif", A("num", p.GiftSendsPerDay - has)));
         }
 
         // ---- FBHelper ----

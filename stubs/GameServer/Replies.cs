@@ -256,12 +256,18 @@ namespace GameServer
                 E("diam", A("diam", 60), A("pid", "diam_60"), A("price", "4.99")));
         }
 
-        /// <summary>SettingDB.newInfo_CallBack: root/news@index,title,msg,stu (time optional).</summary>
+        /// <summary>SettingDB.newInfo_CallBack: root/news@index,title,msg,stu (time optional, "y_M_d_H_m_s"; href with
+        /// its button's hreft optional).</summary>
         private static List<XElement> NewsNodes(Player p)
         {
             List<XElement> list = new List<XElement>();
             foreach (NewsItem n in p.News)
-                list.Add(E("news", A("index", n.Index), A("title", n.Title), A("msg", n.Msg), A("stu", 1), A("time", "0_0_0_0_0_0")));
+            {
+                XElement news = E("news", A("index", n.Index), A("title", n.Title), A("msg", n.Msg), A("stu", 1),
+                    A("time", n.Time.ToString("yyyy_M_d_H_m_s", CultureInfo.InvariantCulture)));
+                if (n.Url != null) news.Add(A("href", n.Url), A("hreft", n.BtnName));
+                list.Add(news);
+            }
             return list;
         }
 
