@@ -38,6 +38,10 @@ public class ControlMgr : MonoBehaviour
         dataMgr.transform.parent = transform;
         m_DBMgr = dataMgr.AddComponent<DataBaseMgr>();
         m_PhoneHelper = dataMgr.AddComponent<PhoneHelper>();
+        // The "please wait" overlay a support mail shows while the log is sent (no art).
+        m_PhoneHelper.WaitForObj = new GameObject("WaitForObj");
+        m_PhoneHelper.WaitForObj.transform.parent = dataMgr.transform;
+        m_PhoneHelper.WaitForObj.SetActive(false);
         dataMgr.AddComponent<OutLog>();
         m_WebHelper = gameObject.AddComponent<WebHelper>();
         m_ResHelper = gameObject.AddComponent<ResHelper>();

@@ -89,6 +89,8 @@ public class SettingSelPanel_pre : ViewBase
                 dateInt.Add(int.Parse(tempStr[i]));
             }
             DateTime temp2 = new DateTime(dateInt[0], dateInt[1], dateInt[2], dateInt[3], dateInt[4], dateInt[5]);
+            // The mark shows when the newest mail came after the inbox was last opened.
+            IsNewInBox.enabled = temp2 > temp;
         }
     }
 

@@ -66,6 +66,8 @@ public class VipShowInfo_pre : ViewBase, AlertHandler, EventHandler
             lastPos = Input.mousePosition;
             currentPos = Input.mousePosition;
             timer = 0;
+            // A new press is a new swipe, so one the same way as the last turns a page again.
+            currentVector = slideVector.nullVector;
         }
 
         if (Input.GetMouseButton(0))
@@ -77,8 +79,6 @@ public class VipShowInfo_pre : ViewBase, AlertHandler, EventHandler
             {
                 if (currentPos.x < lastPos.x - 10f)
                 {
-                    // currentVector is never reset to nullVector here, so two swipes in a row in
-                    // the same direction only turn one page.
                     if(currentVector == slideVector.left)
                         return;
                     lastVector = slideVector.left;
@@ -647,9 +647,8 @@ public class VipShowInfo_pre : ViewBase, AlertHandler, EventHandler
         // VipLevelUpExp[n] is the total points needed for level n. The array needs an entry at
         // VipLevel+1; NextVipCard reads level+2.
         NextVipExp.text = (m_NowVip.VipLevelUpExp[m_NowVip.VipLevel + 1] - m_NowVip.VipPoint).ToString("n0");
-        // Example: thresholds 1000 and 3000 with 1500 points give (1500-1000)/3000 ≈ 0.17. The
-        // divisor is the full next threshold, not the size of the gap.
-        VipExpSlider.sliderValue = (float)(m_NowVip.VipPoint - m_NowVip.VipLevelUpExp[m_NowVip.VipLevel]) / (float)m_NowVip.VipLevelUpExp[m_NowVip.VipLevel + 1];
+        // Example: thresholds 1000 and 3000 with 1500 points give (1500-1000)/(3000-1000) = 0.25.
+        VipExpSlider.sliderValue = (float)(m_NowVip.VipPoint - m_NowVip.VipLevelUpExp[m_NowVip.VipLevel]) / (float)(m_NowVip.VipLevelUpExp[m_NowVip.VipLevel + 1] - m_NowVip.VipLevelUpExp[m_NowVip.VipLevel]);
         // A non-zero fill is raised to at least 10% so that it stays visible.
         if (VipExpSlider.sliderValue > 0 && VipExpSlider.sliderValue < 0.1f)
         {

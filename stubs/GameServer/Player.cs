@@ -23,6 +23,8 @@ namespace GameServer
         public int UnlockVip;
         /// <summary>The least bet taken (VIP machines); 0 for none. The lobby offers only the bets from it up.</summary>
         public long MinBet;
+        /// <summary>A high-roller machine (in 4): entering it shows the high-roller notice until it is ticked away.</summary>
+        public bool HighRoller;
         /// <summary>Tournament machines: 0 daily, 1 season (the lobby tile's race type).</summary>
         public int RaceType;
         /// <summary>The Player.JackpotPools id this machine shows and feeds; 0 for none.</summary>
@@ -379,6 +381,8 @@ namespace GameServer
         public int Index;
         public string Title;
         public string Msg;
+        /// <summary>When it was posted (sent as year_month_day_hour_minute_second).</summary>
+        public DateTime Time = DateTime.Now;
     }
 
     public class Tournament
@@ -585,6 +589,8 @@ namespace GameServer
         public long Spins;
         public long FreeSpinsWon;
         public long MiniGamesPlayed;
+        /// <summary>The summary the quit dialog shows (getLobbyInfo's root/exit): free spins, big wins, badges, VIP points, cash back.</summary>
+        public int ExitFreeSpins, ExitBigWins, ExitBadges, ExitVp, ExitCashBack;
 
         public List<DailyTask> Tasks = NewTasks();
         public long TasksTotalBonus = 10000;

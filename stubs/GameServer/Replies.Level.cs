@@ -141,7 +141,7 @@ namespace GameServer
             }
             e.Add(A("res", m.Name + ".zip"), A("si", icon + ".png"), A("f", 0), A("fn", 0), A("fb", 0), A("g", m.MiniGamesLeft),
                 A("rq", m.UnlockVip > 0 ? 2 : 0), A("a", m.UnlockVip > 0 ? m.UnlockVip : m.UnlockLevel), A("d", m.LastBet),
-                A("io", m.IsOpenFor(p) ? 1 : 0), A("sv", m.NeedVersion), A("in", 0), A("r", m.Lines));
+                A("io", m.IsOpenFor(p) ? 1 : 0), A("sv", m.NeedVersion), A("in", m.HighRoller ? 4 : 0), A("r", m.Lines));
             if (m.BetTiers != null) e.Add(A("btc", m.BetTiers));
             if (m.MiniGameScene) e.Add(A("sh", "0,0,0,0,1"));
             Tournament t = p.Tournament;

@@ -14,7 +14,7 @@ namespace GameServer
         /// root/activities/activity (none), root/ctrls, root/propagandas/propaganda: SettingDB.PreferentialInfo_CallBack2
         /// (the last through Propaganda_CallBack); root/aPurchases/aPurchase: SettingDB.ActivityPurchases_CallBack;
         /// root/simpleQuest, root/megawinQuest: LevelDB.QuestInfoAll_CallBack (its other six quest nodes absent:
-        /// off); root/exit: LevelDB.ExitInfo_CallBack (all 0); root/interstitials (no interstitial):
+        /// off); root/exit: LevelDB.ExitInfo_CallBack (the player's Exit* summary); root/interstitials (no interstitial):
         /// SettingDB.Interstitials_CallBack; no root/first: SettingDB.FirstBuy_CallBack (no first-buy offer);
         /// root/pools/pool and root/pools/notice: MissionDB.JackPot_CallBack2 (the same as getJackpot);
         /// root/signMega@megagold: LevelDB.DayBonus_CallBack (the daily wheel's prizes); root/medals: LevelDB.GetBadge_CallBack
@@ -25,7 +25,7 @@ namespace GameServer
             root.Add(E("activities"), CtrlsNode(p), Propagandas(s, p));
             root.Add(ActivityPurchases());
             root.Add(QuestNodes(s, p));
-            root.Add(E("exit", A("freespin", 0), A("bigwin", 0), A("badges", 0), A("vp", 0), A("cashback", 0)));
+            root.Add(E("exit", A("freespin", p.ExitFreeSpins), A("bigwin", p.ExitBigWins), A("badges", p.ExitBadges), A("vp", p.ExitVp), A("cashback", p.ExitCashBack)));
             root.Add(E("interstitials"));
             root.Add(E("pools", PoolNodes(p), NoticeNodes(p.JackpotNotices)));
             root.Add(E("signMega", A("megagold", Join(p.WheelPrizes))));

@@ -234,7 +234,7 @@ namespace GameServer
 
         /// <summary>VIPDB.VipInfo_CallBack: root/vipLvls@lvl,vp and one vipLvl per level, in level order from 0
         /// (VipLevelUpExp is filled by position and read by level). hourlyBonus..tournamentPrize are fractions,
-        /// earlyAccess and hourlyCocktail sprite names (VipShowInfo_pre.SetPersonal).</summary>
+        /// earlyAccess and hourlyCocktail sprite names without '_', as the client splits the row on it (VipShowInfo_pre.SetPersonal).</summary>
         private static XElement VipLevels(Player p)
         {
             XElement e = E("vipLvls", A("lvl", p.VipLevel), A("vp", p.VipPoints));
@@ -243,7 +243,7 @@ namespace GameServer
                 string f = (i * 0.1).ToString("0.0", CultureInfo.InvariantCulture);
                 e.Add(E("vipLvl", A("lvl", i), A("vp", p.VipThresholds[i]), A("hourlyBonus", f), A("dailyBonus", f),
                     A("cashBack", f), A("purchase", f), A("lvlupBonus", f), A("tournamentPrize", f),
-                    A("earlyAccess", "vip_ea_" + i), A("hourlyCocktail", "vip_hc_" + i)));
+                    A("earlyAccess", "vipEa" + i), A("hourlyCocktail", "vipHc" + i)));
             }
             return e;
         }
@@ -261,7 +261,7 @@ namespace GameServer
         {
             List<XElement> list = new List<XElement>();
             foreach (NewsItem n in p.News)
-                list.Add(E("news", A("index", n.Index), A("title", n.Title), A("msg", n.Msg), A("stu", 1), A("time", "0_0_0_0_0_0")));
+                list.Add(E("news", A("index", n.Index), A("title", n.Title), A("msg", n.Msg), A("stu", 1), A("time", n.Time.ToString("yyyy_M_d_H_m_s", CultureInfo.InvariantCulture))));
             return list;
         }
 

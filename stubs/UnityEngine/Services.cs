@@ -151,7 +151,14 @@ namespace UnityEngine
                     if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
                 }
             }
-            if (type == typeof(Object) || type == typeof(GameObject)) return Engine.LoadPrefab(path);
+            if (type == typeof(Object) || type == typeof(GameObject)) { Object prefab = Engine.LoadPrefab(path); if (prefab != null || type == typeof(GameObject)) return prefab; }
+            // An image file there (a blank placeholder of the game's art) loads as a texture named after its path.
+            if (type.IsAssignableFrom(typeof(Texture2D)) && File.Exists(Path.Combine(Root, path + ".png")))
+            {
+                Texture2D tex = new Texture2D { name = Path.GetFileName(path) };
+                tex.LoadImage(File.ReadAllBytes(Path.Combine(Root, path + ".png")));
+                return tex;
+            }
             // Art that isn't here: a component asset (an atlas, say) is a blank placeholder named after its path.
             if (typeof(Component).IsAssignableFrom(type) && Engine.IsStandIn(type)) return Engine.BlankAsset(Path.GetFileName(path), type);
             return null;
