@@ -237,10 +237,10 @@ public class ShopNew2_pre : ViewBase, AlertHandler, EventHandler
             // VipLevelUpExp is indexed from VipLevel to VipLevel + 1, so the table needs an entry
             // past the current level.
             NextVipExp.text = (VI.VipLevelUpExp[VI.VipLevel + 1] - VI.VipPoint).ToString("n0");
-            // Points above the current threshold divided by the next threshold. Thresholds 1000
-            // and 5000 with 1800 points give 800 / 5000 = 0.16.
+            // Points above the current threshold divided by the gap to the next. Thresholds 1000
+            // and 5000 with 1800 points give 800 / 4000 = 0.2.
             VipExpSlider.sliderValue =
-              (float)(VI.VipPoint - VI.VipLevelUpExp[VI.VipLevel]) / (float)VI.VipLevelUpExp[VI.VipLevel + 1];
+              (float)(VI.VipPoint - VI.VipLevelUpExp[VI.VipLevel]) / (float)(VI.VipLevelUpExp[VI.VipLevel + 1] - VI.VipLevelUpExp[VI.VipLevel]);
             // Any non-zero progress shows at least 0.1 so the fill stays visible; exactly 0 stays
             // empty.
             if (VipExpSlider.sliderValue > 0 && VipExpSlider.sliderValue < 0.1f)
