@@ -1,7 +1,9 @@
 // Stand-in for the Facebook SDK (Facebook.Unity): sign-in is not rebuilt. One local user signs in
 // (FB.LocalUserId, "Local Player", a local token); the graph queries the game makes (me?fields=...,
-// friends, invitable_friends, likes, <id>/picture) are answered as for that user with no friends;
-// invites and shares succeed. As on the phone, the SDK's answers come back on a later frame (through
+// friends, invitable_friends, likes, <id>/picture) are answered from that user's local profile: its
+// friends (FB.Friends), the pages it likes (FB.LikedPages), pictures as blank PNG files written under
+// Application.persistentDataPath; the login dialog signs in unless FB.CancelLogin is set (the user
+// closing it); invites and shares succeed. As on the phone, the SDK's answers come back on a later frame (through
 // a persistent object "FacebookStandIn" that runs them in its Update), never inside the call. The
 // sign-in is kept in a file under Application.persistentDataPath, as the phone keeps its token, and
 // the SDK's state lives as long as its object (Engine.Reset starts it afresh). Every call is recorded
@@ -63,6 +65,16 @@ namespace Facebook.Unity
         public const string LocalToken = "LOCAL-ACCESS-TOKEN-10000000000001";
         const string LoginFile = "FacebookLogin.txt";
 
+        /// <summary>The local user's friends, id to name (the profile's; not part of the SDK's API).</summary>
+        public static readonly Dictionary<string, string> Friends = new Dictionary<string, string>
+        {
+            { "10000000000002", "Ann Lee" }, { "10000000000003", "Bob Stone" }, { "10000000000004", "Cal Reyes" }
+        };
+        /// <summary>The names of the pages the local user likes (the profile's; not part of the SDK's API).</summary>
+        public static readonly List<string> LikedPages = new List<string>();
+        /// <summary>When set, the login dialog is closed by the user: the login answers cancelled (not part of the SDK's API).</summary>
+        public static bool CancelLogin;
+
         /// <summary>Every call the game made to the SDK, in order (not part of the SDK's API; for tests).</summary>
         public static readonly List<FBCall> Calls = new List<FBCall>();
         static long s_NextRequestId = 100000000000001;
@@ -89,6 +101,11 @@ namespace Facebook.Unity
             StandIn s = State(true);
             s.Later(() =>
             {
+                if (CancelLogin)
+                {
+                    callback?.Invoke(new Result("{\"cancelled\":true}") { Cancel = true });
+                    return;
+                }
                 s.Token = NewToken(granted);
                 Directory.CreateDirectory(Application.persistentDataPath);
                 File.WriteAllText(LoginPath, LocalUserId);
@@ -182,7 +199,9 @@ namespace Facebook.Unity
             {
                 int w = args.TryGetValue("width", out string ws) && int.TryParse(ws, out int wi) ? wi : 50;
                 int h = args.TryGetValue("height", out string hs) && int.TryParse(hs, out int hi) ? hi : w;
-                return new Result("") { Texture = new Texture2D(w, h) { name = parts[0] } };
+                Texture2D t = new Texture2D(w, h) { name = parts[0] };
+                t.LoadImage(File.ReadAllBytes(PicturePath(parts[0])));
+                return new Result("") { Texture = t };
             }
             if (parts.Length >= 1 && (parts[0] == "me" || parts[0] == LocalUserId))
             {
@@ -220,15 +239,42 @@ namespace Facebook.Unity
                 case "picture":
                     return new Dictionary<string, object>
                     {
-                        { "data", new Dictionary<string, object> { { "is_silhouette", true }, { "url", "/" + LocalUserId + "/picture" }, { "width", 50L }, { "height", 50L } } }
+                        { "data", new Dictionary<string, object> { { "is_silhouette", true }, { "url", PicturePath(LocalUserId) }, { "width", 50L }, { "height", 50L } } }
                     };
                 case "friends":
-                    return new Dictionary<string, object> { { "data", new List<object>() }, { "summary", new Dictionary<string, object> { { "total_count", 0L } } } };
+                    return new Dictionary<string, object> { { "data", FriendList(false) }, { "summary", new Dictionary<string, object> { { "total_count", (long)Friends.Count } } } };
                 case "invitable_friends":
+                    return new Dictionary<string, object> { { "data", FriendList(true) } };
                 case "likes":
-                    return new Dictionary<string, object> { { "data", new List<object>() } };
+                    return new Dictionary<string, object> { { "data", LikedPages.Select((page, i) => (object)new Dictionary<string, object> { { "id", (200000000000001L + i).ToString() }, { "name", page } }).ToList() } };
                 default: return null;
             }
+        }
+
+        /// <summary>The profile's friends; with their pictures for invitable_friends (whose ids are invite tokens).</summary>
+        static List<object> FriendList(bool withPicture)
+        {
+            var list = new List<object>();
+            foreach (KeyValuePair<string, string> f in Friends)
+            {
+                var friend = new Dictionary<string, object> { { "id", f.Key }, { "name", f.Value }, { "first_name", f.Value.Split(' ')[0] } };
+                if (withPicture) friend["picture"] = new Dictionary<string, object> { { "data", new Dictionary<string, object> { { "is_silhouette", true }, { "url", PicturePath(f.Key) } } } };
+                list.Add(friend);
+            }
+            return list;
+        }
+
+        /// <summary>A user's picture: a blank 50x50 PNG file, written on first use.</summary>
+        static string PicturePath(string id)
+        {
+            string dir = Path.Combine(Application.persistentDataPath, "FacebookPictures");
+            string path = Path.Combine(dir, id + ".png");
+            if (!File.Exists(path))
+            {
+                Directory.CreateDirectory(dir);
+                File.WriteAllBytes(path, new Texture2D(50, 50).EncodeToPNG());
+            }
+            return path;
         }
 
         sealed class Result : ILoginResult, IGraphResult, IAppRequestResult, IShareResult
@@ -240,7 +286,8 @@ namespace Facebook.Unity
             }
             public string Error { get; private set; }
             public string RawResult { get; }
-            public bool Cancelled { get { return false; } }
+            public bool Cancelled { get { return Cancel; } }
+            public bool Cancel;
             public AccessToken AccessToken { get { return Token; } }
             public AccessToken Token;
             public Texture2D Texture { get; set; }

@@ -573,6 +573,14 @@ namespace GameServer
 
         public long FbLikeBonus = 5000;
         public bool FbLiked;
+        /// <summary>The Facebook bonus a shared link brings (`fb` offers it under FacebookBonusBid, `getfb` pays it
+        /// once); 0 for none (expired).</summary>
+        public long FacebookBonus = 20000;
+        public string FacebookBonusBid = "fb1";
+        public bool FacebookBonusCollected;
+        /// <summary>The friends invited (getInviteFriend's "invite", Facebook ids) and the shares posted (getFBShare).</summary>
+        public List<string> InvitedFriends = new List<string>();
+        public int FbShares;
         /// <summary>The piggy bank: its product (no '_' in it: the lobby banner joins the fields with '_'),
         /// price, the coins saved, the multiplier a purchase pays them with, and the VIP points it gives.</summary>
         public string PiggyPid = "piggy1";

@@ -127,5 +127,25 @@ namespace GameServer
         {
             return Xml(E("result", A("winplayers", ""), A("history", ""), A("range", "")));
         }
+
+        /// <summary>SettingDB.StartFacebookBonus_CallBackEff: root/result@coins, bid, desc while the bonus is due
+        /// (event "0"); none left gives an empty root (event "1", expired).</summary>
+        private static string FacebookBonus(Server s, ReceivedRequest req, Player p)
+        {
+            if (p.FacebookBonus <= 0 || p.FacebookBonusCollected) return Root();
+            return Root(E("result", A("coins", p.FacebookBonus), A("bid", p.FacebookBonusBid), A("desc", "Facebook Bonus")));
+        }
+
+        /// <summary>SettingDB.GetFacebookBonus_CallBackEff: root/result@suc "true", gold (the bonus) and plg (the coins
+        /// after it), paid once for its bid; else suc "false" (event "3").</summary>
+        private static string GetFacebookBonus(Server s, ReceivedRequest req, Player p)
+        {
+            if (p.FacebookBonus <= 0 || p.FacebookBonusCollected || req.Get("bid") != p.FacebookBonusBid)
+                return Root(E("result", A("suc", "false")));
+            p.FacebookBonusCollected = true;
+            p.Coins += p.FacebookBonus;
+            p.TrackCoins("Facebook Bonus", p.FacebookBonus);
+            return Root(E("result", A("suc", "true"), A("gold", p.FacebookBonus), A("plg", p.Coins)));
+        }
     }
 }

@@ -87,7 +87,16 @@ namespace GameServer
         /// <summary>FBHelper.FbShare_CallBack: root/result@flag, 1 = recorded.</summary>
         private static string FbShare(Server s, ReceivedRequest req, Player p)
         {
+            p.FbShares++;
             return Root(E("result", A("flag", 1)));
+        }
+
+        /// <summary>getInviteFriend: "invite", the invited friends' ids joined by ','; FriendGiftDB.Invite_CallBack reads nothing.</summary>
+        private static string InviteFriend(Server s, ReceivedRequest req, Player p)
+        {
+            foreach (string id in (req.Get("invite") ?? "").Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
+                if (!p.InvitedFriends.Contains(id)) p.InvitedFriends.Add(id);
+            return Root();
         }
     }
 }

@@ -56,8 +56,8 @@ namespace GameServer
             { "timeBar", TimeBar },                // SlotsMachineDB.TimeBar_CallBack
             { "speacial", MiniGame },              // RedoubleDB.MiniInfo_CallBack, AlightBonus_pre.MiniInfo_CallBack
             // SettingDB and the views around it
-            { "fb", Empty },                       // SettingDB.StartFacebookBonus_CallBackEff: no bonus (event "1")
-            { "getfb", Empty },                    // SettingDB.GetFacebookBonus_CallBackEff (event "3")
+            { "fb", FacebookBonus },               // SettingDB.StartFacebookBonus_CallBackEff
+            { "getfb", GetFacebookBonus },         // SettingDB.GetFacebookBonus_CallBackEff
             { "ranking", Ranking },                // SettingDB.AllPlayerRank_CallBack1
             { "getNews", News },                   // SettingDB.newInfo_CallBack
             { "rAct", Empty },                     // SettingDB.GetRandomActInfo_CallBack: no activity
@@ -98,7 +98,7 @@ namespace GameServer
             { "friends", Friends },                // BagDB.SendGifts_CallBack
             { "getAdBonus", Empty },               // BagDB.GetADCoins_CallBack: no ad coins
             { "getAdBonusBag", Empty },            // BagDB.GetADCoins_CallBack2 (empty)
-            { "getInviteFriend", Empty },          // FriendGiftDB.Invite_CallBack (logs only)
+            { "getInviteFriend", InviteFriend },   // FriendGiftDB.Invite_CallBack (logs only)
             { "getFBShare", FbShare },             // FBHelper.FbShare_CallBack
         };
 
@@ -179,7 +179,8 @@ namespace GameServer
             if (v != null && double.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out ver)) p.GameVersion = v;
             string uuid = req.Get("uuid");
             if (!string.IsNullOrEmpty(uuid)) p.Uuid = uuid;
-            XElement game = E("game", A("version", p.NewestVersion ?? p.GameVersion), A("server", s.Host), A("fbapp", ""), A("fbfans", ""), A("rate", ""));
+            XElement game = E("game", A("version", p.NewestVersion ?? p.GameVersion), A("server", s.Host), A("fbapp", ""), A("fbfans", ""), A("rate", ""),
+                A("shareurl", "http://" + s.Host + "/share?game=21345"));
             if (p.GuideOff) game.Add(A("guide", 1));
             string xml = Root(game, VipLevels(p), PlayerNode(p), Diams(), E("fund"), E("cards"), PropsNode(p),
                 CtrlsNode(p),

@@ -1,0 +1,101 @@
+using System.IO;
+using System.Linq;
+using Facebook.Unity;
+using UnityEngine;
+using Xunit;
+
+public class FacebookTests
+{
+    static bool InLobby()
+    {
+        return Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0;
+    }
+
+    /// <summary>Signs in from the FacebookLogin pop-up and waits for the login scene to have run again, into the lobby.</summary>
+    static void SignIn()
+    {
+        ControlMgr.Instance.m_AlertMgr.F_ShowAlert(EM_AlertStyle.FacebookLogin, string.Empty);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FacebookLogin_pre>() != null, 5));
+        Host.Command("click FacebookLogin_pre.OnClickFacebook", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "loading2" && r.Get("accType") == "1"), 10));
+        Assert.True(TestGame.WaitFor(InLobby, 15));
+        // The pop-up stays open over the lobby until closed.
+        Assert.NotNull(Object.FindObjectOfType<FacebookLogin_pre>());
+        Host.Command("click FacebookLogin_pre.OnClickClose", TextWriter.Null);
+        Host.Wait(0.1f);
+    }
+
+    [Fact]
+    public void SigningInSwitchesTheAccountAndTheProfileGivesTheNameAndSigningOutReturnsToGuest()
+    {
+        TestGame.Start();
+        Assert.True(TestGame.WaitFor(InLobby, 15));
+        DataBaseMgr db = ControlMgr.Instance.m_DBMgr;
+        Assert.False(db.m_LvDB.V_IsFbLogin);
+        SignIn();
+
+        // The login ran again as the Facebook account, which the profile then names and pictures.
+        GameServer.ReceivedRequest login = TestGame.Server.Requests.First(r => r.Action == "loading2" && r.Get("accType") == "1");
+        Assert.Equal(FB.LocalUserId, login.Get("aid"));
+        Assert.True(db.m_LvDB.V_IsFbLogin);
+        Assert.Equal(FB.LocalUserId, db.m_LvDB.V_FBAccount);
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "loading2" && r.Get("acc") == "Local"), 10));
+        Assert.Equal("Local", db.m_LvDB.V_UserNickName);
+        Assert.Equal("Local", db.m_SettingDB.V_FBNickName);
+        GameServer.ReceivedRequest profile = TestGame.Server.Requests.Last(r => r.Action == "loading2" && r.Get("acc") == "Local");
+        Assert.Contains("FacebookPictures", profile.Get("icon"));
+
+        // Settings show the account; its button signs out, and the login dialog it opens again is closed.
+        ControlMgr.Instance.m_AlertMgr.F_ShowAlert(EM_AlertStyle.SettingGame, string.Empty);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<SettingGame_pre>() != null, 5));
+        Host.Wait(0.1f);
+        SettingGame_pre settings = Object.FindObjectOfType<SettingGame_pre>();
+        Assert.Equal("Local", settings.AccountStr.text);
+        FB.CancelLogin = true;
+        try
+        {
+            Host.Command("click SettingGame_pre.OnClickFB", TextWriter.Null);
+            Host.Wait(0.5f);
+        }
+        finally { FB.CancelLogin = false; }
+        Assert.False(FB.IsLoggedIn);
+        Assert.Equal(EM_AccoutStyle.Guest, db.m_SettingDB.V_FBState);
+        Assert.Equal("0", db.m_SettingDB.V_UsedFBId);
+        Assert.Equal("0", db.m_SettingDB.V_FBNickName);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    [Fact]
+    public void TheSignInIsSavedUnderTheServersKeysAndTheNextStartLogsInWithIt()
+    {
+        string data = TestGame.Start();
+        Assert.True(TestGame.WaitFor(InLobby, 15));
+        SignIn();
+        Assert.Equal((int)EM_AccoutStyle.FaceBook, PlayerPrefs.GetInt("IsFBLogin_1", 0));
+        Assert.Equal(FB.LocalUserId, PlayerPrefs.GetString("FBUserId_1", "0"));
+        Assert.Equal(0, PlayerPrefs.GetInt("IsFBLogin_2", 0));
+
+        // A redirected (new) server keeps its own pair of keys.
+        SettingDB setting = ControlMgr.Instance.m_DBMgr.m_SettingDB;
+        ControlMgr.Instance.m_PhoneHelper.IfNewServer = 1;
+        Assert.Equal(EM_AccoutStyle.Guest, setting.V_FBState);
+        setting.F_FBUserLogin(true, "42");
+        Assert.Equal((int)EM_AccoutStyle.FaceBook, PlayerPrefs.GetInt("IsFBLogin_2", 0));
+        Assert.Equal("42", PlayerPrefs.GetString("FBUserId_2", "0"));
+        setting.F_FBUserLogin(false, "0");
+        Assert.Equal(0, PlayerPrefs.GetInt("IsFBLogin_2", 1));
+        ControlMgr.Instance.m_PhoneHelper.IfNewServer = 0;
+        Assert.Equal(FB.LocalUserId, setting.V_UsedFBId);
+        PlayerPrefs.Save();
+
+        // The next start (same data) logs in as the Facebook account at once.
+        TestGame.Server.ClearRequests();
+        Host.Start(data, TestGame.Server.Url);
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "loading2"), 10));
+        GameServer.ReceivedRequest login = TestGame.Server.Requests.First(r => r.Action == "loading2");
+        Assert.Equal("1", login.Get("accType"));
+        Assert.Equal(FB.LocalUserId, login.Get("aid"));
+        Assert.True(TestGame.WaitFor(() => ControlMgr.Instance.m_DBMgr.m_LvDB.V_IsFbLogin, 10));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+}
