@@ -2467,9 +2467,10 @@ public class LevelDB : DataBase
                 m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.GameSysErr, (99996).ToString(), null, string.Empty, false);
             }
             long GetCoins = long.Parse(xmlNode.Attributes["gold"].Value);
-            // A different total only raises CheckPay. The local balance is not updated here.
+            // A different total is the server's: the coins take it, and CheckPay is raised.
             if (m_NowPoint != GetCoins)
             {
+                F_SetPlayerPoint(GetCoins);
                 m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CheckPay, null, null);
             }
 

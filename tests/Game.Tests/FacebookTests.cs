@@ -99,3 +99,58 @@ public class FacebookTests
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 }
+
+public class FacebookFriendsTests
+{
+    [Fact]
+    public void InvitingSendsTheAppRequestToTheTickedFriendsAndLikeAndSharePostTheirActions()
+    {
+        TestGame.Start();
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15));
+        ControlMgr.Instance.m_FbHelper.FB_CallFBLogin(null);
+        Assert.True(TestGame.WaitFor(() => ControlMgr.Instance.m_DBMgr.m_LvDB.V_IsFbLogin && Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15));
+        LevelDB lv = ControlMgr.Instance.m_DBMgr.m_LvDB;
+
+        // The invite pop-up lists the profile's friends, with their pictures, all ticked.
+        ControlMgr.Instance.m_AlertMgr.F_ShowAlert(EM_AlertStyle.InviteSystem, string.Empty);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectsOfType<InviteInfo_pre>().Count(r => r.InviteIcon.spriteName != "" && r.InviteIcon.spriteName != null) == 3, 5));
+        InviteSystem_pre invite = Object.FindObjectOfType<InviteSystem_pre>();
+        InviteInfo_pre[] rows = Object.FindObjectsOfType<InviteInfo_pre>();
+        Assert.Equal(new[] { "Ann Lee", "Bob Stone", "Cal Reyes" }, rows.Select(r => r.InviteName.text).OrderBy(n => n));
+        Assert.Equal(new[] { "10000000000002", "10000000000003", "10000000000004" }, rows.Select(r => r.InviteIcon.spriteName).OrderBy(n => n));
+        Assert.Equal("3", invite.InviteNumLab.text);
+        InviteInfo_pre bob = rows.Single(r => r.InviteName.text == "Bob Stone");
+        bob.OnClickYes();
+        Assert.Equal("2", invite.InviteNumLab.text);
+        Assert.True(bob.BtnAdd.activeSelf);
+        bob.OnClickAdd();
+        bob.OnClickYes();
+
+        Host.Command("click InviteSystem_pre.OnClickInvite", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "getInviteFriend"), 5));
+        Assert.Equal("10000000000002,10000000000004", FB.Calls.Last(c => c.Method == "AppRequest").Args[1]);
+        Assert.Equal("10000000000002,10000000000004", TestGame.Server.Requests.Single(r => r.Action == "getInviteFriend").Get("invite"));
+        Assert.Equal(new[] { "10000000000002", "10000000000004" }, TestGame.Server.Player.InvitedFriends);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<InviteSystem_pre>() == null, 2));
+
+        // A like of the game's page is found in the profile's likes and paid once by the server.
+        long coins = TestGame.Server.Player.Coins;
+        FB.LikedPages.Add(ControlMgr.Instance.m_PhoneHelper.m_GameName);
+        try
+        {
+            ControlMgr.Instance.m_FbHelper.F_CheckIsLike();
+            Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<GameSysErr_pre>() != null, 5));
+        }
+        finally { FB.LikedPages.Clear(); }
+        Assert.Equal("1", TestGame.Server.Requests.Single(r => r.Action == "getPlayerFBLike").Get("like"));
+        Assert.Equal(coins + 5000, TestGame.Server.Player.Coins);
+        Assert.True(TestGame.WaitFor(() => lv.V_GetNowPoint == coins + 5000, 5), lv.V_GetNowPoint.ToString());
+
+        // A share with its bonus posts getFBShare once the feed dialog is done.
+        ControlMgr.Instance.m_FbHelper.F_SendFeed(EM_ShareStyle.LevelUp, false, true);
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "getFBShare"), 5));
+        Assert.Equal(1, TestGame.Server.Player.FbShares);
+        Assert.StartsWith("http://" , FB.Calls.Last(c => c.Method == "FeedShare").Args[1].ToString());
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+}
