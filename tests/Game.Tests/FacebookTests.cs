@@ -154,3 +154,36 @@ public class FacebookFriendsTests
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 }
+
+public class FacebookBonusTests
+{
+    [Fact]
+    public void TheBonusLinkOpensTheBonusWhichLoadsThenCollectsOnceAndCloses()
+    {
+        GameConsole_pre console = SpinTests.InGame();
+        LevelDB lv = ControlMgr.Instance.m_DBMgr.m_LvDB;
+        long coins = lv.V_GetNowPoint;
+        // The phone hands the opened link's bonus id to the object "DataMgr", as UnitySendMessage does.
+        GameObject.Find("DataMgr").SendMessage("FacebookBonus_CallBack", "fb1");
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FaceBookBonus_pre>() != null, 2));
+        FaceBookBonus_pre bonus = Object.FindObjectOfType<FaceBookBonus_pre>();
+        Assert.True(bonus.LoadingObj.activeSelf);
+        Assert.True(TestGame.WaitFor(() => bonus.BonusObj.activeSelf, 5));
+        Assert.False(bonus.LoadingObj.activeSelf);
+        Assert.Equal("fb1", TestGame.Server.Requests.Single(r => r.Action == "fb").Get("bid"));
+        Assert.Equal("$20,000", bonus.FBBCoins.text);
+        Assert.Equal("Facebook Bonus", bonus.FBBTitle.text);
+
+        Host.Command("click FaceBookBonus_pre.OnClickCollect", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => lv.V_GetNowPoint == coins + 20000, 5));
+        Assert.Equal(coins + 20000, TestGame.Server.Player.Coins);
+        Assert.False(bonus.BonusObj.activeSelf);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FaceBookBonus_pre>() == null, 5));
+
+        // The link again: the bonus is gone and shows as expired; nothing more is paid.
+        GameObject.Find("DataMgr").SendMessage("FacebookBonus_CallBack", "fb1");
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FaceBookBonus_pre>() != null && Object.FindObjectOfType<FaceBookBonus_pre>().GiftExpired.activeSelf, 5));
+        Assert.Equal(coins + 20000, TestGame.Server.Player.Coins);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+}
