@@ -394,6 +394,16 @@ namespace GameServer
         public int SecondsLeft { get { return Math.Max(0, (int)(EndsAt - DateTime.Now).TotalSeconds); } }
     }
 
+    /// <summary>A Facebook friend who plays: Facebook id, nickname, level, VIP level, experience.</summary>
+    public class FacebookFriend
+    {
+        public string Aid;
+        public string Name;
+        public int Level;
+        public int VipLevel;
+        public long Exp;
+    }
+
     public class Player
     {
         public string UserId = "100001";
@@ -578,6 +588,12 @@ namespace GameServer
         public long FacebookBonus = 20000;
         public string FacebookBonusBid = "fb1";
         public bool FacebookBonusCollected;
+        /// <summary>The player's Facebook friends who play (getFriendsList), as the Facebook stand-in's profile names them.</summary>
+        public List<FacebookFriend> FacebookFriends = new List<FacebookFriend>
+        {
+            new FacebookFriend { Aid = "10000000000002", Name = "Ann", Level = 12, VipLevel = 2, Exp = 64000 },
+            new FacebookFriend { Aid = "10000000000003", Name = "Bob", Level = 5, VipLevel = 0, Exp = 9000 },
+        };
         /// <summary>The friends invited (getInviteFriend's "invite", Facebook ids) and the shares posted (getFBShare).</summary>
         public List<string> InvitedFriends = new List<string>();
         public int FbShares;

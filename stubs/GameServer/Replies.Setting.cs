@@ -2,6 +2,7 @@
 // tournament).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Linq;
 
 namespace GameServer
@@ -146,6 +147,17 @@ namespace GameServer
             p.Coins += p.FacebookBonus;
             p.TrackCoins("Facebook Bonus", p.FacebookBonus);
             return Root(E("result", A("suc", "true"), A("gold", p.FacebookBonus), A("plg", p.Coins)));
+        }
+
+        /// <summary>LevelDB.FBFriend_CallBack: root/player@sort, vipid, aid, lvl, exp, acc, one for each Facebook friend who
+        /// plays, ranked by level.</summary>
+        private static string FriendsList(Server s, ReceivedRequest req, Player p)
+        {
+            XElement root = E("root");
+            int sort = 1;
+            foreach (FacebookFriend f in p.FacebookFriends.OrderByDescending(f => f.Level))
+                root.Add(E("player", A("sort", sort++), A("vipid", f.VipLevel), A("aid", f.Aid), A("lvl", f.Level), A("exp", f.Exp), A("acc", f.Name)));
+            return Xml(root);
         }
     }
 }

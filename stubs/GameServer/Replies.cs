@@ -29,7 +29,7 @@ namespace GameServer
             { "getSlotClaim", Claim },             // LevelDB.UserCollect_CallBack / UserCollect_CallBack22, CollectBox_pre.CanOpenDayBonus
             { "getSlotDynamicInfo", DynamicInfo }, // CollectFast_pre.MissionAndPay_CallBack -> UserCollect_CallBack; MissionDB.SlotsInfo_CallBack nodes too
             { "getRw", Rw },                       // LevelDB.UserCollect_CallBack2
-            { "getFriendsList", Empty },           // LevelDB.FBFriend_CallBack: no friends
+            { "getFriendsList", FriendsList },     // LevelDB.FBFriend_CallBack
             { "getPiggyInfo", Piggy },             // LevelDB.GetPiggyInfo_CallBack
             { "collectBox", Empty },               // LevelDB.collectBox_CallBack: nothing to collect (event "4")
             { "box", Empty },                      // LevelDB.GetCollectMission_CallBack: no target boxes (event "1")
