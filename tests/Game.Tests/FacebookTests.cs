@@ -28,7 +28,7 @@ public class FacebookTests
     [Fact]
     public void SigningInSwitchesTheAccountAndTheProfileGivesTheNameAndSigningOutReturnsToGuest()
     {
-        TestGame.Start();
+        string data = TestGame.Start();
         Assert.True(TestGame.WaitFor(InLobby, 15));
         DataBaseMgr db = ControlMgr.Instance.m_DBMgr;
         Assert.False(db.m_LvDB.V_IsFbLogin);
@@ -62,6 +62,16 @@ public class FacebookTests
         Assert.Equal(EM_AccoutStyle.Guest, db.m_SettingDB.V_FBState);
         Assert.Equal("0", db.m_SettingDB.V_UsedFBId);
         Assert.Equal("0", db.m_SettingDB.V_FBNickName);
+
+        // The next start logs in as a guest.
+        PlayerPrefs.Save();
+        TestGame.Server.ClearRequests();
+        Host.Start(data, TestGame.Server.Url);
+        Assert.True(TestGame.WaitFor(InLobby, 15));
+        GameServer.ReceivedRequest guest = TestGame.Server.Requests.First(r => r.Action == "loading2");
+        Assert.Equal("0", guest.Get("accType"));
+        Assert.Equal("0", guest.Get("aid"));
+        Assert.False(ControlMgr.Instance.m_DBMgr.m_LvDB.V_IsFbLogin);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 
