@@ -201,6 +201,12 @@ public class ShopNew2_pre : ViewBase, AlertHandler, EventHandler
 
             ShopFather.SetActive(true);
             CoinsLoading.SetActive(false);
+            // The mall's free coins (root/freeCoins), collected with OnClickCollect.
+            CollectPlane.SetActive(!string.IsNullOrEmpty(ViewBase.m_ControlMgr.m_DBMgr.m_ShopDB.V_ShopCoins));
+            if (CollectPlane.activeSelf)
+            {
+                CollectGoldLabel.text = long.Parse(ViewBase.m_ControlMgr.m_DBMgr.m_ShopDB.V_ShopCoins).ToString("n0");
+            }
 
             LevelValue.text = ViewBase.m_ControlMgr.m_DBMgr.m_LvDB.V_Level.ToString("n0");
             ((UnityEngine.MonoBehaviour)LevelValue).enabled = true;
@@ -237,10 +243,10 @@ public class ShopNew2_pre : ViewBase, AlertHandler, EventHandler
             // VipLevelUpExp is indexed from VipLevel to VipLevel + 1, so the table needs an entry
             // past the current level.
             NextVipExp.text = (VI.VipLevelUpExp[VI.VipLevel + 1] - VI.VipPoint).ToString("n0");
-            // Points above the current threshold divided by the next threshold. Thresholds 1000
-            // and 5000 with 1800 points give 800 / 5000 = 0.16.
+            // Points above the current threshold divided by the gap to the next one. Thresholds
+            // 1000 and 5000 with 1800 points give 800 / 4000 = 0.2.
             VipExpSlider.sliderValue =
-              (float)(VI.VipPoint - VI.VipLevelUpExp[VI.VipLevel]) / (float)VI.VipLevelUpExp[VI.VipLevel + 1];
+              (float)(VI.VipPoint - VI.VipLevelUpExp[VI.VipLevel]) / (float)(VI.VipLevelUpExp[VI.VipLevel + 1] - VI.VipLevelUpExp[VI.VipLevel]);
             // Any non-zero progress shows at least 0.1 so the fill stays visible; exactly 0 stays
             // empty.
             if (VipExpSlider.sliderValue > 0 && VipExpSlider.sliderValue < 0.1f)
@@ -536,7 +542,7 @@ public class ShopNew2_pre : ViewBase, AlertHandler, EventHandler
         }
         else //不存在
         {
-            string resPath = Path.Combine(ViewBase.m_ControlMgr.m_DBMgr.V_ResPath, "shop");
+            string resPath = Path.Combine(ViewBase.m_ControlMgr.m_DBMgr.V_ResPath, "shopNew");
             ViewBase.m_ControlMgr.m_ResHelper.F_DelPathAllFile(resPath);
             //联网下载
             ViewBase.m_ControlMgr.m_ResHelper.F_DownLoadFile(url, m_BackImg, DownFinsh_CallBack);

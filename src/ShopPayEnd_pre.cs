@@ -122,7 +122,7 @@ public class ShopPayEnd_pre : ViewBase, AlertHandler, EventHandler
         NextVipExp.text = (VI.VipLevelUpExp[VI.VipLevel + 1] - VI.VipPoint).ToString("n0");
 
         VipExpSlider.sliderValue =
-          (float)(VI.VipPoint - VI.VipLevelUpExp[VI.VipLevel]) / (float)VI.VipLevelUpExp[VI.VipLevel + 1];
+          (float)(VI.VipPoint - VI.VipLevelUpExp[VI.VipLevel]) / (float)(VI.VipLevelUpExp[VI.VipLevel + 1] - VI.VipLevelUpExp[VI.VipLevel]);
         if (VipExpSlider.sliderValue > 0 && VipExpSlider.sliderValue < 0.1f)
         {
             VipExpSlider.sliderValue = 0.1f;

@@ -647,9 +647,9 @@ public class VipShowInfo_pre : ViewBase, AlertHandler, EventHandler
         // VipLevelUpExp[n] is the total points needed for level n. The array needs an entry at
         // VipLevel+1; NextVipCard reads level+2.
         NextVipExp.text = (m_NowVip.VipLevelUpExp[m_NowVip.VipLevel + 1] - m_NowVip.VipPoint).ToString("n0");
-        // Example: thresholds 1000 and 3000 with 1500 points give (1500-1000)/3000 ≈ 0.17. The
-        // divisor is the full next threshold, not the size of the gap.
-        VipExpSlider.sliderValue = (float)(m_NowVip.VipPoint - m_NowVip.VipLevelUpExp[m_NowVip.VipLevel]) / (float)m_NowVip.VipLevelUpExp[m_NowVip.VipLevel + 1];
+        // Example: thresholds 1000 and 3000 with 1500 points give (1500-1000)/2000 = 0.25, the
+        // share of the gap to the next threshold.
+        VipExpSlider.sliderValue = (float)(m_NowVip.VipPoint - m_NowVip.VipLevelUpExp[m_NowVip.VipLevel]) / (float)(m_NowVip.VipLevelUpExp[m_NowVip.VipLevel + 1] - m_NowVip.VipLevelUpExp[m_NowVip.VipLevel]);
         // A non-zero fill is raised to at least 10% so that it stays visible.
         if (VipExpSlider.sliderValue > 0 && VipExpSlider.sliderValue < 0.1f)
         {

@@ -580,6 +580,27 @@ namespace GameServer
         public long PiggyCoins = 0;
         public int PiggyMultiply = 1;
         public long PiggyVipPoints = 20;
+        /// <summary>The mall's free coins (root/freeCoins), collected once a day (getMallFreeCoins).</summary>
+        public long MallFreeCoins = 5000;
+        public DateTime LastMallFreeCoins = DateTime.MinValue;
+        /// <summary>The monthly pass: sold as MonthlyPid for MonthlyPrice, paying MonthlyValue on purchase and
+        /// MonthlyCoins a day for MonthlyDays days after (getMonthlyCoins); MonthlyDaysLeft 0 = not held.</summary>
+        public string MonthlyPid = "monthly1";
+        public string MonthlyPrice = "4.99";
+        public long MonthlyValue = 100000;
+        public long MonthlyCoins = 10000;
+        public int MonthlyDays = 30;
+        public int MonthlyDaysLeft;
+        public DateTime LastMonthlyCoins = DateTime.MinValue;
+        /// <summary>What a spin short of coins offers (event@flag: 1 the shop, 2 the offer box, 3 both) and
+        /// whether an ad (event@isAd).</summary>
+        public int NotEnoughFlag = 1;
+        public bool NotEnoughAd;
+        /// <summary>Set by a test only: the next purchase verified (status 0) counts as paid and credits its
+        /// product; its receipt (pay) is kept, and a second verify of it answers the same again. Nothing else
+        /// makes a purchase paid.</summary>
+        public bool NextPurchasePaid;
+        public Dictionary<string, string> PaidReceipts = new Dictionary<string, string>();
         public long HighestWin;
         public long HighestWinRatio;
         public long Spins;

@@ -341,7 +341,8 @@ namespace GameServer
             if (freeSpin || respin) bet = m.LastBet;
             long cost = freeSpin || respin ? 0 : bet * lines;
             if (p.Coins < cost)
-                return Root(E("error", A("id", 20003), A("msg", p.Coins)), E("event", A("flag", 1), A("isAd", 0)));
+                return Root(E("error", A("id", 20003), A("msg", p.Coins)), E("event", A("flag", p.NotEnoughFlag), A("isAd", p.NotEnoughAd ? 1 : 0)),
+                    PackNodes().Take(1));
 
             // The double jackpot chosen on entering (selJackpot, the icon's index) is kept for the session.
             m.SelectedJackpot = Int(req, "selJackpot", m.SelectedJackpot);

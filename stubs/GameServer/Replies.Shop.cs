@@ -1,5 +1,9 @@
-// The game's server stand-in: replies for ShopDB and the shop views (the catalogue; every purchase is answered
-// as not paid), BagDB and FriendGiftDB (gifts and friends) and FBHelper.
+// The game's server stand-in: replies for ShopDB and the shop views (the catalogue, its free coins and monthly
+// pass; every purchase is verified as not paid unless a test made it paid), BagDB and FriendGiftDB (gifts and
+// friends) and FBHelper.
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Linq;
 
 namespace GameServer
@@ -12,27 +16,92 @@ namespace GameServer
         private static readonly long[] PackCoins = { 20000, 45000, 120000, 260000, 560000, 1500000 };
         private static readonly long[] PackVip = { 1, 2, 5, 10, 20, 50 };
 
-        /// <summary>ShopDB.ShopInfo_CallBack: root/diams, root/payinfo@desc,bg,id and root/pay@index (from 1),
-        /// pid, price, value, free, pvalue, vippo. No props, free coins or monthly card.</summary>
+        /// <summary>The coin packs as root/pay@index (from 1), pid, price, value, free, pvalue, vippo (the mall's and,
+        /// SettingDB.NotEnoughCoinsInfo_CallBack reading pid, value, price, vippo, the out-of-coins offer's).</summary>
+        private static IEnumerable<XElement> PackNodes()
+        {
+            for (int i = 0; i < PackPrices.Length; i++)
+                yield return E("pay", A("index", i + 1), A("pid", "coins_" + (i + 1)), A("price", PackPrices[i]), A("value", PackCoins[i]),
+                    A("free", "0"), A("pvalue", PackCoins[i]), A("vippo", PackVip[i]));
+        }
+
+        /// <summary>ShopDB.ShopInfo_CallBack: root/diams, root/payinfo@desc,bg,id, root/freeCoins@value while the day's
+        /// free coins are due, root/monthly (type "buy" with pid, price, value, vippo while no pass is held, else
+        /// "get" with canGet and coins) and the packs. No props.</summary>
         private static string Mall(Server s, ReceivedRequest req, Player p)
         {
             XElement root = E("root", Diams(), E("payinfo", A("desc", ""), A("bg", ""), A("id", "1")));
-            for (int i = 0; i < PackPrices.Length; i++)
-                root.Add(E("pay", A("index", i + 1), A("pid", "coins_" + (i + 1)), A("price", PackPrices[i]), A("value", PackCoins[i]),
-                    A("free", "0"), A("pvalue", PackCoins[i]), A("vippo", PackVip[i])));
+            if (p.LastMallFreeCoins.Date != DateTime.Today) root.Add(E("freeCoins", A("value", p.MallFreeCoins)));
+            if (p.MonthlyDaysLeft <= 0)
+                root.Add(E("monthly", A("type", "buy"), A("pid", p.MonthlyPid), A("price", p.MonthlyPrice), A("value", p.MonthlyValue), A("vippo", 50)));
+            else
+                root.Add(E("monthly", A("type", "get"), A("canGet", p.LastMonthlyCoins.Date != DateTime.Today ? "true" : "false"), A("coins", p.MonthlyCoins)));
+            root.Add(PackNodes());
             return Xml(root);
         }
 
-        /// <summary>Every pay verification: root/result with isSuc="1" (ShopDB.CheckBuy_CallBack: "False"), gold
-        /// 0 and plg = the unchanged coins, so nothing is credited.</summary>
-        private static string Unpaid(Server s, ReceivedRequest req, Player p)
+        /// <summary>A product's coins and VIP points: a pack, the monthly pass or the piggy bank; null for another.</summary>
+        private static long[] Product(Player p, string pid)
         {
-            return Root(E("result", A("isSuc", 1), A("gold", 0), A("plg", p.Coins), A("vipbonus", 0), A("isFirst", 0),
-                A("index", 0), A("price", "0")));
+            for (int i = 0; i < PackPrices.Length; i++)
+                if (pid == "coins_" + (i + 1)) return new[] { PackCoins[i], PackVip[i] };
+            if (pid == p.MonthlyPid) return new[] { p.MonthlyValue, 50L };
+            if (pid == p.PiggyPid) return new[] { p.PiggyCoins * p.PiggyMultiply, p.PiggyVipPoints };
+            return null;
         }
 
-        /// <summary>Monthly card coins, the shop's free coins and a random activity's coins: root/result@suc
-        /// "false" (with gold and plg, which the callbacks read only on "true").</summary>
+        /// <summary>Every pay verification (ShopDB.CheckBuy_CallBack and its siblings): root/result with isSuc="1"
+        /// ("False"), gold 0 and plg = the unchanged coins, so nothing is credited; a failure posted (status 1)
+        /// is answered so too. Only a purchase a test made paid (Player.NextPurchasePaid) and verified with
+        /// status 0 is credited: isSuc 0, gold its product's coins, plg the new coins, root/vipUp its VIP points
+        /// (VIPDB.VipInfo_CallBack); its receipt verified again answers that same reply, crediting nothing.</summary>
+        private static string Unpaid(Server s, ReceivedRequest req, Player p)
+        {
+            string receipt = req.Get("pay") ?? "";
+            if (req.Get("status") == "0" && p.PaidReceipts.TryGetValue(receipt, out string again)) return again;
+            long[] product = Product(p, req.Get("pid"));
+            if (req.Get("status") != "0" || !p.NextPurchasePaid || product == null)
+                return Root(E("result", A("isSuc", 1), A("gold", 0), A("plg", p.Coins), A("vipbonus", 0), A("isFirst", 0),
+                    A("index", 0), A("price", "0")));
+            p.NextPurchasePaid = false;
+            p.Coins += product[0];
+            p.TrackCoins("Purchase " + req.Get("pid"), product[0]);
+            if (req.Get("pid") == p.MonthlyPid) p.MonthlyDaysLeft = p.MonthlyDays;
+            if (req.Get("pid") == p.PiggyPid) p.PiggyCoins = 0;
+            int from = p.VipLevel;
+            p.VipPoints += (int)product[1];
+            while (p.VipLevel + 2 < p.VipThresholds.Count && p.VipPoints >= p.VipThresholds[p.VipLevel + 1]) p.VipLevel++;
+            string reply = Root(E("result", A("isSuc", 0), A("gold", product[0]), A("plg", p.Coins), A("vipbonus", 0), A("isFirst", 0),
+                A("index", 0), A("price", "0")), E("vipUp", A("vipid", p.VipLevel), A("from", from), A("vpAdd", product[1]), A("vp", p.VipPoints)));
+            p.PaidReceipts[receipt] = reply;
+            return reply;
+        }
+
+        /// <summary>ShopNew2_pre.GetBonus_CallBackEff: the day's free coins once, root/result@suc "true", gold,
+        /// plg; after that suc "false".</summary>
+        private static string MallFreeCoins(Server s, ReceivedRequest req, Player p)
+        {
+            if (p.LastMallFreeCoins.Date == DateTime.Today) return NotGranted(s, req, p);
+            p.LastMallFreeCoins = DateTime.Today;
+            p.Coins += p.MallFreeCoins;
+            p.TrackCoins("Mall free coins", p.MallFreeCoins);
+            return Root(E("result", A("suc", "true"), A("gold", p.MallFreeCoins), A("plg", p.Coins)));
+        }
+
+        /// <summary>ShopNew2_pre.GetMonthBonus_CallBackEff: a held monthly pass pays its day's coins once a day
+        /// (suc "true", gold, plg); else suc "false".</summary>
+        private static string MonthlyCoins(Server s, ReceivedRequest req, Player p)
+        {
+            if (p.MonthlyDaysLeft <= 0 || p.LastMonthlyCoins.Date == DateTime.Today) return NotGranted(s, req, p);
+            p.LastMonthlyCoins = DateTime.Today;
+            p.MonthlyDaysLeft--;
+            p.Coins += p.MonthlyCoins;
+            p.TrackCoins("Monthly pass", p.MonthlyCoins);
+            return Root(E("result", A("suc", "true"), A("gold", p.MonthlyCoins), A("plg", p.Coins)));
+        }
+
+        /// <summary>A random activity's coins: root/result@suc "false" (with gold and plg, which the callbacks read
+        /// only on "true").</summary>
         private static string NotGranted(Server s, ReceivedRequest req, Player p)
         {
             return Root(E("result", A("suc", "false"), A("gold", 0), A("plg", p.Coins)));

@@ -87,8 +87,8 @@ namespace GameServer
             { "luckySpinPay", Unpaid },            // ShopDB.CheckBuy_CallBackSpinTurntable2 ...
             { "tourSpinPay", Unpaid },             // ShopDB.CheckBuy_CallBackRace ...
             { "getMegaSpinPay", Unpaid },          // ShopDB.CheckBuy_CallBackWheel ...
-            { "getMonthlyCoins", NotGranted },     // ShopNew2_pre.GetMonthBonus_CallBackEff
-            { "getMallFreeCoins", NotGranted },    // ShopNew2_pre.GetBonus_CallBackEff
+            { "getMonthlyCoins", MonthlyCoins },   // ShopNew2_pre.GetMonthBonus_CallBackEff
+            { "getMallFreeCoins", MallFreeCoins }, // ShopNew2_pre.GetBonus_CallBackEff
             { "getRb", NotGranted },               // RandomActiveInfoBox_pre.GetBonus_CallBackEff
             // BagDB, FriendGiftDB, FBHelper
             { "getGiftList", GiftList },           // BagDB.BagInfo_CallBack (FriendGiftDB.GiftInfo_CallBack sees no root/gift)
