@@ -6,7 +6,8 @@
 // every other method answers the plain default of the asked type (0, "", false). Ads are only recorded
 // here. The billing object's purchase is answered as the store answers one not paid: on the next frame
 // the object it was made for (its second argument) gets BuyItemInfo_CallBack with ret "false", as
-// UnitySendMessage would bring it; nothing else replies to the game that way.
+// UnitySendMessage would bring it; nothing else replies to the game that way, except that a test's own call
+// (PayNextPurchase) answers the one purchase after it as paid, with the test's receipt.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -109,12 +110,19 @@ namespace UnityEngine
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(DataFile(name), text);
         }
+        /// <summary>For tests only: the next purchase is answered paid with this receipt (desc), once.</summary>
+        public static void PayNextPurchase(string receipt) { s_PaidReceipt = receipt; }
+        static string s_PaidReceipt;
+
         /// <summary>A purchase not paid, sent to receiver's BuyItemInfo_CallBack on the next frame.</summary>
         static void AnswerUnpaid(string receiver)
         {
+            string answer = "{\"ret\":\"false\",\"desc\":\"\",\"sign\":\"\",\"msg\":\"not paid\"}";
+            if (s_PaidReceipt != null) answer = "{\"ret\":\"true\",\"desc\":\"" + s_PaidReceipt + "\",\"sign\":\"test\",\"msg\":\"\"}";
+            s_PaidReceipt = null;
             GameObject go = GameObject.Find(receiver);
             MonoBehaviour mb = go == null ? null : go.GetComponent<MonoBehaviour>();
-            if (mb != null) Engine.StartCoroutine(mb, NextFrame(() => go.SendMessage("BuyItemInfo_CallBack", "{\"ret\":\"false\",\"desc\":\"\",\"sign\":\"\",\"msg\":\"not paid\"}")), "purchase");
+            if (mb != null) Engine.StartCoroutine(mb, NextFrame(() => go.SendMessage("BuyItemInfo_CallBack", answer)), "purchase");
         }
         static System.Collections.IEnumerator NextFrame(Action then) { yield return null; then(); }
 

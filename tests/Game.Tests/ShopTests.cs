@@ -56,4 +56,65 @@ public class ShopTests
         Assert.Equal(coins + 5000, TestGame.Server.Player.Coins);
         NoExceptions();
     }
+
+    /// <summary>Waits for the shop to close on the purchase's result and ShopPayEnd_pre to show it.</summary>
+    static ShopPayEnd_pre PayEnd()
+    {
+        ShopPayEnd_pre end = null;
+        Assert.True(TestGame.WaitFor(() => (end = Object.FindObjectOfType<ShopPayEnd_pre>()) != null && Object.FindObjectOfType<ShopNew2_pre>() == null, 5));
+        return end;
+    }
+
+    [Fact]
+    public void APackOrTheMonthlyPassIsAnsweredUnpaidAndVerifiedAsFailedWhileATestsPaidAnswerCreditsTheServersCoins()
+    {
+        ShopNew2_pre shop = OpenShop();
+        long coins = TestGame.Server.Player.Coins, shown = ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint;
+        int asked = AndroidJavaObject.CallsTo("purchase").Length;
+        Click("ShopItem_pre#2.OnClickBuy");
+        Assert.Equal("coins_2", AndroidJavaObject.CallsTo("purchase")[asked].Args[0]);
+        Assert.True(shop.CoinsLoading.activeSelf);
+        ShopPayEnd_pre end = PayEnd();
+        Assert.True(end.CancelObj.activeSelf);
+        Assert.False(end.SucessObj.activeSelf);
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "getPayVerify"), 5));
+        GameServer.ReceivedRequest verify = TestGame.Server.Requests.Single(r => r.Action == "getPayVerify");
+        Assert.Equal("1", verify.Get("status"));
+        Assert.Equal("coins_2", verify.Get("pid"));
+        Assert.Single(TestGame.Server.Requests, r => r.Action == "payTrack");
+        Click("ShopPayEnd_pre.OnClickClose");
+
+        // The monthly pass likewise.
+        Click("GameConsole_pre.OnClickBuy");
+        Assert.True(TestGame.WaitFor(() => (shop = Object.FindObjectOfType<ShopNew2_pre>()) != null && shop.ShopFather.activeSelf, 10));
+        Click("ShopNew2_pre.OnClickMonth");
+        Assert.Equal("monthly1", AndroidJavaObject.CallsTo("purchase").Last().Args[0]);
+        Assert.True(PayEnd().CancelObj.activeSelf);
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "getPayVerify") == 2, 5));
+        Assert.Equal("1", TestGame.Server.Requests.Last(r => r.Action == "getPayVerify").Get("status"));
+        Host.Wait(0.5f);
+        Assert.Equal(coins, TestGame.Server.Player.Coins);
+        Assert.Equal(shown, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(0, TestGame.Server.Player.MonthlyDaysLeft);
+        Click("ShopPayEnd_pre.OnClickClose");
+
+        // A test's own paid answer: verified (status 0, the receipt), the server credits the pack, and the
+        // result shows it.
+        Click("GameConsole_pre.OnClickBuy");
+        Assert.True(TestGame.WaitFor(() => (shop = Object.FindObjectOfType<ShopNew2_pre>()) != null && shop.ShopFather.activeSelf, 10));
+        AndroidJavaObject.PayNextPurchase("receipt-1");
+        TestGame.Server.Player.NextPurchasePaid = true;
+        Click("ShopItem_pre#3.OnClickBuy");
+        end = PayEnd();
+        verify = TestGame.Server.Requests.Last(r => r.Action == "getPayVerify");
+        Assert.Equal("0", verify.Get("status"));
+        Assert.Equal("receipt-1", verify.Get("pay"));
+        Assert.Equal("SHOP", verify.Get("desc"));
+        Assert.True(end.SucessObj.activeSelf);
+        Assert.Equal("120,000", end.TotalNum.text);
+        Assert.Equal("5", end.VipExp.text);
+        Assert.Equal(coins + 120000, TestGame.Server.Player.Coins);
+        Assert.Equal(shown + 120000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        NoExceptions();
+    }
 }
