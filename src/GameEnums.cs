@@ -37,13 +37,15 @@ public enum EM_ErrType
 }
 
 /// <summary>
-/// What the out-of-coins reply offers (its flag): the shop, the activity offer, or both.
+/// What the out-of-coins reply offers (its flag, SettingDB's ifShopFirst): 1 the shop first and, as
+/// it closes, the offer box (ShopNew2_pre shows NotEnoughCoinsBox after the shop when WebHelper's
+/// m_ifShop is 1), 2 the offer box only, 3 the shop only.
 /// </summary>
 public enum EM_NotEnoughType
 {
-    OnlyShop = 1,
+    ShopAndActive = 1,
     OnlyActive = 2,
-    ShopAndActive = 3,
+    OnlyShop = 3,
 }
 
 /// <summary>

@@ -592,7 +592,7 @@ namespace GameServer
         public int MonthlyDays = 30;
         public int MonthlyDaysLeft;
         public DateTime LastMonthlyCoins = DateTime.MinValue;
-        /// <summary>What a spin short of coins offers (event@flag: 1 the shop, 2 the offer box, 3 both) and
+        /// <summary>What a spin short of coins offers (event@flag: 1 the shop, then the offer box, 2 the box, 3 the shop only) and
         /// whether an ad (event@isAd).</summary>
         public int NotEnoughFlag = 1;
         public bool NotEnoughAd;

@@ -117,4 +117,56 @@ public class ShopTests
         Assert.Equal(shown + 120000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
         NoExceptions();
     }
+
+    static void SpinShort(GameConsole_pre console)
+    {
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+    }
+
+    [Fact]
+    public void ASpinPastTheBalanceOpensTheShopAndThenTheOfferBoxOrTheBoxOrTheShopOnlyAsTheServersFlagSays()
+    {
+        // Flag 1: the shop, and as it closes the box with the reply's offer, whose buy is answered unpaid.
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.Coins = 1000; });
+        SpinShort(console);
+        ShopNew2_pre shop = null;
+        Assert.True(TestGame.WaitFor(() => (shop = Object.FindObjectOfType<ShopNew2_pre>()) != null && shop.ShopFather.activeSelf, 5));
+        Assert.Null(Object.FindObjectOfType<NotEnoughCoinsBox>());
+        Click("ShopNew2_pre.F_ClosedAlert");
+        NotEnoughCoinsBox box = null;
+        Assert.True(TestGame.WaitFor(() => (box = Object.FindObjectOfType<NotEnoughCoinsBox>()) != null, 5));
+        Assert.Null(Object.FindObjectOfType<ShopNew2_pre>());
+        Assert.Equal("20,000", box.CoinsLabel.text);
+        Assert.Equal("$0.99", box.PriceLabel.text);
+        Click("NotEnoughCoinsBox.OnClickBuy");
+        Assert.Equal("coins_1", AndroidJavaObject.CallsTo("purchase").Last().Args[0]);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ShopPayEnd_pre>() != null, 5));
+        Assert.True(Object.FindObjectOfType<ShopPayEnd_pre>().CancelObj.activeSelf);
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "getPayVerify"), 5));
+        Assert.Equal("1", TestGame.Server.Requests.Single(r => r.Action == "getPayVerify").Get("status"));
+        Click("ShopPayEnd_pre.OnClickClose");
+        Assert.Equal(1000, TestGame.Server.Player.Coins);
+
+        // Flag 2: the box only; closing it reports Cancel and nothing follows (no ad is ready).
+        TestGame.Server.Player.NotEnoughFlag = 2;
+        SpinShort(console);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<NotEnoughCoinsBox>() != null, 5));
+        Assert.Null(Object.FindObjectOfType<ShopNew2_pre>());
+        Click("NotEnoughCoinsBox.OnClickClose");
+        Assert.Equal(EM_AlertRetVal.Cancel, ControlMgr.Instance.m_AlertMgr.V_getLastAlertRetVal);
+
+        // Flag 3: the shop only.
+        TestGame.Server.Player.NotEnoughFlag = 3;
+        Host.Wait(2);
+        SpinShort(console);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ShopNew2_pre>() != null, 5), "shop " + TestGame.Server.Requests.Count(r => r.Action == "spin"));
+        Click("ShopNew2_pre.F_ClosedAlert");
+        Host.Wait(0.5f);
+        Assert.Null(Object.FindObjectOfType<ShopNew2_pre>());
+        Assert.Null(Object.FindObjectOfType<NotEnoughCoinsBox>());
+        Assert.Equal(1000, TestGame.Server.Player.Coins);
+        Assert.Equal("$1,000", console.GoldNum.text);
+        NoExceptions();
+    }
 }
