@@ -40,13 +40,15 @@ namespace GameServer
             return Xml(root);
         }
 
-        /// <summary>A product's coins and VIP points: a pack, the monthly pass or the piggy bank; null for another.</summary>
-        private static long[] Product(Player p, string pid)
+        /// <summary>A product's coins and VIP points as the action verifying it sells it: getPayVerify a pack or
+        /// the monthly pass, getPiggyPay the piggy bank; null for another (never credited).</summary>
+        private static long[] Product(Player p, string action, string pid)
         {
+            if (action == "getPiggyPay") return pid == p.PiggyPid ? new[] { p.PiggyCoins * p.PiggyMultiply, p.PiggyVipPoints } : null;
+            if (action != "getPayVerify") return null;
             for (int i = 0; i < PackPrices.Length; i++)
                 if (pid == "coins_" + (i + 1)) return new[] { PackCoins[i], PackVip[i] };
             if (pid == p.MonthlyPid) return new[] { p.MonthlyValue, 50L };
-            if (pid == p.PiggyPid) return new[] { p.PiggyCoins * p.PiggyMultiply, p.PiggyVipPoints };
             return null;
         }
 
@@ -54,12 +56,13 @@ namespace GameServer
         /// ("False"), gold 0 and plg = the unchanged coins, so nothing is credited; a failure posted (status 1)
         /// is answered so too. Only a purchase a test made paid (Player.NextPurchasePaid) and verified with
         /// status 0 is credited: isSuc 0, gold its product's coins, plg the new coins, root/vipUp its VIP points
-        /// (VIPDB.VipInfo_CallBack); its receipt verified again answers that same reply, crediting nothing.</summary>
+        /// (VIPDB.VipInfo_CallBack); its receipt (pay, or the piggy bank's str1) verified again answers that same
+        /// reply, crediting nothing.</summary>
         private static string Unpaid(Server s, ReceivedRequest req, Player p)
         {
-            string receipt = req.Get("pay") ?? "";
+            string receipt = req.Get("pay") ?? req.Get("str1") ?? "";
             if (req.Get("status") == "0" && p.PaidReceipts.TryGetValue(receipt, out string again)) return again;
-            long[] product = Product(p, req.Get("pid"));
+            long[] product = Product(p, req.Action, req.Get("pid"));
             if (req.Get("status") != "0" || !p.NextPurchasePaid || product == null)
                 return Root(E("result", A("isSuc", 1), A("gold", 0), A("plg", p.Coins), A("vipbonus", 0), A("isFirst", 0),
                     A("index", 0), A("price", "0")));

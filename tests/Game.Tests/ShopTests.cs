@@ -169,4 +169,105 @@ public class ShopTests
         Assert.Equal("$1,000", console.GoldNum.text);
         NoExceptions();
     }
+
+    [Fact]
+    public void ThePiggyBankShowsItsSavingsAndItsPurchaseIsVerifiedAsFailedUnlessATestPaysIt()
+    {
+        GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.PiggyCoins = 40000; p.PiggyMultiply = 2; });
+        long coins = TestGame.Server.Player.Coins, shown = ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint;
+        console.OnClickPig();
+        PigCoins_pre pig = null;
+        Assert.True(TestGame.WaitFor(() => (pig = Object.FindObjectOfType<PigCoins_pre>()) != null && pig.All.activeSelf, 5));
+        Assert.Equal("40,000", pig.PigCoins.text);
+        Assert.Equal("X 2", pig.MultLable.text);
+        Click("PigCoins_pre.OnClickBuy");
+        Assert.Equal("piggy1", AndroidJavaObject.CallsTo("purchase").Last().Args[0]);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ShopPayEnd_pre>() != null && Object.FindObjectOfType<PigCoins_pre>() == null, 5));
+        Assert.True(Object.FindObjectOfType<ShopPayEnd_pre>().CancelObj.activeSelf);
+        Assert.Equal("1", TestGame.Server.Requests.Single(r => r.Action == "getPiggyPay").Get("status"));
+        Assert.Equal(coins, TestGame.Server.Player.Coins);
+        Click("ShopPayEnd_pre.OnClickClose");
+
+        // A test's paid answer: the server pays the savings times the multiplier, and the pig shows its end.
+        console.OnClickPig();
+        Assert.True(TestGame.WaitFor(() => (pig = Object.FindObjectOfType<PigCoins_pre>()) != null && pig.All.activeSelf, 5));
+        AndroidJavaObject.PayNextPurchase("pig-1");
+        TestGame.Server.Player.NextPurchasePaid = true;
+        Click("PigCoins_pre.OnClickBuy");
+        Assert.True(TestGame.WaitFor(() => pig.AfterBuy.activeSelf, 5));
+        GameServer.ReceivedRequest verify = TestGame.Server.Requests.Last(r => r.Action == "getPiggyPay");
+        Assert.Equal("0", verify.Get("status"));
+        Assert.Equal("PIGY", verify.Get("desc"));
+        Assert.Equal(coins + 80000, TestGame.Server.Player.Coins);
+        Assert.Equal(shown + 80000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(0, TestGame.Server.Player.PiggyCoins);
+        NoExceptions();
+    }
+
+    [Fact]
+    public void PurchaseRulesEachKindItsVerifyRetriesOnEmptyRepliesDuplicatesIgnoredUnpaidNeverCredits()
+    {
+        ShopNew2_pre shop = OpenShop();
+        GameServer.Player player = TestGame.Server.Player;
+        long coins = player.Coins, shown = ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint;
+
+        // Unpaid never credits, even when the server would take the next purchase as paid.
+        player.NextPurchasePaid = true;
+        Click("ShopItem_pre#1.OnClickBuy");
+        PayEnd();
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "getPayVerify"), 5));
+        Assert.Equal("1", TestGame.Server.Requests.Single(r => r.Action == "getPayVerify").Get("status"));
+        Host.Wait(0.3f);
+        Assert.Equal(coins, player.Coins);
+        Assert.Equal(shown, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Click("ShopPayEnd_pre.OnClickClose");
+
+        // The monthly pass's kind is MONTHLY: paid, the pass is held and the shop then offers its day's coins once.
+        Click("GameConsole_pre.OnClickBuy");
+        Assert.True(TestGame.WaitFor(() => (shop = Object.FindObjectOfType<ShopNew2_pre>()) != null && shop.ShopFather.activeSelf, 10));
+        AndroidJavaObject.PayNextPurchase("month-1");
+        Click("ShopNew2_pre.OnClickMonth");
+        Assert.True(PayEnd().SucessObj.activeSelf);
+        GameServer.ReceivedRequest verify = TestGame.Server.Requests.Last(r => r.Action == "getPayVerify");
+        Assert.Equal("MONTHLY", verify.Get("desc"));
+        Assert.Equal(coins + 100000, player.Coins);
+        Assert.Equal(30, player.MonthlyDaysLeft);
+        Click("ShopPayEnd_pre.OnClickClose");
+        Click("GameConsole_pre.OnClickBuy");
+        Assert.True(TestGame.WaitFor(() => (shop = Object.FindObjectOfType<ShopNew2_pre>()) != null && shop.ShopFather.activeSelf, 10));
+        Assert.Equal("COLLECT", shop.MonthButtomLabel.text);
+        Assert.False(shop.NoMonthButtom.activeSelf);
+        Click("ShopNew2_pre.OnClickMonth");
+        Assert.True(shop.NoMonthButtom.activeSelf);
+        Assert.True(TestGame.WaitFor(() => !shop.CoinsLoading2.activeSelf, 5));
+        Assert.Equal(coins + 110000, player.Coins);
+        Assert.Equal(shown + 110000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+
+        // The store delivers the same paid answer again: verified again, the same reply is ignored.
+        ControlMgr.Instance.m_PhoneHelper.SendMessage("BuyItemInfo_CallBack", "{\"ret\":\"true\",\"desc\":\"month-1\",\"sign\":\"test\",\"msg\":\"\"}");
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "getPayVerify" && r.Get("pay") == "month-1") == 2, 5));
+        Host.Wait(0.5f);
+        Assert.Null(Object.FindObjectOfType<ShopPayEnd_pre>());
+        Assert.Equal(coins + 110000, player.Coins);
+        Assert.Equal(shown + 110000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+
+        // Empty replies: the verify is posted again up to five times in all, showing "try" and then "Received".
+        for (int i = 0; i < 5; i++) TestGame.Server.SetNextReply("getPayVerify", "<root></root>");
+        player.NextPurchasePaid = true;
+        AndroidJavaObject.PayNextPurchase("pack-2");
+        Click("ShopItem_pre#2.OnClickBuy");
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "getPayVerify" && r.Get("pay") == "pack-2") == 5, 10));
+        Host.Wait(1);
+        Assert.Equal(5, TestGame.Server.Requests.Count(r => r.Action == "getPayVerify" && r.Get("pay") == "pack-2"));
+        // Its results wait behind the shop, which stays open with its loading cleared.
+        Assert.False(shop.CoinsLoading.activeSelf);
+        Click("ShopNew2_pre.F_ClosedAlert");
+        ShopPayEnd_pre end = null;
+        Assert.True(TestGame.WaitFor(() => (end = Object.FindObjectOfType<ShopPayEnd_pre>()) != null, 5));
+        Assert.True(end.TryObj.activeSelf);
+        Click("ShopPayEnd_pre.OnClickClose");
+        Assert.True(TestGame.WaitFor(() => (end = Object.FindObjectOfType<ShopPayEnd_pre>()) != null && end.FailsObj.activeSelf, 5));
+        Assert.Equal(coins + 110000, player.Coins);
+        NoExceptions();
+    }
 }
