@@ -592,6 +592,14 @@ namespace GameServer
         public int MonthlyDays = 30;
         public int MonthlyDaysLeft;
         public DateTime LastMonthlyCoins = DateTime.MinValue;
+        /// <summary>The first-purchase offer the lobby sends (root/first) until it is bought: FirstBuyValue coins and
+        /// FirstBuyVip points for FirstBuyPrice, FirstBuySeconds left; no FirstBuyPid, no offer.</summary>
+        public string FirstBuyPid = "first_1";
+        public string FirstBuyPrice = "0.99";
+        public long FirstBuyValue = 200000;
+        public long FirstBuyVip = 10;
+        public long FirstBuySeconds = 86400;
+        public bool FirstBuyBought;
         /// <summary>What a spin short of coins offers (event@flag: 1 the shop, then the offer box, 2 the box, 3 the shop only) and
         /// whether an ad (event@isAd).</summary>
         public int NotEnoughFlag = 1;

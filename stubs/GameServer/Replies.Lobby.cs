@@ -15,7 +15,8 @@ namespace GameServer
         /// (the last through Propaganda_CallBack); root/aPurchases/aPurchase: SettingDB.ActivityPurchases_CallBack;
         /// root/simpleQuest, root/megawinQuest: LevelDB.QuestInfoAll_CallBack (its other six quest nodes absent:
         /// off); root/exit: LevelDB.ExitInfo_CallBack (all 0); root/interstitials (no interstitial):
-        /// SettingDB.Interstitials_CallBack; no root/first: SettingDB.FirstBuy_CallBack (no first-buy offer);
+        /// SettingDB.Interstitials_CallBack; root/first@pid,vippo,value,price,remainder until it is bought:
+        /// SettingDB.FirstBuy_CallBack (the first-purchase offer);
         /// root/pools/pool and root/pools/notice: MissionDB.JackPot_CallBack2 (the same as getJackpot);
         /// root/signMega@megagold: LevelDB.DayBonus_CallBack (the daily wheel's prizes); root/medals: LevelDB.GetBadge_CallBack
         /// (the badges, as with each spin).</summary>
@@ -27,6 +28,9 @@ namespace GameServer
             root.Add(QuestNodes(s, p));
             root.Add(E("exit", A("freespin", 0), A("bigwin", 0), A("badges", 0), A("vp", 0), A("cashback", 0)));
             root.Add(E("interstitials"));
+            if (p.FirstBuyPid != "" && !p.FirstBuyBought)
+                root.Add(E("first", A("pid", p.FirstBuyPid), A("vippo", p.FirstBuyVip), A("value", p.FirstBuyValue), A("price", p.FirstBuyPrice),
+                    A("remainder", p.FirstBuySeconds)));
             root.Add(E("pools", PoolNodes(p), NoticeNodes(p.JackpotNotices)));
             root.Add(E("signMega", A("megagold", Join(p.WheelPrizes))));
             root.Add(MedalsNode(p));

@@ -40,8 +40,8 @@ namespace GameServer
             return Xml(root);
         }
 
-        /// <summary>A product's coins and VIP points as the action verifying it sells it: getPayVerify a pack or
-        /// the monthly pass, getPiggyPay the piggy bank; null for another (never credited).</summary>
+        /// <summary>A product's coins and VIP points as the action verifying it sells it: getPayVerify a pack,
+        /// the monthly pass or the first-purchase offer not yet bought, getPiggyPay the piggy bank; null for another (never credited).</summary>
         private static long[] Product(Player p, string action, string pid)
         {
             if (action == "getPiggyPay") return pid == p.PiggyPid ? new[] { p.PiggyCoins * p.PiggyMultiply, p.PiggyVipPoints } : null;
@@ -49,6 +49,7 @@ namespace GameServer
             for (int i = 0; i < PackPrices.Length; i++)
                 if (pid == "coins_" + (i + 1)) return new[] { PackCoins[i], PackVip[i] };
             if (pid == p.MonthlyPid) return new[] { p.MonthlyValue, 50L };
+            if (pid == p.FirstBuyPid && !p.FirstBuyBought) return new[] { p.FirstBuyValue, p.FirstBuyVip };
             return null;
         }
 
@@ -71,6 +72,7 @@ namespace GameServer
             p.TrackCoins("Purchase " + req.Get("pid"), product[0]);
             if (req.Get("pid") == p.MonthlyPid) p.MonthlyDaysLeft = p.MonthlyDays;
             if (req.Get("pid") == p.PiggyPid) p.PiggyCoins = 0;
+            if (req.Get("pid") == p.FirstBuyPid) p.FirstBuyBought = true;
             int from = p.VipLevel;
             p.VipPoints += (int)product[1];
             while (p.VipLevel + 2 < p.VipThresholds.Count && p.VipPoints >= p.VipThresholds[p.VipLevel + 1]) p.VipLevel++;

@@ -270,4 +270,28 @@ public class ShopTests
         Assert.Equal(coins + 110000, player.Coins);
         NoExceptions();
     }
+
+    [Fact]
+    public void TheFirstPurchaseOfferShowsTheLobbysOfferAndItsPurchaseIsAnsweredUnpaid()
+    {
+        GameConsole_pre console = SpinTests.InGame(p => p.Quests.Clear());
+        long coins = TestGame.Server.Player.Coins;
+        console.OnClickFirstBuy();
+        FirstBuy_pre offer = null;
+        Assert.True(TestGame.WaitFor(() => (offer = Object.FindObjectOfType<FirstBuy_pre>()) != null && offer.CoinsLabel.text != "", 5));
+        Assert.Equal("200,000", offer.CoinsLabel.text);
+        Assert.Equal("$0.99", offer.PricesLabel.text);
+        Assert.Equal("+10 Status Points", offer.VipPointsLabel.text);
+        Click("FirstBuy_pre.OnClickGoto");
+        Assert.Equal("first_1", AndroidJavaObject.CallsTo("purchase").Last().Args[0]);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ShopPayEnd_pre>() != null && Object.FindObjectOfType<FirstBuy_pre>() == null, 5));
+        Assert.True(Object.FindObjectOfType<ShopPayEnd_pre>().CancelObj.activeSelf);
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "getPayVerify"), 5));
+        GameServer.ReceivedRequest verify = TestGame.Server.Requests.Single(r => r.Action == "getPayVerify");
+        Assert.Equal("1", verify.Get("status"));
+        Assert.Equal("first_1", verify.Get("pid"));
+        Assert.Equal(coins, TestGame.Server.Player.Coins);
+        Assert.False(TestGame.Server.Player.FirstBuyBought);
+        NoExceptions();
+    }
 }
