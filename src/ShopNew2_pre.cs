@@ -201,6 +201,12 @@ public class ShopNew2_pre : ViewBase, AlertHandler, EventHandler
 
             ShopFather.SetActive(true);
             CoinsLoading.SetActive(false);
+            // The mall's free coins (root/freeCoins), collected with OnClickCollect.
+            CollectPlane.SetActive(!string.IsNullOrEmpty(ViewBase.m_ControlMgr.m_DBMgr.m_ShopDB.V_ShopCoins));
+            if (CollectPlane.activeSelf)
+            {
+                CollectGoldLabel.text = long.Parse(ViewBase.m_ControlMgr.m_DBMgr.m_ShopDB.V_ShopCoins).ToString("n0");
+            }
 
             LevelValue.text = ViewBase.m_ControlMgr.m_DBMgr.m_LvDB.V_Level.ToString("n0");
             ((UnityEngine.MonoBehaviour)LevelValue).enabled = true;
@@ -536,7 +542,7 @@ public class ShopNew2_pre : ViewBase, AlertHandler, EventHandler
         }
         else //不存在
         {
-            string resPath = Path.Combine(ViewBase.m_ControlMgr.m_DBMgr.V_ResPath, "shop");
+            string resPath = Path.Combine(ViewBase.m_ControlMgr.m_DBMgr.V_ResPath, "shopNew");
             ViewBase.m_ControlMgr.m_ResHelper.F_DelPathAllFile(resPath);
             //联网下载
             ViewBase.m_ControlMgr.m_ResHelper.F_DownLoadFile(url, m_BackImg, DownFinsh_CallBack);

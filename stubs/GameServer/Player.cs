@@ -628,6 +628,35 @@ namespace GameServer
         public long PiggyCoins = 0;
         public int PiggyMultiply = 1;
         public long PiggyVipPoints = 20;
+        /// <summary>The mall's free coins (root/freeCoins), collected once a day (getMallFreeCoins).</summary>
+        public long MallFreeCoins = 5000;
+        public DateTime LastMallFreeCoins = DateTime.MinValue;
+        /// <summary>The monthly pass: sold as MonthlyPid for MonthlyPrice, paying MonthlyValue on purchase and
+        /// MonthlyCoins a day for MonthlyDays days after (getMonthlyCoins); MonthlyDaysLeft 0 = not held.</summary>
+        public string MonthlyPid = "monthly1";
+        public string MonthlyPrice = "4.99";
+        public long MonthlyValue = 100000;
+        public long MonthlyCoins = 10000;
+        public int MonthlyDays = 30;
+        public int MonthlyDaysLeft;
+        public DateTime LastMonthlyCoins = DateTime.MinValue;
+        /// <summary>The first-purchase offer the lobby sends (root/first) until it is bought: FirstBuyValue coins and
+        /// FirstBuyVip points for FirstBuyPrice, FirstBuySeconds left; no FirstBuyPid, no offer.</summary>
+        public string FirstBuyPid = "first_1";
+        public string FirstBuyPrice = "0.99";
+        public long FirstBuyValue = 200000;
+        public long FirstBuyVip = 10;
+        public long FirstBuySeconds = 86400;
+        public bool FirstBuyBought;
+        /// <summary>What a spin short of coins offers (event@flag: 1 the shop, then the offer box, 2 the box, 3 the shop only) and
+        /// whether an ad (event@isAd).</summary>
+        public int NotEnoughFlag = 1;
+        public bool NotEnoughAd;
+        /// <summary>Set by a test only: the next purchase verified (status 0) counts as paid and credits its
+        /// product; its receipt (pay) is kept, and a second verify of it answers the same again. Nothing else
+        /// makes a purchase paid.</summary>
+        public bool NextPurchasePaid;
+        public Dictionary<string, string> PaidReceipts = new Dictionary<string, string>();
         public long HighestWin;
         public long HighestWinRatio;
         public long Spins;

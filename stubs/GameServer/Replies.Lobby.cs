@@ -15,7 +15,8 @@ namespace GameServer
         /// (the last through Propaganda_CallBack); root/aPurchases/aPurchase: SettingDB.ActivityPurchases_CallBack;
         /// root/simpleQuest, root/megawinQuest: LevelDB.QuestInfoAll_CallBack (its other six quest nodes absent:
         /// off); root/exit: LevelDB.ExitInfo_CallBack (the player's Exit* summary); root/interstitials (no interstitial):
-        /// SettingDB.Interstitials_CallBack; no root/first: SettingDB.FirstBuy_CallBack (no first-buy offer);
+        /// SettingDB.Interstitials_CallBack; root/first@pid,vippo,value,price,remainder until it is bought:
+        /// SettingDB.FirstBuy_CallBack (the first-purchase offer);
         /// root/pools/pool and root/pools/notice: MissionDB.JackPot_CallBack2 (the same as getJackpot);
         /// root/signMega@megagold: LevelDB.DayBonus_CallBack (the daily wheel's prizes); root/medals: LevelDB.GetBadge_CallBack
         /// (the badges, as with each spin).</summary>
@@ -27,6 +28,9 @@ namespace GameServer
             root.Add(QuestNodes(s, p));
             root.Add(E("exit", A("freespin", p.ExitFreeSpins), A("bigwin", p.ExitBigWins), A("badges", p.ExitBadges), A("vp", p.ExitVp), A("cashback", p.ExitCashBack)));
             root.Add(E("interstitials"));
+            if (p.FirstBuyPid != "" && !p.FirstBuyBought)
+                root.Add(E("first", A("pid", p.FirstBuyPid), A("vippo", p.FirstBuyVip), A("value", p.FirstBuyValue), A("price", p.FirstBuyPrice),
+                    A("remainder", p.FirstBuySeconds)));
             root.Add(E("pools", PoolNodes(p), NoticeNodes(p.JackpotNotices)));
             root.Add(E("signMega", A("megagold", Join(p.WheelPrizes))));
             root.Add(MedalsNode(p));
