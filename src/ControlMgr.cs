@@ -49,22 +49,28 @@ public class ControlMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// Asks for a rewarded video for the out-of-coins offer.
+    /// Asks for a rewarded video for the out-of-coins offer and plays it when one is ready.
     /// </summary>
     public void StartAd()
     {
-        StartAdFirst(true);
-    }
-
-    /// <summary>
-    /// Asks for a rewarded video; the ad helper says whether one is ready.
-    /// </summary>
-    public void StartAdFirst(bool IfNotEnough)
-    {
-        if (!m_DBMgr.m_SDKCtrl.V_GoogleAdmobHelper.IfHaswRewardedVideo())
+        if (m_PhoneHelper.CheckAd(true))
+        {
+            m_PhoneHelper.StartADPlay();
+        }
+        else
         {
             OnSPBrandEngageErrorReceived("No video ready.");
         }
+    }
+
+    /// <summary>
+    /// Asks whether a rewarded video is ready and tells the ad offers (MoneyNotEnoughAd: NOOff when
+    /// one is, YesAD when none is).
+    /// </summary>
+    public void StartAdFirst(bool IfNotEnough)
+    {
+        NoOffers_YesAdBTN answer = m_PhoneHelper.CheckAd(IfNotEnough) ? NoOffers_YesAdBTN.NOOff : NoOffers_YesAdBTN.YesAD;
+        m_EventMgr.SendEvent(EM_GAMEEVENT.MoneyNotEnoughAd, ((int)answer).ToString(), null);
     }
 
     /// <summary>
@@ -79,15 +85,24 @@ public class ControlMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// The end of a video: CLOSE_FINISHED, CLOSE_DAILYFINISHED or CLOSE_NOTFINISHED.
+    /// The end of a video: CLOSE_FINISHED, CLOSE_DAILYFINISHED or CLOSE_NOTFINISHED. The game held
+    /// still for the video goes on; the ad offer hears MoneyNotEnoughAd 3 (finished, its reward to
+    /// come with the next video settings), 8 (the daily tasks' video) or 4 (not finished: it closes).
     /// </summary>
     public void OnMBEResultReceived(string Result)
     {
         Debug.Log("Video result: " + Result);
+        m_DBMgr.TestUnityPause(false);
+        string code = Result == "CLOSE_FINISHED" ? "3" : Result == "CLOSE_DAILYFINISHED" ? "8" : "4";
+        m_EventMgr.SendEvent(EM_GAMEEVENT.MoneyNotEnoughAd, code, null);
     }
 
+    /// <summary>
+    /// No video could be had or shown: the ad offer closes (MoneyNotEnoughAd 2).
+    /// </summary>
     public void OnSPBrandEngageErrorReceived(string Reason)
     {
         Debug.Log("Video error: " + Reason);
+        m_EventMgr.SendEvent(EM_GAMEEVENT.MoneyNotEnoughAd, "2", null);
     }
 }

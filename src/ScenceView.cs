@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The lobby's view, on its "Camera" object: asks the server for the lobby's data when the lobby
-/// opens and hands the reply to the data classes (and welcomes a returning player back with the login's coins), then asks for the jackpot and tournament notices
+/// opens and hands the reply to the data classes (and welcomes a returning player back with the login's coins), asks
+/// for the video ads' settings (getAds), then asks for the jackpot and tournament notices
 /// again each minute the lobby stays open.
 /// </summary>
 public class ScenceView : ViewBase
@@ -43,6 +44,7 @@ public class ScenceView : ViewBase
             m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.WelcomeBonus);
         }
         GetNotices();
+        m_ControlMgr.m_DBMgr.m_LvDB.F_GetVideo777Info();
         InvokeRepeating("CountPassTime", 1f, 1f);
     }
 

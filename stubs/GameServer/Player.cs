@@ -1054,6 +1054,10 @@ namespace GameServer
             return true;
         }
 
+        /// <summary>A rewarded video watched to the end pays AdBonus (getAds' video bonus; getAdBonus with
+        /// complete "true"); getAdBonusBag puts it in the gift bag.</summary>
+        public long AdBonus = 5000;
+
         // ---- daily tasks ----
 
         public int TasksLeft

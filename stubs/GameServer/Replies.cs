@@ -18,7 +18,7 @@ namespace GameServer
             // PhoneHelper, OutLog
             { "loading2", Loading2 },              // PhoneHelper.NewVersion_CallBack and what it hands on
             { "getVersion", GetVersion },          // PhoneHelper.GetVersion_CallBackFirst
-            { "getAdMod", Empty },                 // PhoneHelper.AdID_CallBack: no root/admod, no ads
+            { "getAdMod", AdMod },                 // PhoneHelper.AdID_CallBack
             { "getGcmRegist", Empty },             // no callback
             { "showIntestitial", Empty },          // no callback
             { "payTrack", Empty },                 // no callback
@@ -44,7 +44,7 @@ namespace GameServer
             { "getPromotionBag", Empty },          // LevelDB.GoogleBag_CallBack (empty)
             { "getPromotionBonus", Empty },        // LevelDB.GoogleCoins_CallBack
             { "getDownloadBonus", Empty },         // LevelDB.Video777Bag_CallBack (empty)
-            { "getAds", Empty },                   // LevelDB.Video777_CallBack: no ads
+            { "getAds", Ads },                     // LevelDB.Video777_CallBack
             { "getVBBonus", Empty },               // QuestBonus_Battle_pre, no callback
             { "getMHFBonus", Empty },              // QuestBonus_FreeSpinWin_pre, no callback
             { "getMHWBonus", Empty },              // QuestBonus_MathUpWin_pre, no callback
@@ -96,8 +96,8 @@ namespace GameServer
             { "getSendGift", SendGift },           // BagDB.SendGiftsFriend_callBack, or FriendGiftDB.SendGift_CallBack
             { "isSendGift", Friends },             // BagDB.SendGifts_CallBack / SendGiftsBtn_CallBack, FriendGiftDB.IsSend_CallBack
             { "friends", Friends },                // BagDB.SendGifts_CallBack
-            { "getAdBonus", Empty },               // BagDB.GetADCoins_CallBack: no ad coins
-            { "getAdBonusBag", Empty },            // BagDB.GetADCoins_CallBack2 (empty)
+            { "getAdBonus", AdBonus },             // BagDB.GetADCoins_CallBack
+            { "getAdBonusBag", AdBonusBag },       // BagDB.GetADCoins_CallBack2 (empty)
             { "getInviteFriend", Empty },          // FriendGiftDB.Invite_CallBack (logs only)
             { "getFBShare", FbShare },             // FBHelper.FbShare_CallBack
         };

@@ -1,12 +1,14 @@
 // Stand-ins for the game's ad, push and attribution plug-ins as its SDKCtrl reaches them
 // (V_GoogleAdmobHelper, V_FireBaseHelper, V_AppsFlyerHelper): no ad service, push service or
-// attribution service is rebuilt. Ads are never ready and never shown, the push token is a fixed local
+// attribution service is rebuilt. Rewarded videos play through the ad stand-in (stubs/Android/Ads.cs),
+// interstitials are never ready and never shown, the push token is a fixed local
 // string, attribution events are recorded. Each helper records what the game asked of it in its
 // static Calls list (not part of any SDK; for tests). Written from the game's calls.
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>The rewarded-video and interstitial ads: recorded, never ready, never shown.</summary>
+/// <summary>The rewarded-video and interstitial ads: recorded; a rewarded video is ready after Init while the
+/// ad stand-in (AndroidAds) has one and plays there; interstitials are never ready.</summary>
 public class GoogleAdmobHelper
 {
     public static readonly List<string> Calls = new List<string>();
@@ -20,19 +22,24 @@ public class GoogleAdmobHelper
         IsInitialized = true;
     }
 
-    /// <summary>Whether a rewarded video is loaded and ready: never.</summary>
+    /// <summary>Whether a rewarded video is loaded and ready: after Init, while the ad stand-in has one.</summary>
     public bool IfHaswRewardedVideo()
     {
         Calls.Add("IfHaswRewardedVideo");
-        return false;
+        return IsInitialized && AndroidAds.Ready;
     }
 
-    /// <summary>Shows the rewarded video if one is ready: none is, so false (no ad shown).</summary>
+    /// <summary>Shows the rewarded video if one is ready (its end comes back to "DataMgr"); false when none is.</summary>
     public bool ShowRewardedVideo()
     {
         Calls.Add("ShowRewardedVideo");
-        Debug.Log("Admob: no rewarded video ready, none shown");
-        return false;
+        if (!IfHaswRewardedVideo())
+        {
+            Debug.Log("Admob: no rewarded video ready, none shown");
+            return false;
+        }
+        AndroidAds.Play();
+        return true;
     }
 
     /// <summary>Shows an interstitial ad if one is ready: none is, so false (no ad shown).</summary>
