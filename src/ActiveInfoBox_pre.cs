@@ -571,6 +571,11 @@ public class ActiveInfoBox_pre : ViewBase, AlertHandler, EventHandler
         m_FinshNum++;
         if (m_FinshNum >= 2)
         {
+            // Guards against the view being destroyed while a download callback was pending.
+            if (loading == null)
+            {
+                return;
+            }
             UnityEngine.Texture2D tmpTexture = null;
             tmpTexture = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(m_BackImg);
             m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(backImg, m_BackImg, tmpTexture, "AllPngWH", "active");
@@ -579,11 +584,6 @@ public class ActiveInfoBox_pre : ViewBase, AlertHandler, EventHandler
             { 
                 tmpTexture = m_ControlMgr.m_ResHelper.F_LoadImgFromResFile(m_GoToImg);
                 m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(BtnImg, m_GoToImg, tmpTexture, "AllPngWH", "active");
-            }
-            // Guards against the view being destroyed while a download callback was pending.
-            if (loading == null)
-            {
-                return;
             }
             loading.SetActive(false);
             backImg.enabled = true;

@@ -31,6 +31,9 @@ public class WinDouble_pre : ViewBase, EventHandler{
         safeUseDB();
         RegisterEventHandle(EM_GAMEEVENT.ActiveOk, this);
         m_LimitInfo = m_ControlMgr.m_DBMgr.m_SettingDB.F_GetDouble(13);
+        if (m_LimitInfo != null && m_LimitInfo.CountTime > 0) {
+            SetInfoOn();
+        }
     }
 
     private void Update() {
