@@ -365,6 +365,17 @@ namespace GameServer
         public bool Finished { get { return Finish >= Target; } }
     }
 
+    public class Activity
+    {
+        public int Eid = 1;
+        /// <summary>ActiveInfoBox_pre's kind (3 timed purchase, 10 a prop for diamonds, ...).</summary>
+        public int Type = 10;
+        public string EventValues = string.Empty;
+        public int Seconds = 3600;
+        public DateTime Start = DateTime.Now;
+        public int SecondsLeft { get { return Math.Max(0, Seconds - (int)(DateTime.Now - Start).TotalSeconds); } }
+    }
+
     public class Gift
     {
         public int Id;
@@ -1057,6 +1068,10 @@ namespace GameServer
         /// <summary>A rewarded video watched to the end pays AdBonus (getAds' video bonus; getAdBonus with
         /// complete "true"); getAdBonusBag puts it in the gift bag.</summary>
         public long AdBonus = 5000;
+
+        /// <summary>The running activities (getLobbyInfo's root/activities): each's effects ("type_value;..."; 20
+        /// "propId,diamonds" sells a prop for diamonds through getPropPurchase) and seconds left from Start.</summary>
+        public List<Activity> Activities = new List<Activity>();
 
         // ---- daily tasks ----
 

@@ -1,5 +1,6 @@
 // The game's server stand-in: replies for the rewarded videos (PhoneHelper's ad units, LevelDB's video settings,
-// BagDB's ad coins).
+// BagDB's ad coins) and the activities (the lobby's root/activities, LevelDB's prop bought with diamonds).
+using System.Collections.Generic;
 using System.Xml.Linq;
 
 namespace GameServer
@@ -37,6 +38,51 @@ namespace GameServer
         {
             if (req.Get("action") != "0")
                 p.Gifts.Add(new Gift { Id = p.Gifts.Count == 0 ? 1 : p.Gifts[p.Gifts.Count - 1].Id + 1, Msg = "Video bonus", Coins = p.AdBonus });
+            return Root();
+        }
+
+        /// <summary>SettingDB.PreferentialInfo_CallBack2: root/activities/activity@eid, index, type, img, btnbg,
+        /// closebg (pictures under /active/, which the stand-in serves blank), btn and close ("w,h,x,y"),
+        /// eventValues, time (seconds left) and timepos; proid for the kinds that buy it (3, 8, 9, 12). An activity
+        /// with no time left is over and left out.</summary>
+        private static XElement Activities(Server s, Player p)
+        {
+            XElement e = E("activities");
+            int index = 1;
+            foreach (Activity a in p.Activities)
+            {
+                if (a.SecondsLeft <= 0) continue;
+                string pic = "http://" + s.Host + "/active/" + a.Eid;
+                XElement n = E("activity", A("eid", a.Eid), A("index", index++), A("type", a.Type), A("img", pic + "_bg.png"),
+                    A("btnbg", pic + "_btn.png"), A("closebg", pic + "_close.png"), A("btn", "200,80,0,-200"), A("close", "60,60,300,200"),
+                    A("eventValues", a.EventValues), A("time", a.SecondsLeft), A("timepos", "0,-150"));
+                if (a.Type == 3 || a.Type == 8 || a.Type == 9 || a.Type == 12) n.Add(A("proid", "activity_" + a.Eid));
+                e.Add(n);
+            }
+            return e;
+        }
+
+        /// <summary>LevelDB.PropPurchaseInfo_CallBack: a running activity's effect 20 "propId,diamonds" sells that
+        /// prop for the diamonds: root/result@plg, diam, prop "id*held". No such prop on sale, or too few
+        /// diamonds: an empty root (nothing bought).</summary>
+        private static string PropPurchase(Server s, ReceivedRequest req, Player p)
+        {
+            int prop = Int(req, "prop", -1);
+            foreach (Activity a in p.Activities)
+            {
+                if (a.SecondsLeft <= 0) continue;
+                foreach (string effect in a.EventValues.Split(';'))
+                {
+                    string[] parts = effect.Split('_');
+                    if (parts.Length < 2 || parts[0] != "20") continue;
+                    string[] sale = parts[1].Split(',');
+                    if (sale.Length < 2 || sale[0] != prop.ToString() || p.Diamonds < int.Parse(sale[1])) continue;
+                    p.Diamonds -= int.Parse(sale[1]);
+                    int held;
+                    p.Props[prop] = (p.Props.TryGetValue(prop, out held) ? held : 0) + 1;
+                    return Root(E("result", A("plg", p.Coins), A("diam", p.Diamonds), A("prop", prop + "*" + p.Props[prop])));
+                }
+            }
             return Root();
         }
     }

@@ -11,7 +11,7 @@ namespace GameServer
     {
         /// <summary>getLobbyInfo, handed whole to each parser in turn; no two read the same path:
         /// root/base, root/maxBet, root/slots/s: MissionDB.SlotsInfo_CallBack (as getSlotDynamicInfo);
-        /// root/activities/activity (none), root/ctrls, root/propagandas/propaganda: SettingDB.PreferentialInfo_CallBack2
+        /// root/activities/activity (Replies.Ads.cs), root/ctrls, root/propagandas/propaganda: SettingDB.PreferentialInfo_CallBack2
         /// (the last through Propaganda_CallBack); root/aPurchases/aPurchase: SettingDB.ActivityPurchases_CallBack;
         /// root/simpleQuest, root/megawinQuest: LevelDB.QuestInfoAll_CallBack (its other six quest nodes absent:
         /// off); root/exit: LevelDB.ExitInfo_CallBack (all 0); root/interstitials (no interstitial):
@@ -22,7 +22,7 @@ namespace GameServer
         private static string LobbyInfo(Server s, ReceivedRequest req, Player p)
         {
             XElement root = E("root", BaseNode(s), MaxBetNode(p), Slots(p), Box(), PlayerClaim(p, 0, 0), DailyTasksNode(p));
-            root.Add(E("activities"), CtrlsNode(p), Propagandas(s, p));
+            root.Add(Activities(s, p), CtrlsNode(p), Propagandas(s, p));
             root.Add(ActivityPurchases());
             root.Add(QuestNodes(s, p));
             root.Add(E("exit", A("freespin", 0), A("bigwin", 0), A("badges", 0), A("vp", 0), A("cashback", 0)));

@@ -40,7 +40,7 @@ namespace GameServer
             { "getFund", Fund },                   // LevelDB.FundInfo_CallBackFalse / FundInfo_CallBackFirst
             { "coinsTracker", CoinsTracker },      // LevelDB.CoinsTrack_CallBackFirst
             { "getCard", Card },                   // LevelDB.CardInfo_CallBackFirst
-            { "getPropPurchase", Empty },          // LevelDB.PropPurchaseInfo_CallBack: no props sold
+            { "getPropPurchase", PropPurchase },   // LevelDB.PropPurchaseInfo_CallBack
             { "getPromotionBag", Empty },          // LevelDB.GoogleBag_CallBack (empty)
             { "getPromotionBonus", Empty },        // LevelDB.GoogleCoins_CallBack
             { "getDownloadBonus", Empty },         // LevelDB.Video777Bag_CallBack (empty)

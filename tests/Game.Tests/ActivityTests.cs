@@ -1,0 +1,45 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ActivityTests
+{
+    [Fact]
+    public void TheWinDoubleIndicatorOpensItsActivityWhosePropIsBoughtWithDiamonds()
+    {
+        TestGame.Start(p =>
+        {
+            p.Diamonds = 12;
+            p.Activities.Add(new GameServer.Activity { Eid = 7, Type = 10, EventValues = "20_1001,5;13_1", Seconds = 3600 });
+        });
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectOfType<WinDouble_pre>() != null, 15));
+        WinDouble_pre win = Object.FindObjectOfType<WinDouble_pre>();
+        Assert.True(TestGame.WaitFor(() => win.Father.activeSelf && win.CoolDown.text.StartsWith("00:59:"), 5));
+        // The login carries no diamonds; the player's card (getCard) does.
+        LevelDB lv = ControlMgr.Instance.m_DBMgr.m_LvDB;
+        lv.F_GetCard();
+        Assert.True(TestGame.WaitFor(() => lv.V_GetNowDaim == 12, 5));
+
+        // The first opening fetches the activity's pictures and closes; the next shows them.
+        Host.Command("click WinDouble_pre.OnClick", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ActiveInfoBox_pre>() == null
+            && TestGame.Server.Requests.Count(r => r.Path != null && r.Path.StartsWith("/active/7_")) == 2, 5));
+        Host.Wait(0.5f);
+        Host.Command("click WinDouble_pre.OnClick", TextWriter.Null);
+        ActiveInfoBox_pre box = Object.FindObjectOfType<ActiveInfoBox_pre>();
+        Assert.NotNull(box);
+        Host.Wait(0.2f);
+        Assert.True(box.backImg.enabled);
+
+        // Its button buys the activity's prop for 5 diamonds.
+        Host.Command("click ActiveInfoBox_pre.OnClickGoto", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => lv.F_GetmPropNum(1001) == 1, 5));
+        Assert.Equal(7, lv.V_GetNowDaim);
+        Assert.Equal(7, TestGame.Server.Player.Diamonds);
+        Assert.Equal(1, TestGame.Server.Player.Props[1001]);
+        Host.Wait(0.2f);
+        Assert.Null(Object.FindObjectOfType<ActiveInfoBox_pre>());
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+}
