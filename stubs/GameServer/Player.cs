@@ -365,6 +365,16 @@ namespace GameServer
         public bool Finished { get { return Finish >= Target; } }
     }
 
+    public class RandomActivity
+    {
+        public int Id = 1;
+        /// <summary>RandomActiveInfoBox_pre's kind: 1 buy Pid, 2 the piggy bank, 3 the five-day bonus, 4 coins, 5 coins and the five-day bonus.</summary>
+        public int Type = 4;
+        public long Coins = 8000;
+        public string Pid = "ract_1", Price = "1.99";
+        public bool Paid;
+    }
+
     public class Activity
     {
         public int Eid = 1;
@@ -1072,6 +1082,9 @@ namespace GameServer
         /// <summary>The running activities (getLobbyInfo's root/activities): each's effects ("type_value;..."; 20
         /// "propId,diamonds" sells a prop for diamonds through getPropPurchase) and seconds left from Start.</summary>
         public List<Activity> Activities = new List<Activity>();
+        /// <summary>The random activity a paid hourly claim offers (root/ract; rAct describes it); null offers none.
+        /// Kind 4 or 5 pays RandomActivityCoins once through getRb.</summary>
+        public RandomActivity RandomActivity;
 
         // ---- daily tasks ----
 

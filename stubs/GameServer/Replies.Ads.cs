@@ -85,5 +85,41 @@ namespace GameServer
             }
             return Root();
         }
+
+        /// <summary>LevelDB.UserCollect_CallBack22: with a paid claim, root/ract@type offers the random activity
+        /// (PhoneHelper opens RandomActiveInfoBox_pre, which asks rAct); null when none is set.</summary>
+        private static XElement RactNode(Player p, long paid)
+        {
+            if (paid <= 0 || p.RandomActivity == null) return null;
+            return E("ract", A("type", p.RandomActivity.Type));
+        }
+
+        /// <summary>SettingDB.GetRandomActInfo_CallBack: root/activity@id, type, value (1 "pid_price_coins", 2
+        /// "price_coins", 3 the five-day bonus's values, 4 coins, 5 "coins_values"), bg, btn, close (pictures under
+        /// /active/), btnp, closep, p1, p2 ("w,h,x,y"). None set: an empty root.</summary>
+        private static string RandomAct(Server s, ReceivedRequest req, Player p)
+        {
+            RandomActivity r = p.RandomActivity;
+            if (r == null) return Root();
+            string days = string.Join(",", p.DayBonus);
+            string value = r.Type == 1 ? r.Pid + "_" + r.Price + "_" + r.Coins : r.Type == 2 ? r.Price + "_" + r.Coins
+                : r.Type == 3 ? days : r.Type == 5 ? r.Coins + "_" + days : r.Coins.ToString();
+            string pic = "http://" + s.Host + "/active/r" + r.Id;
+            return Root(E("activity", A("id", r.Id), A("type", r.Type), A("value", value), A("bg", pic + "_bg.png"),
+                A("btn", pic + "_btn.png"), A("close", pic + "_close.png"), A("btnp", "200,80,0,-200"), A("closep", "60,60,300,200"),
+                A("p1", "1,1,0,0"), A("p2", "1,1,0,-60")));
+        }
+
+        /// <summary>RandomActiveInfoBox_pre.GetBonus_CallBackEff: the random activity's coins (kinds 4 and 5) once:
+        /// root/result@suc "true", gold, plg; otherwise suc "false".</summary>
+        private static string RandomActBonus(Server s, ReceivedRequest req, Player p)
+        {
+            RandomActivity r = p.RandomActivity;
+            if (r == null || r.Paid || (r.Type != 4 && r.Type != 5)) return NotGranted(s, req, p);
+            r.Paid = true;
+            p.Coins += r.Coins;
+            p.TrackCoins("Random activity", r.Coins);
+            return Root(E("result", A("suc", "true"), A("gold", r.Coins), A("plg", p.Coins)));
+        }
     }
 }

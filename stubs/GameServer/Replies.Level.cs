@@ -45,7 +45,7 @@ namespace GameServer
         {
             int stu = Int(req, "stu", 0);
             long paid = stu == 1 ? p.Claim() : 0;
-            return Root(Box(), PlayerClaim(p, stu, paid));
+            return Root(Box(), PlayerClaim(p, stu, paid), RactNode(p, paid));
         }
 
         private static XElement Box() { return E("box", A("canCollect", 0)); }

@@ -60,7 +60,7 @@ namespace GameServer
             { "getfb", Empty },                    // SettingDB.GetFacebookBonus_CallBackEff (event "3")
             { "ranking", Ranking },                // SettingDB.AllPlayerRank_CallBack1
             { "getNews", News },                   // SettingDB.newInfo_CallBack
-            { "rAct", Empty },                     // SettingDB.GetRandomActInfo_CallBack: no activity
+            { "rAct", RandomAct },                 // SettingDB.GetRandomActInfo_CallBack
             { "taskList", Tasks },                 // DailyTasks_pre.ActiveDailyTasks_CallBack -> SettingDB.DailyTasks_CallBack
             { "collectTaskBonus", CollectTask },   // SettingDB.DailyTasks_CallBack
             { "resetTaskList", ResetTasks },       // DailyTasks_pre.GetResh_CallBackEff
@@ -89,7 +89,7 @@ namespace GameServer
             { "getMegaSpinPay", Unpaid },          // ShopDB.CheckBuy_CallBackWheel ...
             { "getMonthlyCoins", NotGranted },     // ShopNew2_pre.GetMonthBonus_CallBackEff
             { "getMallFreeCoins", NotGranted },    // ShopNew2_pre.GetBonus_CallBackEff
-            { "getRb", NotGranted },               // RandomActiveInfoBox_pre.GetBonus_CallBackEff
+            { "getRb", RandomActBonus },           // RandomActiveInfoBox_pre.GetBonus_CallBackEff
             // BagDB, FriendGiftDB, FBHelper
             { "getGiftList", GiftList },           // BagDB.BagInfo_CallBack (FriendGiftDB.GiftInfo_CallBack sees no root/gift)
             { "getCollectGift", CollectGift },     // BagDB.RecvGift_CallBack, or FriendGiftDB.Collect_CallBack

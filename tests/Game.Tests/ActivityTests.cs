@@ -42,4 +42,24 @@ public class ActivityTests
         Assert.Null(Object.FindObjectOfType<ActiveInfoBox_pre>());
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void TheHourlyClaimsRandomCoinsActivityShowsItsCoinsAndPaysThem()
+    {
+        LobbyTests.InLobby();
+        long coins = TestGame.Server.Player.Coins;
+        TestGame.Server.Player.RandomActivity = new GameServer.RandomActivity { Type = 4, Coins = 8000 };
+        Host.Command("click CollectBox_pre.OnClick", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<RandomActiveInfoBox_pre>() != null, 5));
+        RandomActiveInfoBox_pre box = Object.FindObjectOfType<RandomActiveInfoBox_pre>();
+        Assert.True(TestGame.WaitFor(() => box.RactObj.activeSelf, 5));
+        Assert.Equal("8,000", box.Coins.text);
+        Assert.Contains(TestGame.Server.Requests, r => r.Action == "rAct" && r.Get("type") == "4");
+
+        Host.Command("click RandomActiveInfoBox_pre.OnClickGoto", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Player.Coins == coins + 1000 + 8000, 5));
+        Host.Wait(0.2f);
+        Assert.Null(Object.FindObjectOfType<RandomActiveInfoBox_pre>());
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
