@@ -62,4 +62,40 @@ public class ActivityTests
         Assert.Null(Object.FindObjectOfType<RandomActiveInfoBox_pre>());
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void AnIndicatorHidesWhenItsActivityEndsAndAPropNeedsItsDiamonds()
+    {
+        TestGame.Start(p =>
+        {
+            p.Diamonds = 4;
+            p.Activities.Add(new GameServer.Activity { Eid = 8, Type = 10, EventValues = "20_1002,5;14_1", Seconds = 5 });
+        });
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectOfType<RaceDouble_pre>() != null, 15));
+        RaceDouble_pre race = Object.FindObjectOfType<RaceDouble_pre>();
+        Assert.True(TestGame.WaitFor(() => race.CoolDown.text.StartsWith("00:00:0"), 3));
+        Assert.True(race.Father.activeSelf);
+        Assert.False(Object.FindObjectOfType<WinDouble_pre>().Father.activeSelf);
+        LevelDB lv = ControlMgr.Instance.m_DBMgr.m_LvDB;
+        lv.F_GetCard();
+        Assert.True(TestGame.WaitFor(() => lv.V_GetNowDaim == 4, 5));
+
+        // 4 diamonds do not buy the 5-diamond prop: the box stays open and nothing is asked.
+        Host.Command("click RaceDouble_pre.OnClick", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ActiveInfoBox_pre>() == null, 3));
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Path != null && r.Path.StartsWith("/active/8_")) == 2, 3));
+        Host.Wait(0.3f);
+        Host.Command("click RaceDouble_pre.OnClick", TextWriter.Null);
+        ActiveInfoBox_pre box = Object.FindObjectOfType<ActiveInfoBox_pre>();
+        Host.Command("click ActiveInfoBox_pre.OnClickGoto", TextWriter.Null);
+        Host.Wait(0.3f);
+        Assert.NotNull(Object.FindObjectOfType<ActiveInfoBox_pre>());
+        Assert.False(box.OtherObj.activeSelf);
+        Assert.DoesNotContain(TestGame.Server.Requests, r => r.Action == "getPropPurchase");
+        Assert.Equal(0, lv.F_GetmPropNum(1002));
+
+        // The activity's time runs out: its indicator hides.
+        Assert.True(TestGame.WaitFor(() => !race.Father.activeSelf, 8));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }

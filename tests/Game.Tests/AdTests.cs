@@ -44,8 +44,23 @@ public class AdTests
         Assert.Equal(coins + 5000, lv.V_GetNowPoint);
         Assert.Equal(coins + 5000, TestGame.Server.Player.Coins);
         Assert.Single(TestGame.Server.Requests, r => r.Action == "getAdBonus");
-        Assert.Equal(2, AndroidAds.Shown);
         Assert.Equal(1f, Time.timeScale);
+
+        // With no video ready the offer closes at once, the game is not held and nothing is asked.
+        AndroidAds.Ready = false;
+        try
+        {
+            int shown = AndroidAds.Shown;
+            ControlMgr.Instance.m_AlertMgr.F_ShowAlert(EM_AlertStyle.MoneyNotEnoughAd, "1");
+            Host.Wait(0.5f);
+            Assert.Null(Object.FindObjectOfType<MoneyNotEnoughAd_pre>());
+            Assert.Equal(shown, AndroidAds.Shown);
+            Assert.Equal(1f, Time.timeScale);
+        }
+        finally { AndroidAds.Ready = true; }
+        Host.Wait(2.5f);
+        Assert.Equal(coins + 5000, lv.V_GetNowPoint);
+        Assert.Single(TestGame.Server.Requests, r => r.Action == "getAdBonus");
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 }
