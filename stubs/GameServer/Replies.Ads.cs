@@ -23,10 +23,16 @@ namespace GameServer
         }
 
         /// <summary>BagDB.GetADCoins_CallBack: root/ad@bonus for a video watched to the end (complete "true"),
-        /// AdBonus credited; an unfinished one gets an empty root and nothing.</summary>
+        /// AdBonus credited; an unfinished one gets an empty root and nothing. The daily tasks' video (source
+        /// "task", whose offer pays no coins but shows the tasks changed) draws new tasks instead.</summary>
         private static string AdBonus(Server s, ReceivedRequest req, Player p)
         {
             if (req.Get("complete") != "true") return Root();
+            if (req.Get("source") == "task")
+            {
+                p.ResetTasks();
+                return Root();
+            }
             p.Coins += p.AdBonus;
             p.TrackCoins("Video Bonus", p.AdBonus);
             return Root(E("ad", A("bonus", p.AdBonus), A("plg", p.Coins)));
