@@ -367,6 +367,27 @@ namespace GameServer
         public bool Finished { get { return Finish >= Target; } }
     }
 
+    public class RandomActivity
+    {
+        public int Id = 1;
+        /// <summary>RandomActiveInfoBox_pre's kind: 1 buy Pid, 2 the piggy bank, 3 the five-day bonus, 4 coins, 5 coins and the five-day bonus.</summary>
+        public int Type = 4;
+        public long Coins = 8000;
+        public string Pid = "ract_1", Price = "1.99";
+        public bool Paid;
+    }
+
+    public class Activity
+    {
+        public int Eid = 1;
+        /// <summary>ActiveInfoBox_pre's kind (3 timed purchase, 10 a prop for diamonds, ...).</summary>
+        public int Type = 10;
+        public string EventValues = string.Empty;
+        public int Seconds = 3600;
+        public DateTime Start = DateTime.Now;
+        public int SecondsLeft { get { return Math.Max(0, Seconds - (int)(DateTime.Now - Start).TotalSeconds); } }
+    }
+
     public class Gift
     {
         public int Id;
@@ -1139,6 +1160,17 @@ namespace GameServer
                 if (t.Type == "13") { t.Finish = t.Target; t.Collected = true; }
             return true;
         }
+
+        /// <summary>A rewarded video watched to the end pays AdBonus (getAds' video bonus; getAdBonus with
+        /// complete "true"); getAdBonusBag puts it in the gift bag.</summary>
+        public long AdBonus = 5000;
+
+        /// <summary>The running activities (getLobbyInfo's root/activities): each's effects ("type_value;..."; 20
+        /// "propId,diamonds" sells a prop for diamonds through getPropPurchase) and seconds left from Start.</summary>
+        public List<Activity> Activities = new List<Activity>();
+        /// <summary>The random activity a paid hourly claim offers (root/ract; rAct describes it); null offers none.
+        /// Kind 4 or 5 pays RandomActivityCoins once through getRb.</summary>
+        public RandomActivity RandomActivity;
 
         // ---- daily tasks ----
 

@@ -18,7 +18,7 @@ namespace GameServer
             // PhoneHelper, OutLog
             { "loading2", Loading2 },              // PhoneHelper.NewVersion_CallBack and what it hands on
             { "getVersion", GetVersion },          // PhoneHelper.GetVersion_CallBackFirst
-            { "getAdMod", Empty },                 // PhoneHelper.AdID_CallBack: no root/admod, no ads
+            { "getAdMod", AdMod },                 // PhoneHelper.AdID_CallBack
             { "getGcmRegist", Empty },             // no callback
             { "showIntestitial", Empty },          // no callback
             { "payTrack", Empty },                 // no callback
@@ -40,11 +40,11 @@ namespace GameServer
             { "getFund", Fund },                   // LevelDB.FundInfo_CallBackFalse / FundInfo_CallBackFirst
             { "coinsTracker", CoinsTracker },      // LevelDB.CoinsTrack_CallBackFirst
             { "getCard", Card },                   // LevelDB.CardInfo_CallBackFirst
-            { "getPropPurchase", Empty },          // LevelDB.PropPurchaseInfo_CallBack: no props sold
+            { "getPropPurchase", PropPurchase },   // LevelDB.PropPurchaseInfo_CallBack
             { "getPromotionBag", Empty },          // LevelDB.GoogleBag_CallBack (empty)
             { "getPromotionBonus", Empty },        // LevelDB.GoogleCoins_CallBack
             { "getDownloadBonus", Empty },         // LevelDB.Video777Bag_CallBack (empty)
-            { "getAds", Empty },                   // LevelDB.Video777_CallBack: no ads
+            { "getAds", Ads },                     // LevelDB.Video777_CallBack
             { "getVBBonus", Empty },               // QuestBonus_Battle_pre, no callback
             { "getMHFBonus", Empty },              // QuestBonus_FreeSpinWin_pre, no callback
             { "getMHWBonus", Empty },              // QuestBonus_MathUpWin_pre, no callback
@@ -60,7 +60,7 @@ namespace GameServer
             { "getfb", GetFacebookBonus },         // SettingDB.GetFacebookBonus_CallBackEff
             { "ranking", Ranking },                // SettingDB.AllPlayerRank_CallBack1
             { "getNews", News },                   // SettingDB.newInfo_CallBack
-            { "rAct", Empty },                     // SettingDB.GetRandomActInfo_CallBack: no activity
+            { "rAct", RandomAct },                 // SettingDB.GetRandomActInfo_CallBack
             { "taskList", Tasks },                 // DailyTasks_pre.ActiveDailyTasks_CallBack -> SettingDB.DailyTasks_CallBack
             { "collectTaskBonus", CollectTask },   // SettingDB.DailyTasks_CallBack
             { "resetTaskList", ResetTasks },       // DailyTasks_pre.GetResh_CallBackEff
@@ -89,15 +89,15 @@ namespace GameServer
             { "getMegaSpinPay", Unpaid },          // ShopDB.CheckBuy_CallBackWheel ...
             { "getMonthlyCoins", MonthlyCoins },   // ShopNew2_pre.GetMonthBonus_CallBackEff
             { "getMallFreeCoins", MallFreeCoins }, // ShopNew2_pre.GetBonus_CallBackEff
-            { "getRb", NotGranted },               // RandomActiveInfoBox_pre.GetBonus_CallBackEff
+            { "getRb", RandomActBonus },           // RandomActiveInfoBox_pre.GetBonus_CallBackEff
             // BagDB, FriendGiftDB, FBHelper
             { "getGiftList", GiftList },           // BagDB.BagInfo_CallBack (FriendGiftDB.GiftInfo_CallBack sees no root/gift)
             { "getCollectGift", CollectGift },     // BagDB.RecvGift_CallBack, or FriendGiftDB.Collect_CallBack
             { "getSendGift", SendGift },           // BagDB.SendGiftsFriend_callBack, or FriendGiftDB.SendGift_CallBack
             { "isSendGift", Friends },             // BagDB.SendGifts_CallBack / SendGiftsBtn_CallBack, FriendGiftDB.IsSend_CallBack
             { "friends", Friends },                // BagDB.SendGifts_CallBack
-            { "getAdBonus", Empty },               // BagDB.GetADCoins_CallBack: no ad coins
-            { "getAdBonusBag", Empty },            // BagDB.GetADCoins_CallBack2 (empty)
+            { "getAdBonus", AdBonus },             // BagDB.GetADCoins_CallBack
+            { "getAdBonusBag", AdBonusBag },       // BagDB.GetADCoins_CallBack2 (empty)
             { "getInviteFriend", InviteFriend },   // FriendGiftDB.Invite_CallBack (logs only)
             { "getFBShare", FbShare },             // FBHelper.FbShare_CallBack
         };
