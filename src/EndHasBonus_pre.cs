@@ -191,8 +191,8 @@ public class EndHasBonus_pre : ViewBase, AlertHandler, EventHandler
             // level this read goes past the end of the array.
             NextVipExp.text = (m_tempVip.VipLevelUpExp[m_tempVip.VipLevel+1] - m_tempVip.VipPoint).ToString("n0");
             // Progress ratio used to fill the VIP bar. E.g. 1,500 points, level start 1,000, next
-            // 3,000 gives 500/3000 ≈ 0.17.
-            VipExpSlider.sliderValue = (float)(m_tempVip.VipPoint - m_tempVip.VipLevelUpExp[m_tempVip.VipLevel]) / (float)m_tempVip.VipLevelUpExp[m_tempVip.VipLevel+1];
+            // 3,000 gives 500/2000 = 0.25.
+            VipExpSlider.sliderValue = (float)(m_tempVip.VipPoint - m_tempVip.VipLevelUpExp[m_tempVip.VipLevel]) / (float)(m_tempVip.VipLevelUpExp[m_tempVip.VipLevel+1] - m_tempVip.VipLevelUpExp[m_tempVip.VipLevel]);
             // Any non-zero progress is raised to at least 10% so a sliver stays visible. Zero
             // stays empty.
             if(VipExpSlider.sliderValue > 0 && VipExpSlider.sliderValue < 0.1f)

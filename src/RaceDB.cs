@@ -237,6 +237,7 @@ public class RaceDB: DataBase {
 
     //比赛请求
     public void F_GetRaceInfoStart() {
+        F_GetRaceInfo();
     }
     /// <summary>
     /// Parses a tournament reply whose document element is result or win. An empty root reply only
@@ -734,6 +735,11 @@ public class RaceDB: DataBase {
     /// 获取比赛数据
     /// </summary>
     public void F_GetRaceInfo() {
+        NetManager.RequestCallbackStringTable callback = new NetManager.RequestCallbackStringTable(RaceInfo_CallBack2);
+        Hashtable hashtable = new Hashtable();
+        hashtable.Add("sid", m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.Id);
+        hashtable.Add("aid", m_ControlMgr.m_DBMgr.m_LvDB.V_FBAccount);
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("tournament", hashtable, callback, false);
     }
 
     /// <summary>

@@ -49,6 +49,10 @@ public class RaceScenceHistory_pre : ViewBase
     {
         if (m_NeedShowNum > m_HistoryList.Count)
         {
+            for (int i = 0; i < m_HistoryList.Count; i++)
+            {
+                m_HistoryList[i].gameObject.SetActive(true);
+            }
             for (int i = m_HistoryList.Count; i < m_NeedShowNum; i++)
             {
                 CreateBox(i);
@@ -57,8 +61,7 @@ public class RaceScenceHistory_pre : ViewBase
         else if (m_NeedShowNum < m_HistoryList.Count)
         {
 
-            // Surplus boxes are hidden but not reactivated if the count grows again later, since
-            // only indexes past the current count are created.
+            // Surplus boxes are hidden and shown again when the count grows.
             for(int i= m_NeedShowNum;i< m_HistoryList.Count; i++)
             {
                 m_HistoryList[i].gameObject.SetActive(false);

@@ -76,7 +76,6 @@ public class RaceingPanel_pre : ViewBase, EventHandler
             if (m_delayTimeGo > m_delayTime)
             {
                 m_delayTimeGo = 0;
-                // The flag set here is cleared later in the same Update with no other effect.
                 if (!m_ControlMgr.m_DBMgr.m_RaceDB.V_IsOpenRace)
                 {
                     m_IsNeedCheckRaceOpen = true;
@@ -116,6 +115,7 @@ public class RaceingPanel_pre : ViewBase, EventHandler
         if (m_IsNeedCheckRaceOpen)
         {
             m_IsNeedCheckRaceOpen = false;
+            m_ControlMgr.m_DBMgr.m_RaceDB.F_GetRaceOpen();
         }
     }
 

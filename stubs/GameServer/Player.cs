@@ -388,10 +388,74 @@ namespace GameServer
         public int LengthSeconds = 24 * 3600;
         public DateTime EndsAt = DateTime.Now.AddHours(12);
         public long Pool = 1000000;
-        public int Players = 1;
+        public int Players { get { return Rivals.Count + 1; } }
         /// <summary>The player's points: coins won while the tournament runs.</summary>
         public long Points;
         public int SecondsLeft { get { return Math.Max(0, (int)(EndsAt - DateTime.Now).TotalSeconds); } }
+        /// <summary>The other players of the race; a test may change their points or add and drop some.</summary>
+        public List<Rival> Rivals = new List<Rival>
+        {
+            new Rival { Name = "Anna", UserId = "200001", Points = 600000, VipLevel = 2, Avatar = "3" },
+            new Rival { Name = "Ben", UserId = "200002", Points = 300000, VipLevel = 0 },
+            new Rival { Name = "Cleo", UserId = "200003", Points = 100000, VipLevel = 1, FbId = "10003" },
+        };
+        /// <summary>The reward of each paid rank, first place first (winplayers, the end's bonus).</summary>
+        public List<long> Rewards = new List<long> { 500000, 300000, 100000 };
+        /// <summary>The machine the race's result names (level, range).</summary>
+        public string Level = "LotusDreams";
+        /// <summary>The finished race's result that istournament has not sent yet ("rank" etc.); null when none.</summary>
+        public Dictionary<string, string> Result;
+
+        public class Rival
+        {
+            public string Name, UserId, FbId = "0", Avatar = "0";
+            public long Points;
+            public int VipLevel;
+        }
+
+        /// <summary>Everyone in rank order, the player placed after rivals with as many points:
+        /// (fbId, points, nick, userId, vipLevel, avatar).</summary>
+        public List<string[]> Standings(Player p)
+        {
+            List<Rival> all = new List<Rival>(Rivals);
+            all.Sort((a, b) => b.Points.CompareTo(a.Points));
+            int at = all.FindIndex(r => r.Points < Points);
+            all.Insert(at < 0 ? all.Count : at, new Rival { Name = p.Name, UserId = p.UserId, Points = Points, VipLevel = p.VipLevel, Avatar = p.Avatar });
+            return all.ConvertAll(r => new[] { r.FbId, r.Points.ToString(), r.Name, r.UserId, r.VipLevel.ToString(), r.Avatar });
+        }
+
+        /// <summary>A reward as the client shows it: "500K", "1.5M".</summary>
+        public static string Short(long coins)
+        {
+            return coins >= 1000000 ? (coins / 1000000.0).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "M"
+                : (coins / 1000.0).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) + "K";
+        }
+
+        /// <summary>Ends the race: the player's rank pays its reward (credited now), kept as the result istournament
+        /// sends next, and a new race starts with every score at 0.</summary>
+        public void End(Player p)
+        {
+            List<string[]> st = Standings(p);
+            int rank = st.FindIndex(r => r[3] == p.UserId) + 1;
+            long reward = rank <= Rewards.Count ? Rewards[rank - 1] : 0;
+            p.Coins += reward;
+            List<string> top = new List<string>();
+            for (int i = 0; i < st.Count && i < Rewards.Count; i++)
+                top.Add(st[i][0] + "," + (i + 1) + "," + st[i][1] + "," + Short(Rewards[i]) + "," + st[i][2] + "," + st[i][3] + "," + st[i][4]);
+            Result = new Dictionary<string, string> { { "topRank", string.Join("|", top) }, { "level", Level } };
+            if (reward > 0)
+            {
+                Result["rank"] = rank.ToString();
+                Result["score"] = Points.ToString();
+                Result["bonus"] = reward.ToString();
+                Result["vipbonus"] = "0";
+                Result["plg"] = p.Coins.ToString();
+            }
+            Id = (int.Parse(Id) + 1).ToString();
+            Points = 0;
+            foreach (Rival r in Rivals) r.Points = 0;
+            EndsAt = DateTime.Now.AddSeconds(LengthSeconds);
+        }
     }
 
     public class Player

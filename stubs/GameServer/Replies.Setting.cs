@@ -79,10 +79,16 @@ namespace GameServer
 
         // ---- RaceDB ----
 
-        /// <summary>RaceDB.RaceOpen_CallBack reads a top-level result@isopen.</summary>
+        /// <summary>RaceDB.RaceOpen_CallBack reads a top-level result@isopen, and a finished race's result once: rank,
+        /// score, bonus, level, vipbonus, plg (the coins after its reward) and topRank rows
+        /// "fbId,rank,points,reward,nick,userId,vipLevel" (rank and the rest only when the player's rank was paid).</summary>
         private static string IsTournament(Server s, ReceivedRequest req, Player p)
         {
-            return Xml(E("result", A("isopen", p.Tournament.Open ? 1 : 0)));
+            XElement e = E("result", A("isopen", p.Tournament.Open ? 1 : 0));
+            if (p.Tournament.Result != null)
+                foreach (KeyValuePair<string, string> a in p.Tournament.Result) e.Add(A(a.Key, a.Value));
+            p.Tournament.Result = null;
+            return Xml(e);
         }
 
         /// <summary>RaceDB.SpinR_CallBack hands the reply to LevelDB.JWJ_CallBack (root/cocktail),
@@ -106,13 +112,29 @@ namespace GameServer
         }
 
         /// <summary>root/tournament@tid ("0" = none); with a race also times (length), time (seconds left),
-        /// players, pool, and rank rows "fbId,rank,points,nick,userId,vipLevel".</summary>
-        private static XElement TournamentNode(Player p)
+        /// players, pool, rank rows "fbId,rank,points,nick,userId,vipLevel,avatar" (the three around the player) and
+        /// winplayers, the paid ranks "fbId,rank,points,reward,nick,userId,vipLevel,avatar".</summary>
+        private static XElement TournamentNode(Player p, string name = "tournament")
         {
             Tournament t = p.Tournament;
-            if (!t.Open) return E("tournament", A("tid", "0"));
-            return E("tournament", A("tid", t.Id), A("times", t.LengthSeconds), A("time", t.SecondsLeft), A("players", t.Players),
-                A("pool", t.Pool), A("rank", "0,1," + t.Points + "," + p.Name + "," + p.UserId + "," + p.VipLevel));
+            if (!t.Open) return E(name, A("tid", "0"));
+            List<string[]> st = t.Standings(p);
+            List<string> rank = new List<string>(), win = new List<string>();
+            int me = st.FindIndex(r => r[3] == p.UserId), from = Math.Max(0, Math.Min(me - 1, st.Count - 3));
+            for (int i = 0; i < st.Count; i++)
+            {
+                if (i >= from && i < from + 3) rank.Add(st[i][0] + "," + (i + 1) + "," + st[i][1] + "," + st[i][2] + "," + st[i][3] + "," + st[i][4] + "," + st[i][5]);
+                if (i < t.Rewards.Count)
+                    win.Add(st[i][0] + "," + (i + 1) + "," + st[i][1] + "," + Tournament.Short(t.Rewards[i]) + "," + st[i][2] + "," + st[i][3] + "," + st[i][4] + "," + st[i][5]);
+            }
+            return E(name, A("tid", t.Id), A("times", t.LengthSeconds), A("time", t.SecondsLeft), A("players", t.Players),
+                A("pool", t.Pool), A("rank", string.Join("|", rank)), A("winplayers", string.Join("|", win)), A("range", t.Level));
+        }
+
+        /// <summary>RaceDB.RaceInfo_CallBack2: a top-level result, the same as spinr's tournament node.</summary>
+        private static string TournamentInfo(Server s, ReceivedRequest req, Player p)
+        {
+            return Xml(TournamentNode(p, "result"));
         }
 
         /// <summary>RaceDB.RaceReward_CallBack: root/hasMallFreeCoins@value; no finished tournament, no ranking.</summary>
@@ -121,11 +143,13 @@ namespace GameServer
             return Root(E("hasMallFreeCoins", A("value", "false")));
         }
 
-        /// <summary>RaceDB.RaceMore_CallBack reads a top-level result@winplayers, history and range, all three
-        /// without a null check.</summary>
+        /// <summary>RaceDB.RaceMore_CallBack reads a top-level result@winplayers (the paid ranks
+        /// "fbId,rank,points,reward,nick,userId,vipLevel"), history and range, all three without a null check.</summary>
         private static string TournamentMore(Server s, ReceivedRequest req, Player p)
         {
-            return Xml(E("result", A("winplayers", ""), A("history", ""), A("range", "")));
+            XElement e = TournamentNode(p, "result");
+            return Xml(E("result", A("winplayers", e.Attribute("winplayers") != null ? e.Attribute("winplayers").Value : ""), A("history", ""),
+                A("range", e.Attribute("range") != null ? e.Attribute("range").Value : "")));
         }
     }
 }

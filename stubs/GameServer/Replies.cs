@@ -77,6 +77,7 @@ namespace GameServer
             { "spinr", SpinR },                    // RaceDB.SpinR_CallBack
             { "getPersonal", Personal },           // RaceDB.RaceReward_CallBack
             { "tournament_more", TournamentMore }, // RaceDB.RaceMore_CallBack
+            { "tournament", TournamentInfo },      // RaceDB.RaceInfo_CallBack2
             { "tournament_result", Empty },        // RaceDB.RaceEnd_CallBack (empty)
             // ShopDB and the shop views: purchases are never paid here
             { "mall", Mall },                      // ShopDB.ShopInfo_CallBack

@@ -1,0 +1,70 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RaceTests
+{
+    static void Spin(GameConsole_pre console)
+    {
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+    }
+
+    static RaceDB Race { get { return ControlMgr.Instance.m_DBMgr.m_RaceDB; } }
+
+    /// <summary>Logs in, opens the tournament tab and enters LotusDreams there (1101), where the race runs.</summary>
+    public static GameConsole_pre InRace(System.Action<GameServer.Player> setup = null)
+    {
+        TestGame.Start(setup);
+        TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15);
+        Host.Wait(2);
+        Host.Command("click ScencePanelController_pre.OnClickTour", System.IO.TextWriter.Null);
+        Object.FindObjectsOfType<MissionBox_pre>().First(b => b.m_missionInfo.name == "LotusDreams").OnClick();
+        TestGame.WaitFor(() => Application.loadedLevelName == "Game" && Object.FindObjectOfType<GameConsole_pre>() != null, 15);
+        TestGame.WaitFor(() => Race.F_GetSelfRankIndex() >= 0, 5);
+        return Object.FindObjectOfType<GameConsole_pre>();
+    }
+
+    [Fact]
+    public void TheRacePanelShowsThePoolTimeAndThePlayersAroundAndASpinMovesThePlayerUp()
+    {
+        GameConsole_pre console = InRace(p => p.Tournament.Rivals[2].Points = 100);
+        RaceingPanel_pre panel = Object.FindObjectOfType<RaceingPanel_pre>();
+        Assert.True(panel.raceObj.activeSelf);
+        Assert.False(panel.NoRaceHomeBtn.activeSelf);
+        Assert.Equal("1000000", panel.NoFBLogin.GameRewardPool.text);
+        Assert.Equal("TOP 3 WIN", panel.NoFBLogin.GameRewardNum.text);
+        Assert.Matches(@"^1[01]:\d\d:\d\d$", panel.NoFBLogin.GameEndTime.text);
+        RaceStartRacePanel_pre rows = panel.StartRacePanel;
+        Assert.Equal("4", rows.Lab_RaceNum.text);
+        // Ben (2nd), Cleo (3rd, a Facebook picture) and the player, last with no points yet.
+        Assert.Equal("2", rows.PlayerInfo_1.RankNum.text);
+        Assert.Equal("3,000", rows.PlayerInfo_1.ScoreNum.text);
+        Assert.Equal("300K", rows.PlayerInfo_1.ReawrdLab.text);
+        Assert.Equal("NotFBHead", rows.PlayerInfo_1.HeadIcon.spriteName);
+        Assert.Equal("10003", rows.PlayerInfo_2.HeadIcon.spriteName);
+        Assert.True(rows.PlayerInfo_3.SelfImg.activeSelf);
+        Assert.True(rows.PlayerInfo_3.WinToRank.enabled);
+        Assert.False(rows.PlayerInfo_3.RewardObj.activeSelf);
+        Assert.Equal("MyBg", rows.PlayerInfo_3.BackImg.spriteName);
+
+        // A winning spin scores its win; the next refresh (the panel's 20 s tick) moves the player past Cleo.
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,5,2,3,5,4,6,5,7,8,1,2,3,4,6";
+        Spin(console);
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
+        long points = TestGame.Server.Player.Tournament.Points;
+        Assert.True(points > 100, "points " + points);
+        Race.F_GetRaceInfo();
+        Assert.True(TestGame.WaitFor(() => rows.PlayerInfo_2.SelfImg.activeSelf, 5));
+        Assert.Equal("3", rows.PlayerInfo_2.RankNum.text);
+        Assert.Equal((points / 100).ToString("n0"), rows.PlayerInfo_2.ScoreNum.text);
+        Assert.Equal("100K", rows.PlayerInfo_2.ReawrdLab.text);
+        Assert.True(rows.PlayerInfo_2.RewardObj.activeSelf);
+        Assert.NotNull(rows.PlayerInfo_2.transform.Find("RaceEff"));
+        Assert.Equal("4", rows.PlayerInfo_3.RankNum.text);
+        Assert.False(rows.PlayerInfo_3.SelfImg.activeSelf);
+        Assert.Equal(3, Race.V_RaceRankNum);
+        Assert.Contains(TestGame.Server.Requests, r => r.Action == "tournament" && r.Get("sid") == "1101");
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+}
