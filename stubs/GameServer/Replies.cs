@@ -212,10 +212,11 @@ namespace GameServer
         }
 
         /// <summary>LevelDB.Ctrls_CallBack: ctrls@detail, "id:on_level" joined by ','. Sent by loading2 and again by
-        /// getLobbyInfo (SettingDB.PreferentialInfo_CallBack2 hands root/ctrls on).</summary>
+        /// getLobbyInfo (SettingDB.PreferentialInfo_CallBack2 hands root/ctrls on). 6, the tournaments, is on even
+        /// while no race runs (spinr then sends tid 0).</summary>
         private static XElement CtrlsNode(Player p)
         {
-            return E("ctrls", A("detail", "1:1_0,2:0_0,3:1_0,4:0_0,5:0_0,6:" + (p.Tournament.Open ? 1 : 0) + "_0,7:0_0,8:0_0"));
+            return E("ctrls", A("detail", "1:1_0,2:0_0,3:1_0,4:0_0,5:0_0,6:1_0,7:0_0,8:0_0"));
         }
 
         /// <summary>LevelDB.UserInfo_CallBack reads player@id, gold, isRate, lv, cutexp, exp, expup, cutexpup, isfb,

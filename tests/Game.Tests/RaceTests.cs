@@ -13,15 +13,17 @@ public class RaceTests
     static RaceDB Race { get { return ControlMgr.Instance.m_DBMgr.m_RaceDB; } }
 
     /// <summary>Logs in, opens the tournament tab and enters LotusDreams there (1101), where the race runs.</summary>
-    public static GameConsole_pre InRace(System.Action<GameServer.Player> setup = null)
+    public static GameConsole_pre InRace(System.Action<GameServer.Player> setup = null, System.Action inLobby = null)
     {
         TestGame.Start(setup);
         TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15);
         Host.Wait(2);
+        if (inLobby != null) inLobby();
         Host.Command("click ScencePanelController_pre.OnClickTour", System.IO.TextWriter.Null);
         Object.FindObjectsOfType<MissionBox_pre>().First(b => b.m_missionInfo.name == "LotusDreams").OnClick();
         TestGame.WaitFor(() => Application.loadedLevelName == "Game" && Object.FindObjectOfType<GameConsole_pre>() != null, 15);
-        TestGame.WaitFor(() => Race.F_GetSelfRankIndex() >= 0, 5);
+        // The race panel's race and no-race parts both show until spinr's reply picks one.
+        TestGame.WaitFor(() => Object.FindObjectOfType<RaceingPanel_pre>().raceObj.activeSelf != Object.FindObjectOfType<RaceingPanel_pre>().NoRaceHomeBtn.activeSelf, 5);
         return Object.FindObjectOfType<GameConsole_pre>();
     }
 
@@ -65,6 +67,43 @@ public class RaceTests
         Assert.False(rows.PlayerInfo_3.SelfImg.activeSelf);
         Assert.Equal(3, Race.V_RaceRankNum);
         Assert.Contains(TestGame.Server.Requests, r => r.Action == "tournament" && r.Get("sid") == "1101");
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    [Fact]
+    public void AGuestOutsideARaceIsAskedToSignIn()
+    {
+        // A guest in the plain LotusDreams: no race there, the no-race panel with its login prompt.
+        GameConsole_pre console = SpinTests.InGame();
+        RaceingPanel_pre panel = Object.FindObjectOfType<RaceingPanel_pre>();
+        Assert.True(TestGame.WaitFor(() => !panel.raceObj.activeSelf, 5));
+        Assert.False(Race.V_IsOpenRace);
+        Assert.True(panel.NoRaceHomeBtn.activeSelf);
+        Assert.False(panel.NoFBLogin.gameObject.activeSelf);
+        RaceNoRacePanel_pre noRace = Object.FindObjectOfType<RaceNoRacePanel_pre>();
+        Assert.True(noRace.NotLoginPanel.activeSelf);
+        Assert.False(noRace.IsLoginPanel.activeSelf);
+        Facebook.Unity.FB.Calls.Clear();
+        Host.Command("click RaceNoRacePanel_pre.OnClickFBLogin", System.IO.TextWriter.Null);
+        Assert.Contains(Facebook.Unity.FB.Calls, c => c.Method == "LogInWithReadPermissions");
+
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    [Fact]
+    public void WithNoRaceRunningASignedInPlayerGetsTheNoRacePanel()
+    {
+        // Signed in (the flag the Facebook sign-in leaves), in the tournament tab while no race runs.
+        GameConsole_pre console = InRace(p => p.Tournament.Open = false, () => ControlMgr.Instance.m_DBMgr.m_LvDB.V_IsFbLogin = true);
+        RaceingPanel_pre panel = Object.FindObjectOfType<RaceingPanel_pre>();
+        Assert.False(panel.raceObj.activeSelf);
+        Assert.Contains(TestGame.Server.Requests, r => r.Action == "spinr" && r.Get("sid") == "1101");
+        Assert.False(Race.V_IsOpenRace);
+        Assert.True(panel.NoRaceHomeBtn.activeSelf);
+        Assert.False(panel.NoFBLogin.gameObject.activeSelf);
+        RaceNoRacePanel_pre noRace = Object.FindObjectOfType<RaceNoRacePanel_pre>();
+        Assert.True(noRace.IsLoginPanel.activeSelf);
+        Assert.False(noRace.NotLoginPanel.activeSelf);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 }
