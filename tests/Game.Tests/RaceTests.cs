@@ -106,4 +106,59 @@ public class RaceTests
         Assert.False(noRace.NotLoginPanel.activeSelf);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    static RaceRankBox_pre[] RankRows(RaceMorePanel_pre more)
+    {
+        return more.RankInfo.ListRoot.GetComponentsInChildren<RaceRankBox_pre>(true);
+    }
+
+    [Fact]
+    public void TheMorePanelShowsOneTabAtATimeAndItsRankListFollowsTheServersKeepingItsRows()
+    {
+        GameConsole_pre console = InRace();
+        RaceingPanel_pre panel = Object.FindObjectOfType<RaceingPanel_pre>();
+        RaceMorePanel_pre more = panel.MorePanelControl;
+        Host.Command("click RaceingPanel_pre.OnClickMore", System.IO.TextWriter.Null);
+        Host.Command("click RaceMorePanel_pre.OnClickRank", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => more.RankInfo.gameObject.activeSelf, 5));
+        Assert.False(more.RewardInfo.gameObject.activeSelf);
+        Assert.False(more.HistoryInfo.gameObject.activeSelf);
+        Assert.False(more.Img_RankBtnFont.enabled);
+        RaceRankBox_pre[] rows = RankRows(more);
+        Assert.Equal(new[] { "Anna", "Ben", "Cleo" }, rows.Select(r => r.NickName.text));
+        Assert.Equal(new[] { "1", "2", "3" }, rows.Select(r => r.RankNum.text));
+
+        Host.Command("click RaceMorePanel_pre.OnClickReward", System.IO.TextWriter.Null);
+        Assert.True(more.RewardInfo.gameObject.activeSelf);
+        Assert.False(more.RankInfo.gameObject.activeSelf);
+        Assert.True(more.Img_RankBtnFont.enabled);
+        Assert.Equal(new[] { "500K", "300K", "100K" }, more.RewardInfo.ListRoot.GetComponentsInChildren<RaceRewardBox_pre>().Select(r => r.rewardNum.text));
+        Assert.Equal("LotusDreams", more.RewardInfo.RaceLevel.text);
+
+        Host.Command("click RaceMorePanel_pre.OnClickHistory", System.IO.TextWriter.Null);
+        Assert.True(more.HistoryInfo.gameObject.activeSelf);
+        Assert.False(more.RewardInfo.gameObject.activeSelf);
+        Assert.True(more.HistoryInfo.NoWinTip.enabled);
+
+        // Two paid places: the third row hides.
+        TestGame.Server.Player.Tournament.Rewards.RemoveAt(2);
+        Race.F_GetRaceInfo();
+        Assert.True(TestGame.WaitFor(() => Race.V_GetReawardNum == 2, 5));
+        Host.Command("click RaceMorePanel_pre.OnClickRank", System.IO.TextWriter.Null);
+        Assert.Equal(rows, RankRows(more));
+        Assert.Equal(new[] { true, true, false }, rows.Select(r => r.gameObject.activeSelf));
+
+        // A fifth player and four paid places: the hidden row shows again and one is added.
+        TestGame.Server.Player.Tournament.Rivals.Add(new GameServer.Tournament.Rival { Name = "Dan", UserId = "200004", Points = 50000 });
+        TestGame.Server.Player.Tournament.Rewards.AddRange(new long[] { 100000, 50000 });
+        Race.F_GetRaceInfo();
+        Assert.True(TestGame.WaitFor(() => Race.V_GetReawardNum == 4, 5));
+        Host.Command("click RaceMorePanel_pre.OnClickReward", System.IO.TextWriter.Null);
+        Host.Command("click RaceMorePanel_pre.OnClickRank", System.IO.TextWriter.Null);
+        RaceRankBox_pre[] grown = RankRows(more);
+        Assert.Equal(rows, grown.Take(3));
+        Assert.Equal(new[] { "Anna", "Ben", "Cleo", "Dan" }, grown.Select(r => r.NickName.text));
+        Assert.All(grown, r => Assert.True(r.gameObject.activeSelf));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
