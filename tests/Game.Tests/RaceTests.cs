@@ -161,4 +161,58 @@ public class RaceTests
         Assert.All(grown, r => Assert.True(r.gameObject.activeSelf));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    [Fact]
+    public void TheRacesEndShowsTheRankAndRewardAndCreditsItAndLeavingARaceAsksFirst()
+    {
+        GameConsole_pre console = InRace(p => p.Tournament.Points = 700000);
+        // First place in a running race: the home button warns of leaving a paid rank.
+        Host.Command("click RaceingPanel_pre.OnClickBackHome", System.IO.TextWriter.Null);
+        GoOutRank_pre goOut = Object.FindObjectOfType<GoOutRank_pre>();
+        Assert.NotNull(goOut);
+        Host.Wait(0.1f);
+        Assert.Equal("1", goOut.rankNum.text);
+        Assert.Equal("500,000", goOut.winNum.text);
+        Host.Command("click GoOutRank_pre.OnClickPlay", System.IO.TextWriter.Null);
+        Host.Wait(0.1f);
+        Assert.Null(Object.FindObjectOfType<GoOutRank_pre>());
+        Assert.Equal("Game", Application.loadedLevelName);
+
+        // The race ends on the server, which credits first place; the panel's check (istournament) brings the result.
+        long coins = TestGame.Server.Player.Coins;
+        TestGame.Server.Player.Tournament.End(TestGame.Server.Player);
+        Assert.Equal(coins + 500000, TestGame.Server.Player.Coins);
+        Race.F_GetRaceOpen();
+        Assert.True(TestGame.WaitFor(() => Race.V_GetRaceEndInfo != null, 5));
+        Race.F_GetRaceInfo();
+        // The next spin's end opens the result.
+        Spin(console);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<EndHasBonus_pre>() != null, 15));
+        EndHasBonus_pre end = Object.FindObjectOfType<EndHasBonus_pre>();
+        Host.Wait(0.1f);
+        Assert.Equal("1", end.rankNum.text);
+        Assert.Equal("500,000", end.WinNum.text);
+        Assert.Equal("500,000", end.AllBonus.text);
+        Assert.True(end.First.activeSelf);
+        Assert.Equal("Anna", end.ListRootBonus.GetComponentsInChildren<EndRankInfo_pre>()[1].NickName.text);
+        // Unticked, "share my result" does not ask for a sign-in; collecting counts the reward on and closes.
+        Host.Command("click EndHasBonus_pre.OnClickOther", System.IO.TextWriter.Null);
+        Assert.False(end.ShareObj.enabled);
+        Host.Command("click EndHasBonus_pre.OnClickShowBonus", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<EndHasBonus_pre>() == null, 6));
+        Assert.Null(Race.V_GetRaceEndInfo);
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
+        Assert.Equal(TestGame.Server.Player.Coins, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.True(TestGame.WaitFor(() => console.GoldNum.text == "$" + TestGame.Server.Player.Coins.ToString("n0"), 8), console.GoldNum.text);
+
+        // Out of the paid ranks of the new race, the back key asks before going to the lobby.
+        Input.KeysDown.Add(KeyCode.Escape);
+        Host.Wait(0.05f);
+        Input.KeysDown.Remove(KeyCode.Escape);
+        Assert.NotNull(Object.FindObjectOfType<BackToLobby_pre>());
+        Assert.Equal("Game", Application.loadedLevelName);
+        Host.Command("click BackToLobby_pre.OnClickYes", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence", 10));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
