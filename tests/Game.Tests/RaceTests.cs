@@ -215,4 +215,92 @@ public class RaceTests
         Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence", 10));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
+
+    static int Posts(string action) { return TestGame.Server.Requests.Count(r => r.Action == action); }
+
+    [Fact]
+    public void TheRaceInfoReplyIsReadByItsRootAndAnEmptyOneAsksAgain()
+    {
+        GameConsole_pre console = InRace();
+        RaceingPanel_pre panel = Object.FindObjectOfType<RaceingPanel_pre>();
+        // An empty reply during a race asks again.
+        int asked = Posts("tournament");
+        TestGame.Server.SetNextReply("tournament", "<root></root>");
+        Race.F_GetRaceInfo();
+        Assert.True(TestGame.WaitFor(() => Posts("tournament") == asked + 2, 5));
+
+        // Old six-field rows get no avatar; the vip bonus goes on every row; winners are keyed by their rank.
+        TestGame.Server.SetNextReply("tournament", "<result tid=\"7\" times=\"600\" time=\"300\" players=\"2\" pool=\"5000\" vipbonus=\"2\" "
+            + "rank=\"0,1,900,Ann,200001,1|0,2,100,Guest,100001,0\" winplayers=\"0,1,900,1.5M,Ann,200001,1\" history=\"1,LotusDreams,2,5K,today\" range=\"R\" />");
+        Race.F_GetRaceInfo();
+        Assert.True(TestGame.WaitFor(() => Race.V_GetRaceInfo.m_RaceId == "7", 5));
+        Host.Wait(0.1f);
+        Assert.Equal(600, Race.V_GetRaceInfo.m_raceLenth);
+        Assert.Equal("5000", panel.NoFBLogin.GameRewardPool.text);
+        Assert.Equal("0", Race.F_GetNearRankInfoByIndex(0).avatar);
+        Assert.Equal(2, Race.F_GetNearRankInfoByIndex(1).Multiply);
+        Assert.Equal(1, Race.F_GetSelfRankIndex());
+        Assert.Equal("1.5M", Race.F_GetAllRankInfoByIndex(0).reward);
+        Assert.Equal("LotusDreams", Race.F_GetHistoryByIndex(0).missionName);
+        Assert.Equal("R", Race.V_RaceLevel);
+        Assert.Equal("2", panel.StartRacePanel.PlayerInfo_2.RankNum.text);
+
+        // A finished race's result (win) is queued; tid 0 closes the race panel.
+        TestGame.Server.SetNextReply("tournament", "<win rank=\"2\" score=\"100\" bonus=\"300000\" level=\"LotusDreams\" vipbonus=\"1000\" plg=\"4321\" "
+            + "topRank=\"0,1,900,500K,Ann,200001,1|0,2,100,300K,Guest,100001,0\" />");
+        Race.F_GetRaceInfo();
+        Assert.True(TestGame.WaitFor(() => Race.V_GetRaceEndInfo != null, 5));
+        Assert.Equal(2, Race.V_GetRaceEndInfo.Rank);
+        Assert.Equal("1000", Race.V_GetRaceEndInfo.VipMore);
+        Assert.Equal(2, Race.V_GetRankRewardNum);
+        Assert.Equal(4321, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        TestGame.Server.SetNextReply("tournament", "<result tid=\"0\" />");
+        Race.F_GetRaceInfo();
+        Assert.True(TestGame.WaitFor(() => !Race.V_IsOpenRace, 5));
+        Assert.False(panel.raceObj.activeSelf);
+        Assert.True(panel.NoRaceHomeBtn.activeSelf);
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    [Fact]
+    public void FinishedRacesQueueInOrderAndAnUnpaidOneOnlyWhenThePlayerAskedForItsResult()
+    {
+        GameConsole_pre console = InRace();
+        const string top = "topRank=\"0,1,900,500K,Ann,200001,1\"";
+        // Unpaid and not asked for: dropped; no topRank: dropped too.
+        TestGame.Server.SetNextReply("istournament", "<result isopen=\"1\" level=\"LotusDreams\" " + top + " />");
+        TestGame.Server.SetNextReply("istournament", "<result isopen=\"1\" rank=\"3\" score=\"5\" bonus=\"100000\" level=\"LotusDreams\" vipbonus=\"0\" plg=\"1\" />");
+        Race.F_GetRaceOpen();
+        Race.F_GetRaceOpen();
+        Assert.True(TestGame.WaitFor(() => ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint == 1, 5));
+        Assert.Null(Race.V_GetRaceEndInfo);
+
+        // The race end's "send my result" tick asks for it, and a new tick shows it kept.
+        RaceEndMove_pre tick = Object.FindObjectOfType<RaceEndMove_pre>();
+        Assert.False(tick.YesSellect.enabled);
+        Host.Command("click RaceEndMove_pre.OnClickSend", System.IO.TextWriter.Null);
+        Assert.True(Race.V_IfSendMeResule);
+        RaceEndMove_pre again = Object.Instantiate(tick.gameObject).GetComponent<RaceEndMove_pre>();
+        Host.Wait(0.05f);
+        Assert.True(again.YesSellect.enabled);
+
+        TestGame.Server.SetNextReply("istournament", "<result isopen=\"1\" level=\"LotusDreams\" " + top + " />");
+        TestGame.Server.SetNextReply("istournament", "<result isopen=\"1\" rank=\"1\" score=\"900\" bonus=\"500000\" level=\"LotusDreams\" vipbonus=\"0\" plg=\"7\" " + top + " />");
+        Race.F_GetRaceOpen();
+        Assert.True(TestGame.WaitFor(() => Race.V_GetRaceEndInfo != null, 5));
+        Race.F_GetRaceOpen();
+        Assert.True(TestGame.WaitFor(() => ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint == 7, 5));
+        // The rank-only result first, then the paid one.
+        Assert.True(Race.V_isOnlyRank);
+        Assert.True(Race.V_HasRankBonus());
+        Assert.Equal(1, Race.V_GetRankRewardNum);
+        Race.DeleteOneRace();
+        Assert.False(Race.V_isOnlyRank);
+        Assert.Equal(1, Race.V_GetRaceEndInfo.Rank);
+        Assert.Equal("500000", Race.V_GetRaceEndInfo.Reward);
+        Race.DeleteOneRace();
+        Assert.Null(Race.V_GetRaceEndInfo);
+        Assert.False(Race.V_HasRankBonus());
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
 }
