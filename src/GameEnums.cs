@@ -214,12 +214,13 @@ public enum EM_SoltsIconInfo
 }
 
 /// <summary>
-/// The period of a top-players list.
+/// The period of a top-players list (TopInfo_pre reads any other as the all-time list).
 /// </summary>
 public enum EM_TopStyle
 {
     ThisWeek,
     ThisMonth,
+    AllTime,
 }
 
 /// <summary>

@@ -11,21 +11,37 @@ namespace GameServer
         // ---- SettingDB ----
 
         /// <summary>SettingDB.AllPlayerRank_CallBack1: root/week@type (must equal the posted type) and leftTime,
-        /// root/month@leftTime, and r rows (rank, fb, score, p_name) under all, month and week; the player's own row
-        /// carries "myself".</summary>
+        /// root/month@leftTime, and r rows (rank, fb, score, p_name, avatar, bonus) under all, month and week: the
+        /// race's rivals and the player by score (a rival's week score its race points, its month 4 and all-time 20
+        /// times that; the player's its coins), the week's and month's paid ranks with the race's rewards, and last the
+        /// player's own row again, which carries "myself".</summary>
         private static string Ranking(Server s, ReceivedRequest req, Player p)
         {
             DateTime now = DateTime.Now;
             DateTime monthEnd = new DateTime(now.Year, now.Month, 1).AddMonths(1);
             DateTime weekEnd = now.Date.AddDays(7 - (int)now.DayOfWeek);
-            return Root(E("all", RankRow(p)),
-                E("month", A("leftTime", (int)(monthEnd - now).TotalSeconds), RankRow(p)),
-                E("week", A("type", Int(req, "type", 0)), A("leftTime", (int)(weekEnd - now).TotalSeconds), RankRow(p)));
+            return Root(E("all", RankRows(p, 20, false)),
+                E("month", A("leftTime", (int)(monthEnd - now).TotalSeconds), RankRows(p, 4, true)),
+                E("week", A("type", Int(req, "type", 0)), A("leftTime", (int)(weekEnd - now).TotalSeconds), RankRows(p, 1, true)));
         }
 
-        private static XElement RankRow(Player p)
+        private static List<XElement> RankRows(Player p, long times, bool paid)
         {
-            return E("r", A("myself", 1), A("rank", 1), A("fb", ""), A("score", p.Coins), A("p_name", p.Name), A("avatar", p.Avatar));
+            List<Tournament.Rival> all = p.Tournament.Rivals.ConvertAll(r => new Tournament.Rival { Name = r.Name, FbId = r.FbId, Avatar = r.Avatar, Points = r.Points * times });
+            all.Add(new Tournament.Rival { Name = p.Name, FbId = "", Avatar = p.Avatar, Points = p.Coins, UserId = p.UserId });
+            all.Sort((a, b) => b.Points.CompareTo(a.Points));
+            List<XElement> rows = new List<XElement>();
+            for (int i = 0; i < all.Count; i++)
+                rows.Add(RankRow(all[i], i + 1, paid && i < p.Tournament.Rewards.Count ? p.Tournament.Rewards[i].ToString() : "", false));
+            int me = all.FindIndex(r => r.UserId == p.UserId);
+            rows.Add(RankRow(all[me], me + 1, "", true));
+            return rows;
+        }
+
+        private static XElement RankRow(Tournament.Rival r, int rank, string bonus, bool myself)
+        {
+            return E("r", myself ? A("myself", 1) : null, A("rank", rank), A("fb", r.FbId), A("score", r.Points), A("p_name", r.Name),
+                A("avatar", r.Avatar), A("bonus", bonus));
         }
 
         /// <summary>SettingDB.DailyTasks_CallBack: root/dailyTasks@left (tasks not finished), bonus (the all-tasks
