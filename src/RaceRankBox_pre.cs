@@ -82,12 +82,11 @@ public class RaceRankBox_pre : ViewBase
 
         long pts = long.Parse(m_Rank.pts);
 
-        // Same scaling as the player row, but without the positive check: a score of zero or below
-        // still shows at least 1 when the quotient is 0.
+        // Same scaling as the player row: a positive score below the divisor shows 1, zero shows 0.
         if (m_ControlMgr.m_PhoneHelper.IfBigNum)
         {
             pts = pts / 10000;
-            if (pts == 0)
+            if (pts == 0 && m_Rank.pts != "0")
             {
                 pts = 1;
             }
@@ -95,7 +94,7 @@ public class RaceRankBox_pre : ViewBase
         else
         {
             pts = pts / 100;
-            if (pts == 0)
+            if (pts == 0 && m_Rank.pts != "0")
             {
                 pts = 1;
             }

@@ -148,8 +148,8 @@ public class RaceTests
         Assert.Equal(rows, RankRows(more));
         Assert.Equal(new[] { true, true, false }, rows.Select(r => r.gameObject.activeSelf));
 
-        // A fifth player and four paid places: the hidden row shows again and one is added.
-        TestGame.Server.Player.Tournament.Rivals.Add(new GameServer.Tournament.Rival { Name = "Dan", UserId = "200004", Points = 50000 });
+        // A fifth player, no points yet, and four paid places: the hidden row shows again and one is added.
+        TestGame.Server.Player.Tournament.Rivals.Add(new GameServer.Tournament.Rival { Name = "Dan", UserId = "200004", Points = 0 });
         TestGame.Server.Player.Tournament.Rewards.AddRange(new long[] { 100000, 50000 });
         Race.F_GetRaceInfo();
         Assert.True(TestGame.WaitFor(() => Race.V_GetReawardNum == 4, 5));
@@ -159,6 +159,7 @@ public class RaceTests
         Assert.Equal(rows, grown.Take(3));
         Assert.Equal(new[] { "Anna", "Ben", "Cleo", "Dan" }, grown.Select(r => r.NickName.text));
         Assert.All(grown, r => Assert.True(r.gameObject.activeSelf));
+        Assert.Equal("0", grown[3].ScoreNum.text);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 
