@@ -97,9 +97,11 @@ namespace GameServer
 
         /// <summary>RaceDB.RaceOpen_CallBack reads a top-level result@isopen, and a finished race's result once: rank,
         /// score, bonus, level, vipbonus, plg (the coins after its reward) and topRank rows
-        /// "fbId,rank,points,reward,nick,userId,vipLevel" (rank and the rest only when the player's rank was paid).</summary>
+        /// "fbId,rank,points,reward,nick,userId,vipLevel" (rank and the rest only when the player's rank was paid). A race
+        /// whose time is up ends here.</summary>
         private static string IsTournament(Server s, ReceivedRequest req, Player p)
         {
+            if (p.Tournament.Open && p.Tournament.SecondsLeft == 0) p.Tournament.End(p);
             XElement e = E("result", A("isopen", p.Tournament.Open ? 1 : 0));
             if (p.Tournament.Result != null)
                 foreach (KeyValuePair<string, string> a in p.Tournament.Result) e.Add(A(a.Key, a.Value));

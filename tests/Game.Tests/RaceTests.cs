@@ -179,12 +179,13 @@ public class RaceTests
         Assert.Null(Object.FindObjectOfType<GoOutRank_pre>());
         Assert.Equal("Game", Application.loadedLevelName);
 
-        // The race ends on the server, which credits first place; the panel's check (istournament) brings the result.
+        // The race's time is up: the panel's check (istournament) ends it on the server, which credits first place,
+        // and brings the result.
         long coins = TestGame.Server.Player.Coins;
-        TestGame.Server.Player.Tournament.End(TestGame.Server.Player);
-        Assert.Equal(coins + 500000, TestGame.Server.Player.Coins);
+        TestGame.Server.Player.Tournament.EndsAt = System.DateTime.Now;
         Race.F_GetRaceOpen();
         Assert.True(TestGame.WaitFor(() => Race.V_GetRaceEndInfo != null, 5));
+        Assert.Equal(coins + 500000, TestGame.Server.Player.Coins);
         Race.F_GetRaceInfo();
         // The next spin's end opens the result.
         Spin(console);
