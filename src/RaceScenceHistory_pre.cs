@@ -47,12 +47,12 @@ public class RaceScenceHistory_pre : ViewBase
     /// </summary>
     private void CheckEnoughBox()
     {
+        for (int i = 0; i < m_HistoryList.Count && i < m_NeedShowNum; i++)
+        {
+            m_HistoryList[i].gameObject.SetActive(true);
+        }
         if (m_NeedShowNum > m_HistoryList.Count)
         {
-            for (int i = 0; i < m_HistoryList.Count; i++)
-            {
-                m_HistoryList[i].gameObject.SetActive(true);
-            }
             for (int i = m_HistoryList.Count; i < m_NeedShowNum; i++)
             {
                 CreateBox(i);

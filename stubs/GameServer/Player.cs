@@ -403,6 +403,8 @@ namespace GameServer
         public List<long> Rewards = new List<long> { 500000, 300000, 100000 };
         /// <summary>The machine the race's result names (level, range).</summary>
         public string Level = "LotusDreams";
+        /// <summary>The player's paid races, "index,machine,rank,reward,date", the first index 1 (getPlayerWins' t_history).</summary>
+        public List<string> History = new List<string>();
         /// <summary>The finished race's result that istournament has not sent yet ("rank" etc.); null when none.</summary>
         public Dictionary<string, string> Result;
 
@@ -450,6 +452,7 @@ namespace GameServer
                 Result["bonus"] = reward.ToString();
                 Result["vipbonus"] = "0";
                 Result["plg"] = p.Coins.ToString();
+                History.Add((History.Count + 1) + "," + Level + "," + rank + "," + Short(reward) + "," + DateTime.Now.ToString("yyyy-MM-dd"));
             }
             Id = (int.Parse(Id) + 1).ToString();
             Points = 0;

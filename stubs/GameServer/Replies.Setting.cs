@@ -81,7 +81,7 @@ namespace GameServer
             KeyValuePair<int, string> at = p.LevelTitle(false), next = p.LevelTitle(true);
             return Xml(E("player", A("highwin", p.HighestWin), A("ration", p.HighestWinRatio), A("freespin", p.FreeSpinsWon),
                 A("game", p.MiniGamesPlayed), A("t_win", p.Tournament.Points), A("expup", p.CutExpUp),
-                A("ntlvlbonus", p.LevelUpBonusPerLevel * (p.Level + 1)), A("ntlvlbet", p.NextLevelBet), A("t_history", ""),
+                A("ntlvlbonus", p.LevelUpBonusPerLevel * (p.Level + 1)), A("ntlvlbet", p.NextLevelBet), A("t_history", string.Join("|", p.Tournament.History)),
                 A("level", p.Level + ";" + at.Key + "," + at.Value + ";" + next.Key + "," + next.Value),
                 A("lv", p.Level), A("spins", p.Spins)));
         }
@@ -166,7 +166,7 @@ namespace GameServer
         private static string TournamentMore(Server s, ReceivedRequest req, Player p)
         {
             XElement e = TournamentNode(p, "result");
-            return Xml(E("result", A("winplayers", e.Attribute("winplayers") != null ? e.Attribute("winplayers").Value : ""), A("history", ""),
+            return Xml(E("result", A("winplayers", e.Attribute("winplayers") != null ? e.Attribute("winplayers").Value : ""), A("history", string.Join("|", p.Tournament.History)),
                 A("range", e.Attribute("range") != null ? e.Attribute("range").Value : "")));
         }
     }

@@ -139,6 +139,29 @@ public class RaceTests
         Assert.True(more.HistoryInfo.gameObject.activeSelf);
         Assert.False(more.RewardInfo.gameObject.activeSelf);
         Assert.True(more.HistoryInfo.NoWinTip.enabled);
+        // The history (the player's statistics, getPlayerWins) of two paid races; one, then two again on the same rows.
+        System.Func<RaceScenceHistoryBox_pre[]> history = () => more.HistoryInfo.ListRoot.GetComponentsInChildren<RaceScenceHistoryBox_pre>(true);
+        TestGame.Server.Player.Tournament.History.AddRange(new[] { "1,LotusDreams,2,300K,2026-12-01", "2,LuckyParrot,1,500K,2026-12-08" });
+        ControlMgr.Instance.m_DBMgr.m_SettingDB.F_GetSelfLog();
+        Assert.True(TestGame.WaitFor(() => ControlMgr.Instance.m_DBMgr.m_SettingDB.V_GetScenceHistoryNum == 2, 5));
+        Host.Command("click RaceMorePanel_pre.OnClickReward", System.IO.TextWriter.Null);
+        Host.Command("click RaceMorePanel_pre.OnClickHistory", System.IO.TextWriter.Null);
+        Host.Wait(0.1f);
+        Assert.False(more.HistoryInfo.NoWinTip.enabled);
+        Assert.Equal(new[] { "LotusDreams", "LuckyParrot" }, history().Select(h => h.MissionName.text));
+        Assert.Equal("Reward: 500K", history()[1].RewardNum.text);
+        TestGame.Server.Player.Tournament.History.RemoveAt(1);
+        ControlMgr.Instance.m_DBMgr.m_SettingDB.F_GetSelfLog();
+        Assert.True(TestGame.WaitFor(() => ControlMgr.Instance.m_DBMgr.m_SettingDB.V_GetScenceHistoryNum == 1, 5));
+        Host.Command("click RaceMorePanel_pre.OnClickReward", System.IO.TextWriter.Null);
+        Host.Command("click RaceMorePanel_pre.OnClickHistory", System.IO.TextWriter.Null);
+        Assert.Equal(new[] { true, false }, history().Select(h => h.gameObject.activeSelf));
+        TestGame.Server.Player.Tournament.History.Add("2,LuckyParrot,1,500K,2026-12-08");
+        ControlMgr.Instance.m_DBMgr.m_SettingDB.F_GetSelfLog();
+        Assert.True(TestGame.WaitFor(() => ControlMgr.Instance.m_DBMgr.m_SettingDB.V_GetScenceHistoryNum == 2, 5));
+        Host.Command("click RaceMorePanel_pre.OnClickReward", System.IO.TextWriter.Null);
+        Host.Command("click RaceMorePanel_pre.OnClickHistory", System.IO.TextWriter.Null);
+        Assert.Equal(new[] { true, true }, history().Select(h => h.gameObject.activeSelf));
 
         // Two paid places: the third row hides.
         TestGame.Server.Player.Tournament.Rewards.RemoveAt(2);
