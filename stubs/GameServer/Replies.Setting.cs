@@ -12,21 +12,37 @@ namespace GameServer
         // ---- SettingDB ----
 
         /// <summary>SettingDB.AllPlayerRank_CallBack1: root/week@type (must equal the posted type) and leftTime,
-        /// root/month@leftTime, and r rows (rank, fb, score, p_name) under all, month and week; the player's own row
-        /// carries "myself".</summary>
+        /// root/month@leftTime, and r rows (rank, fb, score, p_name, avatar, bonus) under all, month and week: the
+        /// race's rivals and the player by score (a rival's week score its race points, its month 4 and all-time 20
+        /// times that; the player's its coins), the week's and month's paid ranks with the race's rewards, and last the
+        /// player's own row again, which carries "myself".</summary>
         private static string Ranking(Server s, ReceivedRequest req, Player p)
         {
             DateTime now = DateTime.Now;
             DateTime monthEnd = new DateTime(now.Year, now.Month, 1).AddMonths(1);
             DateTime weekEnd = now.Date.AddDays(7 - (int)now.DayOfWeek);
-            return Root(E("all", RankRow(p)),
-                E("month", A("leftTime", (int)(monthEnd - now).TotalSeconds), RankRow(p)),
-                E("week", A("type", Int(req, "type", 0)), A("leftTime", (int)(weekEnd - now).TotalSeconds), RankRow(p)));
+            return Root(E("all", RankRows(p, 20, false)),
+                E("month", A("leftTime", (int)(monthEnd - now).TotalSeconds), RankRows(p, 4, true)),
+                E("week", A("type", Int(req, "type", 0)), A("leftTime", (int)(weekEnd - now).TotalSeconds), RankRows(p, 1, true)));
         }
 
-        private static XElement RankRow(Player p)
+        private static List<XElement> RankRows(Player p, long times, bool paid)
         {
-            return E("r", A("myself", 1), A("rank", 1), A("fb", ""), A("score", p.Coins), A("p_name", p.Name), A("avatar", p.Avatar));
+            List<Tournament.Rival> all = p.Tournament.Rivals.ConvertAll(r => new Tournament.Rival { Name = r.Name, FbId = r.FbId, Avatar = r.Avatar, Points = r.Points * times });
+            all.Add(new Tournament.Rival { Name = p.Name, FbId = "", Avatar = p.Avatar, Points = p.Coins, UserId = p.UserId });
+            all.Sort((a, b) => b.Points.CompareTo(a.Points));
+            List<XElement> rows = new List<XElement>();
+            for (int i = 0; i < all.Count; i++)
+                rows.Add(RankRow(all[i], i + 1, paid && i < p.Tournament.Rewards.Count ? p.Tournament.Rewards[i].ToString() : "", false));
+            int me = all.FindIndex(r => r.UserId == p.UserId);
+            rows.Add(RankRow(all[me], me + 1, "", true));
+            return rows;
+        }
+
+        private static XElement RankRow(Tournament.Rival r, int rank, string bonus, bool myself)
+        {
+            return E("r", myself ? A("myself", 1) : null, A("rank", rank), A("fb", r.FbId), A("score", r.Points), A("p_name", r.Name),
+                A("avatar", r.Avatar), A("bonus", bonus));
         }
 
         /// <summary>SettingDB.DailyTasks_CallBack: root/dailyTasks@left (tasks not finished), bonus (the all-tasks
@@ -66,7 +82,7 @@ namespace GameServer
             KeyValuePair<int, string> at = p.LevelTitle(false), next = p.LevelTitle(true);
             return Xml(E("player", A("highwin", p.HighestWin), A("ration", p.HighestWinRatio), A("freespin", p.FreeSpinsWon),
                 A("game", p.MiniGamesPlayed), A("t_win", p.Tournament.Points), A("expup", p.CutExpUp),
-                A("ntlvlbonus", p.LevelUpBonusPerLevel * (p.Level + 1)), A("ntlvlbet", p.NextLevelBet), A("t_history", ""),
+                A("ntlvlbonus", p.LevelUpBonusPerLevel * (p.Level + 1)), A("ntlvlbet", p.NextLevelBet), A("t_history", string.Join("|", p.Tournament.History)),
                 A("level", p.Level + ";" + at.Key + "," + at.Value + ";" + next.Key + "," + next.Value),
                 A("lv", p.Level), A("spins", p.Spins)));
         }
@@ -80,10 +96,18 @@ namespace GameServer
 
         // ---- RaceDB ----
 
-        /// <summary>RaceDB.RaceOpen_CallBack reads a top-level result@isopen.</summary>
+        /// <summary>RaceDB.RaceOpen_CallBack reads a top-level result@isopen, and a finished race's result once: rank,
+        /// score, bonus, level, vipbonus, plg (the coins after its reward) and topRank rows
+        /// "fbId,rank,points,reward,nick,userId,vipLevel" (rank and the rest only when the player's rank was paid). A race
+        /// whose time is up ends here.</summary>
         private static string IsTournament(Server s, ReceivedRequest req, Player p)
         {
-            return Xml(E("result", A("isopen", p.Tournament.Open ? 1 : 0)));
+            if (p.Tournament.Open && p.Tournament.SecondsLeft == 0) p.Tournament.End(p);
+            XElement e = E("result", A("isopen", p.Tournament.Open ? 1 : 0));
+            if (p.Tournament.Result != null)
+                foreach (KeyValuePair<string, string> a in p.Tournament.Result) e.Add(A(a.Key, a.Value));
+            p.Tournament.Result = null;
+            return Xml(e);
         }
 
         /// <summary>RaceDB.SpinR_CallBack hands the reply to LevelDB.JWJ_CallBack (root/cocktail),
@@ -107,13 +131,29 @@ namespace GameServer
         }
 
         /// <summary>root/tournament@tid ("0" = none); with a race also times (length), time (seconds left),
-        /// players, pool, and rank rows "fbId,rank,points,nick,userId,vipLevel".</summary>
-        private static XElement TournamentNode(Player p)
+        /// players, pool, rank rows "fbId,rank,points,nick,userId,vipLevel,avatar" (the three around the player) and
+        /// winplayers, the paid ranks "fbId,rank,points,reward,nick,userId,vipLevel,avatar".</summary>
+        private static XElement TournamentNode(Player p, string name = "tournament")
         {
             Tournament t = p.Tournament;
-            if (!t.Open) return E("tournament", A("tid", "0"));
-            return E("tournament", A("tid", t.Id), A("times", t.LengthSeconds), A("time", t.SecondsLeft), A("players", t.Players),
-                A("pool", t.Pool), A("rank", "0,1," + t.Points + "," + p.Name + "," + p.UserId + "," + p.VipLevel));
+            if (!t.Open) return E(name, A("tid", "0"));
+            List<string[]> st = t.Standings(p);
+            List<string> rank = new List<string>(), win = new List<string>();
+            int me = st.FindIndex(r => r[3] == p.UserId), from = Math.Max(0, Math.Min(me - 1, st.Count - 3));
+            for (int i = 0; i < st.Count; i++)
+            {
+                if (i >= from && i < from + 3) rank.Add(st[i][0] + "," + (i + 1) + "," + st[i][1] + "," + st[i][2] + "," + st[i][3] + "," + st[i][4] + "," + st[i][5]);
+                if (i < t.Rewards.Count)
+                    win.Add(st[i][0] + "," + (i + 1) + "," + st[i][1] + "," + Tournament.Short(t.Rewards[i]) + "," + st[i][2] + "," + st[i][3] + "," + st[i][4] + "," + st[i][5]);
+            }
+            return E(name, A("tid", t.Id), A("times", t.LengthSeconds), A("time", t.SecondsLeft), A("players", t.Players),
+                A("pool", t.Pool), A("rank", string.Join("|", rank)), A("winplayers", string.Join("|", win)), A("range", t.Level));
+        }
+
+        /// <summary>RaceDB.RaceInfo_CallBack2: a top-level result, the same as spinr's tournament node.</summary>
+        private static string TournamentInfo(Server s, ReceivedRequest req, Player p)
+        {
+            return Xml(TournamentNode(p, "result"));
         }
 
         /// <summary>RaceDB.RaceReward_CallBack: root/hasMallFreeCoins@value; no finished tournament, no ranking.</summary>
@@ -122,11 +162,13 @@ namespace GameServer
             return Root(E("hasMallFreeCoins", A("value", "false")));
         }
 
-        /// <summary>RaceDB.RaceMore_CallBack reads a top-level result@winplayers, history and range, all three
-        /// without a null check.</summary>
+        /// <summary>RaceDB.RaceMore_CallBack reads a top-level result@winplayers (the paid ranks
+        /// "fbId,rank,points,reward,nick,userId,vipLevel"), history and range, all three without a null check.</summary>
         private static string TournamentMore(Server s, ReceivedRequest req, Player p)
         {
-            return Xml(E("result", A("winplayers", ""), A("history", ""), A("range", "")));
+            XElement e = TournamentNode(p, "result");
+            return Xml(E("result", A("winplayers", e.Attribute("winplayers") != null ? e.Attribute("winplayers").Value : ""), A("history", string.Join("|", p.Tournament.History)),
+                A("range", e.Attribute("range") != null ? e.Attribute("range").Value : "")));
         }
 
         /// <summary>SettingDB.StartFacebookBonus_CallBackEff: root/result@coins, bid, desc while the bonus is due
