@@ -2536,9 +2536,7 @@ public class LevelDB : DataBase
         {
             QuestInfo_ID_MathUpWin = int.Parse(xmlNode.Attributes["id"].Value);
             QuestInfo_Resource_MathUpWin = xmlNode.Attributes["resource"].Value;
-            // The server status is stored as one higher, e.g. "0" becomes "1", which matches the
-            // default of "1" on reset.
-            QuestInfo_Status_MathUpWin = (int.Parse(xmlNode.Attributes["status"].Value) + 1).ToString();
+            QuestInfo_Status_MathUpWin = xmlNode.Attributes["status"].Value;
             QuestInfo_Bonus_MathUpWin = long.Parse(xmlNode.Attributes["reward"].Value);
             QuestInfo_LeftTime_MathUpWin = long.Parse(xmlNode.Attributes["leftTime"].Value);
             m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.Quest_MathUpWinInfoOver, null, null);

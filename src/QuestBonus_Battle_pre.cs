@@ -77,6 +77,7 @@ public class QuestBonus_Battle_pre : ViewBase , AlertHandler , EventHandler
             m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(BonusSoundEff, false);
         }
         CanClick = true;
+        BonusLabel.text = m_ControlMgr.m_DBMgr.m_LvDB.QuestInfo_Bonus_Battle.ToString("n0");
         // A team value of "0" shows DogTeam. Any other value, including null, shows CatTeam.
         if (m_ControlMgr.m_DBMgr.m_LvDB.QuestInfo_Team_Battle == "0")
         {

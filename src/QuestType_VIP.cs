@@ -52,8 +52,7 @@ public class QuestType_VIP : ViewBase
 
     void QuestEnd()
     {
-        // CanClick stays true, so once the time is zero QuestEnd runs again every frame.
-        CanClick = true;
+        CanClick = false;
 
         m_ControlMgr.m_DBMgr.m_LvDB.QuestInfo_ID_VIP = 0;
         m_ControlMgr.m_DBMgr.m_LvDB.QuestInfo_Resource_VIP = string.Empty;

@@ -14,7 +14,7 @@ namespace GameServer
         /// notice's sid to a machine by id % 1000 in the tab shown.</summary>
         public int Id;
         public string Name;
-        /// <summary>The lobby tab (MissionDB's mission type): "0" regular, "1" tournament, "2" jackpot, "3" VIP.</summary>
+        /// <summary>The lobby tab (MissionDB's mission type): "0" regular, "1" tournament, "2" jackpot, "3" VIP, "4" the early-access quest's.</summary>
         public string Category = "0";
         /// <summary>The icon's name; the lobby's icon file is Icon + ".png" under the stand-in's /icon/.</summary>
         public string Icon;
@@ -325,7 +325,10 @@ namespace GameServer
 
     /// <summary>A lobby quest. Kind is the node LevelDB.QuestInfoAll_CallBack reads: "simpleQuest" counts spins,
     /// "megawinQuest" counts wins of at least Player.MegaWinRatio times the spin's cost. Reward is paid when
-    /// Finish reaches Target.</summary>
+    /// Finish reaches Target. "earlyAccess" (Status "1": LevelId's machine open), "doubleVipPoints" and
+    /// "doubleCashBack" (Multiple) only run out; "matchUpHighestFreespin", "matchUpHighestWin" (Status "2": won,
+    /// Reward due) and "vsBattle" (Team chosen by chooseVsTeam, TeamA/TeamB scores, Paid: Reward due) are paid
+    /// by their bonus actions.</summary>
     public class Quest
     {
         public int Id;
@@ -339,6 +342,11 @@ namespace GameServer
         public bool Paid;
         /// <summary>Set once a lobby reply has carried the paid reward; the quest is then over.</summary>
         public bool Reported;
+        public string Status = "0";
+        public int Multiple = 2;
+        public int LevelId;
+        public string Team;
+        public long TeamA, TeamB;
         public int SecondsLeft { get { return Math.Max(0, (int)(EndsAt - DateTime.Now).TotalSeconds); } }
     }
 
@@ -442,6 +450,7 @@ namespace GameServer
             new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
+            new Machine { Id = 4101, Name = "LotusDreams", Icon = "LotusDreams", Category = "4", UnlockLevel = 1 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
             new Machine { Id = 107, Name = "WaveRider", Icon = "WaveRider", UnlockLevel = 1, SurfCash = "10000,50000,200000,1000000,5000000_5,10,20,50,100" },
             new Machine { Id = 113, Name = "GoldenCrown", Icon = "GoldenCrown", UnlockLevel = 1, GloriousPlay = "20000,100000,500000,2000000_5,10,25,100", UnionJackpot = "1" },
@@ -523,7 +532,25 @@ namespace GameServer
         {
             new Quest { Id = 1, Kind = "simpleQuest", Resource = "quest_spins.png", Target = 100, Reward = 20000 },
             new Quest { Id = 2, Kind = "megawinQuest", Resource = "quest_megawin.png", Target = 3, Reward = 50000, EndsAt = DateTime.Now.AddDays(2) },
+            new Quest { Id = 3, Kind = "earlyAccess", Resource = "quest_early.png", Target = 50, Status = "1", LevelId = 4101 },
+            new Quest { Id = 4, Kind = "doubleVipPoints", Resource = "quest_vip.png" },
+            new Quest { Id = 5, Kind = "doubleCashBack", Resource = "quest_cashback.png" },
+            new Quest { Id = 6, Kind = "matchUpHighestFreespin", Resource = "quest_freespin.png", Reward = 30000 },
+            new Quest { Id = 7, Kind = "matchUpHighestWin", Resource = "quest_highwin.png", Reward = 40000 },
+            new Quest { Id = 8, Kind = "vsBattle", Resource = "quest_battle.png", Reward = 60000, TeamA = 1200, TeamB = 300 },
         };
+
+        /// <summary>Pays the reward of the running quest of this kind once it is due (a matchUp quest's Status "2",
+        /// a battle's Paid) and ends it; false when none is due.</summary>
+        public bool PayQuest(string kind)
+        {
+            Quest q = Quests.Find(x => x.Kind == kind && x.SecondsLeft > 0 && !x.Reported);
+            if (q == null || !(kind == "vsBattle" ? q.Paid : q.Status == "2")) return false;
+            q.Paid = q.Reported = true;
+            Coins += q.Reward;
+            TrackCoins("Quest Reward", q.Reward);
+            return true;
+        }
         /// <summary>A win counts as a mega win from this many times the spin's cost.</summary>
         public long MegaWinRatio = 5;
 
@@ -898,7 +925,7 @@ namespace GameServer
                 for (int i = 0; i < pool.Values.Count; i++) pool.Values[i] += (long)(cost * pool.SharePerTier * (i + 1));
             foreach (Quest q in Quests)
             {
-                if (q.Paid || q.SecondsLeft <= 0) continue;
+                if (q.Paid || q.SecondsLeft <= 0 || (q.Kind != "simpleQuest" && q.Kind != "megawinQuest")) continue;
                 if (q.Kind == "simpleQuest") q.Finish++;
                 else if (q.Kind == "megawinQuest" && win >= cost * MegaWinRatio) q.Finish++;
                 if (q.Finish < q.Target) continue;

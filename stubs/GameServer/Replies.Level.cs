@@ -119,7 +119,7 @@ namespace GameServer
         private static List<XElement> Slots(Player p)
         {
             List<XElement> tabs = new List<XElement>();
-            foreach (string category in new[] { "0", "1", "2", "3" })
+            foreach (string category in new[] { "0", "1", "2", "3", "4" })
             {
                 List<Machine> machines = p.MachinesIn(category);
                 if (machines.Count == 0) continue;

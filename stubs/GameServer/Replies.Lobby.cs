@@ -13,8 +13,8 @@ namespace GameServer
         /// root/base, root/maxBet, root/slots/s: MissionDB.SlotsInfo_CallBack (as getSlotDynamicInfo);
         /// root/activities/activity (none), root/ctrls, root/propagandas/propaganda: SettingDB.PreferentialInfo_CallBack2
         /// (the last through Propaganda_CallBack); root/aPurchases/aPurchase: SettingDB.ActivityPurchases_CallBack;
-        /// root/simpleQuest, root/megawinQuest: LevelDB.QuestInfoAll_CallBack (its other six quest nodes absent:
-        /// off); root/exit: LevelDB.ExitInfo_CallBack (all 0); root/interstitials (no interstitial):
+        /// root/simpleQuest, root/megawinQuest, root/earlyAccess, ... (one node per running quest):
+        /// LevelDB.QuestInfoAll_CallBack; root/exit: LevelDB.ExitInfo_CallBack (all 0); root/interstitials (no interstitial):
         /// SettingDB.Interstitials_CallBack; no root/first: SettingDB.FirstBuy_CallBack (no first-buy offer);
         /// root/pools/pool and root/pools/notice: MissionDB.JackPot_CallBack2 (the same as getJackpot);
         /// root/signMega@megagold: LevelDB.DayBonus_CallBack (the daily wheel's prizes); root/medals: LevelDB.GetBadge_CallBack
@@ -74,11 +74,44 @@ namespace GameServer
             foreach (Quest q in p.Quests)
             {
                 if (q.SecondsLeft <= 0 || (q.Paid && q.Reported) || !kinds.Add(q.Kind)) continue;
-                list.Add(E(q.Kind, A("id", q.Id), A("resource", "http://" + s.Host + "/quest/" + q.Resource), A("target", q.Target),
-                    A("finish", q.Finish), A("leftTime", q.SecondsLeft), A("bonus", q.Paid ? q.Reward : 0)));
-                if (q.Paid) q.Reported = true;
+                list.Add(QuestNode(s, q));
+                if (q.Paid && (q.Kind == "simpleQuest" || q.Kind == "megawinQuest")) q.Reported = true;
             }
             return list;
+        }
+
+        /// <summary>A quest's node in the attributes its kind's LevelDB.QuestInfo_*_CallBack reads.</summary>
+        private static XElement QuestNode(Server s, Quest q)
+        {
+            XElement e = E(q.Kind, A("id", q.Id), A("resource", "http://" + s.Host + "/quest/" + q.Resource), A("leftTime", q.SecondsLeft));
+            switch (q.Kind)
+            {
+                case "earlyAccess": e.Add(A("status", q.Status), A("target", q.Target), A("finish", q.Finish), A("levelId", q.LevelId)); break;
+                case "doubleVipPoints": case "doubleCashBack": e.Add(A("multiple", q.Multiple)); break;
+                case "matchUpHighestFreespin": case "matchUpHighestWin": e.Add(A("status", q.Status), A("reward", q.Reward)); break;
+                case "vsBattle":
+                    if (q.Team != null) e.Add(A("status", 1), A("team", q.Team));
+                    e.Add(A("teamA", q.TeamA), A("teamB", q.TeamB), A("bonus", q.Paid ? q.Reward : 0)); break;
+                default: e.Add(A("target", q.Target), A("finish", q.Finish), A("bonus", q.Paid ? q.Reward : 0)); break;
+            }
+            return e;
+        }
+
+        /// <summary>chooseVsTeam (activityId, teamId "0" or "1"): the battle's node with the chosen team, read by
+        /// LevelDB.QuestInfo_Battle_CallBack; a battle already joined or not running is refused.</summary>
+        private static string ChooseVsTeam(Server s, ReceivedRequest req, Player p)
+        {
+            Quest q = p.Quests.Find(x => x.Kind == "vsBattle" && x.SecondsLeft > 0 && x.Id.ToString() == req.Get("activityId"));
+            string team = req.Get("teamId");
+            if (q == null || q.Team != null || (team != "0" && team != "1")) return Error(10001, "no battle to join");
+            q.Team = team;
+            return Root(QuestNode(s, q));
+        }
+
+        /// <summary>getMHFBonus, getMHWBonus, getVBBonus (no callback): pay the due reward once, else refused.</summary>
+        private static string QuestBonus(Player p, string kind)
+        {
+            return p.PayQuest(kind) ? Root(E("result", A("gold", p.Coins))) : Error(10001, "no " + kind + " reward due");
         }
 
         // ---- the tickers ----

@@ -36,7 +36,7 @@ namespace GameServer
             { "dailyMegaSpin", DailyWheel },       // LevelDB.GetDailyTruetable_CallBackFirst
             { "getPlayerFBLike", FbLike },         // LevelDB.FBLikeBonus_CallBack
             { "getCocktailBonus", Cocktail },      // LevelDB.JWJ_CallBack
-            { "chooseVsTeam", Empty },             // LevelDB.QuestInfo_Battle_CallBack: no battle
+            { "chooseVsTeam", ChooseVsTeam },      // LevelDB.QuestInfo_Battle_CallBack
             { "getFund", Fund },                   // LevelDB.FundInfo_CallBackFalse / FundInfo_CallBackFirst
             { "coinsTracker", CoinsTracker },      // LevelDB.CoinsTrack_CallBackFirst
             { "getCard", Card },                   // LevelDB.CardInfo_CallBackFirst
@@ -45,9 +45,9 @@ namespace GameServer
             { "getPromotionBonus", Empty },        // LevelDB.GoogleCoins_CallBack
             { "getDownloadBonus", Empty },         // LevelDB.Video777Bag_CallBack (empty)
             { "getAds", Empty },                   // LevelDB.Video777_CallBack: no ads
-            { "getVBBonus", Empty },               // QuestBonus_Battle_pre, no callback
-            { "getMHFBonus", Empty },              // QuestBonus_FreeSpinWin_pre, no callback
-            { "getMHWBonus", Empty },              // QuestBonus_MathUpWin_pre, no callback
+            { "getVBBonus", (s, r, p) => QuestBonus(p, "vsBattle") },               // QuestBonus_Battle_pre, no callback
+            { "getMHFBonus", (s, r, p) => QuestBonus(p, "matchUpHighestFreespin") },              // QuestBonus_FreeSpinWin_pre, no callback
+            { "getMHWBonus", (s, r, p) => QuestBonus(p, "matchUpHighestWin") },              // QuestBonus_MathUpWin_pre, no callback
             // MissionDB, SlotsMachineDB, RedoubleDB
             { "getTourNotice", TourNotice },       // MissionDB.Race_CallBack
             { "getJackpot", Jackpot },             // MissionDB.JackPot_CallBack

@@ -532,6 +532,7 @@ namespace UnityEngine
                         : type == typeof(Vector3) ? (object)ParseVector3(parts[1])
                         : type == typeof(List<UISpriteData>) ? parts[1].Split(',').Select(n => new UISpriteData { name = n }).ToList()
                         : type == typeof(GameObject[]) && !char.IsDigit(parts[1][0]) ? parts[1].Split(',').Select(p => made[p]).ToArray()
+                        : type.IsArray && !char.IsDigit(parts[1][0]) ? PathArray(type.GetElementType(), parts[1].Split(','), made)
                         : type.IsArray || typeof(IList).IsAssignableFrom(type) ? Elements(type, int.Parse(parts[1]), target, member)
                         : Convert.ChangeType(parts[1], type, System.Globalization.CultureInfo.InvariantCulture);
                     if (field != null) field.SetValue(target, value);
@@ -540,6 +541,15 @@ namespace UnityEngine
             }
             return roots;
         }
+
+        /// <summary>An array of components: each path's object's component of the element type.</summary>
+        static Array PathArray(Type element, string[] paths, Dictionary<string, GameObject> made)
+        {
+            Array a = Array.CreateInstance(element, paths.Length);
+            for (int i = 0; i < paths.Length; i++) a.SetValue(made[paths[i]].GetComponent(element), i);
+            return a;
+        }
+
         static IList Elements(Type type, int count, Component owner, string field)
         {
             Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
