@@ -132,26 +132,40 @@ public class QuestTests
     }
 
     [Fact]
-    public void TheSpinsQuestShowsItsProgressAndAlertAndItsRewardDialogCreditsOnceAfterASpin()
+    public void TheSpinAndMegaWinQuestsShowProgressAndAlertsAndTheirRewardDialogsEachCreditOnceAfterASpin()
     {
-        TestGame.Start(p => { Keep(p, "simpleQuest"); p.Quests[0].Finish = 100; p.Quests[0].Paid = true; });
-        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<QuestType_2_pre>() != null, 15));
+        TestGame.Start(p =>
+        {
+            Keep(p, "simpleQuest", "megawinQuest");
+            foreach (GameServer.Quest q in p.Quests) { q.Finish = q.Target; q.Paid = true; }
+        });
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<QuestType_2_pre>() != null && Object.FindObjectOfType<QuestType_MegaWin_pre>() != null, 25));
+        Host.Wait(0.2f);
         Assert.Equal("100/100", Object.FindObjectOfType<QuestType_2_pre>().QuestLabel1.text);
+        Assert.Equal("3/3", Object.FindObjectOfType<QuestType_MegaWin_pre>().QuestLabel.text);
         Host.Command("click QuestType_2_pre.OnClickIcon2", TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<QuestAlert_2_pre>() != null && Object.FindObjectOfType<QuestAlert_2_pre>().Main.activeSelf, 3));
         Host.Command("click QuestAlert_2_pre.OnClickClose", TextWriter.Null);
+        Host.Command("click QuestType_MegaWin_pre.OnClickIcon", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<QuestAlert_MegaWin_pre>() != null && Object.FindObjectOfType<QuestAlert_MegaWin_pre>().Main.activeSelf, 3));
+        Host.Command("click QuestAlert_MegaWin_pre.OnClickClose", TextWriter.Null);
         Assert.Equal(20000, Lv.QuestInfo_Bonus_2);
         GameConsole_pre console = EnterGame();
 
         QuestBonus_2_pre bonus = SpinFor<QuestBonus_2_pre>(console);
         Assert.Equal("20,000", bonus.BonusLabel.text);
         ControlMgr.Instance.m_EventMgr.SendEvent(EM_GAMEEVENT.EscCloseAlert, null, null);
-        ControlMgr.Instance.m_EventMgr.SendEvent(EM_GAMEEVENT.EscCloseAlert, null, null);
         // The console counts the reward in once, with its "+" label.
         Assert.True(TestGame.WaitFor(() => console.MoveGoldNum.text == "+20,000", 3));
         Assert.Equal(0, Lv.QuestInfo_Bonus_2);
-        Host.Wait(0.5f);
+        // Then the mega-win quest's.
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<QuestBonus_MegaWin_pre>() != null, 5));
+        Host.Wait(0.3f);
         Assert.True(Object.FindObjectOfType<QuestBonus_2_pre>() == null);
+        Assert.Equal("50,000", Object.FindObjectOfType<QuestBonus_MegaWin_pre>().BonusLabel.text);
+        Host.Command("click QuestBonus_MegaWin_pre.OnClickClose", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => console.MoveGoldNum.text == "+50,000", 3));
+        Assert.Equal(0, Lv.QuestInfo_Bonus_MegaWin);
         NoExceptions();
     }
 
