@@ -167,6 +167,14 @@ public class ShopTests
         Assert.Null(Object.FindObjectOfType<NotEnoughCoinsBox>());
         Assert.Equal(1000, TestGame.Server.Player.Coins);
         Assert.Equal("$1,000", console.GoldNum.text);
+
+        // The reply's ad flag, with a video ready: the box, and as it is closed the video offer.
+        TestGame.Server.Player.NotEnoughAd = true;
+        Host.Wait(2);
+        SpinShort(console);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<NotEnoughCoinsBox>() != null, 5));
+        Click("NotEnoughCoinsBox.OnClickClose");
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<MoneyNotEnoughAd_pre>() != null, 3));
         NoExceptions();
     }
 
