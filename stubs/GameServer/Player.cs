@@ -312,7 +312,7 @@ namespace GameServer
     }
 
     /// <summary>A lobby banner panel (SettingDB's propaganda). Type 0 sells the product Value (a pid), 8 opens
-    /// the machine Value (an id), 12 opens the piggy bank. Sort runs 1..n; panels with the same AfterLevelId
+    /// the machine Value (an id), 11 opens the friends' invite, 12 opens the piggy bank. Sort runs 1..n; panels with the same AfterLevelId
     /// share one rotating banner, placed after that regular machine (0: before the first).</summary>
     public class Propaganda
     {
@@ -642,6 +642,7 @@ namespace GameServer
             new Propaganda { Id = "1", Sort = 1, Type = 0, Image = "banner_coins.png", Value = "coins_3" },
             new Propaganda { Id = "2", Sort = 2, Type = 12, Image = "banner_piggy.png" },
             new Propaganda { Id = "3", Sort = 3, Type = 8, Image = "banner_junglewild.png", Value = "103" },
+            new Propaganda { Id = "4", Sort = 4, Type = 11, Image = "banner_invite.png" },
         };
 
         public List<Quest> Quests = new List<Quest>

@@ -121,8 +121,11 @@ public class FacebookFriendsTests
         Assert.True(TestGame.WaitFor(() => ControlMgr.Instance.m_DBMgr.m_LvDB.V_IsFbLogin && Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15));
         LevelDB lv = ControlMgr.Instance.m_DBMgr.m_LvDB;
 
-        // The invite pop-up lists the profile's friends, with their pictures, all ticked.
-        ControlMgr.Instance.m_AlertMgr.F_ShowAlert(EM_AlertStyle.InviteSystem, string.Empty);
+        // The lobby banner's invite panel (a type 11 propaganda, the fourth) opens the invite pop-up:
+        // it lists the profile's friends, with their pictures, all ticked.
+        UISprite[] dots = Object.FindObjectOfType<ActivityWindow_pre>().PointFt.GetComponentsInChildren<UISprite>();
+        for (int i = 0; i < 2000 && dots[3].spriteName != "dianOn"; i++) TestGame.Frames(1);
+        Host.Command("click ActivityWindow_pre.OnClick", TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectsOfType<InviteInfo_pre>().Count(r => r.InviteIcon.spriteName != "" && r.InviteIcon.spriteName != null) == 3, 5));
         InviteSystem_pre invite = Object.FindObjectOfType<InviteSystem_pre>();
         InviteInfo_pre[] rows = Object.FindObjectsOfType<InviteInfo_pre>();

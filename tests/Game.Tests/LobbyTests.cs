@@ -73,7 +73,7 @@ public class LobbyTests
         InLobby();
         ActivityWindow_pre banner = Object.FindObjectOfType<ActivityWindow_pre>();
         UISprite[] dots = banner.PointFt.GetComponentsInChildren<UISprite>();
-        Assert.Equal(3, dots.Length);
+        Assert.Equal(4, dots.Length);
         string before = string.Join(",", dots.Select(d => d.spriteName));
         Engine.Run(6f);
         string after = string.Join(",", dots.Select(d => d.spriteName));
