@@ -115,7 +115,8 @@ public class FacebookFriendsTests
     [Fact]
     public void InvitingSendsTheAppRequestToTheTickedFriendsAndLikeAndSharePostTheirActions()
     {
-        TestGame.Start();
+        // A like-us activity (type 2), opened from the win-double indicator by its effect 13.
+        TestGame.Start(p => p.Activities.Add(new GameServer.Activity { Eid = 9, Type = 2, EventValues = "13_1", Seconds = 3600 }));
         Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15));
         ControlMgr.Instance.m_FbHelper.FB_CallFBLogin(null);
         Assert.True(TestGame.WaitFor(() => ControlMgr.Instance.m_DBMgr.m_LvDB.V_IsFbLogin && Application.loadedLevelName == "Scence" && Object.FindObjectsOfType<MissionBox_pre>().Length > 0, 15));
@@ -146,12 +147,22 @@ public class FacebookFriendsTests
         Assert.Equal(new[] { "10000000000002", "10000000000004" }, TestGame.Server.Player.InvitedFriends);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<InviteSystem_pre>() == null, 2));
 
-        // A like of the game's page is found in the profile's likes and paid once by the server.
+        // The like-us box: its button opens the game's page, and as it closes, a like of that page found in
+        // the profile's likes is paid once by the server. Its first opening fetches its pictures and closes.
+        Host.Command("click WinDouble_pre.OnClick", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<ActiveInfoBox_pre>() == null
+            && TestGame.Server.Requests.Count(r => r.Path != null && r.Path.StartsWith("/active/9_")) == 2, 5));
+        Host.Wait(0.5f);
         long coins = TestGame.Server.Player.Coins;
         FB.LikedPages.Add(ControlMgr.Instance.m_PhoneHelper.m_GameName);
         try
         {
-            ControlMgr.Instance.m_FbHelper.F_CheckIsLike();
+            Host.Command("click WinDouble_pre.OnClick", TextWriter.Null);
+            Assert.NotNull(Object.FindObjectOfType<ActiveInfoBox_pre>());
+            Host.Command("click ActiveInfoBox_pre.OnClickGoto", TextWriter.Null);
+            Host.Wait(0.2f);
+            Assert.NotNull(Object.FindObjectOfType<ActiveInfoBox_pre>());
+            Host.Command("click ActiveInfoBox_pre.F_ClosedAlert", TextWriter.Null);
             Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<GameSysErr_pre>() != null, 5));
         }
         finally { FB.LikedPages.Clear(); }
