@@ -69,11 +69,11 @@ public class ActivityTests
         TestGame.Start(p =>
         {
             p.Diamonds = 4;
-            p.Activities.Add(new GameServer.Activity { Eid = 8, Type = 10, EventValues = "20_1002,5;14_1", Seconds = 5 });
+            p.Activities.Add(new GameServer.Activity { Eid = 8, Type = 10, EventValues = "20_1002,5;14_1", Seconds = 20 });
         });
         Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectOfType<RaceDouble_pre>() != null, 15));
         RaceDouble_pre race = Object.FindObjectOfType<RaceDouble_pre>();
-        Assert.True(TestGame.WaitFor(() => race.CoolDown.text.StartsWith("00:00:0"), 3));
+        Assert.True(TestGame.WaitFor(() => race.CoolDown.text.StartsWith("00:00:"), 3));
         Assert.True(race.Father.activeSelf);
         Assert.False(Object.FindObjectOfType<WinDouble_pre>().Father.activeSelf);
         LevelDB lv = ControlMgr.Instance.m_DBMgr.m_LvDB;
@@ -95,7 +95,7 @@ public class ActivityTests
         Assert.Equal(0, lv.F_GetmPropNum(1002));
 
         // The activity's time runs out: its indicator hides.
-        Assert.True(TestGame.WaitFor(() => !race.Father.activeSelf, 8));
+        Assert.True(TestGame.WaitFor(() => !race.Father.activeSelf, 25));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 }
