@@ -33,11 +33,12 @@ namespace GameServer
         public bool ComingSoon;
         /// <summary>The least game version the machine needs (sv); "0" for any.</summary>
         public string NeedVersion = "0";
-        /// <summary>Bet tiers chosen before play (btc): "level-multiplier" entries, four of them; null for none.</summary>
+        /// <summary>Bet tiers chosen before play (btc, "level-bet"): "level-index" entries, four of them, each tier's bet
+        /// Player.BetTiers[index], one that its level opens; null for none.</summary>
         public string BetTiers;
         public int Reels = 5;
         public int Rows = 3;
-        /// <summary>Icons are drawn from 1..Icons.</summary>
+        /// <summary>Icons are drawn from 1..Icons and the icons the machine's bars count.</summary>
         public int Icons = 8;
         /// <summary>Lines played when the spin request does not say.</summary>
         public int Lines = 20;
@@ -326,7 +327,7 @@ namespace GameServer
     }
 
     /// <summary>A lobby quest. Kind is the node LevelDB.QuestInfoAll_CallBack reads: "simpleQuest" counts spins,
-    /// "megawinQuest" counts wins of at least Player.MegaWinRatio times the spin's cost. Reward is paid when
+    /// "megawinQuest" counts paid spins winning at least Player.MegaWinRatio times their cost. Reward is paid when
     /// Finish reaches Target. "earlyAccess" (Status "1": LevelId's machine open), "doubleVipPoints" and
     /// "doubleCashBack" (Multiple) only run out; "matchUpHighestFreespin", "matchUpHighestWin" (Status "2": won,
     /// Reward due) and "vsBattle" (Team chosen by chooseVsTeam, TeamA/TeamB scores, Paid: Reward due) are paid
@@ -557,14 +558,14 @@ namespace GameServer
             new Machine { Id = 101, Name = "LotusDreams", Icon = "LotusDreams", UnlockLevel = 1 },
             new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
                 SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
-            new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10", OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
+            new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-0,1-2,5-6,10-9", OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
             new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
             new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
             new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
                 SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
             new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
             new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
-            new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
+            new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, HighRoller = true, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
             new Machine { Id = 4101, Name = "LotusDreams", Icon = "LotusDreams", Category = "4", UnlockLevel = 1 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
@@ -1102,7 +1103,7 @@ namespace GameServer
             {
                 if (q.Paid || q.SecondsLeft <= 0 || (q.Kind != "simpleQuest" && q.Kind != "megawinQuest")) continue;
                 if (q.Kind == "simpleQuest") q.Finish++;
-                else if (q.Kind == "megawinQuest" && win >= cost * MegaWinRatio) q.Finish++;
+                else if (q.Kind == "megawinQuest" && cost > 0 && win >= cost * MegaWinRatio) q.Finish++;
                 if (q.Finish < q.Target) continue;
                 q.Finish = q.Target;
                 q.Paid = true;

@@ -14,12 +14,14 @@ namespace GameServer
         }
 
         /// <summary>LevelDB.Video777_CallBack: root/video with the ad SDK ("vungle_id" picks the one that plays),
-        /// the places that offer videos (game, mall, mail, collect "true"), the video timer (interstitial
+        /// the places that offer videos (game, mall, mail, collect, closing the shop closebuy, quitting exit and a level up
+        /// lvlup "true"), the video timer (interstitial
         /// "countdown_label_open" seconds) and the bonus a video pays. No more games.</summary>
         private static string Ads(Server s, ReceivedRequest req, Player p)
         {
             return Root(E("video", A("advertiser", "vungle_local"), A("isAd", 1), A("game", "true"), A("mall", "true"),
-                A("mail", "true"), A("collect", "true"), A("interstitial", "15_3_60"), A("bonus", p.AdBonus)));
+                A("mail", "true"), A("collect", "true"), A("closebuy", "true"), A("exit", "true"), A("lvlup", "true"),
+                A("interstitial", "15_3_60"), A("bonus", p.AdBonus)));
         }
 
         /// <summary>BagDB.GetADCoins_CallBack: root/ad@bonus for a video watched to the end (complete "true"),

@@ -142,7 +142,7 @@ namespace GameServer
             e.Add(A("res", m.Name + ".zip"), A("si", icon + ".png"), A("f", 0), A("fn", 0), A("fb", 0), A("g", m.MiniGamesLeft),
                 A("rq", m.UnlockVip > 0 ? 2 : 0), A("a", m.UnlockVip > 0 ? m.UnlockVip : m.UnlockLevel), A("d", m.LastBet),
                 A("io", m.IsOpenFor(p) ? 1 : 0), A("sv", m.NeedVersion), A("in", m.HighRoller ? 4 : 0), A("r", m.Lines));
-            if (m.BetTiers != null) e.Add(A("btc", m.BetTiers));
+            if (m.BetTiers != null) e.Add(A("btc", string.Join(",", m.BetTiers.Split(',').Select(t => t.Split('-')[0] + "-" + p.BetTiers[int.Parse(t.Split('-')[1])]))));
             if (m.MiniGameScene) e.Add(A("sh", "0,0,0,0,1"));
             Tournament t = p.Tournament;
             bool race = m.Category == "1" && t.Open && t.SecondsLeft > 0;
@@ -1367,9 +1367,17 @@ namespace GameServer
                 for (int i = 0; ok && i < parts.Length; i++) ok = int.TryParse(parts[i].Trim(), out given[i]);
                 if (ok) return given;
             }
-            int[] icons = new int[n];
-            for (int i = 0; i < n; i++) icons[i] = p.Random.Next(1, m.Icons + 1);
+            int[] icons = new int[n], drawn = Enumerable.Range(1, m.Icons).Union(BarIcons(m)).ToArray();
+            for (int i = 0; i < n; i++) icons[i] = drawn[p.Random.Next(drawn.Length)];
             return icons;
+        }
+
+        /// <summary>The icons the machine's bars count beyond 1..Icons: the collect bar's pickup and the dragon counters'
+        /// icons; the reels draw them too.</summary>
+        private static IEnumerable<int> BarIcons(Machine m)
+        {
+            if (m.CollectSprite != null) yield return m.CollectSpriteIcon;
+            if (m.Dragons != null) foreach (string d in m.Dragons.Split(',')) yield return int.Parse(d.Split('_')[0]);
         }
 
         // ---- RedoubleDB / AlightBonus_pre: the pick mini game ----

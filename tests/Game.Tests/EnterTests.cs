@@ -83,10 +83,13 @@ public class EnterTests
         Assert.False(tiers.Lock[0].activeSelf);
         Assert.True(tiers.Lock[2].activeSelf);
         Assert.Equal("UNLOCKS AT LEVEL 10", tiers.UnlockLable[3].text);
+        // The tier's bet (500) is one of the machine's bets; it costs 500 x 20 lines.
+        Assert.Equal("PLAY 10,000", tiers.ClickBetLable[1].text);
         tiers.SetBetClick1();
         Host.Wait(6);
         Assert.Equal("Game", Application.loadedLevelName);
         Assert.Equal("JungleWild", ControlMgr.Instance.m_DBMgr.m_slotsDB.V_NowMission.name);
+        Assert.Equal(500, ControlMgr.Instance.m_DBMgr.m_LvDB.V_UseBet);
     }
 
     [Fact]
