@@ -713,11 +713,11 @@ public partial class SlotsMachineDB : DataBase
 
             m_LastWin = long.Parse(resultNode.Attributes["win"].Value);
             // The server's balance after this spin, which the coin counter counts up to, and the
-            // experience it gives; enough experience asks the server for the level up.
+            // experience it gives; the experience the level needs asks the server for the level up.
             LevelDB level = m_ControlMgr.m_DBMgr.m_LvDB;
             level.F_SetPlayerPoint(long.Parse(resultNode.Attributes["plg"].Value));
             level.F_SetPlayerExp(long.Parse(resultNode.Attributes["exp"].Value), long.Parse(resultNode.Attributes["cutexp"].Value));
-            if (level.V_NowNeedExpNum > 0 && level.V_CutExpNum >= level.V_NowNeedExpNum)
+            if (level.V_NeedExpNum > 0 && level.V_CutExpNum >= level.V_NeedExpNum)
             {
                 level.F_GetUserCanLevelUp();
             }

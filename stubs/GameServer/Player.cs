@@ -1032,20 +1032,24 @@ namespace GameServer
         public long ExpUp { get { return LevelSpan(Level); } }
         public long CutExpUp { get { return Math.Max(0, ExpUp - CutExp); } }
 
-        /// <summary>Adds experience, takes every level it reaches and pays each level's bonus.</summary>
-        public int AddExp(long exp)
+        /// <summary>Adds experience (a spin's) and pays the bonus of each level it reaches; the levels are taken by
+        /// TakeLevels (getSlotLvlUp), which the client asks for once it sees the level's experience.</summary>
+        public void AddExp(long exp)
         {
-            Exp += exp;
-            int gained = 0;
-            while (Exp >= ExpAtLevel(Level + 1))
+            for (int level = Level + 1; ExpAtLevel(level) <= Exp + exp; level++)
             {
-                Level++;
-                gained++;
-                LastLevelUpBonus = LevelUpBonusPerLevel * Level;
+                if (ExpAtLevel(level) <= Exp) continue;
+                LastLevelUpBonus = LevelUpBonusPerLevel * level;
                 Coins += LastLevelUpBonus;
-                TrackCoins("Level " + Level + " Bonus", LastLevelUpBonus);
+                TrackCoins("Level " + level + " Bonus", LastLevelUpBonus);
             }
-            return gained;
+            Exp += exp;
+        }
+
+        /// <summary>Takes every level the experience reaches.</summary>
+        public void TakeLevels()
+        {
+            while (Exp >= ExpAtLevel(Level + 1)) Level++;
         }
 
         public List<long> Bets

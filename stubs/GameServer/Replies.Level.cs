@@ -15,10 +15,12 @@ namespace GameServer
         /// <summary>LevelDB.CanLevelUp_CallBack: root/player@lv and, when lv differs from the client's, every
         /// attribute it reads (cutexp, exp, expup, cutexpup, pay, vipMul, lvbonus, openLevel, ntlvlbonus, ntlvlbet,
         /// bet). The same reply goes through SettingDB.DailyTasks_CallBack, which clears its task list when
-        /// root/dailyTasks is missing, so the tasks come along. Levels are taken when the experience arrives
-        /// (Player.AddExp, on a spin); this reports them.</summary>
+        /// root/dailyTasks is missing, so the tasks come along. A spin adds experience and pays the bonus of the levels
+        /// it reaches (Player.AddExp); this takes those levels (Player.TakeLevels), which the client asks for once the
+        /// spin's cutexp (into the level it knows) is what the level needs.</summary>
         private static string LevelUp(Server s, ReceivedRequest req, Player p)
         {
+            p.TakeLevels();
             // openLevel: the name of the machine this level opens (UnLockNewMission_pre looks it up by name).
             string opened = string.Empty;
             foreach (Machine m in p.Machines)

@@ -173,14 +173,18 @@ public class SpinTests
         GameConsole_pre console = InGame(p =>
         {
             p.Level = 4;
-            p.Exp = p.ExpAtLevel(5) - 1000;
+            p.Exp = p.ExpAtLevel(5) - 3000;
             p.FindMachine(102).UnlockLevel = 5;
         });
         string packs = System.IO.Path.Combine(ControlMgr.Instance.m_DBMgr.V_ResPath, "ms2");
         System.IO.Directory.CreateDirectory(packs);
         System.IO.File.WriteAllBytes(System.IO.Path.Combine(packs, "luckyparrot.ab"), TestGame.Server.Pack("LuckyParrot"));
-        // Reels that win nothing (the game's test icons go with the spin), so the coins are the bet and the bonus.
+        // Reels that win nothing (the game's test icons go with the spin), so the coins are the bets and the bonus.
         ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
+        // A spin short of the level's experience asks for no level up.
+        Spin(console);
+        Assert.True(TestGame.WaitFor(() => Idle(console), 10));
+        Assert.DoesNotContain(TestGame.Server.Requests, r => r.Action == "getSlotLvlUp");
         Spin(console);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<PlayerLevelUpNew_pre>() != null, 15));
         PlayerLevelUpNew_pre levelUp = Object.FindObjectOfType<PlayerLevelUpNew_pre>();
@@ -191,7 +195,7 @@ public class SpinTests
         Host.Command("click UnLockNewMission_pre.OnClickToPlay", System.IO.TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Game" && Object.FindObjectOfType<GameConsole_pre>() != null, 20));
         Assert.Equal("LuckyParrot", ControlMgr.Instance.m_DBMgr.m_slotsDB.V_NowMission.name);
-        Assert.Equal(103000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(101000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 
