@@ -231,8 +231,8 @@ public class QuestType_1_pre : ViewBase, EventHandler
     }
     private void OnClickPlay()
     {
-        // A shared flag blocks repeated taps; it is set before the mission loads and is not
-        // cleared in this class.
+        // A shared flag blocks repeated taps; it is set before the mission loads, and the lobby
+        // clears it as it starts again (ScenceView).
         if (m_ControlMgr.m_PhoneHelper.OnlyClickMission)
             return;
 

@@ -38,6 +38,8 @@ public class ScenceView : ViewBase
     void Start()
     {
         safeUseDB();
+        // The lobby starts again: a machine's Play may be tapped again.
+        m_ControlMgr.m_PhoneHelper.OnlyClickMission = false;
         m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getLobbyInfo", null, LobbyInfo_CallBack, true);
         if (m_ControlMgr.m_DBMgr.m_LvDB.V_WelcomeBonueAllMoney > 0)
         {

@@ -97,6 +97,14 @@ public class QuestTests
         Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Loading", 3));
         Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Game", 15));
         Assert.Equal(4101, ControlMgr.Instance.m_DBMgr.m_slotsDB.V_NowMission.Id);
+
+        // Back in the lobby, Play starts it again.
+        Host.Wait(3);
+        Host.Command("click RaceingPanel_pre.OnClickBackHome", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectOfType<QuestType_1_pre>() != null, 25));
+        Host.Wait(0.5f);
+        Host.Command("click QuestType_1_pre.OnClickPlay", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Loading", 3));
         NoExceptions();
     }
 
