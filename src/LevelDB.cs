@@ -163,7 +163,7 @@ public class LevelDB : DataBase
     }
 
     //缓存当前是否分享
-    private string m_FbShare = string.Empty;
+    private string m_FbShare = "0";
 
     public string V_FbShare
     {

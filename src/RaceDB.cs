@@ -400,6 +400,7 @@ public class RaceDB: DataBase {
                 tmpInfo.Reward = tmpNode.Attributes["bonus"].Value;
                 tmpInfo.RaceMissionName = tmpNode.Attributes["level"].Value;
                 tmpInfo.VipMore = tmpNode.Attributes["vipbonus"].Value;
+                tmpInfo.FbShare = m_ControlMgr.m_DBMgr.m_LvDB.V_FbShare;
 
                 // plg must parse as a long even when it is not applied; it is applied only when
                 // the Camera object carries a GameView component.
@@ -644,6 +645,7 @@ public class RaceDB: DataBase {
                 tmpInfo.Reward = tmpNode.Attributes["bonus"].Value;
                 tmpInfo.RaceMissionName = tmpNode.Attributes["level"].Value;
                 tmpInfo.VipMore = tmpNode.Attributes["vipbonus"].Value;
+                tmpInfo.FbShare = m_ControlMgr.m_DBMgr.m_LvDB.V_FbShare;
 
                 long amountLV = long.Parse(tmpNode.Attributes["plg"].Value);
                 if (GameObject.Find("Camera").GetComponent<GameView>())
@@ -843,6 +845,7 @@ public class RaceDB: DataBase {
                 tmpInfo.Reward = tmpNode.Attributes["bonus"].Value;
                 tmpInfo.RaceMissionName = tmpNode.Attributes["level"].Value;
                 tmpInfo.VipMore = tmpNode.Attributes["vipbonus"].Value;
+                tmpInfo.FbShare = m_ControlMgr.m_DBMgr.m_LvDB.V_FbShare;
 
                 long amountLV = long.Parse(tmpNode.Attributes["plg"].Value);
                 if (GameObject.Find("Camera").GetComponent<GameView>())
@@ -1103,6 +1106,7 @@ public class RaceDB: DataBase {
                 tmpInfo.Reward = tmpNode.Attributes["bonus"].Value;
                 tmpInfo.RaceMissionName = tmpNode.Attributes["level"].Value;
                 tmpInfo.VipMore = tmpNode.Attributes["vipbonus"].Value;
+                tmpInfo.FbShare = m_ControlMgr.m_DBMgr.m_LvDB.V_FbShare;
 
                 long amountLV = long.Parse(tmpNode.Attributes["plg"].Value);
                 if (GameObject.Find("Camera").GetComponent<GameView>())
@@ -1224,6 +1228,7 @@ public class RaceDB: DataBase {
                 tmpInfo.Reward = tmpNode.Attributes["bonus"].Value;
                 tmpInfo.RaceMissionName = tmpNode.Attributes["level"].Value;
                 tmpInfo.VipMore = tmpNode.Attributes["vipbonus"].Value;
+                tmpInfo.FbShare = m_ControlMgr.m_DBMgr.m_LvDB.V_FbShare;
 
                 long amountLV = long.Parse(tmpNode.Attributes["plg"].Value);
                 if (GameObject.Find("Camera").GetComponent<GameView>())

@@ -27,7 +27,7 @@ namespace GameServer
                 if (m.UnlockLevel == p.Level && p.Level > 1 && opened == string.Empty) opened = m.Name;
             return Root(
                 E("player", A("addVp", 0), A("lv", p.Level), A("exp", p.Exp), A("cutexp", p.CutExp), A("expup", p.ExpUp),
-                    A("cutexpup", p.CutExpUp), A("pay", p.ClaimCoins), A("shareBonus", 0), A("vipMul", 1),
+                    A("cutexpup", p.CutExpUp), A("pay", p.ClaimCoins), A("shareBonus", p.ShareBonus), A("vipMul", 1),
                     A("lvbonus", p.LastLevelUpBonus), A("openLevel", opened),
                     A("ntlvlbonus", p.LevelUpBonusPerLevel * (p.Level + 1)), A("ntlvlbet", p.NextLevelBet), A("bet", Join(p.Bets))),
                 DailyTasksNode(p));

@@ -182,10 +182,13 @@ namespace GameServer
 
         // ---- FBHelper ----
 
-        /// <summary>FBHelper.FbShare_CallBack: root/result@flag, 1 = recorded.</summary>
+        /// <summary>FBHelper.FbShare_CallBack: root/result@flag, 1 = recorded; a share posted for its bonus pays
+        /// ShareBonus.</summary>
         private static string FbShare(Server s, ReceivedRequest req, Player p)
         {
             p.FbShares++;
+            p.Coins += p.ShareBonus;
+            p.TrackCoins("Share Bonus", p.ShareBonus);
             return Root(E("result", A("flag", 1)));
         }
 

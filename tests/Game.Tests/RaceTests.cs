@@ -189,7 +189,12 @@ public class RaceTests
     [Fact]
     public void TheRacesEndShowsTheRankAndRewardAndCreditsItAndLeavingARaceAsksFirst()
     {
-        GameConsole_pre console = InRace(p => p.Tournament.Points = 700000);
+        // A spin reaches level 2, whose reply's share bonus the race's result offers.
+        GameConsole_pre console = InRace(p => { p.Tournament.Points = 700000; p.Exp = p.ExpAtLevel(2) - 1000; });
+        Spin(console);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<PlayerLevelUpNew_pre>() != null, 10));
+        Host.Command("click PlayerLevelUpNew_pre.OnClickclose", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
         // First place in a running race: the home button warns of leaving a paid rank.
         Host.Command("click RaceingPanel_pre.OnClickBackHome", System.IO.TextWriter.Null);
         GoOutRank_pre goOut = Object.FindObjectOfType<GoOutRank_pre>();
@@ -218,6 +223,7 @@ public class RaceTests
         Assert.Equal("1", end.rankNum.text);
         Assert.Equal("500,000", end.WinNum.text);
         Assert.Equal("500,000", end.AllBonus.text);
+        Assert.Contains("10,000", end.ShareLab.text);
         Assert.True(end.First.activeSelf);
         Assert.Equal("Anna", end.ListRootBonus.GetComponentsInChildren<EndRankInfo_pre>()[1].NickName.text);
         // Unticked, "share my result" does not ask for a sign-in; collecting counts the reward on and closes.
