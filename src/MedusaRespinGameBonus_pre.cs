@@ -343,7 +343,9 @@ public class MedusaRespinGameBonus_pre : ViewBase, AlertHandler, EventHandler
         m_myMission.MedusaGameClick = null;
         m_myMission.MedusaGameBouns = null;
         // The reels may spin again only when StartRewardTopCollectNum is zero. Otherwise the error
-        // is logged and no spin event is sent.
+        // is logged and no spin event is sent. The spin's win was counted as the spin ended;
+        // CanSpin counts the last win, so it is zeroed first.
+        m_ControlMgr.m_DBMgr.m_slotsDB.V_LastWin = 0;
         if (m_ControlMgr.m_DBMgr.m_slotsDB.StartRewardTopCollectNum == 0) m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CanSpin);
         else Debug.LogError("无法Spin：" + m_ControlMgr.m_DBMgr.m_slotsDB.StartRewardTopCollectNum);
         UnregisterObjEvent(this);

@@ -66,16 +66,16 @@ public class MedusaBonusTests
         Assert.Equal(new Color(0.3f, 0.3f, 0.3f), pick.MiniGameIcon[1].GetComponent<UISprite>().color);
         Assert.True(TestGame.WaitFor(() => pick.MiniGameWinLable.text == prize.ToString("n0"), 6));
 
-        // Closing counts the prize into the coins shown (the CanSpin it sends counts the line's win once more, as
-        // every CanSpin does) and hands back; nothing more is credited, and the next spin costs its bet, the coins shown
-        // settling at the server's.
+        // Closing counts the prize into the coins shown, which then are the server's (the line's win counted once),
+        // and hands back; nothing more is credited, and the next spin costs its bet.
         int requests = TestGame.Server.Requests.Count;
         Click("OnClickClose");
         Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
         Assert.Null(Object.FindObjectOfType<MedusaRespinGameBonus_pre>());
         Assert.Null(slots.V_NowMission.MedusaGameBouns);
-        Assert.True(TestGame.WaitFor(() => console.GoldNum.text == "$" + (coins + slots.V_LastWin).ToString("n0"), 5));
+        Assert.True(TestGame.WaitFor(() => console.GoldNum.text == "$" + coins.ToString("n0"), 5));
         Host.Wait(2);
+        Assert.Equal("$" + coins.ToString("n0"), console.GoldNum.text);
         Assert.Equal(coins, TestGame.Server.Player.Coins);
         Assert.Equal(requests, TestGame.Server.Requests.Count);
         ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,4,5,6,7,8,1,2,3,4,5,6,7";
