@@ -501,6 +501,7 @@ public class PoseidonMiniGame_pre : ViewBase, EventHandler, AlertHandler
             if (!buttonK[i].activeSelf)
             {
                 buttonL[i].text = "$" + long.Parse(PoseidonMiniGameGoldList[i]).ToString("n0");
+                buttonL[i].gameObject.SetActive(true);
                 buttonG[i].SetActive(false);
                 buttonK[i].transform.parent.Find("Sprite").GetComponent<UISprite>().enabled = true;
             }

@@ -62,6 +62,7 @@ public class PoseidonTests
         Click(6, 2.5f);
         Assert.Equal(new[] { "$500", "$1,000", "$1,200", "$1,500" }, game.buttonL.Skip(3).Take(4).Select(l => l.text));
         Assert.Equal("$3,000", game.buttonL[7].text);
+        Assert.True(game.buttonL.Take(12).All(l => l.gameObject.activeSelf));
         Assert.Equal("5", game.Mult.text);
         Assert.Equal("$16,000", game.Coins.text);
         Assert.Equal("$80,000", game.AllWin.text);
