@@ -115,6 +115,11 @@ public class DayBonusItem_pre : ViewBase {
     }
 
     private void ShowCanGetGold() {
-
+        // The day's bonus, from the run's values the claim (or a random activity) brings.
+        System.Collections.Generic.List<string> dayBonus = m_ControlMgr.m_DBMgr.m_LvDB.V_PlayerDayPayBonus.dayBonus;
+        if (dayBonus.Count >= DayNum)
+        {
+            BonusStr.text = long.Parse(dayBonus[DayNum - 1]).ToString("n0");
+        }
     }
 }

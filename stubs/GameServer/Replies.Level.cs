@@ -55,13 +55,14 @@ namespace GameServer
         /// <summary>claimtime = seconds until the claim, lasttime = seconds since the last one (capped at the
         /// interval, so CollectBox_pre's lasttime / onetime is 1 when it is due), onetime = the interval; progress 0.8
         /// when the due claim is the day's five-day bonus (CollectBox_pre offers SPIN), day = the days of the run
-        /// collected, extraprice the extra spin's product.</summary>
+        /// collected, megagold its days' bonuses (LevelDB's V_PlayerDayPayBonus.dayBonus), extraprice the extra spin's
+        /// product.</summary>
         private static XElement PlayerClaim(Player p, int stu, long paid)
         {
             return E("playerclaim", A("claimtime", p.ClaimSecondsLeft),
                 A("lasttime", Math.Min(p.ClaimSecondsPassed, p.ClaimIntervalSeconds)), A("onetime", p.ClaimIntervalSeconds),
                 A("claimgold", p.ClaimCoins), A("onegold", p.ClaimCoins), A("bonus", paid), A("stu", stu), A("gold", p.Coins),
-                A("megagold", Join(p.WheelPrizes)), A("vipBonus", 1),
+                A("megagold", Join(p.DayBonus)), A("vipBonus", 1),
                 A("progress", p.ClaimSecondsLeft == 0 && p.DayBonusDue ? "0.8" : "0"), A("day", p.DayBonusDays),
                 A("extraprice", p.ExtraSpin), A("isAd", 0));
         }

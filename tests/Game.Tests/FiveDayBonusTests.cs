@@ -36,6 +36,7 @@ public class FiveDayBonusTests
         Assert.Equal("CanCollectBg", tiles[2].BackGround.spriteName);
         Assert.False(tiles[3].Collected.enabled || tiles[4].Collected.enabled);
         Assert.Equal("DAY 3", tiles[2].DayNumStr.text);
+        Assert.Equal("6,000", tiles[2].BonusStr.text);
 
         Host.Command("click DayBonusNew8.OnClickSpin", TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => UnityEngine.Object.FindObjectOfType<DailyTurntable_pre>() != null
