@@ -51,6 +51,9 @@ public class JumpWildTests
         Assert.Equal(new[] { "JumpMoveWildAnim1", "JumpMoveWildAnim3" }, moving.Single(t => At(t) == Cell(16)).Cast<Transform>().Select(t => t.name));
         Assert.DoesNotContain(left, t => At(t) == Cell(9));
         Assert.All(left.SelectMany(t => t.GetComponentsInChildren<UISpriteAnimation>()), a => Assert.True(a.enabled));
+        // Each shows the pack's WildAnim frames.
+        Assert.All(left.SelectMany(t => t.GetComponentsInChildren<JumpWildAnim_pre>()), w => Assert.Equal(new[] { "01", "02", "03", "04" },
+            w.JumpWildBg.atlas.GetListOfSprites().OrderBy(n => n)));
 
         // The reels stop and the spin ends; the symbols stay until the next spin clears them with their jumpers.
         Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 8));
