@@ -864,6 +864,15 @@ public class GiftSystem_pre : ViewBase, AlertHandler, EventHandler
 				m_nowSendNumGo++;
 			}
 		}
+		// The rows not yet sent to that are left out of the send list show as not picked.
+		for (int i = 0; i < m_GiftsInfoScr.Count; i++)
+		{
+			if (m_GiftsInfoScr[i].m_isSend == "false" && !m_FBIDRealGiftsList.Contains(m_FBIDGiftsList[i]))
+			{
+				m_GiftsInfoScr[i].BtnYes.SetActive(false);
+				m_GiftsInfoScr[i].BtnAdd.SetActive(true);
+			}
+		}
 
 		GiftsDragPanel.verticalScrollBar.scrollValue = 0;
 		GiftsDragPanel.onDragFinished = OnDragStopGifts;

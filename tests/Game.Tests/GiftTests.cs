@@ -106,6 +106,7 @@ public class GiftTests
         }, 4);
         Assert.Equal(2, gifts.m_nowSendNum);
         Assert.Equal(2, gifts.m_nowSendNumGo);
+        Assert.True(Friend("Dan").BtnAdd.activeSelf && !Friend("Dan").BtnYes.activeSelf);
         Host.Command("click GiftsInfo_pre#4.OnClickAdd", TextWriter.Null);
         Assert.Equal(2, gifts.m_nowSendNumGo);
 
