@@ -11,7 +11,7 @@ public class ActivityTests
         TestGame.Start(p =>
         {
             p.Diamonds = 12;
-            p.Activities.Add(new GameServer.Activity { Eid = 7, Type = 10, EventValues = "20_1001,5;13_1", Seconds = 3600 });
+            p.Activities.Add(new GameServer.Activity { Eid = 7, Type = 10, EventValues = "20_1001,5;13_1;9_1", Seconds = 3600 });
         });
         Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectOfType<WinDouble_pre>() != null, 15));
         WinDouble_pre win = Object.FindObjectOfType<WinDouble_pre>();
@@ -40,6 +40,8 @@ public class ActivityTests
         Assert.Equal(1, TestGame.Server.Player.Props[1001]);
         Host.Wait(0.2f);
         Assert.Null(Object.FindObjectOfType<ActiveInfoBox_pre>());
+        // The slot 9 indicator shows too, once its activity's picture is there.
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<CollectFast_pre>().TruboIsOn.activeSelf, 11));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 

@@ -185,10 +185,13 @@ public class SpinTests
         Spin(console);
         Assert.True(TestGame.WaitFor(() => Idle(console), 10));
         Assert.DoesNotContain(TestGame.Server.Requests, r => r.Action == "getSlotLvlUp");
+        ControlMgr.Instance.m_DBMgr.m_LvDB.HasFirstNoOffersYesAD = true;
         Spin(console);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<PlayerLevelUpNew_pre>() != null, 15));
         PlayerLevelUpNew_pre levelUp = Object.FindObjectOfType<PlayerLevelUpNew_pre>();
         Assert.Equal("5", levelUp.LvNum2.text);
+        // Its video button offers a video (getAds' lvlup) to a player who has passed an offer for one.
+        Assert.True(TestGame.WaitFor(() => levelUp.GetComponentInChildren<VideoCoins3_pre>().SpeedUp.activeSelf, 1));
         Assert.Equal("$5,000 x 1 = $5,000", levelUp.BonusNum2.text);
         levelUp.OnClickclose();
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<UnLockNewMission_pre>() != null, 5));
