@@ -388,7 +388,7 @@ namespace GameServer
     public class Activity
     {
         public int Eid = 1;
-        /// <summary>ActiveInfoBox_pre's kind (3 timed purchase, 10 a prop for diamonds, ...).</summary>
+        /// <summary>ActiveInfoBox_pre's kind (2 like us, 3 timed purchase, 10 a prop for diamonds, ...).</summary>
         public int Type = 10;
         public string EventValues = string.Empty;
         public int Seconds = 3600;
@@ -402,6 +402,8 @@ namespace GameServer
         public string From = "Slots";
         public string Msg = "A gift for you";
         public long Coins;
+        /// <summary>Diamonds the gift adds as it is collected (getCollectGift's diam, which BagDB.RecvGift_CallBack reads).</summary>
+        public int Diamonds;
         public DateTime Time = DateTime.Now;
     }
 
@@ -785,7 +787,7 @@ namespace GameServer
         public long TasksTotalBonus = 10000;
         public bool TasksTotalCollected;
 
-        public List<Gift> Gifts = new List<Gift> { new Gift { Id = 1, Msg = "Welcome gift", Coins = 1000 },
+        public List<Gift> Gifts = new List<Gift> { new Gift { Id = 1, Msg = "Welcome gift with 10 diamonds", Coins = 1000, Diamonds = 10 },
             new Gift { Id = 2, From = "Anna", Msg = "Anna sent you coins", Coins = 500 } };
         public List<Friend> Friends = new List<Friend> { new Friend { Id = "200001", FBId = "10001", Name = "Anna", Level = 12 },
             new Friend { Id = "200002", FBId = "10002", Name = "Ben", Level = 8 }, new Friend { Id = "200003", FBId = "10003", Name = "Cleo", Level = 3 } };
@@ -1261,8 +1263,15 @@ namespace GameServer
         public long AdBonus = 5000;
 
         /// <summary>The running activities (getLobbyInfo's root/activities): each's effects ("type_value;..."; 20
-        /// "propId,diamonds" sells a prop for diamonds through getPropPurchase) and seconds left from Start.</summary>
-        public List<Activity> Activities = new List<Activity>();
+        /// "propId,diamonds" sells a prop for diamonds through getPropPurchase) and seconds left from Start. The
+        /// indicators read effects 1 (ExpDouble_pre, x2), 3 (CoolDownShopping_pre), 6 (DoubleVip_pre), 8 (TruBo_pre),
+        /// 13 (WinDouble_pre) and 14 (RaceDouble_pre); a tap opens the activity that has the effect. The stand-in
+        /// applies none of the doublings.</summary>
+        public List<Activity> Activities = new List<Activity>
+        {
+            new Activity { Eid = 1, Type = 10, EventValues = "20_1001,5;14_2;3_2;8_2;6_2;1_2", Seconds = 86400 },
+            new Activity { Eid = 2, Type = 2, EventValues = "13_2", Seconds = 86400 },
+        };
         /// <summary>The random activity a paid hourly claim offers (root/ract; rAct describes it); null offers none.
         /// Kind 4 or 5 pays RandomActivityCoins once through getRb.</summary>
         public RandomActivity RandomActivity;

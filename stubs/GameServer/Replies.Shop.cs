@@ -127,8 +127,8 @@ namespace GameServer
         }
 
         /// <summary>BagDB.F_GetGiftById posts bid and op (0 that gift, 1 every gift); BagDB.RecvGift_CallBack pays on
-        /// root/result@suc="0" (bonus, plg, diam). FriendGiftDB.F_CollectGift posts gid; its Collect_CallBack reads a
-        /// top-level result@suc,plg (plg set as the coins).</summary>
+        /// root/result@suc="0" (bonus, plg, diam: the gifts' Diamonds added). FriendGiftDB.F_CollectGift posts gid;
+        /// its Collect_CallBack reads a top-level result@suc,plg (plg set as the coins).</summary>
         private static string CollectGift(Server s, ReceivedRequest req, Player p)
         {
             if (req.Get("bid") == null) return Xml(E("result", A("suc", 1), A("plg", p.Coins)));
@@ -140,6 +140,7 @@ namespace GameServer
             {
                 p.Gifts.Remove(gift);
                 p.Coins += gift.Coins;
+                p.Diamonds += gift.Diamonds;
                 p.TrackCoins("Gift from " + gift.From, gift.Coins);
                 bonus += gift.Coins;
             }

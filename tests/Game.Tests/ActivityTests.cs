@@ -6,20 +6,17 @@ using Xunit;
 public class ActivityTests
 {
     [Fact]
-    public void TheWinDoubleIndicatorOpensItsActivityWhosePropIsBoughtWithDiamonds()
+    public void TheWinDoubleIndicatorOpensItsActivityWhosePropIsBoughtWithTheWelcomeGiftsDiamonds()
     {
-        TestGame.Start(p =>
-        {
-            p.Diamonds = 12;
-            p.Activities.Add(new GameServer.Activity { Eid = 7, Type = 10, EventValues = "20_1001,5;13_1", Seconds = 3600 });
-        });
+        TestGame.Start(p => p.Activities.Add(new GameServer.Activity { Eid = 7, Type = 10, EventValues = "20_1001,5;13_1", Seconds = 3600 }));
         Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectOfType<WinDouble_pre>() != null, 15));
         WinDouble_pre win = Object.FindObjectOfType<WinDouble_pre>();
         Assert.True(TestGame.WaitFor(() => win.Father.activeSelf && win.CoolDown.text.StartsWith("00:59:"), 5));
-        // The login carries no diamonds; the player's card (getCard) does.
+        // The login carries no diamonds; the welcome gift brings 10 as it is collected.
         LevelDB lv = ControlMgr.Instance.m_DBMgr.m_LvDB;
-        lv.F_GetCard();
-        Assert.True(TestGame.WaitFor(() => lv.V_GetNowDaim == 12, 5));
+        Assert.Equal(0, lv.V_GetNowDaim);
+        ControlMgr.Instance.m_DBMgr.m_BagDB.F_GetGiftById(1);
+        Assert.True(TestGame.WaitFor(() => lv.V_GetNowDaim == 10, 5));
 
         // The first opening fetches the activity's pictures and closes; the next shows them.
         Host.Command("click WinDouble_pre.OnClick", TextWriter.Null);
@@ -35,8 +32,8 @@ public class ActivityTests
         // Its button buys the activity's prop for 5 diamonds.
         Host.Command("click ActiveInfoBox_pre.OnClickGoto", TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => lv.F_GetmPropNum(1001) == 1, 5));
-        Assert.Equal(7, lv.V_GetNowDaim);
-        Assert.Equal(7, TestGame.Server.Player.Diamonds);
+        Assert.Equal(5, lv.V_GetNowDaim);
+        Assert.Equal(5, TestGame.Server.Player.Diamonds);
         Assert.Equal(1, TestGame.Server.Player.Props[1001]);
         Host.Wait(0.2f);
         Assert.Null(Object.FindObjectOfType<ActiveInfoBox_pre>());
