@@ -330,7 +330,9 @@ namespace GameServer
     /// Finish reaches Target. "earlyAccess" (Status "1": LevelId's machine open), "doubleVipPoints" and
     /// "doubleCashBack" (Multiple) only run out; "matchUpHighestFreespin", "matchUpHighestWin" (Status "2": won,
     /// Reward due) and "vsBattle" (Team chosen by chooseVsTeam, TeamA/TeamB scores, Paid: Reward due) are paid
-    /// by their bonus actions.</summary>
+    /// by their bonus actions. A match-up keeps the player's best in Finish (a free-spin round's win, or a spin's
+    /// win) and is won once it beats Target, the rival's best; a battle adds each of the player's wins to the
+    /// chosen team's score, and its Reward is due once that score reaches Target.</summary>
     public class Quest
     {
         public int Id;
@@ -654,9 +656,9 @@ namespace GameServer
             new Quest { Id = 3, Kind = "earlyAccess", Resource = "quest_early.png", Target = 50, Status = "1", LevelId = 4101 },
             new Quest { Id = 4, Kind = "doubleVipPoints", Resource = "quest_vip.png" },
             new Quest { Id = 5, Kind = "doubleCashBack", Resource = "quest_cashback.png" },
-            new Quest { Id = 6, Kind = "matchUpHighestFreespin", Resource = "quest_freespin.png", Reward = 30000 },
-            new Quest { Id = 7, Kind = "matchUpHighestWin", Resource = "quest_highwin.png", Reward = 40000 },
-            new Quest { Id = 8, Kind = "vsBattle", Resource = "quest_battle.png", Reward = 60000, TeamA = 1200, TeamB = 300 },
+            new Quest { Id = 6, Kind = "matchUpHighestFreespin", Resource = "quest_freespin.png", Target = 500, Reward = 30000 },
+            new Quest { Id = 7, Kind = "matchUpHighestWin", Resource = "quest_highwin.png", Target = 500, Reward = 40000 },
+            new Quest { Id = 8, Kind = "vsBattle", Resource = "quest_battle.png", Target = 3000, Reward = 60000, TeamA = 1200, TeamB = 300 },
         };
 
         /// <summary>Pays the reward of the running quest of this kind once it is due (a matchUp quest's Status "2",
@@ -1092,8 +1094,9 @@ namespace GameServer
 
         // ---- what a spin feeds: pools, quests, the coins log ----
 
-        /// <summary>A spin of cost coins on m that won win: the machine's pool grows, the quests count.</summary>
-        public void CountSpin(Machine m, long cost, long win)
+        /// <summary>A spin of cost coins on m that won win (roundWin: the win of the free-spin round its last spin
+        /// ends, else 0): the machine's pool grows, the quests count.</summary>
+        public void CountSpin(Machine m, long cost, long win, long roundWin)
         {
             Spins++;
             if (win > 0) TrackCoins("Win on " + m.Name, win);
@@ -1102,7 +1105,20 @@ namespace GameServer
                 for (int i = 0; i < pool.Values.Count; i++) pool.Values[i] += (long)(cost * pool.SharePerTier * (i + 1));
             foreach (Quest q in Quests)
             {
-                if (q.Paid || q.SecondsLeft <= 0 || (q.Kind != "simpleQuest" && q.Kind != "megawinQuest")) continue;
+                if (q.Paid || q.SecondsLeft <= 0) continue;
+                if (q.Kind == "matchUpHighestFreespin" || q.Kind == "matchUpHighestWin")
+                {
+                    q.Finish = Math.Max(q.Finish, q.Kind == "matchUpHighestWin" ? win : roundWin);
+                    if (q.Finish > q.Target) q.Status = "2";
+                    continue;
+                }
+                if (q.Kind == "vsBattle" && q.Team != null)
+                {
+                    if (q.Team == "0") q.TeamA += win; else q.TeamB += win;
+                    q.Paid = (q.Team == "0" ? q.TeamA : q.TeamB) >= q.Target;
+                    continue;
+                }
+                if (q.Kind != "simpleQuest" && q.Kind != "megawinQuest") continue;
                 if (q.Kind == "simpleQuest") q.Finish++;
                 else if (q.Kind == "megawinQuest" && win >= cost * MegaWinRatio) q.Finish++;
                 if (q.Finish < q.Target) continue;

@@ -687,7 +687,7 @@ namespace GameServer
             p.DailyBarDue = 0;
             p.Coins += credit - cost;
             string sendCoin = cost > 0 ? p.OfferSendCoin() : null;
-            p.CountSpin(m, cost, win);
+            p.CountSpin(m, cost, win, freeSpin && m.FreeLeft == 0 ? freeWin : 0);
             m.CountTarget(win);
             m.LastBet = bet;
             p.AddExp(cost);

@@ -170,9 +170,24 @@ public class QuestTests
     }
 
     [Fact]
-    public void AWonMatchUpHasNoBannerItsDialogCreditsOnceAndTheServerPaysItOnceWhileARunningOnesAlertOpens()
+    public void AMatchUpWonInPlayHasNoBannerItsDialogCreditsOnceAndTheServerPaysItOnceWhileARunningOnesAlertOpens()
     {
-        TestGame.Start(p => { Keep(p, "matchUpHighestFreespin", "matchUpHighestWin"); p.Quests.Single(q => q.Kind == "matchUpHighestWin").Status = "2"; });
+        // The highest-win match-up's rival has 0: the player's first spin (reels seeded to win) beats it.
+        GameConsole_pre console = SpinTests.InGame(p =>
+        {
+            Keep(p, "matchUpHighestFreespin", "matchUpHighestWin");
+            p.Quests.Single(q => q.Kind == "matchUpHighestWin").Target = 0;
+            p.Random = new System.Random(36);
+        });
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Quest("matchUpHighestWin").Status == "2", 5));
+        Assert.True(Quest("matchUpHighestWin").Finish > 0);
+        Assert.Equal("0", Quest("matchUpHighestFreespin").Status);
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
+        Host.Command("click RaceingPanel_pre.OnClickBackHome", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence", 10));
+
         // Status "0" runs: a banner whose tap opens the alert; status "2" is won: no banner.
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<QuestType_FreeSpinWin_pre>() != null, 25));
         Assert.Equal("0", Lv.QuestInfo_Status_FreeSpinWin);
@@ -183,7 +198,7 @@ public class QuestTests
         Host.Command("click QuestType_FreeSpinWin_pre.OnClickIcon", TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<QuestAlert_FreeSpinWin_pre>() != null && Object.FindObjectOfType<QuestAlert_FreeSpinWin_pre>().Main.activeSelf, 3));
         Host.Command("click QuestAlert_FreeSpinWin_pre.OnClickClose", TextWriter.Null);
-        GameConsole_pre console = EnterGame();
+        console = EnterGame();
 
         long coins = TestGame.Server.Player.Coins;
         SpinFor<QuestBonus_MathUpWin_pre>(console);
@@ -204,9 +219,9 @@ public class QuestTests
     }
 
     [Fact]
-    public void TheBattlesAlertChoosesATeamOnTheServerAndThenShowsBothTeamsScores()
+    public void TheBattlesAlertChoosesATeamOnTheServerShowsBothTeamsScoresAndTheTeamsWinsReachItsReward()
     {
-        TestGame.Start(p => Keep(p, "vsBattle"));
+        TestGame.Start(p => { Keep(p, "vsBattle"); p.Quests[0].Target = 301; p.Random = new System.Random(36); });
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<QuestType_Battle_pre>() != null, 25));
         Assert.Null(Lv.QuestInfo_Status_Battle);
         Host.Command("click QuestType_Battle_pre.OnClickIcon", TextWriter.Null);
@@ -228,6 +243,16 @@ public class QuestTests
         Lv.F_ChooseVsTeamBattle("0");
         Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "chooseVsTeam") == 2, 3));
         Assert.Equal("1", Quest("vsBattle").Team);
+        Host.Command("click QuestAlert2_Battle_pre.OnClickClose", TextWriter.Null);
+
+        // The player's win (reels seeded to win) goes to the cats' score; reaching the battle's target (here 301) makes
+        // its reward due.
+        GameConsole_pre console = EnterGame();
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => Quest("vsBattle").Paid, 5));
+        Assert.True(Quest("vsBattle").TeamB > 300);
+        Assert.Equal(1200, Quest("vsBattle").TeamA);
         NoExceptions();
     }
 

@@ -24,8 +24,10 @@ public static class TestGame
         Server.Player.WelcomeBackCoins = 0;
         Server.Player.LastDayBonus = System.DateTime.Today;
         Server.Player.LastDailyBar = System.DateTime.Today;
-        // No activities (their indicators and boxes): a test sets what it needs.
+        // No activities (their indicators and boxes), and no match-up won by play: a test sets what it needs.
         Server.Player.Activities.Clear();
+        foreach (GameServer.Quest q in Server.Player.Quests)
+            if (q.Kind.StartsWith("matchUp")) q.Target = long.MaxValue;
         // Seeded reels: a random five of a kind (whose pop-up waits for a tap) cannot stop a test's spins.
         Server.Player.Random = new System.Random(3);
         if (setup != null) setup(Server.Player);
