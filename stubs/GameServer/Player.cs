@@ -331,7 +331,9 @@ namespace GameServer
     /// Finish reaches Target. "earlyAccess" (Status "1": LevelId's machine open), "doubleVipPoints" and
     /// "doubleCashBack" (Multiple) only run out; "matchUpHighestFreespin", "matchUpHighestWin" (Status "2": won,
     /// Reward due) and "vsBattle" (Team chosen by chooseVsTeam, TeamA/TeamB scores, Paid: Reward due) are paid
-    /// by their bonus actions.</summary>
+    /// by their bonus actions. A match-up keeps the player's best in Finish (a free-spin round's win, or a spin's
+    /// win) and is won once it beats Target, the rival's best; a battle adds each of the player's wins to the
+    /// chosen team's score, and its Reward is due once that score reaches Target.</summary>
     public class Quest
     {
         public int Id;
@@ -389,7 +391,7 @@ namespace GameServer
     public class Activity
     {
         public int Eid = 1;
-        /// <summary>ActiveInfoBox_pre's kind (3 timed purchase, 10 a prop for diamonds, ...).</summary>
+        /// <summary>ActiveInfoBox_pre's kind (2 like us, 3 timed purchase, 10 a prop for diamonds, ...).</summary>
         public int Type = 10;
         public string EventValues = string.Empty;
         public int Seconds = 3600;
@@ -403,6 +405,8 @@ namespace GameServer
         public string From = "Slots";
         public string Msg = "A gift for you";
         public long Coins;
+        /// <summary>Diamonds the gift adds as it is collected (getCollectGift's diam, which BagDB.RecvGift_CallBack reads).</summary>
+        public int Diamonds;
         public DateTime Time = DateTime.Now;
     }
 
@@ -653,9 +657,9 @@ namespace GameServer
             new Quest { Id = 3, Kind = "earlyAccess", Resource = "quest_early.png", Target = 50, Status = "1", LevelId = 4101 },
             new Quest { Id = 4, Kind = "doubleVipPoints", Resource = "quest_vip.png" },
             new Quest { Id = 5, Kind = "doubleCashBack", Resource = "quest_cashback.png" },
-            new Quest { Id = 6, Kind = "matchUpHighestFreespin", Resource = "quest_freespin.png", Reward = 30000 },
-            new Quest { Id = 7, Kind = "matchUpHighestWin", Resource = "quest_highwin.png", Reward = 40000 },
-            new Quest { Id = 8, Kind = "vsBattle", Resource = "quest_battle.png", Reward = 60000, TeamA = 1200, TeamB = 300 },
+            new Quest { Id = 6, Kind = "matchUpHighestFreespin", Resource = "quest_freespin.png", Target = 500, Reward = 30000 },
+            new Quest { Id = 7, Kind = "matchUpHighestWin", Resource = "quest_highwin.png", Target = 500, Reward = 40000 },
+            new Quest { Id = 8, Kind = "vsBattle", Resource = "quest_battle.png", Target = 3000, Reward = 60000, TeamA = 1200, TeamB = 300 },
         };
 
         /// <summary>Pays the reward of the running quest of this kind once it is due (a matchUp quest's Status "2",
@@ -788,7 +792,7 @@ namespace GameServer
         public long TasksTotalBonus = 10000;
         public bool TasksTotalCollected;
 
-        public List<Gift> Gifts = new List<Gift> { new Gift { Id = 1, Msg = "Welcome gift", Coins = 1000 },
+        public List<Gift> Gifts = new List<Gift> { new Gift { Id = 1, Msg = "Welcome gift with 10 diamonds", Coins = 1000, Diamonds = 10 },
             new Gift { Id = 2, From = "Anna", Msg = "Anna sent you coins", Coins = 500 } };
         public List<Friend> Friends = new List<Friend> { new Friend { Id = "200001", FBId = "10001", Name = "Anna", Level = 12 },
             new Friend { Id = "200002", FBId = "10002", Name = "Ben", Level = 8 }, new Friend { Id = "200003", FBId = "10003", Name = "Cleo", Level = 3 } };
@@ -1097,8 +1101,9 @@ namespace GameServer
 
         // ---- what a spin feeds: pools, quests, the coins log ----
 
-        /// <summary>A spin of cost coins on m that won win: the machine's pool grows, the quests count.</summary>
-        public void CountSpin(Machine m, long cost, long win)
+        /// <summary>A spin of cost coins on m that won win (roundWin: the win of the free-spin round its last spin
+        /// ends, else 0): the machine's pool grows, the quests count.</summary>
+        public void CountSpin(Machine m, long cost, long win, long roundWin)
         {
             Spins++;
             if (win > 0) TrackCoins("Win on " + m.Name, win);
@@ -1107,7 +1112,20 @@ namespace GameServer
                 for (int i = 0; i < pool.Values.Count; i++) pool.Values[i] += (long)(cost * pool.SharePerTier * (i + 1));
             foreach (Quest q in Quests)
             {
-                if (q.Paid || q.SecondsLeft <= 0 || (q.Kind != "simpleQuest" && q.Kind != "megawinQuest")) continue;
+                if (q.Paid || q.SecondsLeft <= 0) continue;
+                if (q.Kind == "matchUpHighestFreespin" || q.Kind == "matchUpHighestWin")
+                {
+                    q.Finish = Math.Max(q.Finish, q.Kind == "matchUpHighestWin" ? win : roundWin);
+                    if (q.Finish > q.Target) q.Status = "2";
+                    continue;
+                }
+                if (q.Kind == "vsBattle" && q.Team != null)
+                {
+                    if (q.Team == "0") q.TeamA += win; else q.TeamB += win;
+                    q.Paid = (q.Team == "0" ? q.TeamA : q.TeamB) >= q.Target;
+                    continue;
+                }
+                if (q.Kind != "simpleQuest" && q.Kind != "megawinQuest") continue;
                 if (q.Kind == "simpleQuest") q.Finish++;
                 else if (q.Kind == "megawinQuest" && cost > 0 && win >= cost * MegaWinRatio) q.Finish++;
                 if (q.Finish < q.Target) continue;
@@ -1268,8 +1286,15 @@ namespace GameServer
         public long AdBonus = 5000;
 
         /// <summary>The running activities (getLobbyInfo's root/activities): each's effects ("type_value;..."; 20
-        /// "propId,diamonds" sells a prop for diamonds through getPropPurchase) and seconds left from Start.</summary>
-        public List<Activity> Activities = new List<Activity>();
+        /// "propId,diamonds" sells a prop for diamonds through getPropPurchase) and seconds left from Start. The
+        /// indicators read effects 1 (ExpDouble_pre, x2), 3 (CoolDownShopping_pre), 6 (DoubleVip_pre), 8 (TruBo_pre),
+        /// 13 (WinDouble_pre), 14 (RaceDouble_pre) and 9 (CollectFast_pre); a tap opens the activity that has the effect. The stand-in
+        /// applies none of the doublings.</summary>
+        public List<Activity> Activities = new List<Activity>
+        {
+            new Activity { Eid = 1, Type = 10, EventValues = "20_1001,5;14_2;3_2;8_2;6_2;1_2;9_2", Seconds = 86400 },
+            new Activity { Eid = 2, Type = 2, EventValues = "13_2", Seconds = 86400 },
+        };
         /// <summary>The random activity a paid hourly claim offers (root/ract; rAct describes it); null offers none.
         /// Kind 4 or 5 pays RandomActivityCoins once through getRb.</summary>
         public RandomActivity RandomActivity;
