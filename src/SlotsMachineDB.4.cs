@@ -1274,6 +1274,18 @@ public partial class SlotsMachineDB : DataBase
             {
                 ScatterSelectIcon.AddRange(resultNode.Attributes["pick"].Value.Split(','));
             }
+            // Scatters carrying extra free spins (Slots_RowPre's ScattarExtra_pre, SlotsSet ScattarExtra): "scattarextra" is
+            // "pos-num,pos-num", each scatter's cell and the free spins it adds to the round.
+            m_ScattarExtraPos.Clear();
+            m_ScattarExtraNum.Clear();
+            if (resultNode.Attributes["scattarextra"] != null)
+            {
+                foreach (string extra in resultNode.Attributes["scattarextra"].Value.Split(','))
+                {
+                    m_ScattarExtraPos.Add(extra.Split('-')[0]);
+                    m_ScattarExtraNum[extra.Split('-')[0]] = extra.Split('-')[1];
+                }
+            }
 
             // A prop the spin granted, "id_count" (AddProp_pre shows and stores it as the spin ends).
             m_IfStartAddProp = resultNode.Attributes["addprop"] != null;

@@ -223,6 +223,10 @@ namespace GameServer
         /// <summary>The five-row gem game (BigIconFly2MiniGame_pre; the spin's play entry 3 "0_rows__coins") opens as a paid
         /// spin starts free spins, its picks' coins starting the round's win.</summary>
         public bool GemGame;
+        /// <summary>The most extra free spins a scatter carries (Slots_RowPre's ScattarExtra_pre, the spin's scattarextra;
+        /// SlotsSet ScattarExtra): a paid spin's scatters that start free spins may each carry 1 to this many, added to the
+        /// round; 0 for none.</summary>
+        public int ScatterExtra;
         /// <summary>The unicorn game's data after its wheel's prize (UnicornMagicTurntable_pre, play entry 11,
         /// EM_NewPlayType.UnicornMagicTurntable, read into the mission's UnicornMagicMiniGame): "groups_0_mult_mults", the
         /// multiplier game's reveal groups ("v,v|v,v"), a part the client does not read, the multiplier it pays and the
@@ -554,19 +558,19 @@ namespace GameServer
         /// <summary>The lobby's machines, tab by tab, in the order shown.</summary>
         public List<Machine> Machines = new List<Machine>
         {
-            new Machine { Id = 101, Name = "LotusDreams", Icon = "LotusDreams", UnlockLevel = 1 },
+            new Machine { Id = 101, Name = "LotusDreams", Icon = "LotusDreams", UnlockLevel = 1, ScatterExtra = 3 },
             new Machine { Id = 102, Name = "LuckyParrot", Icon = "LuckyParrot", UnlockLevel = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
                 SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
             new Machine { Id = 103, Name = "JungleWild", Icon = "JungleWild", UnlockLevel = 1, BetTiers = "1-1,1-2,5-5,10-10", OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
             new Machine { Id = 104, Name = "PolarMagic", Icon = "PolarMagic", UnlockLevel = 5, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
-            new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0 },
+            new Machine { Id = 1101, Name = "LotusDreams", Icon = "LotusDreams", Category = "1", UnlockLevel = 1, RaceType = 0, ScatterExtra = 3 },
             new Machine { Id = 1102, Name = "LuckyParrot", Icon = "LuckyParrot", Category = "1", UnlockLevel = 1, RaceType = 1, FreeSpinChoices = "1_0_8,2_0_12,3_0_20", Respins = 3,
                 SpinTargetCount = 20, SpinTargetWin = 20000, SpinTargetBonus = 5000, SavedRespins = new List<long>() },
             new Machine { Id = 2103, Name = "JungleWild", Icon = "JungleWild", Category = "2", UnlockLevel = 1, JackpotPoolId = 1, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
             new Machine { Id = 2104, Name = "PolarMagic", Icon = "PolarMagic", Category = "2", UnlockLevel = 5, Rows = 4, JackpotPoolId = 2, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
             new Machine { Id = 3103, Name = "JungleWild", Icon = "JungleWild", Category = "3", UnlockLevel = 1, MinBet = 1000, OneJackPot = "0_10_50000,200000,1000000_10,20,50", CollectSprite = "0", CollectSpriteIcon = 9, HotSymbol = "5,0.5,300" },
             new Machine { Id = 3104, Name = "PolarMagic", Icon = "PolarMagic", Category = "3", UnlockLevel = 1, UnlockVip = 1, MinBet = 2000, Rows = 4, Dragons = "8_0_0_5,9_0_0_5,10_1_0_5,20_1_0_5", TopCollect = "20_0_1", TopCollectIcon = 7 },
-            new Machine { Id = 4101, Name = "LotusDreams", Icon = "LotusDreams", Category = "4", UnlockLevel = 1 },
+            new Machine { Id = 4101, Name = "LotusDreams", Icon = "LotusDreams", Category = "4", UnlockLevel = 1, ScatterExtra = 3 },
             new Machine { Id = 105, Name = "ThunderRidge", Icon = "ThunderRidge", UnlockLevel = 1, RhinoThunder = "10000,50000,200000,1000000_5,10,20,50" },
             new Machine { Id = 107, Name = "WaveRider", Icon = "WaveRider", UnlockLevel = 1, SurfCash = "10000,50000,200000,1000000,5000000_5,10,20,50,100" },
             new Machine { Id = 113, Name = "GoldenCrown", Icon = "GoldenCrown", UnlockLevel = 1, GloriousPlay = "20000,100000,500000,2000000_5,10,25,100", UnionJackpot = "1" },
@@ -905,6 +909,11 @@ namespace GameServer
         /// NextGemGame (its five rows "row-v,v,v-picked" joined by '|') makes the next paid spin start them with those rows.</summary>
         public int GemGameChance = 30;
         public string NextGemGame;
+        /// <summary>In a machine with scatter extras, the scatters of a paid spin that starts free spins carry extra free spins
+        /// one time in ScatterExtraChance (0 never); NextScatterExtra ("n,n,n", the scatters' on reels 1, 3 and 5, 0 none)
+        /// gives them for the next spin that starts free spins there.</summary>
+        public int ScatterExtraChance = 2;
+        public string NextScatterExtra;
         /// <summary>In a machine with four jackpots (Machine.GloriousPlay), a paid spin that wins a line wins the bonus game
         /// one time in GloriousPlayChance (0 never); NextGloriousPlay (the tiers its tiles reveal in pick order, 0 mini
         /// .. 3 grand, "t,t,t") makes the next paid spin that wins a line win it with those.</summary>

@@ -319,7 +319,9 @@ namespace GameServer
         /// mini game is won with the special line of three bonus icons 12 on the middle row and played through speacial);
         /// alljackpot, a pool jackpot of a machine with a pool "tier_coins_gems_values" (coins in plg, DrawAllJackPot);
         /// medusa, a Medusa pick "prizes_coins_picks" with a paid spin that wins a line (the prizes of symbols 1 to 4, the
-        /// coins of the first revealed three times, in plg, and the symbols in pick order, Machine.MedusaGame); a paid spin in a
+        /// coins of the first revealed three times, in plg, and the symbols in pick order, Machine.MedusaGame); scattarextra, the
+        /// extra free spins the scatters of a spin that starts them carry, "pos-num,pos-num" (Machine.ScatterExtra, added to
+        /// the round's count); a paid spin in a
         /// machine with a time bar adds root/timeBar
         /// (its bonus in plg), and one that wins in a machine with the wheels may add the win-multiplier wheel's offer
         /// root/multiplier (MultiplierNode) or the lucky wheel's root/lucky@type,pop,price,pid,value,wheel,vippo
@@ -349,7 +351,7 @@ namespace GameServer
             int[] icons = DrawIcons(req, m, p);
             // Two scatters (13) with a pick of three boxes, the picked one first; finding the third
             // scatter starts the free spins.
-            string special = "";
+            string special = "", scatterExtra = "";
             int won = 0;
             string pick = null;
             if (!freeSpin && (p.NextScatterPick != null || p.ScatterPickChance > 0 && p.Random.Next(p.ScatterPickChance) == 0))
@@ -383,6 +385,14 @@ namespace GameServer
                 int[] scatters = { Cell(m, 0, 1), Cell(m, 2, 1), Cell(m, 4, 1) };
                 foreach (int c in scatters) icons[c] = 13;
                 special = (LineRows.Length + 1) + ",13," + string.Join("_", scatters);
+                // Scatters carrying extra free spins add them to the round; each labels its cell ("pos-num").
+                string extras = m.ScatterExtra == 0 || m.Choosing != null ? null : p.NextScatterExtra ?? (p.ScatterExtraChance > 0 && p.Random.Next(p.ScatterExtraChance) == 0 ? string.Join(",", scatters.Select(c => 1 + p.Random.Next(m.ScatterExtra))) : null);
+                if (extras != null)
+                {
+                    p.NextScatterExtra = null;
+                    m.FreeLeft = m.FreeAll = won += extras.Split(',').Sum(int.Parse);
+                    scatterExtra = string.Join(",", scatters.Zip(extras.Split(','), (c, n) => c + "-" + n).Where(e => !e.EndsWith("-0")));
+                }
             }
             // Three bonus icons (12) on reels 1, 3 and 5 start the machine's mini game (g), played through speacial.
             bool miniGame = !freeSpin && !respin && pick == null && won == 0 && m.MiniGame && (p.NextMiniGame || p.MiniGameChance > 0 && p.Random.Next(p.MiniGameChance) == 0);
@@ -701,6 +711,7 @@ namespace GameServer
             XElement result = E("result", A("icons", string.Join(",", cells)), A("win", win), A("line", string.Join("|", wins)),
                 A("special", special), A("plg", p.Coins), A("exp", p.Exp), A("cutexp", p.CutExp), A("lv", p.Level));
             if (pick != null) result.Add(A("pick", pick));
+            if (scatterExtra != "") result.Add(A("scattarextra", scatterExtra));
             if (m.MiniGamesLeft > 0) result.Add(A("g", m.MiniGamesLeft));
             if (addProp != null) result.Add(A("addprop", addProp));
             if (sendCoin != null) result.Add(A("sendcoin", sendCoin));

@@ -7,7 +7,8 @@ public class FreeSpinTests
     [Fact]
     public void ScattersStartFreeSpinsThatRunByThemselvesAndTheSummaryCreditsTheirWin()
     {
-        GameConsole_pre console = SpinTests.InGame(p => { p.NextFreeSpins = 3; p.Quests.Clear(); });
+        // Two free spins, and one more that the first scatter carries (cells 1, 7 and 13).
+        GameConsole_pre console = SpinTests.InGame(p => { p.NextFreeSpins = 2; p.NextScatterExtra = "1,0,0"; p.Quests.Clear(); });
         SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
         LevelDB level = ControlMgr.Instance.m_DBMgr.m_LvDB;
         // Reels that win nothing besides the scatters (the game's test icons go with the spin).
@@ -16,6 +17,9 @@ public class FreeSpinTests
         console.OnClickSpinRelease();
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<FreeSpinStart_pre>() != null, 15));
         Assert.Equal("3", Object.FindObjectOfType<FreeSpinStart_pre>().FreeSpinNum.text);
+        ScattarExtra_pre extra = Object.FindObjectOfType<ScattarExtra_pre>();
+        Assert.Equal(new[] { "rowImg_0", "ScattarExtra", "1" }, new[] { extra.transform.parent.name, extra.ExtraSprite.spriteName, extra.ExtraLab.text });
+        Assert.Single(Object.FindObjectsOfType<ScattarExtra_pre>());
         Assert.Equal(98000, level.V_GetNowPoint);
         Host.Command("click FreeSpinStart_pre.OnClickStart", System.IO.TextWriter.Null);
 
