@@ -47,6 +47,8 @@ public class WildEffectTests
         Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
         Assert.Empty(slots.V_ChangeWildIndex);
         Assert.Null(Object.FindObjectOfType<IconWildMain_pre>());
+        // Its pack's FreeSpinChangeNum 4: the free-spin change bar, built as the first spin started, lights JIHUOArr[1] with the next.
+        Assert.True(Object.FindObjectOfType<FreeSpinChangeBar_Pre>().JIHUOArr[1].activeSelf);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 
