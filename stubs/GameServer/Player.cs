@@ -202,6 +202,10 @@ namespace GameServer
         /// <summary>The mini game is played in the MiniGame scene (the lobby entry's sh "0,0,0,0,1", MissionDB's
         /// IsUseMiniGame), as its pack's GameSet describes it.</summary>
         public bool MiniGameScene;
+        /// <summary>Without MiniGameScene, the double-up scene the mini game is played in (the lobby entry's gt,
+        /// EM_MiniGameType: 1 Redouble, 2 SameDouble, 3 PicksDouble, 4 PicksMutli), its pack's GameSet declaring the same
+        /// type; 0 sends no gt.</summary>
+        public int MiniGameType;
         /// <summary>Two wild birds (TwoBirdWild_pre, the spin's flyrank) each turn a reel wild.</summary>
         public bool TwoBirdWild;
         /// <summary>How many stops a jump wild makes after its start cell (JumpWild_pre, the spin's jumpwild); 0 for
@@ -611,6 +615,10 @@ namespace GameServer
             new Machine { Id = 146, Name = "GrandFaces", Icon = "GrandFaces", UnlockLevel = 1, BigIconAdmin = true },
             new Machine { Id = 151, Name = "PoolGems", Icon = "PoolGems", UnlockLevel = 1, JackpotPoolId = 1 },
             new Machine { Id = 159, Name = "DoubleDeck", Icon = "DoubleDeck", UnlockLevel = 1, MiniGame = true, MiniGameScene = true },
+            new Machine { Id = 160, Name = "HighCard", Icon = "HighCard", UnlockLevel = 1, MiniGame = true, MiniGameType = 1 },
+            new Machine { Id = 161, Name = "MatchedPair", Icon = "MatchedPair", UnlockLevel = 1, MiniGame = true, MiniGameType = 2 },
+            new Machine { Id = 162, Name = "TreasureDig", Icon = "TreasureDig", UnlockLevel = 1, MiniGame = true, MiniGameType = 3 },
+            new Machine { Id = 163, Name = "StackedOdds", Icon = "StackedOdds", UnlockLevel = 1, MiniGame = true, MiniGameType = 4 },
             new Machine { Id = 156, Name = "TridentDeep", Icon = "TridentDeep", UnlockLevel = 1, Poseidon = "3000-2-2,8000-3-2,15000-5-0_500,800,1000,1200,1500,2000,2500,3000,4000,5000,6000,8000_3" },
             new Machine { Id = 157, Name = "MinersRidge", Icon = "MinersRidge", UnlockLevel = 1, Rows = 4, MinersGold = "50000,200000,1000000_10,20,50", MinersWheel = "0-0,2-5000,1-2,2-10000,1-3,2-20000,2-50000,1-5" },
             new Machine { Id = 158, Name = "LuckyWheels", Icon = "LuckyWheels", UnlockLevel = 1, WinMultiply = true, LuckySpin = true },

@@ -144,6 +144,7 @@ namespace GameServer
                 A("io", m.IsOpenFor(p) ? 1 : 0), A("sv", m.NeedVersion), A("in", m.HighRoller ? 4 : 0), A("r", m.Lines));
             if (m.BetTiers != null) e.Add(A("btc", m.BetTiers));
             if (m.MiniGameScene) e.Add(A("sh", "0,0,0,0,1"));
+            if (m.MiniGameType > 0) e.Add(A("gt", m.MiniGameType));
             Tournament t = p.Tournament;
             bool race = m.Category == "1" && t.Open && t.SecondsLeft > 0;
             e.Add(A("itm", race ? 1 : 0));
@@ -1378,7 +1379,9 @@ namespace GameServer
         /// times n, "P_n" picks on to index n), endFlag (index of the last scoring pick, RedoubleDB), numFlag (picks,
         /// AlightBonus_pre), win (the total as RedoubleDB plays them, paid) and gold (coins after); it plays one of the
         /// machine's MiniGamesLeft. The picks are Player.NextMiniGamePicks, else drawn (DrawPicks); the phoenix's (a
-        /// machine with Machine.Alight) are its eggs, where "P_n" is n more picks.</summary>
+        /// machine with Machine.Alight) are its eggs, where "P_n" is n more picks. A double-up game (Machine.MiniGameType
+        /// 1 to 3, played by RedoubleDB.F_GetShowScore) has coins and misses (0) only and ends at its second miss
+        /// (DrawDoubles).</summary>
         private static string MiniGame(Server s, ReceivedRequest req, Player p)
         {
             Machine m = p.FindMachine(Int(req, "sid", 0));
@@ -1397,9 +1400,10 @@ namespace GameServer
             }
             else
             {
-                string[] picks = p.NextMiniGamePicks != null ? p.NextMiniGamePicks.Split(',') : DrawPicks(p, bet);
+                bool doubles = m != null && m.MiniGameType > 0 && m.MiniGameType < 4;
+                string[] picks = p.NextMiniGamePicks != null ? p.NextMiniGamePicks.Split(',') : doubles ? DrawDoubles(p, bet) : DrawPicks(p, bet);
                 p.NextMiniGamePicks = null;
-                endFlag = picks.Length - 1;
+                endFlag = doubles ? SecondMiss(picks) : picks.Length - 1;
                 numFlag = picks.Length;
                 win = PicksWin(picks, endFlag);
                 num = string.Join(",", picks);
@@ -1418,6 +1422,30 @@ namespace GameServer
             for (int i = 0; i < picks.Length; i++) picks[i] = (bet * p.Random.Next(1, 6)).ToString(CultureInfo.InvariantCulture);
             picks[p.Random.Next(picks.Length)] = "M_" + p.Random.Next(2, 4);
             return picks;
+        }
+
+        /// <summary>A double-up game's picks: one to five bets each, one in three a miss (0), up to the second miss or
+        /// five picks.</summary>
+        private static string[] DrawDoubles(Player p, long bet)
+        {
+            List<string> picks = new List<string>();
+            int misses = 0;
+            while (misses < 2 && picks.Count < 5)
+            {
+                long coins = p.Random.Next(3) == 0 ? 0 : bet * p.Random.Next(1, 6);
+                if (coins == 0) misses++;
+                picks.Add(coins.ToString(CultureInfo.InvariantCulture));
+            }
+            return picks.ToArray();
+        }
+
+        /// <summary>The index of a double-up game's second miss, where it ends (GameErr_pre shows two), else its last.</summary>
+        private static int SecondMiss(string[] picks)
+        {
+            int misses = 0;
+            for (int i = 0; i < picks.Length; i++)
+                if (picks[i] == "0" && ++misses == 2) return i;
+            return picks.Length - 1;
         }
 
         /// <summary>What the picks pay as RedoubleDB.F_GetGameSelNum plays them: the coins of the picks up to endFlag (a
