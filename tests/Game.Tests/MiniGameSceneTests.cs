@@ -66,14 +66,14 @@ public class MiniGameSceneTests
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 
-    /// <summary>Enters DoubleDeck with a mini game left unplayed, whose picks are given: it opens at once (GameSysErr
-    /// 20002), and its start panel's request is answered.</summary>
-    static void LeftMiniGame(string picks)
+    /// <summary>Enters the machine (DoubleDeck) with a mini game left unplayed, whose picks are given: it opens at once
+    /// (GameSysErr 20002) in its scene (MiniGame), and its start panel's request is answered.</summary>
+    static void LeftMiniGame(string picks, string machine = "DoubleDeck", string scene = "MiniGame")
     {
-        SpinTests.InGame(p => { p.Quests.Clear(); p.Machines.Single(m => m.Name == "DoubleDeck").MiniGamesLeft = 1; p.NextMiniGamePicks = picks; }, "DoubleDeck");
+        SpinTests.InGame(p => { p.Quests.Clear(); p.Machines.Single(m => m.Name == machine).MiniGamesLeft = 1; p.NextMiniGamePicks = picks; }, machine);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<GameSysErr_pre>() != null, 5));
         Host.Command("click GameSysErr_pre.OnClickClose", System.IO.TextWriter.Null);
-        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "MiniGame", 5));
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == scene, 5));
         Host.Wait(0.5f);
         Host.Command("click GameBaseStart_pre.OnClickStart", System.IO.TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<GameBaseStart_pre>() == null, 5));
@@ -120,6 +120,31 @@ public class MiniGameSceneTests
         Assert.Equal(0, TestGame.Server.Player.Machines.Single(m => m.Name == "DoubleDeck").MiniGamesLeft);
         Assert.Equal(coins, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
         Assert.Equal(1, Count("speacial"));
+        Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
+    }
+
+    [Theory]
+    [InlineData("HighCard", "Redouble", 4, "400", true)]
+    [InlineData("MatchedPair", "SameDouble", 4, "400", true)]
+    [InlineData("StackedOdds", "PicksMutli", 5, "900", false)]
+    public void AMachinesGameTypeOpensItsDoubleUpSceneWhereADoubleUpGameShowsItsMissesAndEndsAtTheSecond(string machine, string scene, int played, string win, bool misses)
+    {
+        // Types 1 and 2 play coins and misses and end at the second miss; the multiplier game (4) plays every pick.
+        LeftMiniGame("100,0,300,0,500", machine, scene);
+        for (int i = 0; i <= played; i++)
+            Host.Command("click MiniPlayMgr.OnClickPick", System.IO.TextWriter.Null);
+        Assert.Equal(played, Object.FindObjectsOfType<pai_pre>().Length);
+        GameErr_pre err = Object.FindObjectOfType<GameErr_pre>();
+        Assert.Equal(misses, err.err1.enabled && err.err2.enabled);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<EndWin_pre>() != null, 3));
+        Host.Wait(0.1f);
+        Assert.Equal(win, Object.FindObjectOfType<EndWin_pre>().LabAllScore.text);
+        Host.Command("click MiniPlayMgr.OnClickEnd", System.IO.TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Game", 5));
+        GameConsole_pre console = Object.FindObjectOfType<GameConsole_pre>();
+        Assert.True(TestGame.WaitFor(() => console.WinNum.text == "$" + win, 2));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
+        Assert.False(ControlMgr.Instance.m_DBMgr.m_slotsDB.V_IsLeftMiniGame);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 }
