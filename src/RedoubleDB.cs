@@ -137,6 +137,9 @@ public class RedoubleDB : DataBase
                     // round does not stack up.
                     CleanScenceInfo();
                     ScenceSplitInfo(xmlNode.Attributes["num"].Value, xmlNode.Attributes["endFlag"].Value);
+                    // The first round's picks play as the other double-ups' do (F_GetShowScore).
+                    m_PointSort = new List<string>(xmlNode.Attributes["num"].Value.Split('|')[0].Split(','));
+                    m_SelectMax = F_GEtGameEndInfoByScence(0);
                 }
             }
             // "win" is required on every path. The total is copied into both display values, so

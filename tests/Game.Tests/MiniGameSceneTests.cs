@@ -126,10 +126,11 @@ public class MiniGameSceneTests
     [Theory]
     [InlineData("HighCard", "Redouble", 4, "400", true)]
     [InlineData("MatchedPair", "SameDouble", 4, "400", true)]
+    [InlineData("TreasureDig", "PicksDouble", 4, "400", true)]
     [InlineData("StackedOdds", "PicksMutli", 5, "900", false)]
     public void AMachinesGameTypeOpensItsDoubleUpSceneWhereADoubleUpGameShowsItsMissesAndEndsAtTheSecond(string machine, string scene, int played, string win, bool misses)
     {
-        // Types 1 and 2 play coins and misses and end at the second miss; the multiplier game (4) plays every pick.
+        // Types 1 to 3 play coins and misses and end at the second miss; the multiplier game (4) plays every pick.
         LeftMiniGame("100,0,300,0,500", machine, scene);
         for (int i = 0; i <= played; i++)
             Host.Command("click MiniPlayMgr.OnClickPick", System.IO.TextWriter.Null);
