@@ -127,8 +127,8 @@ public class SpinTests
     [Fact]
     public void AutoSpinRunsItsCountOrUntilTheStopTapAndALongPressStartsIt()
     {
-        // Seeded reels: a random five of a kind would wait for its tap and stop the auto-spin.
-        GameConsole_pre console = InGame();
+        // Seeded reels: a random five of a kind would wait for its tap and stop the auto-spin; no level up's pop-up either.
+        GameConsole_pre console = InGame(p => p.LevelStepExp = 1000000);
         Host.Command("click GameConsole_pre.OnClick10", System.IO.TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => Spins() == 10 && Idle(console), 90));
         Host.Wait(5);
