@@ -81,6 +81,9 @@ public class ComJackPotBonus_pre : ViewBase, AlertHandler, EventHandler
         // pay out zero.
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, m_myMission.OnceRewardNum.ToString(), "true");
         m_myMission.OnceRewardNum = 0;
+        // OneJackPotBar holds the next spin (allJackPotPlaying) while a jackpot that came with its pickups plays; closing
+        // ends it, as AllJackPotReward's close does.
+        m_ControlMgr.m_DBMgr.m_slotsDB.allJackPotPlaying = false;
         UnregisterObjEvent(this);
         m_ControlMgr.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo, string.Empty);
     }

@@ -795,15 +795,31 @@ public partial class SlotsMachineDB : DataBase
             {
                 string[] play = plays[i].Split(':');
                 EM_NewPlayType type = (EM_NewPlayType)int.Parse(play[0]);
-                // A jackpot of the panel (OneJackPotBar): "tier_coins", tier 1 minor, 2 major, 3 grand; the
-                // win pop-up pays the mission's OnceRewardNum on close.
+                // The panel (OneJackPotBar) after this spin, in the mission's own shape "go_all_values_bases", then
+                // "_pos-num,pos-num_tier_coins": the cells whose pickups fly to its collect bar and what each carries
+                // (none when empty), and a jackpot, tier 1 minor, 2 major, 3 grand (0 none); the win pop-up pays the
+                // mission's OnceRewardNum on close.
                 if (type == EM_NewPlayType.OneJackPot2)
                 {
                     string[] jackpot = play[1].Split('_');
-                    m_OneJackPotBonusType = int.Parse(jackpot[0]);
-                    m_OneJackPotBonusValue = long.Parse(jackpot[1]);
-                    V_NowMission.OnceRewardNum = m_OneJackPotBonusValue;
-                    m_IfOneJackPotBonus = true;
+                    V_NowMission.OneJackPotGo = int.Parse(jackpot[0]);
+                    V_NowMission.OneJackPotAll = int.Parse(jackpot[1]);
+                    m_OneJackPotPos.Clear();
+                    if (jackpot[4] != string.Empty)
+                    {
+                        foreach (string pickup in jackpot[4].Split(','))
+                        {
+                            m_OneJackPotPos[int.Parse(pickup.Split('-')[0])] = int.Parse(pickup.Split('-')[1]);
+                        }
+                    }
+                    m_IfOneJackPotCollect = m_OneJackPotPos.Count > 0;
+                    if (jackpot[5] != "0")
+                    {
+                        m_OneJackPotBonusType = int.Parse(jackpot[5]);
+                        m_OneJackPotBonusValue = long.Parse(jackpot[6]);
+                        V_NowMission.OnceRewardNum = m_OneJackPotBonusValue;
+                        m_IfOneJackPotBonus = true;
+                    }
                     continue;
                 }
                 // The dragon counters (DragonsBar) after this spin, in the mission's own shape
