@@ -71,7 +71,8 @@ namespace GameServer
         /// in a free spin is saved at the round's bet and played later through checkRespinSave. Null for none.</summary>
         public List<long> SavedRespins;
         /// <summary>The jackpot panel (pl entry 9, EM_NewPlayType.OneJackPot2): "go_all_minor,major,grand_minorBase,
-        /// majorBase,grandBase"; a jackpot pays fixed part + base x the spin's cost. Null for none.</summary>
+        /// majorBase,grandBase"; a jackpot pays fixed part + base x the spin's cost; go is what its collect bar holds
+        /// of all, which pickups add to (past all it starts again from what is over). Null for none.</summary>
         public string OneJackPot;
         /// <summary>The dragon counters (DragonsBar, pl and play entry 27, EM_NewPlayType.DragonsBar):
         /// "icon_side_now_all" joined by ','; each cell of the counter's reel (side 0 the first, 1 the last) that
@@ -817,6 +818,11 @@ namespace GameServer
         /// 3 grand) one time in OneJackPotChance (0 never); NextOneJackPot above 0 makes the next paid spin win
         /// that one.</summary>
         public int OneJackPotChance = 100, NextOneJackPot;
+        /// <summary>In a machine with a jackpot panel, a paid spin brings pickups to its collect bar one time in
+        /// OneJackPotCollectChance (0 never): 1 to 3 random cells carrying 1 to 3 each; NextOneJackPotCollect
+        /// ("pos-num,pos-num") makes the next paid spin bring those.</summary>
+        public int OneJackPotCollectChance = 5;
+        public string NextOneJackPotCollect;
         /// <summary>In a machine with thunder jackpots, a paid spin wins one of them (1 mini, 2 minor, 3 major, 4 grand)
         /// one time in RhinoThunderChance (0 never); NextRhinoThunder above 0 makes the next paid spin win that one.</summary>
         public int RhinoThunderChance = 100, NextRhinoThunder;

@@ -274,7 +274,9 @@ namespace GameServer
         /// root/result@icons (one icon per cell, reel by reel, top to bottom - the order SlotsWinLineMgr numbers its
         /// cells), win, line ("lineId,icon,count,win" joined by '|'), special, plg (coins after), exp and cutexp (total
         /// and in-level experience), plus lv, and the machine's plays as play entries joined by ';': a respin, a
-        /// jackpot of its panel "9:tier_coins" (coins in plg), its dragon counters "27:" + Machine.Dragons, top collect
+        /// jackpot panel "9:" + Machine.OneJackPot + "_pickups_tier_coins" after the spin (pickups "pos-num,pos-num" the
+        /// cells whose pickups fly to its collect bar and what each carries; tier 0 none, 1 minor .. 3 grand, coins in
+        /// plg), its dragon counters "27:" + Machine.Dragons, top collect
         /// bar "23:" + Machine.TopCollect (with the pick of a full bar, its coins in plg), saved respin bets "14:bet,bet" and collect bar "30:count_pos,pos" after the
         /// spin, a thunder jackpot "2:1:tier:coins" (tier 0 mini .. 3 grand, coins in plg), a win-lock respin
         /// "4:lv_cells_jackpot_coins" (jackpot -1 none, 0 minor .. 2 grand, coins in plg), a wheel jackpot "6:" +
@@ -555,6 +557,7 @@ namespace GameServer
             // A jackpot of the machine's panel, a thunder jackpot and a wheel jackpot, each credited with the spin.
             long jackpotWin = 0, thunderWin = 0, cuddlyWin = 0;
             int jackpot = freeSpin || respin || m.OneJackPot == null ? 0 : DrawJackpot(p, ref p.NextOneJackPot, p.OneJackPotChance, m.OneJackPot, 2, cost, out jackpotWin);
+            string oneJackPotCollect = freeSpin || respin || m.OneJackPot == null ? "" : CollectOneJackPot(p, m);
             int thunder = freeSpin || respin || m.RhinoThunder == null ? 0 : DrawJackpot(p, ref p.NextRhinoThunder, p.RhinoThunderChance, m.RhinoThunder, 0, cost, out thunderWin);
             int cuddly = freeSpin || respin || m.CuddlyPlay == null ? 0 : DrawJackpot(p, ref p.NextCuddlyPlay, p.CuddlyPlayChance, m.CuddlyPlay, 0, cost, out cuddlyWin);
             // A jackpot of a top bar (WildRose, VampireMoney), credited with the spin.
@@ -735,7 +738,7 @@ namespace GameServer
             List<string> plays = new List<string>();
             if (m.RespinCells != null) plays.Add("26:" + m.RespinLeft + "_" + (m.Respins + 1) + "_" + m.RespinIcon + "-" + string.Join(",", m.RespinCells));
             if (m.RespinLeft == 0) m.RespinCells = null;
-            if (jackpot > 0) plays.Add("9:" + jackpot + "_" + jackpotWin);
+            if (m.OneJackPot != null) plays.Add("9:" + m.OneJackPot + "_" + oneJackPotCollect + "_" + jackpot + "_" + jackpotWin);
             if (thunder > 0) plays.Add("2:1:" + (thunder - 1) + ":" + thunderWin);
             if (lockRespin != null) plays.Add("4:" + lockRespin);
             if (medusa != null) plays.Add("13:" + medusa);
@@ -969,6 +972,20 @@ namespace GameServer
             next = 0;
             coins = long.Parse(parts[at].Split(',')[tier - 1]) + long.Parse(parts[at + 1].Split(',')[tier - 1]) * cost;
             return tier;
+        }
+
+        /// <summary>The jackpot panel's pickups of a paid spin, "pos-num,pos-num" ("" for none; NextOneJackPotCollect, else
+        /// one time in OneJackPotCollectChance 1 to 3 random cells carrying 1 to 3 each), their sum added to what its
+        /// collect bar holds (Machine.OneJackPot's go), which past all starts again from what is over.</summary>
+        private static string CollectOneJackPot(Player p, Machine m)
+        {
+            string pickups = p.NextOneJackPotCollect ?? (p.OneJackPotCollectChance > 0 && p.Random.Next(p.OneJackPotCollectChance) == 0 ? string.Join(",", DrawCells(p, m, 1 + p.Random.Next(3)).Split(',').Select(c => c + "-" + (1 + p.Random.Next(3)))) : "");
+            p.NextOneJackPotCollect = null;
+            string[] parts = m.OneJackPot.Split('_');
+            int go = int.Parse(parts[0]) + pickups.Split(',').Where(c => c != "").Sum(c => int.Parse(c.Split('-')[1])), all = int.Parse(parts[1]);
+            parts[0] = (go > all ? go - all : go).ToString(CultureInfo.InvariantCulture);
+            m.OneJackPot = string.Join("_", parts);
+            return pickups;
         }
 
         /// <summary>A pool jackpot won one paid spin in AllJackPotChance, or the tier NextAllJackPot forces (then cleared):

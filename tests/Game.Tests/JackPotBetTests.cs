@@ -30,12 +30,15 @@ public class JackPotBetTests
         Assert.Equal(1, slots.V_SelectedDoubleJackPot);
 
         // The next spin posts the choice, which the server keeps for the machine; the one after does not repeat it.
+        // Its pickup (the pack's jackPotAnim plays the icon's animation first) fills the collect bar to 4 of its 10.
+        TestGame.Server.Player.NextOneJackPotCollect = "7-4";
         console.OnClickSpin();
         console.OnClickSpinRelease();
         Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "spin"), 5));
         Assert.Equal("1", TestGame.Server.Requests.Single(r => r.Action == "spin").Get("selJackpot"));
         Assert.Equal(1, TestGame.Server.Player.FindMachine(116).SelectedJackpot);
         Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<OneJackPotBar_pre>().DiamondSlide.sliderValue == 0.4f, 5));
         console.OnClickSpin();
         console.OnClickSpinRelease();
         Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "spin") == 2, 5));

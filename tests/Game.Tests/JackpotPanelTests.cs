@@ -33,9 +33,13 @@ public class JackpotPanelTests
         Assert.Equal((50000 + 10 * cost2).ToString("n0"), bar.MiniValue.text);
         Assert.Equal((1000000 + 50 * cost2).ToString("n0"), bar.MegaValue.text);
 
-        // The server's minor jackpot on a spin whose reels win nothing.
+        // The server's minor jackpot on a spin whose reels win nothing, with pickups of 3 and 2 flying to the collect bar
+        // first: it fills to 5 of its 10, which the server keeps.
         TestGame.Server.Player.NextOneJackPot = 1;
+        TestGame.Server.Player.NextOneJackPotCollect = "0-3,7-2";
         AJackpotSpinCountsUpAndPaysOnClose(console, 50000 + 10 * cost2);
+        Assert.Equal(0.5f, bar.DiamondSlide.sliderValue);
+        Assert.StartsWith("5_10_", TestGame.Server.Player.FindMachine(103).OneJackPot);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 
