@@ -35,6 +35,9 @@ public class GiftSystem_pre : ViewBase, AlertHandler, EventHandler
 
 	public Transform GiftsListRoot;
 	public GameObject GiftsItemObj;
+	public Transform FriendListRoot;	// the ranked friends who play (FriendListSortOk)
+	public GameObject FriendBoxObj;
+	public GameObject GameFriendObj;
 	public UISprite GiftsSelectAll;
 	public UIDraggablePanel GiftsDragPanel;
 
@@ -160,6 +163,7 @@ public class GiftSystem_pre : ViewBase, AlertHandler, EventHandler
 			RegisterEventHandle(EM_GAMEEVENT.SendGiftsFriendOK, this);
 			RegisterEventHandle(EM_GAMEEVENT.SendGiftsFriendNotOK, this);
 			SendWaitAnim.SetActive(true);
+			m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.FriendListSortNotOk, null, null);	// asks for the friends' ranks
 			// When logged in, gift send data is requested first. The send-related events are
 			// registered only in this branch.
 			m_ControlMgr.m_DBMgr.m_BagDB.F_GetSendGiftsNew();	//第一次请求送礼信息
@@ -203,7 +207,7 @@ public class GiftSystem_pre : ViewBase, AlertHandler, EventHandler
 			case EM_GAMEEVENT.FriendListSortOk:	// 确认是否有人邀请过，是否有FC的收礼奖励选项
 			{
 				ShowInviteFriendInfo();
-				
+				ShowFriendSort();
 				break;
 			}
 
@@ -825,8 +829,22 @@ public class GiftSystem_pre : ViewBase, AlertHandler, EventHandler
 		m_BagInfoList.Clear();
 	}
 
+	// One rank row and one game friend row for each ranked friend.
+	private void ShowFriendSort()
+	{
+		for (int i = 0; i < m_ControlMgr.m_DBMgr.m_LvDB.V_FBFriendSortNum; i++)
+		{
+			LevelDB.FBFriendSort sort = m_ControlMgr.m_DBMgr.m_LvDB.F_GetFriendSortByIndex(i);
+			NGUITools.AddChild(FriendListRoot.gameObject, FriendBoxObj).GetComponent<FriendListBox_pre>().F_CreatFriendBox(i);
+			GameFriendInfo_pre info = NGUITools.AddChild(FriendListRoot.gameObject, GameFriendObj).GetComponent<GameFriendInfo_pre>();
+			info.F_initGiftsInfo(sort.LV, sort.FBID, sort.nick, gameObject);
+			info.F_StartGetIcon();
+		}
+	}
+
 	void ShowGiftsList()
 	{
+		CleanAllGiftsScr();	// the ranks' arrival asks for the list again
 		// Remaining sends for today: with a daily limit of 10 and 3 already sent, 7 more friends
 		// can be picked.
 		m_nowSendNum = m_dayMaxNum - m_dayNowNum;

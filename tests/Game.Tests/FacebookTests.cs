@@ -219,25 +219,22 @@ public class FacebookFriendListTests
     {
         LobbyTests.InLobby();
         LevelDB lv = ControlMgr.Instance.m_DBMgr.m_LvDB;
-        lv.F_GetFBFriendSort();
-        Assert.True(TestGame.WaitFor(() => lv.V_FBFriendSortNum == 2, 5));
+        // Signed in, the gift panel asks for the ranks and shows a rank row and a game friend row for each ranked
+        // friend, with the pictures fetched from the Graph API.
+        lv.V_IsFbLogin = true;
+        Host.Command("click ScenceView.OnClickGift", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectsOfType<FriendListBox_pre>().Count(r => r.HeadImg.spriteName != null && r.HeadImg.spriteName != "") == 2
+            && Object.FindObjectsOfType<GameFriendInfo_pre>().Count(r => r.GiftsIcon.spriteName != null && r.GiftsIcon.spriteName != "") == 2, 5));
+        Assert.Equal(2, lv.V_FBFriendSortNum);
         Assert.Equal("10000000000003", lv.F_GetFriendSortByIndex(0).FBID);
-        Assert.Equal(12, lv.F_GetFriendSortByIndex(1).LV);
         Assert.Equal("Ann", lv.V_FBFriend["10000000000002"]);
-
-        // A rank row, as the list makes it: name, level, VIP mark and the picture fetched from the Graph API.
-        FriendListBox_pre row = new GameObject("FriendBox_1").AddComponent<FriendListBox_pre>();
-        Engine.Wire(row);
-        row.F_CreatFriendBox(1);
-        GameFriendInfo_pre info = new GameObject("GameFriend_0").AddComponent<GameFriendInfo_pre>();
-        Engine.Wire(info);
-        info.F_initGiftsInfo(5, "10000000000003", "Bob", null);
-        info.F_StartGetIcon();
-        Assert.True(TestGame.WaitFor(() => row.HeadImg.spriteName == "10000000000002" && info.GiftsIcon.spriteName == "10000000000003", 5));
-        Assert.Equal("Ann", row.NameStr.text);
+        FriendListBox_pre row = Object.FindObjectsOfType<FriendListBox_pre>().Single(r => r.NameStr.text == "Ann");
+        Assert.Equal("10000000000002", row.HeadImg.spriteName);
         Assert.Equal("LV. [f4f627]12[-]", row.LevelStr.text);
         Assert.True(row.VipImg.enabled);
-        Assert.Equal("Bob", info.GiftsName.text);
+        Assert.False(Object.FindObjectsOfType<FriendListBox_pre>().Single(r => r.NameStr.text == "Bob").VipImg.enabled);
+        GameFriendInfo_pre info = Object.FindObjectsOfType<GameFriendInfo_pre>().Single(r => r.GiftsName.text == "Bob");
+        Assert.Equal("10000000000003", info.GiftsIcon.spriteName);
         Assert.Equal("5", info.GiftsLv.text);
         Assert.Contains(FB.Calls, c => c.Method == "API" && (string)c.Args[0] == "/10000000000002/picture?g&width=64&height=64");
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));

@@ -22,6 +22,9 @@ public class GiftTests
         InLobby(setup);
         ControlMgr.Instance.m_DBMgr.m_LvDB.V_IsFbLogin = true;
         Host.Command("click ScenceView.OnClickGift", TextWriter.Null);
+        // The friends' ranks arrive and the send list is asked for again (isSendGift twice), which rebuilds it.
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "isSendGift") == 2, 5));
+        Host.Wait(0.3f);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectsOfType<GiftsInfo_pre>().Length == friends, 5));
         Host.Command("click GiftSystem_pre.OnClickSendBG", TextWriter.Null);
         GiftSystem_pre gifts = Object.FindObjectOfType<GiftSystem_pre>();
