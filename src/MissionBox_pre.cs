@@ -695,8 +695,8 @@ public class MissionBox_pre : ViewBase, EventHandler
 				m_ControlMgr.m_DBMgr.m_LvDB.m_Multiple.Add(m_ControlMgr.m_DBMgr.m_LvDB.m_Multiple2[j]);
 				m_ControlMgr.m_DBMgr.m_LvDB.m_MultipleOld.Add(m_ControlMgr.m_DBMgr.m_LvDB.m_MultipleOld2[j]);
 			}
-			m_ControlMgr.m_DBMgr.m_slotsDB.CountUseBet();
 		}
+		m_ControlMgr.m_DBMgr.m_slotsDB.CountUseBet();
 	}
 
 	private void ReFreshMissionJackPot()

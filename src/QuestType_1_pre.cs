@@ -287,8 +287,8 @@ public class QuestType_1_pre : ViewBase, EventHandler
                 m_ControlMgr.m_DBMgr.m_LvDB.m_Multiple.Add(m_ControlMgr.m_DBMgr.m_LvDB.m_Multiple2[i]);
                 m_ControlMgr.m_DBMgr.m_LvDB.m_MultipleOld.Add(m_ControlMgr.m_DBMgr.m_LvDB.m_MultipleOld2[i]);
             }
-            m_ControlMgr.m_DBMgr.m_slotsDB.CountUseBet();
         }
+        m_ControlMgr.m_DBMgr.m_slotsDB.CountUseBet();
     }
 
     private void IconPlayEnd()

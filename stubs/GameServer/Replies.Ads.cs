@@ -25,7 +25,7 @@ namespace GameServer
         }
 
         /// <summary>BagDB.GetADCoins_CallBack: root/ad@bonus for a video watched to the end (complete "true"),
-        /// AdBonus credited; an unfinished one gets an empty root and nothing. The daily tasks' video (source
+        /// AdBonus credited (a level up's video, source "lvlup", the level's bonus, which the game shows for it); an unfinished one gets an empty root and nothing. The daily tasks' video (source
         /// "task", whose offer pays no coins but shows the tasks changed) draws new tasks instead.</summary>
         private static string AdBonus(Server s, ReceivedRequest req, Player p)
         {
@@ -35,9 +35,10 @@ namespace GameServer
                 p.ResetTasks();
                 return Root();
             }
-            p.Coins += p.AdBonus;
-            p.TrackCoins("Video Bonus", p.AdBonus);
-            return Root(E("ad", A("bonus", p.AdBonus), A("plg", p.Coins)));
+            long bonus = req.Get("source") == "lvlup" ? p.LastLevelUpBonus : p.AdBonus;
+            p.Coins += bonus;
+            p.TrackCoins("Video Bonus", bonus);
+            return Root(E("ad", A("bonus", bonus), A("plg", p.Coins)));
         }
 
         /// <summary>BagDB.GetADCoins_CallBack2 reads nothing: the video's bonus goes to the gift bag (not for

@@ -133,7 +133,7 @@ public class ProfileTests
     public void TheHighRollerTickIsReadWhenTheNoticeCloses()
     {
         GameServer.Machine lotus = null;
-        SpinTests.InGame(p => { lotus = p.Machines.Find(m => m.Name == "LotusDreams"); lotus.HighRoller = true; }, settle: 0);
+        GameConsole_pre console = SpinTests.InGame(p => { lotus = p.Machines.Find(m => m.Name == "LotusDreams"); lotus.HighRoller = true; lotus.MinBet = 1000; }, settle: 0);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<HighRoller_pre>() != null, 10));
         Host.Wait(0.1f);
         HighRoller_pre notice = Object.FindObjectOfType<HighRoller_pre>();
@@ -146,5 +146,11 @@ public class ProfileTests
         Host.Command("click HighRoller_pre.F_ClosedAlert", TextWriter.Null);
         Assert.True(slots.HighRollerOnce);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<HighRoller_pre>() == null, 2));
+        // The machine's own bets ("bets" 1000,2000) are played, not the last machine's or none.
+        Assert.Equal(20000, slots.V_PlayCost);
+        Assert.Equal("20,000", console.TotalBet.text);
+        console.OnClickSpin();
+        console.OnClickSpinRelease();
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "spin" && r.Get("bet") == "1000"), 5));
     }
 }

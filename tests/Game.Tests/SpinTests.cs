@@ -172,9 +172,9 @@ public class SpinTests
     {
         GameConsole_pre console = InGame(p =>
         {
-            p.Level = 4;
-            p.Exp = p.ExpAtLevel(5) - 3000;
-            p.FindMachine(102).UnlockLevel = 5;
+            p.Level = 5;
+            p.Exp = p.ExpAtLevel(6) - 3000;
+            p.FindMachine(102).UnlockLevel = 6;
         });
         string packs = System.IO.Path.Combine(ControlMgr.Instance.m_DBMgr.V_ResPath, "ms2");
         System.IO.Directory.CreateDirectory(packs);
@@ -189,16 +189,20 @@ public class SpinTests
         Spin(console);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<PlayerLevelUpNew_pre>() != null, 15));
         PlayerLevelUpNew_pre levelUp = Object.FindObjectOfType<PlayerLevelUpNew_pre>();
-        Assert.Equal("5", levelUp.LvNum2.text);
+        Assert.Equal("6", levelUp.LvNum2.text);
         // Its video button offers a video (getAds' lvlup) to a player who has passed an offer for one.
         Assert.True(TestGame.WaitFor(() => levelUp.GetComponentInChildren<VideoCoins3_pre>().SpeedUp.activeSelf, 1));
-        Assert.Equal("$5,000 x 1 = $5,000", levelUp.BonusNum2.text);
-        levelUp.OnClickclose();
+        Assert.Equal("$6,000 x 1 = $6,000", levelUp.BonusNum2.text);
+        // The video closes the pop-up, plays once the unlock notice is left and pays what it shows, the level's bonus.
+        levelUp.GetComponentInChildren<VideoCoins3_pre>().OnClick();
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<UnLockNewMission_pre>() != null, 5));
         Host.Command("click UnLockNewMission_pre.OnClickToPlay", System.IO.TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Game" && Object.FindObjectOfType<GameConsole_pre>() != null, 20));
+        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<MoneyNotEnoughAd_pre>() != null && Object.FindObjectOfType<MoneyNotEnoughAd_pre>().CollectSuccess.activeSelf, 6));
+        Assert.Equal("6,000", Object.FindObjectOfType<MoneyNotEnoughAd_pre>().CollectSuccessTitle.text);
+        Assert.Equal(108000, TestGame.Server.Player.Coins);
         Assert.Equal("LuckyParrot", ControlMgr.Instance.m_DBMgr.m_slotsDB.V_NowMission.name);
-        Assert.Equal(101000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(108000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 
