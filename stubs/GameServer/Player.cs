@@ -757,6 +757,8 @@ namespace GameServer
         public int FbShares;
         /// <summary>What sharing a race's result pays (the level-up reply's shareBonus, which the result then offers; getFBShare).</summary>
         public long ShareBonus = 10000;
+        /// <summary>The shares offered for ShareBonus (one a level-up reply) and not yet paid.</summary>
+        public int SharesOffered;
         /// <summary>The piggy bank: its product (no '_' in it: the lobby banner joins the fields with '_'),
         /// price, the coins saved, the multiplier a purchase pays them with, and the VIP points it gives.</summary>
         public string PiggyPid = "piggy1";

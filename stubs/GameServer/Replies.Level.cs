@@ -21,6 +21,7 @@ namespace GameServer
         private static string LevelUp(Server s, ReceivedRequest req, Player p)
         {
             p.TakeLevels();
+            p.SharesOffered++;
             // openLevel: the name of the machine this level opens (UnLockNewMission_pre looks it up by name).
             string opened = string.Empty;
             foreach (Machine m in p.Machines)

@@ -184,12 +184,16 @@ namespace GameServer
         // ---- FBHelper ----
 
         /// <summary>FBHelper.FbShare_CallBack: root/result@flag, 1 = recorded; a share posted for its bonus pays
-        /// ShareBonus.</summary>
+        /// ShareBonus once for each share offered (SharesOffered), a further one nothing.</summary>
         private static string FbShare(Server s, ReceivedRequest req, Player p)
         {
             p.FbShares++;
-            p.Coins += p.ShareBonus;
-            p.TrackCoins("Share Bonus", p.ShareBonus);
+            if (p.SharesOffered > 0)
+            {
+                p.SharesOffered--;
+                p.Coins += p.ShareBonus;
+                p.TrackCoins("Share Bonus", p.ShareBonus);
+            }
             return Root(E("result", A("flag", 1)));
         }
 

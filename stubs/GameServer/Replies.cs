@@ -179,7 +179,7 @@ namespace GameServer
             if (v != null && double.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out ver)) p.GameVersion = v;
             string uuid = req.Get("uuid");
             if (!string.IsNullOrEmpty(uuid)) p.Uuid = uuid;
-            XElement game = E("game", A("version", p.NewestVersion ?? p.GameVersion), A("server", s.Host), A("fbapp", ""), A("fbfans", ""), A("rate", ""),
+            XElement game = E("game", A("version", p.NewestVersion ?? p.GameVersion), A("server", s.Host), A("fbapp", ""), A("fbfans", "http://" + s.Host + "/fans"), A("rate", ""),
                 A("shareurl", "http://" + s.Host + "/share?game=21345"));
             if (p.GuideOff) game.Add(A("guide", 1));
             if (p.LastDailyBar.Date != DateTime.Today)

@@ -160,6 +160,7 @@ public class FacebookFriendsTests
             Host.Command("click WinDouble_pre.OnClick", TextWriter.Null);
             Assert.NotNull(Object.FindObjectOfType<ActiveInfoBox_pre>());
             Host.Command("click ActiveInfoBox_pre.OnClickGoto", TextWriter.Null);
+            Assert.Equal("http://" + TestGame.Server.Host + "/fans", Application.LastOpenedURL);
             Host.Wait(0.2f);
             Assert.NotNull(Object.FindObjectOfType<ActiveInfoBox_pre>());
             Host.Command("click ActiveInfoBox_pre.F_ClosedAlert", TextWriter.Null);
@@ -170,10 +171,17 @@ public class FacebookFriendsTests
         Assert.Equal(coins + 5000, TestGame.Server.Player.Coins);
         Assert.True(TestGame.WaitFor(() => lv.V_GetNowPoint == coins + 5000, 5), lv.V_GetNowPoint.ToString());
 
-        // A share with its bonus posts getFBShare once the feed dialog is done.
-        ControlMgr.Instance.m_FbHelper.F_SendFeed(EM_ShareStyle.LevelUp, false, true);
-        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "getFBShare"), 5));
-        Assert.Equal(1, TestGame.Server.Player.FbShares);
+        // A share with its bonus posts getFBShare once the feed dialog is done; the server pays the share a level-up
+        // reply offered once, a further one nothing.
+        coins = TestGame.Server.Player.Coins;
+        TestGame.Server.Player.SharesOffered = 1;
+        for (int i = 1; i <= 2; i++)
+        {
+            ControlMgr.Instance.m_FbHelper.F_SendFeed(EM_ShareStyle.LevelUp, false, true);
+            Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "getFBShare") == i, 5));
+        }
+        Assert.Equal(2, TestGame.Server.Player.FbShares);
+        Assert.Equal(coins + 10000, TestGame.Server.Player.Coins);
         Assert.StartsWith("http://" , FB.Calls.Last(c => c.Method == "FeedShare").Args[1].ToString());
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }

@@ -190,6 +190,7 @@ public class SpinTests
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<PlayerLevelUpNew_pre>() != null, 15));
         PlayerLevelUpNew_pre levelUp = Object.FindObjectOfType<PlayerLevelUpNew_pre>();
         Assert.Equal("6", levelUp.LvNum2.text);
+        Assert.Equal(1, TestGame.Server.Player.SharesOffered);
         // Its video button offers a video (getAds' lvlup) to a player who has passed an offer for one.
         Assert.True(TestGame.WaitFor(() => levelUp.GetComponentInChildren<VideoCoins3_pre>().SpeedUp.activeSelf, 1));
         Assert.Equal("$6,000 x 1 = $6,000", levelUp.BonusNum2.text);
