@@ -39,6 +39,10 @@ public class WildEffectTests
         Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 5));
         Assert.False(slots.V_IsNeedChangeWild2);
         Assert.NotNull(Object.FindObjectOfType<IconWildMain_pre>());
+        // The free-spin change bar, built as the first spin started, shows none of its effects nor its flight marker.
+        FreeSpinChangeBar_Pre bar = Object.FindObjectOfType<FreeSpinChangeBar_Pre>();
+        Assert.DoesNotContain(bar.EffArr, e => e.activeSelf);
+        Assert.False(bar.FlyTf.gameObject.activeSelf);
 
         // The next spin clears them and has none of its own.
         console.OnClickSpin();
@@ -47,8 +51,8 @@ public class WildEffectTests
         Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
         Assert.Empty(slots.V_ChangeWildIndex);
         Assert.Null(Object.FindObjectOfType<IconWildMain_pre>());
-        // Its pack's FreeSpinChangeNum 4: the free-spin change bar, built as the first spin started, lights JIHUOArr[1] with the next.
-        Assert.True(Object.FindObjectOfType<FreeSpinChangeBar_Pre>().JIHUOArr[1].activeSelf);
+        // Its pack's FreeSpinChangeNum 4: the bar lights JIHUOArr[1] with the next.
+        Assert.True(bar.JIHUOArr[1].activeSelf);
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 
