@@ -81,6 +81,9 @@ public class MiniPlayMgr : ViewBase, EventHandler
     void OnClickEnd()
     {
         UnregisterObjEvent(this);
+        // The machine's scene shows the spin again and CanSpin counts the last win, which the spin's end had
+        // counted already; it is zeroed first, as the Poseidon pick's close does.
+        m_ControlMgr.m_DBMgr.m_slotsDB.V_LastWin = 0;
         m_ControlMgr.m_DBMgr.F_ChangeScence(ScenceName.Game.ToString());
     }
 }

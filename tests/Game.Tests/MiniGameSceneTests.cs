@@ -12,8 +12,10 @@ public class MiniGameSceneTests
     [Fact]
     public void ADoubleDeckSpinOpensTheMiniGameWhosePicksMoveTheLabelsAndCardsAndItsEndPaysAndGoesBackToTheMachine()
     {
-        // The next paid spin wins the mini game (three bonus icons), whose picks are 200, x3, 500 and 100 (bets of 100).
+        // The next paid spin wins the mini game (three bonus icons) and a line of 2,000 (its test icons); the game's picks
+        // are 200, x3, 500 and 100 (bets of 100).
         GameConsole_pre console = SpinTests.InGame(p => { p.Quests.Clear(); p.NextMiniGame = true; p.NextMiniGamePicks = "200,M_3,500,100"; }, "DoubleDeck");
+        ControlMgr.Instance.m_PhoneHelper.AdminTestValue = "1,2,3,1,4,5,1,6,7,1,8,3,2,4,5";
         console.OnClickSpin();
         console.OnClickSpinRelease();
         // As the win's display ends, the MiniGameStart pop-up plays and the mini game's scene opens.
@@ -54,12 +56,16 @@ public class MiniGameSceneTests
         Assert.Equal("2,400", score.AllScoreLab.text);
         Assert.Equal("2,400", Object.FindObjectOfType<EndWin_pre>().LabAllScore.text);
 
-        // Its button goes back to the machine, which shows the win and can spin again; the game is not opened again.
+        // Its button goes back to the machine, which shows the game's win, counts the line's once and can spin again;
+        // the game is not opened again.
         Host.Command("click MiniPlayMgr.OnClickEnd", System.IO.TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Game", 5));
         console = Object.FindObjectOfType<GameConsole_pre>();
         Assert.True(TestGame.WaitFor(() => console.WinNum.text == "$2,400", 2));
         Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 15));
+        Host.Wait(2);
+        Assert.Equal("$2,400", console.WinNum.text);
+        Assert.Equal("$" + (coins + 2400).ToString("n0"), console.GoldNum.text);
         Assert.False(ControlMgr.Instance.m_DBMgr.m_slotsDB.V_IsLeftMiniGame);
         Assert.Equal(coins + 2400, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
         Assert.Equal(1, Count("speacial"));
