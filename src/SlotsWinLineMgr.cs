@@ -2729,6 +2729,9 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
         if (m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.isNew == 4 && !m_ControlMgr.m_DBMgr.m_slotsDB.HighRollerOnce && m_OnceHigh) {
             m_OnceHigh = false;
             m_ControlMgr.m_AlertMgr.F_ShowAlert(EM_AlertStyle.HighRoller, "", gameObject, "CheckSpecInStart", false);
+            if (m_NoSpecShow) {
+                m_NoSpecShow = false;
+            }
             return false;
         }
         return true;

@@ -133,9 +133,10 @@ public class ProfileTests
     public void TheHighRollerTickIsReadWhenTheNoticeCloses()
     {
         GameServer.Machine lotus = null;
-        GameConsole_pre console = SpinTests.InGame(p => { lotus = p.Machines.Find(m => m.Name == "LotusDreams"); lotus.HighRoller = true; lotus.MinBet = 1000; }, settle: 0);
+        GameConsole_pre console = SpinTests.InGame(p => { lotus = p.Machines.Find(m => m.Name == "LotusDreams"); lotus.HighRoller = true; lotus.MinBet = 1000; p.Level = 3; p.Exp = p.ExpAtLevel(3); }, settle: 0);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<HighRoller_pre>() != null, 10));
-        Host.Wait(0.1f);
+        // Read while the machine's reels settle behind it.
+        Host.Wait(3);
         HighRoller_pre notice = Object.FindObjectOfType<HighRoller_pre>();
         SlotsMachineDB slots = ControlMgr.Instance.m_DBMgr.m_slotsDB;
         Assert.StartsWith("High Roller machine! The minimum bet here is ", notice.MyLab.text);
@@ -146,11 +147,12 @@ public class ProfileTests
         Host.Command("click HighRoller_pre.F_ClosedAlert", TextWriter.Null);
         Assert.True(slots.HighRollerOnce);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<HighRoller_pre>() == null, 2));
-        // The machine's own bets ("bets" 1000,2000) are played, not the last machine's or none.
+        // The machine's own bets ("bets" 1000 to 10,000) are played, not the last machine's or none, and the spin ends.
         Assert.Equal(20000, slots.V_PlayCost);
         Assert.Equal("20,000", console.TotalBet.text);
         console.OnClickSpin();
         console.OnClickSpinRelease();
         Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "spin" && r.Get("bet") == "1000"), 5));
+        Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
     }
 }
