@@ -25,8 +25,9 @@ namespace GameServer
         }
 
         /// <summary>BagDB.GetADCoins_CallBack: root/ad@bonus for a video watched to the end (complete "true"),
-        /// AdBonus credited (a level up's video, source "lvlup", the level's bonus, which the game shows for it); an unfinished one gets an empty root and nothing. The daily tasks' video (source
-        /// "task", whose offer pays no coins but shows the tasks changed) draws new tasks instead.</summary>
+        /// AdBonus credited (a level up's video, source "lvlup", the level's bonus, which the game shows for it);
+        /// an unfinished one gets an empty root and nothing. The daily tasks' video (source "task", whose offer
+        /// pays no coins but shows the tasks changed) draws new tasks instead.</summary>
         private static string AdBonus(Server s, ReceivedRequest req, Player p)
         {
             if (req.Get("complete") != "true") return Root();
