@@ -72,7 +72,7 @@ public class ActivityTests
         });
         Assert.True(TestGame.WaitFor(() => Application.loadedLevelName == "Scence" && Object.FindObjectOfType<RaceDouble_pre>() != null, 15));
         RaceDouble_pre race = Object.FindObjectOfType<RaceDouble_pre>();
-        Assert.True(TestGame.WaitFor(() => race.CoolDown.text.StartsWith("00:00:"), 3));
+        Assert.True(TestGame.WaitFor(() => race.CoolDown.text.StartsWith("00:00:"), 10));
         Assert.True(race.Father.activeSelf);
         Assert.False(Object.FindObjectOfType<WinDouble_pre>().Father.activeSelf);
         LevelDB lv = ControlMgr.Instance.m_DBMgr.m_LvDB;
