@@ -280,7 +280,7 @@ public class ActiveInfoBox_pre : ViewBase, AlertHandler, EventHandler
         }
         m_ControlMgr.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.Cancel, string.Empty);
 
-        if (m_ActiveIndex != -1)
+        if (m_ActiveIndex != -1 && m_activeInfo != null)
         {
             // Type 2 is the like-us activity. On close it asks the Facebook helper to check the
             // like state.
