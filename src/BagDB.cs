@@ -264,8 +264,8 @@ public class BagDB : DataBase{
 	}
 	
 	/// <summary>
-	/// Handles the reply to "getSendGift". SendGiftsFriendOK is raised on every path, whatever the
-	/// value of suc.
+	/// Handles the reply to "getSendGift". SendGiftsFriendOK is raised on every path except when
+	/// suc is not 1, which sets the failure flag and raises SendGiftsFriendNotOK instead.
 	/// </summary>
 	public void SendGiftsFriend_callBack(string xml)
 	{
@@ -281,12 +281,13 @@ public class BagDB : DataBase{
 				int suc=int.Parse(xmlNodeList[0].Attributes["suc"].Value);
 				if(suc ==1)
 				{
-					
+					m_SendGiftsFriendSuccess = true;
 					m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.SendGiftsFriendOK, null, null);
 				}
 				else
 				{
-					m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.SendGiftsFriendOK, null, null);
+					m_SendGiftsFriendUnsuccess = true;
+					m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.SendGiftsFriendNotOK, null, null);
 				}
 
 			}

@@ -120,9 +120,19 @@ public class GiftTests
         Assert.True(Friend("Dan").BtnYes.activeSelf);
         Assert.Equal(2, gifts.m_nowSendNumGo);
 
+        // A send the server refuses gives the send tab back, its list ticked as it came.
+        TestGame.Server.SetNextReply("getSendGift", "<root><result suc=\"0\" /></root>");
+        Host.Command("click GiftSystem_pre.OnClickGifts", TextWriter.Null);
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Any(r => r.Action == "getSendGift") && gifts.SendFBPanel.activeSelf, 5));
+        Host.Wait(1);
+        Assert.False(gifts.EndSendFBPanel.activeSelf);
+        Assert.True(Friend("Ben").BtnYes.activeSelf && Friend("Dan").BtnAdd.activeSelf);
+        Host.Command("click GiftsInfo_pre#2.OnClickYes", TextWriter.Null);
+        Host.Command("click GiftsInfo_pre#4.OnClickAdd", TextWriter.Null);
+
         Host.Command("click GiftSystem_pre.OnClickGifts", TextWriter.Null);
         Assert.True(TestGame.WaitFor(() => gifts.EndSendFBPanel.activeSelf, 5));
-        Assert.Equal("200003,200004", TestGame.Server.Requests.Single(r => r.Action == "getSendGift").Get("friend"));
+        Assert.Equal("200003,200004", TestGame.Server.Requests.Last(r => r.Action == "getSendGift").Get("friend"));
         Assert.Equal(new[] { true, false, true, true }, TestGame.Server.Player.Friends.Select(f => f.Sent));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
