@@ -72,12 +72,12 @@ public class BigIconFly2_pre : ViewBase,EventHandler
 
 	void Start () 
 	{
-		// Each of the five entries holds "a-b"; b times the play cost becomes that title, e.g.
-		// "x-20" at cost 500 shows "10K".
-		if(myMission.DiamondMiniGameAll != null){
+		// Gem game data (entry 0 "0"): entry 1 holds five '|'-separated "a-b-c" items; c times the
+		// play cost becomes that title, e.g. "x-y-20" at cost 500 shows "10K".
+		if(myMission.DiamondMiniGameAll != null && myMission.DiamondMiniGameAll[0] == "0"){
 			for(int i = 0; i < 5; i++ )
 			{
-				TitleLabel[i].text = ChangeKM(long.Parse(myMission.DiamondMiniGameAll[i].Split('-')[1])*m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost);
+				TitleLabel[i].text = ChangeKM(long.Parse(myMission.DiamondMiniGameAll[1].Split('|')[i].Split('-')[2])*m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost);
 				TitleObj.SetActive(true);
 			}
 		}
