@@ -294,7 +294,7 @@ public class BigIconFly_pre : ViewBase,EventHandler
 		// Reels are 0..4; a reel is locked when its digit appears in CollectThreeWildLock.
 		for(int i = 0; i < 5; i++)
 		{
-			if(myMission.CollectThreeWildLock.Contains(i.ToString()))
+			if(myMission.CollectThreeWildLock != null && myMission.CollectThreeWildLock.Contains(i.ToString()))
 			{
 				CollectMan[i].SetActive(true);
 				rewardPanel.CreateLockBigWild(i);
