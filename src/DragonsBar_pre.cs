@@ -398,6 +398,11 @@ public class DragonsBar_pre  : ViewBase, EventHandler
     //----------------------------------音频处理----------------------------------
     private void initSoundEff()
     {
+        if (m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission == null)
+        {
+            m_NtoNAudioF = null;
+            return;
+        }
         string missionName = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
         // The lookup may return null, and the clip is then kept as null.
         if (m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(missionName, "DragonsFinish") != null)
