@@ -229,10 +229,12 @@ public class ExpDouble_pre : ViewBase, EventHandler
 
                 if (m_Eff == 2.0f)
                 {
+                    X2Eff.SetActive(true);
                     X3Eff.SetActive(false);
                 }
                 else if (m_Eff == 3.0f)
                 {
+                    X3Eff.SetActive(true);
                     X2Eff.SetActive(false);
                 }
                 
