@@ -56,6 +56,9 @@ public class FBHelper:ViewBase
     public void FB_CallFBInit(NetManager.RequestCallbackStringTable CompleteCallBack)
     {
         InitCompleteCallBack = CompleteCallBack;
+        // Set before the SDK call, so a synchronous OnInitComplete clears it and no timeout follows.
+        m_FBCount = 0;
+        m_StartInit = true;
         // Exceptions from FB.Init or ActivateApp are swallowed. The timeout still runs, so the
         // callback is still reached.
         try
@@ -66,16 +69,13 @@ public class FBHelper:ViewBase
             }
             else
             {
-                FB.ActivateApp();
+                OnInitComplete();
             }
         }
         catch
         {
 
         }
-        // Set after the SDK call. A synchronous OnInitComplete would clear this flag before it is
-        // set, leaving a timeout that later calls the callback a second time.
-        m_StartInit = true;
     }
 
     /// <summary>
@@ -111,7 +111,7 @@ public class FBHelper:ViewBase
     }
 
     /// <summary>
-    /// Does not reset m_FBCount when a request finishes normally, so leftover time carries into the
+    /// m_FBCount is reset when a timed request starts, so leftover time does not carry into the
     /// next request that is timed.
     /// </summary>
     void CheckInitIsTimeOut()
@@ -456,6 +456,7 @@ public class FBHelper:ViewBase
     /// </summary>
     public void FB_GetUserNickNameAndFriend(NetManager.RequestCallbackStringTable CompleteCallBack)
     {
+        m_FBCount = 0;
         m_StartNick = true;
         NickNameCompleteCallBack = CompleteCallBack;
         FB.API("me?fields=id,cover,name,first_name,last_name,age_range,link,gender,locale,picture,timezone,updated_time,verified,email", HttpMethod.GET, JustMe_Callback);//获取用户昵称
@@ -464,16 +465,18 @@ public class FBHelper:ViewBase
     public void FB_GetUserFriend()
     {
         Debug.LogError("FB_GetUserFriend");
+        m_FBCount = 0;
         m_StartFriend = true;
         FB.API("me?fields=invitable_friends", HttpMethod.GET, Invite_Callback);//获取可以邀请的的好友信息
     }
 
     /// <summary>
-    /// Not guarded by m_StartNick, so a reply that arrives after the timeout invokes the callback a
-    /// second time.
+    /// A reply that arrives after the timeout still updates the nickname but does not invoke the
+    /// callback a second time.
     /// </summary>
     void JustMe_Callback(IGraphResult result)
     {
+        bool wasPending = m_StartNick;
         m_StartNick = false;
         if (result.Error != null)
         {
@@ -499,7 +502,7 @@ public class FBHelper:ViewBase
             // The raw profile JSON, not a URL, is stored as the head image address.
             m_ControlMgr.m_DBMgr.m_LvDB.V_FBHeadImgAddress = result.RawResult;
         }
-        if (NickNameCompleteCallBack != null)
+        if (wasPending && NickNameCompleteCallBack != null)
         {
             NickNameCompleteCallBack.Invoke(string.Empty);
         }
