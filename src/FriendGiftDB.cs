@@ -222,8 +222,7 @@ public class FriendGiftDB : DataBase
         XmlNodeList nodelist = this.m_xmlDoc.SelectNodes("root/win");
         if (nodelist != null)
         {
-            // With an empty node list neither branch sets the flag, so m_ifGetFBInviteInfo keeps
-            // its earlier value while GetFBInvite still fires.
+            // With an empty node list m_ifGetFBInviteInfo is cleared, and GetFBInvite still fires.
             if (nodelist.Count > 0)
             {
                 // Only the last win node's bid, value and bonus survive the loop.
@@ -234,6 +233,10 @@ public class FriendGiftDB : DataBase
                     this.m_getFBInviteBonus = nodelist[i].Attributes["bonus"].Value;
                 }
                 this.m_ifGetFBInviteInfo = true;
+            }
+            else
+            {
+                this.m_ifGetFBInviteInfo = false;
             }
         }
         else
