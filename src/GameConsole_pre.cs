@@ -1697,14 +1697,18 @@ public class GameConsole_pre : ViewBase, EventHandler
         // 收益
         if (m_StartChange == true)
         {
-            // Coin counter step for this frame. The step is at least 1 so a zero or tiny speed
-            // still ends; for a decreasing change the speed is negative, so the cast result is
-            // added and the value moves down. Example: speed 600/s at 0.016 s per frame adds 9 per
-            // frame.
+            // Coin counter step for this frame. The step is at least 1 in the direction of the
+            // change so a zero or tiny speed still ends; for a decreasing change the speed is
+            // negative, so the cast result is added and the value moves down. Example: speed 600/s
+            // at 0.016 s per frame adds 9 per frame.
             double tempGoldChange = Time.deltaTime * m_GoldChangeSpeed;
-            if (tempGoldChange < 1)
+            if (m_NewGoldAddNum && tempGoldChange < 1)
             {
                 tempGoldChange = 1;
+            }
+            else if (!m_NewGoldAddNum && tempGoldChange > -1)
+            {
+                tempGoldChange = -1;
             }
             m_ChangeingGold += (long)tempGoldChange;
             m_GoldNum = m_ChangeingGold;
