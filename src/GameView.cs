@@ -189,8 +189,8 @@ public class GameView : ViewBase, EventHandler
     /// </summary>
     void DownLoadNextLevel()
     {
-        // Only the head of the queue is handled. It is removed only when its pack file already
-        // exists.
+        // Only the head of the queue is handled. It is removed only when its resources or pack file
+        // already exist.
         if (m_ControlMgr.m_DBMgr.m_LvDB.V_NextOpenMission.Count > 0)
         {
             //下载前先检查是否存在   
@@ -218,6 +218,11 @@ public class GameView : ViewBase, EventHandler
                     // Recursion continues until a level needs downloading or the queue is empty.
                     DownLoadNextLevel();
                 }
+            }
+            else
+            {
+                m_ControlMgr.m_DBMgr.m_LvDB.V_NextOpenMission.RemoveAt(0);
+                DownLoadNextLevel();
             }
         }
     }
