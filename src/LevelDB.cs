@@ -739,7 +739,7 @@ public class LevelDB : DataBase
     //增加减少金币方法           
     public void F_ChangePlayerPoint(long changeNum)
     {
-        if (m_NowPoint + changeNum > 0)
+        if (m_NowPoint + changeNum >= 0)
             F_SetPlayerPoint(m_NowPoint + changeNum);
     }
 
@@ -801,10 +801,10 @@ public class LevelDB : DataBase
 
 
         // Bets below the current machine's minimum are skipped in both directions, wrapping round
-        // the list. If every bet is below the minimum, this loop never ends.
+        // the list. If every bet is below the minimum, the minimum is not applied.
         float minBet = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.MinBet;
 
-        if (minBet > 0)
+        if (minBet > 0 && m_Multiple.Exists(b => b >= minBet))
         {
             if (isAdd)
             {

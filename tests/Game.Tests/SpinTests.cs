@@ -261,15 +261,20 @@ public class SpinTests
         Assert.Equal(level.V_MinBet * slots.V_NowMission.OpenRule, slots.V_PlayCost);
         Host.Command("click GameConsole_pre.OnClickMinus", System.IO.TextWriter.Null);
         Assert.Equal(level.V_MaxBet * slots.V_NowMission.OpenRule, slots.V_PlayCost);
+
+        // A machine minimum above every bet of the list is not applied: the bet still steps.
+        slots.V_NowMission.MinBet = level.V_MaxBet + 1;
+        Host.Command("click GameConsole_pre.OnClickAdd", System.IO.TextWriter.Null);
+        Assert.Equal(level.V_MinBet * slots.V_NowMission.OpenRule, slots.V_PlayCost);
     }
 
     [Fact]
-    public void ASpinOfAllTheCoinsIsNotTakenLocallyAndTheServersBalanceFollows()
+    public void ASpinOfAllTheCoinsIsTakenLocallyAndTheServersBalanceFollows()
     {
         GameConsole_pre console = InGame(p => p.Coins = 2000);
         TestGame.Server.SetNextReply("spin", "<root><result icons=\"1,2,3,4,5,6,7,8,1,2,3,4,5,6,7\" win=\"0\" line=\"\" special=\"\" plg=\"0\" exp=\"2000\" cutexp=\"2000\" /></root>");
         Spin(console);
-        Assert.Equal(2000, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
+        Assert.Equal(0, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
         Assert.True(TestGame.WaitFor(() => Spins() == 1 && ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint == 0, 10));
     }
 }
