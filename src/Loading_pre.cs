@@ -127,7 +127,7 @@ public class Loading_pre : ViewBase {
                         HasDownLoadMission = true;
                         DownObjLab2.text = "Downloading Assets";
                     }
-                    else { Debug.LogError("手机空间不足 无法下载"); }
+                    else { Debug.LogError("手机空间不足 无法下载"); DownLoadFinsh_CallBack("0"); }
                 }
                 else
                 {
