@@ -783,8 +783,8 @@ public class MinersGoldTurntable_pre : ViewBase, EventHandler
     private void StopDiamondStartEff()
     {
         // m_Source is set only when a wheel sound was started with effects on. If effects are off,
-        // this check skips the m_Source read.
-        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0 && m_Source.isPlaying)
+        // this check skips the m_Source read, and it is also skipped when no wheel sound was started.
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0 && m_Source != null && m_Source.isPlaying)
             m_Source.Stop();
     }
 }
