@@ -125,11 +125,13 @@ public class MissionBox_pre : ViewBase, EventHandler
 			PrefabIconAtlas[i] = Resources.Load<UIAtlas>("Game/新UI/" + m_ControlMgr.m_PhoneHelper.ScenceType + "NewIcon" + (i+1));
 		}
 		m_Index = index;
-		// The record can be null; Start and the event handler guard against that.
-		// CheckUnionJackpot at the end of this method does not.
+		// The record can be null; Start, the event handler and this method guard against that.
 		m_missionInfo = m_ControlMgr.m_DBMgr.m_MissionDB.F_GetChapterInfoByIndex(index);
 		// Z of -20 puts the tile in front of its parent so it draws on top and takes the clicks.
-		base.transform.localPosition = new Vector3(m_missionInfo.IconPosX, m_missionInfo.IconPosY, -20f);
+		if (m_missionInfo != null)
+		{
+			base.transform.localPosition = new Vector3(m_missionInfo.IconPosX, m_missionInfo.IconPosY, -20f);
+		}
 		if (m_ControlMgr.m_PhoneHelper.ScenceType == "2")
 		{
 			base.transform.localScale = new Vector3(0.75f, 0.75f, 1f);
@@ -138,7 +140,10 @@ public class MissionBox_pre : ViewBase, EventHandler
 		{
 			base.transform.localScale = new Vector3(0.93f, 0.93f, 1f);
 		}
-		CheckUnionJackpot();
+		if (m_missionInfo != null)
+		{
+			CheckUnionJackpot();
+		}
 	}
 
     public void ResetEff()
@@ -775,7 +780,7 @@ public class MissionBox_pre : ViewBase, EventHandler
 			MissionIconScp = null;
 		}
 		GameObject obj = null;
-		if (m_missionInfo.IconType == 1)
+		if (m_missionInfo != null && m_missionInfo.IconType == 1)
 		{
 			// The collider size follows the icon layout: type 1 is a small tile, types 2 and 4 are
 			// tall (larger on scene type 2), and any other type is wide.
@@ -785,7 +790,7 @@ public class MissionBox_pre : ViewBase, EventHandler
 			RaceFather.transform.localPosition = new Vector3(0, -85, -20);
 			JackPotFather.transform.localPosition = new Vector3(0, -85, -20);
 		}
-		else if (m_missionInfo.IconType == 2 || m_missionInfo.IconType == 4)
+		else if (m_missionInfo != null && (m_missionInfo.IconType == 2 || m_missionInfo.IconType == 4))
 		{
 			if (m_ControlMgr.m_PhoneHelper.ScenceType == "2")
 			{
