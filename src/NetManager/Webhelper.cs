@@ -276,8 +276,11 @@ namespace NetManager
                 // "<root></root>", so a callback that throws cannot hold it.
                 RequestCallbackStringTable pending = callBackFun;
                 callBackFun = null;
-                PostQueueIdle = true;
-                StartQueue();
+                if (index != 0)
+                {
+                    PostQueueIdle = true;
+                    StartQueue();
+                }
                 if (pending != null)
                     pending("<root></root>");
             }
@@ -320,6 +323,8 @@ namespace NetManager
             long starttime = DateTime.Now.Ticks;
 
             yield return StartCoroutine(IsNetTimeOut(GetUrl, starttime, callBackFun));
+            if (!GetUrl.isDone)
+                yield break;
 
             if (GetUrl.error == null)
             {
@@ -509,7 +514,7 @@ namespace NetManager
                         {
                             callBackFun("<root></root>");
                         }
-                        break;
+                        yield break;
                     }
                 }
 

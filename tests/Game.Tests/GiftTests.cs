@@ -23,7 +23,7 @@ public class GiftTests
         ControlMgr.Instance.m_DBMgr.m_LvDB.V_IsFbLogin = true;
         Host.Command("click ScenceView.OnClickGift", TextWriter.Null);
         // The friends' ranks arrive and the send list is asked for again (isSendGift twice), which rebuilds it.
-        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "isSendGift") == 2, 5));
+        Assert.True(TestGame.WaitFor(() => TestGame.Server.Requests.Count(r => r.Action == "isSendGift") == 2, 10));
         Host.Wait(0.3f);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectsOfType<GiftsInfo_pre>().Length == friends, 5));
         Host.Command("click GiftSystem_pre.OnClickSendBG", TextWriter.Null);

@@ -13,6 +13,8 @@ public class WebHelperTests
     static NetManager.WebHelper LoggedIn()
     {
         LobbyTests.InLobby();
+        // The lobby's last post (getAds) is still out as it settles; the queue is idle after it.
+        Host.Wait(1);
         TestGame.Server.ClearRequests();
         return ControlMgr.Instance.m_WebHelper;
     }
