@@ -262,10 +262,10 @@ public class PhoneHelper : ViewBase {
 		AndroidBillingClass = m_ControlMgr.m_DBMgr.F_GetStrById (50007);
 		m_PublicKey = m_ControlMgr.m_DBMgr.F_GetStrById (50008);
 
-		m_gameVer = float.Parse (m_ControlMgr.m_DBMgr.F_GetStrById (50009));
+		m_gameVer = float.Parse (m_ControlMgr.m_DBMgr.F_GetStrById (50009), System.Globalization.CultureInfo.InvariantCulture);
 		AndroidGoogleAnalyClass = m_ControlMgr.m_DBMgr.F_GetStrById (50011);
 
-		m_gameVerSetting = float.Parse (m_ControlMgr.m_DBMgr.F_GetStrById (50012));
+		m_gameVerSetting = float.Parse (m_ControlMgr.m_DBMgr.F_GetStrById (50012), System.Globalization.CultureInfo.InvariantCulture);
 		m_gamePlatform = m_ControlMgr.m_DBMgr.F_GetStrById (50013);
 
 		m_StartTime = System.DateTime.Now.Ticks;
