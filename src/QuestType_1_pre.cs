@@ -127,8 +127,8 @@ public class QuestType_1_pre : ViewBase, EventHandler
         else
         {
            
-            speed = 0;
             progressNow = 1;
+            speed = Time.deltaTime / 2 * (progressNow - ProgressUI.fillAmount);
             ProgressLable.gameObject.SetActive(false);
             LockUI.spriteName = "UnLock";
             Title2.spriteName = "UnLockTitle";
@@ -234,6 +234,8 @@ public class QuestType_1_pre : ViewBase, EventHandler
         // A shared flag blocks repeated taps; it is set before the mission loads, and the lobby
         // clears it as it starts again (ScenceView).
         if (m_ControlMgr.m_PhoneHelper.OnlyClickMission)
+            return;
+        if (m_missionInfo == null)
             return;
 
         m_ControlMgr.m_PhoneHelper.OnlyClickMission = true;
