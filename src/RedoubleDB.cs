@@ -98,11 +98,11 @@ public class RedoubleDB : DataBase
             //小游戏更新后的解析
             if (m_NewGameData != null)
             {
-                // Hashtable.Add throws on a duplicate key. GameData must not already hold any
-                // attribute name of "result", such as "type" from the settings or a second reply.
+                // A reply value replaces any GameData entry of the same name, such as "type" from
+                // the settings or a value from an earlier reply.
                 for (int i = 0; i < xmlNode.Attributes.Count; i++)
                 {
-                    m_NewGameData.GameData.Add(xmlNode.Attributes[i].Name, xmlNode.Attributes[i].Value);
+                    m_NewGameData.GameData[xmlNode.Attributes[i].Name] = xmlNode.Attributes[i].Value;
                 }
             }
             // The picks, of either layout: the newer one's views read its score from them too (InfoGetScore_pre reads
