@@ -261,7 +261,7 @@ public class ResHelper : ViewBase {
         {
             IfStream = true;
             TmpPath = Path.Combine(Application.streamingAssetsPath, path);
-            AllPath = TmpPath;            
+            AllPath = Application.platform == RuntimePlatform.Android ? TmpPath : "file://" + TmpPath;
         }
         else
         {
@@ -272,7 +272,7 @@ public class ResHelper : ViewBase {
                 {
                     callBackObj.SendMessage(BackFun, "1");
                 }
-                yield return true;
+                yield break;
             }
         }
          
@@ -1073,6 +1073,8 @@ public class ResHelper : ViewBase {
 
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.DownLoadComplete, "1", null);
         Debug.Log("下载过程Abort");
+        if (DownFinsh_CallBack != null)
+            DownFinsh_CallBack("1");
     }
 
 
