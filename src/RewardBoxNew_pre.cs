@@ -318,6 +318,7 @@ public class RewardBoxNew_pre : ViewBase
         // an optional replacement wild animation name (WildCircleName).
         safeUseDB();
         m_IconInSlotIndex = BoxIndex;
+        WildCircleName = string.Empty;
         // imgPath holds the symbol id as a string. Update and BeforePlay both parse it as an int.
         imgPath = m_ControlMgr.m_DBMgr.m_slotsDB.F_GetIconByIndex(m_IconInSlotIndex);
         // Position and row must be set before the wild-name lookup, and before any Play call that
@@ -410,6 +411,7 @@ public class RewardBoxNew_pre : ViewBase
         // made in both places.
         safeUseDB();
         m_IconInSlotIndex = BoxIndex;
+        WildCircleName = string.Empty;
         imgPath = m_ControlMgr.m_DBMgr.m_slotsDB.F_GetIconByIndex(m_IconInSlotIndex);
         SetNorAnimPlayPos();
         GetRewardBoxRowNum();
@@ -667,9 +669,15 @@ public class RewardBoxNew_pre : ViewBase
     /// <param name="specIconId"></param>
     private void CheckNeedAnim(EM_SoltsIconInfo specIconId)
     {
-        // Assumed true, and each case clears it when it declines. Only some m_Show flags are reset
-        // here, so flags for numbered icons can carry over from an earlier call.
+        // Assumed true, and each case clears it when it declines. The symbol m_Show flags and any
+        // earlier multiplier effect are reset here, so nothing carries over from an earlier call.
         m_NeedShowAnim = true;
+        if (EffFather)
+        {
+            UnityEngine.Object.Destroy(EffFather.gameObject);
+            EffFather = null;
+        }
+        m_ShowIcon_1 = m_ShowIcon_2 = m_ShowIcon_3 = m_ShowIcon_4 = m_ShowIcon_6 = m_ShowIcon_7 = m_ShowIcon_8 = m_ShowIcon_9 = m_ShowIcon_10 = m_ShowIcon_14 = m_ShowIcon_15 = m_ShowIcon_16 = m_ShowIcon_19 = m_ShowIcon_20 = m_ShowIcon_21 = m_ShowIcon_22 = false;
         m_ShowBonus = false;
         m_ShowScatter = false;
         m_ShowWild = false;
