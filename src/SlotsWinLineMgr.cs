@@ -2361,8 +2361,8 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
     /// </summary>
     private void CloseFreeSpin() {
         // The after-effect plays only for a free-spin selection or when V_FreeSpinNum is below
-        // V_NewFreeSpin. Otherwise, and when the delay in StartEffAfterTime2 is 0,
-        // RealCloseFreeSpin is not called from here.
+        // V_NewFreeSpin. Otherwise, or when the delay in StartEffAfterTime2 is 0,
+        // RealCloseFreeSpin is called at once.
         if (m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinResNameEffAfter != string.Empty) {
             if (StartEffAfterTime2[int.Parse(m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinResNameEffAfter)] != 0) {
                 if (m_ControlMgr.m_DBMgr.m_slotsDB.V_IsSellectFreeSpin || m_ControlMgr.m_DBMgr.m_slotsDB.V_FreeSpinNum - m_ControlMgr.m_DBMgr.m_slotsDB.V_NewFreeSpin < 0) {
@@ -2372,6 +2372,8 @@ public class SlotsWinLineMgr : ViewBase, EventHandler {
                 } else {
                     RealCloseFreeSpin();
                 }
+            } else {
+                RealCloseFreeSpin();
             }
         } else {
             RealCloseFreeSpin();
