@@ -600,6 +600,7 @@ public class Slots_RowPre : ViewBase,EventHandler {
         m_IfRollStart = true;
         m_movePos = m_RollSpeed * m_IconH;
         ClearPositionLab();
+        DestoryReSpinObjArr();
     }
     //改变每行最后停止时的图片值
     public void F_EndChangeIcon(int index) {
@@ -785,7 +786,9 @@ public class Slots_RowPre : ViewBase,EventHandler {
         string[] SlotsInfoList = SlotsInfo.Split(',');
         for (int i = 0; i < SlotsInfoList.Length; i++) {
             if (m_ControlMgr.m_DBMgr.m_slotsDB.V_SlotsIconNumLow.Count > 0 || m_ControlMgr.m_DBMgr.m_slotsDB.V_SlotsIconNumHigh.Count > 0) {
-                m_ImgObj[i].depth = m_ControlMgr.m_DBMgr.m_slotsDB.V_AddIconDList[m_AddIndex + i];
+                if (m_ControlMgr.m_DBMgr.m_slotsDB.V_AddIconDList.ContainsKey(m_AddIndex + i)) {
+                    m_ImgObj[i].depth = m_ControlMgr.m_DBMgr.m_slotsDB.V_AddIconDList[m_AddIndex + i];
+                }
             }
             m_ImgObj[i].spriteName = SlotsInfoList[i];
             if (m_ControlMgr.m_DBMgr.m_slotsDB.CircleAnim == 1) {
@@ -1018,6 +1021,7 @@ public class Slots_RowPre : ViewBase,EventHandler {
     //根据停止的图标列已到达的最低点计算出具体处于第几个图标,如果不到则执行ADD操作（StopChangeHasIcon2）
     //如果已经到达则对已经下滚的图标进行跳转到上方操作（StopAddNoneIcon）
     private void CountStopIconPos() {
+        CancelInvoke("StopLate");
         //   当前位置比当前判定位置（多下滚了几个格子）
         if ((m_nowRollPos - m_NextCheckPos) >= m_fastMode * m_IconH) {
 
