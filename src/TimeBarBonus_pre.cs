@@ -16,6 +16,7 @@ public class TimeBarBonus_pre : ViewBase, AlertHandler, EventHandler
     bool m_IfDelay5 = false;
     float m_DelayGo5 = 0f;
     float m_DelayTime5 = 3;
+    bool m_Closed = false;
     void Start()
     {
         safeUseDB();
@@ -82,11 +83,15 @@ public class TimeBarBonus_pre : ViewBase, AlertHandler, EventHandler
     }
 
     /// <summary>
-    /// Both Esc and F_ClosedAlert lead here, so closing twice before the delay ends would send the
-    /// credit again.
+    /// Both Esc and F_ClosedAlert lead here; only the first close sends the credit.
     /// </summary>
     void OnClickClose()
     {
+        if (m_Closed)
+        {
+            return;
+        }
+        m_Closed = true;
         this.m_IfDelay5 = true;
         main.SetActive(false);
         m_ControlMgr.m_AlertMgr.F_SetAlertBackAlpha(0);

@@ -65,8 +65,11 @@ public class TimeBarTests
         Assert.Equal("$" + (coins - cost).ToString("n0"), console.GoldNum.text);
 
         // Collecting counts the coins up to the server's balance; the bar empties and stops until the next spin brings the new one.
+        // An Esc as it closes credits nothing more: the coins shown never pass that balance.
         Host.Command("click TimeBarBonus_pre.F_ClosedAlert", System.IO.TextWriter.Null);
-        Assert.True(TestGame.WaitFor(() => console.GoldNum.text == "$" + TestGame.Server.Player.Coins.ToString("n0"), 5));
+        ControlMgr.Instance.m_EventMgr.SendEvent(EM_GAMEEVENT.EscCloseAlert, null, null);
+        long most = 0;
+        Assert.True(TestGame.WaitFor(() => (most = System.Math.Max(most, long.Parse(console.GoldNum.text.Substring(1), System.Globalization.NumberStyles.AllowThousands))) == TestGame.Server.Player.Coins, 5));
         Assert.Equal(0, bar.DiamondSlide.sliderValue);
         Assert.Equal("", bar.TimeBarTimeLab.text);
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<TimeBarBonus_pre>() == null && SpinTests.Idle(console), 10));
