@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Profile pop-up with three tabs (profile, VIP/badges, FAQ) plus an avatar picker paged 10 icons
@@ -621,16 +622,16 @@ public class VipShowInfo_pre : ViewBase, AlertHandler, EventHandler
                     {
                         if (key != 0)
                         {
-                            VipInfoLabelFather.transform.Find(s).GetComponent<UILabel>().text = "  " + (float.Parse(Power[i]) * 100).ToString() + "%";
+                            VipInfoLabelFather.transform.Find(s).GetComponent<UILabel>().text = "  " + (float.Parse(Power[i], CultureInfo.InvariantCulture) * 100).ToString() + "%";
                         }
                         else
                         {
-                            VipInfoLabelFather.transform.Find(s).GetComponent<UILabel>().text = (float.Parse(Power[i]) * 100).ToString() + "%";
+                            VipInfoLabelFather.transform.Find(s).GetComponent<UILabel>().text = (float.Parse(Power[i], CultureInfo.InvariantCulture) * 100).ToString() + "%";
                         }
                     }
                     else
                     {
-                        VipInfoLabelFather.transform.Find(s).GetComponent<UILabel>().text = (float.Parse(Power[i]) * 100).ToString() + "%";
+                        VipInfoLabelFather.transform.Find(s).GetComponent<UILabel>().text = (float.Parse(Power[i], CultureInfo.InvariantCulture) * 100).ToString() + "%";
                     }
                 }
                 else
