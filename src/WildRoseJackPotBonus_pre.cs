@@ -126,7 +126,9 @@ public class WildRoseJackPotBonus_pre : ViewBase,AlertHandler,EventHandler {
 		MajorBonus = m_myMission.OnceMajor + m_myMission.OnceMajorBase * m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost;
 		GrandBonus = m_myMission.OnceGrand + m_myMission.OnceGrandBase * m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost;
 		// Titles are indexed from two panels, so a count of 2 shows SuperJackTitle[0].
-		SuperJackTitle [SuperJackpotIndex.Count - 2].SetActive (true);
+		if (SuperJackpotIndex.Count >= 2) {
+			SuperJackTitle [SuperJackpotIndex.Count - 2].SetActive (true);
+		}
 	}
 	public void CreatSuperJackpot(int i,int index){
 		SuperJackObjList.Add( (GameObject)GameObject.Instantiate (SuperJackObj [index]));
