@@ -31,6 +31,9 @@ public class ControlMgr : MonoBehaviour
         }
         Instance = this;
         DontDestroyOnLoad(gameObject);
+        // The server's replies and the string table write numbers with a '.' decimal point,
+        // whatever the device's locale.
+        System.Threading.Thread.CurrentThread.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 
         m_EventMgr = new EventMgr();
         // The phone's Java side replies to the object named "DataMgr".
