@@ -40,7 +40,7 @@ public class UnicornMagicTests
         Host.Wait(2);
         Assert.NotEqual(180f, wheel.TurntableObj.localEulerAngles.z, 1);
         Assert.Null(Object.FindObjectOfType<UnicornMagicTurntableBonus_pre>());
-        // It stops on the man's angle and hands over to the prize's pop-up (issue 10's UnicornMagicTurntableBonus_pre).
+        // It stops on the man's angle and hands over to the prize's pop-up (UnicornMagicTurntableBonus_pre).
         Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<UnicornMagicTurntableBonus_pre>() != null, 10));
         Assert.Equal(180f, wheel.TurntableObj.localEulerAngles.z, 1);
         Assert.True(Object.FindObjectOfType<UnicornMagicTurntableBonus_pre>().Man.activeSelf);

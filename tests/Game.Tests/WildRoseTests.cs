@@ -37,8 +37,8 @@ public class WildRoseTests
     }
 
     /// <summary>Spins reels that win nothing after win sets the server to a major jackpot worth jackpot: the server
-    /// credits it with the spin, and the bar lights the major and opens the jackpot pop-up WildRoseJackPotBonus_pre (an
-    /// issue 10 pop-up) with the coins it pays on close.</summary>
+    /// credits it with the spin, and the bar lights the major and opens the jackpot pop-up WildRoseJackPotBonus_pre
+    /// with the coins it pays on close.</summary>
     public static void AJackpotSpinOpensThePopUp(GameConsole_pre console, GameObject[] jackPotEff, System.Action win, long jackpot)
     {
         AJackpotSpinOpensThePopUpFor(console, jackPotEff, win, jackpot, 1);
