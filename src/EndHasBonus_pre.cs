@@ -459,7 +459,7 @@ public class EndHasBonus_pre : ViewBase, AlertHandler, EventHandler
     {
         // Esc steps back one level. From the ranking it returns to the bonus view. From the bonus
         // view it collects through OnClickShowBonus. It is ignored while the wheel purchase page
-        // is open.
+        // is open, and once collected (the bonus view hidden).
         if (EventId == EM_GAMEEVENT.EscCloseAlert)
         {
             if (m_IfBonus)
@@ -471,7 +471,7 @@ public class EndHasBonus_pre : ViewBase, AlertHandler, EventHandler
                         Rank.SetActive(false);
                         Bonus.SetActive(true);
                     }
-                    else
+                    else if (Bonus.activeSelf)
                     {
                         OnClickShowBonus();
                     }

@@ -945,9 +945,7 @@ public class MissionDB : DataBase
                         //控制这个奖池的需求为nJackpot诶，4个值的下注数据，或者还是用这个
                         if (null != xmlNodeList[i].Attributes["p"])
                         {
-                            // "p" is parsed as int even though RewardPool is a long, so a pool
-                            // value outside the int range throws.
-                            mi.RewardPool = int.Parse(xmlNodeList[i].Attributes["p"].Value);
+                            mi.RewardPool = long.Parse(xmlNodeList[i].Attributes["p"].Value);
                         }
 
                         //大多unlock为0情况下都是freeSpin模糊用法
@@ -1051,8 +1049,8 @@ public class MissionDB : DataBase
                         
                         mi.isRace = int.Parse(xmlNodeList[i].Attributes["itm"].Value) == 1;
 
-                        // float.Parse uses the current culture, so a "1.5" version can fail or
-                        // misread where the decimal separator is a comma. "mb", "ib" and the float
+                        // float.Parse reads a "1.5" version with the '.' decimal point on every device:
+                        // ControlMgr sets the invariant culture at start. "mb", "ib" and the float
                         // payloads below share this.
                         mi.NeedVer = float.Parse(xmlNodeList[i].Attributes["sv"].Value);
 

@@ -65,6 +65,7 @@ public class RaceRank_pre : ViewBase
             }
             for (int i = 0; i < m_NeedShowNum; i++)
             {
+                m_RankList[i].gameObject.SetActive(true);
                 m_RankList[i].F_InitRankBox(i);
             }
             CheckCanDragItem();

@@ -121,8 +121,12 @@ public class MachineListTests
         }
         int end = xml.IndexOf("</slots>");
         xml = xml.Insert(end, "<s sid=\"999\" n=\"Twin\" i=\"1\" it=\"1\" ic=\"Twin\" res=\"Twin.zip\" si=\"Twin.png\" f=\"0\" fn=\"0\" fb=\"0\" g=\"0\" rq=\"0\" a=\"1\" d=\"0\" io=\"1\" sv=\"0\" in=\"0\" itm=\"0\" />");
+        // A reward pool past the int range (p) is read whole.
+        int first = xml.IndexOf("n=\"LotusDreams\"");
+        xml = xml.Insert(first, "p=\"5000000000\" ");
         MissionDB missions = ControlMgr.Instance.m_DBMgr.m_MissionDB;
         missions.SlotsInfo_CallBack(xml);
+        Assert.Equal(5000000000L, missions.m_MissionDic0.Values.First().RewardPool);
         Assert.Equal(new[] { "LotusDreams", "LuckyParrot", "JungleWild", "PolarMagic", "ThunderRidge", "WaveRider", "GoldenCrown", "FairyGlen", "ClockTower", "TeddyTown", "BisonPlains", "TwinFeathers", "MistyTrail", "GemCavern", "MagicWand", "RoseGarden", "NightCastle", "TwinCrowns", "OnceUponGold", "IconVault", "SerpentIsle", "EchoSpins", "PhoenixPeak", "BirdsOfPrey", "Hopscotch", "CompassRose", "RankAndFile", "JadeFlight", "GemFlight", "BellTower", "StarMane", "BannerBay", "StandingStones", "DynamiteGulch", "WolfHollow", "StampedeRun", "MirrorReels", "PaintedMesa", "CopperCreek", "VeiledIdol", "ArcherHill", "GrandOrbit", "CoinSquares", "StandingIdols", "TileHall", "GrandFaces", "PoolGems", "DoubleDeck", "HighCard", "MatchedPair", "TreasureDig", "StackedOdds", "TridentDeep", "MinersRidge", "LuckyWheels" }, missions.m_MissionDic0.Values.Select(m => m.name));
         Assert.Equal(2, missions.m_MissionDic1.Count);
         Assert.Equal(2, missions.m_MissionDic2.Count);

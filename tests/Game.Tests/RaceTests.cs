@@ -183,6 +183,19 @@ public class RaceTests
         Assert.Equal(new[] { "Anna", "Ben", "Cleo", "Dan" }, grown.Select(r => r.NickName.text));
         Assert.All(grown, r => Assert.True(r.gameObject.activeSelf));
         Assert.Equal("0", grown[3].ScoreNum.text);
+
+        // Two paid places again, then three: the third row, hidden between, shows again.
+        TestGame.Server.Player.Tournament.Rewards.RemoveRange(2, 2);
+        Race.F_GetRaceInfo();
+        Assert.True(TestGame.WaitFor(() => Race.V_GetReawardNum == 2, 5));
+        Host.Command("click RaceMorePanel_pre.OnClickReward", System.IO.TextWriter.Null);
+        Host.Command("click RaceMorePanel_pre.OnClickRank", System.IO.TextWriter.Null);
+        TestGame.Server.Player.Tournament.Rewards.Add(100000);
+        Race.F_GetRaceInfo();
+        Assert.True(TestGame.WaitFor(() => Race.V_GetReawardNum == 3, 5));
+        Host.Command("click RaceMorePanel_pre.OnClickReward", System.IO.TextWriter.Null);
+        Host.Command("click RaceMorePanel_pre.OnClickRank", System.IO.TextWriter.Null);
+        Assert.Equal(new[] { true, true, true, false }, grown.Select(r => r.gameObject.activeSelf));
         Assert.True(Engine.Exceptions.Count == 0, string.Join("\n", Engine.Exceptions));
     }
 
@@ -229,8 +242,19 @@ public class RaceTests
         // Unticked, "share my result" does not ask for a sign-in; collecting counts the reward on and closes.
         Host.Command("click EndHasBonus_pre.OnClickOther", System.IO.TextWriter.Null);
         Assert.False(end.ShareObj.enabled);
+        System.Func<long> shownCoins = () => long.Parse(console.GoldNum.text.TrimStart('$'), System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture);
+        long most = shownCoins(), before = most;
         Host.Command("click EndHasBonus_pre.OnClickShowBonus", System.IO.TextWriter.Null);
-        Assert.True(TestGame.WaitFor(() => Object.FindObjectOfType<EndHasBonus_pre>() == null, 6));
+        // The back key while the reward counts on collects nothing more: it is counted on once.
+        Input.KeysDown.Add(KeyCode.Escape);
+        Host.Wait(0.05f);
+        Input.KeysDown.Remove(KeyCode.Escape);
+        Assert.True(TestGame.WaitFor(() =>
+        {
+            most = System.Math.Max(most, shownCoins());
+            return Object.FindObjectOfType<EndHasBonus_pre>() == null;
+        }, 6));
+        Assert.Equal(before + 500000, most);
         Assert.Null(Race.V_GetRaceEndInfo);
         Assert.True(TestGame.WaitFor(() => SpinTests.Idle(console), 10));
         Assert.Equal(TestGame.Server.Player.Coins, ControlMgr.Instance.m_DBMgr.m_LvDB.V_GetNowPoint);
